@@ -1,0 +1,6 @@
+using UnityEngine;
+using Enemy;
+
+public partial class EnemyAIFSMBoss : EnemyAIFSM
+{
+}

@@ -1,0 +1,2034 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Controller for a networked PVP rival. It picks the closest opposing target, chains combos
+/// through input-sequence matching, fires cooldown-gated skills, and times trails, hit colliders,
+/// effects and sounds from the current clip.
+/// </summary>
+public class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
+{
+	private PlayerActor playerActor;
+
+	private PVPEnemyActor pvpActor;
+
+	private PlayerComboInfoData curComboData;
+
+	private PlayerComboEffectSetData curComboEffectData;
+
+	private bool bIsNextCombo;
+
+	private SkillEffectInfoData curSkillEffectData;
+
+	private bool bIsNextSkill;
+
+	private PlayerSkillInfoSData nextSkillInfoData;
+
+	private SkillEffectInfoData nextSkillEffectData;
+
+	private AnimationState attackAnimState;
+
+	private Dictionary<int, GameObject> dicPathObj;
+
+	private int pathindex;
+
+	private GameObject goTargetObj;
+
+	public override void StartAI()
+	{
+		bool flag = PlayerStateFSMGeneralNet.constDictConditionPriority == null;
+		// The priority table is static and shared, so it is filled only by the first instance to
+		// start.
+		if (flag)
+		{
+			PlayerStateFSMGeneralNet.constDictConditionPriority = new Dictionary<PlayerStateFSMGeneral.ECondition, PlayerStateFSMGeneral.ConditionPriority>();
+			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.BlowUp, PlayerStateFSMGeneral.ConditionPriority.BlowUp);
+			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.KnockDown, PlayerStateFSMGeneral.ConditionPriority.KnockDown);
+			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.KnockBack, PlayerStateFSMGeneral.ConditionPriority.KnockBack);
+			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.Stiff, PlayerStateFSMGeneral.ConditionPriority.Stiff);
+		}
+		this.owner = base.GetComponent<PVPEnemyActor>();
+		this.Property = this.owner.MineProperty;
+		this.Property.anim.Stop();
+		this.owner.rigidbody.useGravity = false;
+		// Starting from FreezePosition and clearing X and Z leaves only the Y position frozen.
+		// Rotation is left unconstrained.
+		RigidbodyConstraints rigidbodyConstraints = RigidbodyConstraints.FreezePosition;
+		rigidbodyConstraints &= ~RigidbodyConstraints.FreezePositionX;
+		rigidbodyConstraints &= ~RigidbodyConstraints.FreezePositionZ;
+		rigidbodyConstraints &= ~RigidbodyConstraints.FreezeRotationX;
+		rigidbodyConstraints &= ~RigidbodyConstraints.FreezeRotationZ;
+		this.owner.rigidbody.constraints = rigidbodyConstraints;
+		// A mass of 2000 means any applied force produces 1/2000 of the acceleration it would give
+		// a unit mass.
+		this.owner.rigidbody.mass = 2000f;
+		this.owner.rigidbody.useGravity = true;
+		this.playerActor = InGameInitializer.Instance.PlayerActorInst;
+		this.Property.anim.CrossFade(this.Property.animIdle.name);
+		// The target search runs for the lifetime of this component and refreshes TargetAgent on
+		// its own timer.
+		Coroutine coroutine = base.StartCoroutine(this.FindTargetProc());
+		this.Property.anim[this.Property.animIdle.name].wrapMode = WrapMode.Loop;
+		bool flag2 = this.Property.anim.Play(this.Property.animIdle.name);
+	}
+
+	private void Update()
+	{
+		bool flag = this.owner == null;
+		if (!flag)
+		{
+			bool flag2 = this.Property == null;
+			if (!flag2)
+			{
+				// The order matters: combat state is updated before the idle fallback, and facing
+				// is set before gravity moves the transform.
+				this._CombatUpdate();
+				this.UpdateIdleAnimation();
+				this.UpdateSkillCombo();
+				this.UpdateGravity();
+			}
+		}
+	}
+
+	private void OnGUI2()
+	{
+		bool flag = GUI.Button(new Rect(0f, 100f, 100f, 80f), "Move");
+		if (flag)
+		{
+			this.OnMove(new Vector3(UnityEngine.Random.Range(-10f, 10f), 0f, UnityEngine.Random.Range(-10f, 10f)));
+		}
+		bool flag2 = GUI.Button(new Rect(0f, 200f, 100f, 80f), "Dash");
+		if (flag2)
+		{
+			this.OnDash();
+		}
+		bool flag3 = GUI.Button(new Rect(0f, 300f, 100f, 80f), "Attack");
+		if (flag3)
+		{
+			this.OnCombo();
+		}
+		bool flag4 = GUI.Button(new Rect(0f, 400f, 100f, 80f), "Skill");
+		if (flag4)
+		{
+			this.OnSkill(2);
+		}
+		bool flag5 = GUI.Button(new Rect(0f, 500f, 100f, 80f), "Rolling");
+		if (flag5)
+		{
+		}
+	}
+
+	private void UpdateIdleAnimation()
+	{
+		bool isDead = this.owner.IsDead;
+		if (!isDead)
+		{
+			// Idle is restarted only when no clip at all is playing, so it never cuts into an
+			// attack.
+			bool flag = !this.Property.anim.isPlaying;
+			if (flag)
+			{
+				bool flag2 = this.Property.anim.Play(this.Property.animIdle.name);
+			}
+		}
+	}
+
+	public override void OnMove(Vector3 pos)
+	{
+		bool isDead = this.owner.IsDead;
+		if (!isDead)
+		{
+			bool flag = this.Property.anim.Play(this.Property.animRun.name);
+			this.Property.movement.bApplyDashSpeed = false;
+			this.owner.rigidbody.mass = 2000f;
+			Vector3 position = pos;
+			Vector3 position2 = base.transform.root.position;
+			// Only this actor's height is flattened. The target's y is kept, so a target at a
+			// different height tilts the direction.
+			position2.y = 0f;
+			this.Property.movement.movementDirection = (position - position2).normalized;
+		}
+	}
+
+	public override void OnDash()
+	{
+	}
+
+	public override void OnCombo()
+	{
+		bool isDead = this.owner.IsDead;
+		if (!isDead)
+		{
+			this.Property.movement.movementDirection = Vector3.zero;
+			// The first call starts a new input sequence and later calls extend it. The counter
+			// only grows here.
+			bool flag = 0 == this.nCurAutoComboID;
+			if (flag)
+			{
+				this.OnActionCombo(false);
+			}
+			else
+			{
+				this.OnActionCombo(true);
+			}
+			this.nCurAutoComboID++;
+		}
+	}
+
+	public override void OnSkill(int skill)
+	{
+		bool isDead = this.owner.IsDead;
+		if (!isDead)
+		{
+			this.Property.movement.movementDirection = Vector3.zero;
+			this.OnActionSkill(skill, false);
+		}
+	}
+
+	public override void OnSkillRolling()
+	{
+		bool isDead = this.owner.IsDead;
+		if (!isDead)
+		{
+			this.Property.movement.movementDirection = Vector3.zero;
+			this.OnActionSkill(1, false);
+		}
+	}
+
+	public override void OnDamage(int hp)
+	{
+	}
+
+	private void _UpdateCombo()
+	{
+		bool flag = PlayerActor.bImmortal;
+		if (!flag)
+		{
+			bool flag2 = this.curComboData == null;
+			if (!flag2)
+			{
+				float frameRate = this.curComboData.AnimClip.frameRate;
+				bool flag3 = 0f < this.curComboData.CharTimeShiftTime;
+				if (flag3)
+				{
+					// When a time-shift duration is set, the attack-speed scale is only reapplied
+					// after that many seconds have passed since LastCharTimeScaleStartTime. Until
+					// then the clip keeps its current speed.
+					bool flag4 = Time.time - this.Property.LastCharTimeScaleStartTime > this.curComboData.CharTimeShiftTime;
+					if (flag4)
+					{
+						this.Property.LastCharTimeScale = 1f + PlayerActor.fIncreaseAttackSpeed;
+						this.Property.anim[this.curComboData.AnimClip.name].speed = this.animSpeed + PlayerActor.fIncreaseAttackSpeed;
+						bool flag5 = null != this.curComboData.WeaponLAnimClip;
+						if (flag5)
+						{
+							this.Property.weaponLeft.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponLAnimClip.name].speed = this.animSpeed;
+						}
+						bool flag6 = null != this.curComboData.WeaponRAnimClip;
+						if (flag6)
+						{
+							this.Property.weaponRight.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponRAnimClip.name].speed = this.animSpeed;
+						}
+					}
+				}
+				else
+				{
+					this.Property.LastCharTimeScale = 1f + PlayerActor.fIncreaseAttackSpeed;
+					this.Property.anim[this.curComboData.AnimClip.name].speed = this.animSpeed + PlayerActor.fIncreaseAttackSpeed;
+					bool flag7 = null != this.curComboData.WeaponLAnimClip;
+					if (flag7)
+					{
+						this.Property.weaponLeft.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponLAnimClip.name].speed = this.animSpeed;
+					}
+					bool flag8 = null != this.curComboData.WeaponRAnimClip;
+					if (flag8)
+					{
+						this.Property.weaponRight.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponRAnimClip.name].speed = this.animSpeed;
+					}
+				}
+				// Skill time advances at LastCharTimeScale. With fIncreaseAttackSpeed 0.2, each
+				// real second adds 1.2 s, so every frame window and the reset below come sooner.
+				float num = Time.deltaTime * this.Property.LastCharTimeScale;
+				this.Property.elapsedSkillTime += num;
+				bool flag9 = null != this.Property.weaponTrailEffectLeft;
+				if (flag9)
+				{
+					bool flag10 = 0 < this.curComboEffectData.WeaponTrailLeftFrameBegin || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd;
+					if (flag10)
+					{
+						float num2 = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin / frameRate;
+						float num3 = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd / frameRate;
+						// The trail emits only inside the half-open window [begin, end) of clip
+						// time. Frames are divided by the clip frame rate, so frames 6..12 at 30
+						// fps become 0.2..0.4 s. Both values at zero means the trail stays off.
+						bool flag11 = num2 <= this.Property.anim[this.curComboData.AnimClip.name].time && num3 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag11)
+						{
+							this.Property.weaponTrailEffectLeft.Emit = true;
+						}
+						else
+						{
+							this.Property.weaponTrailEffectLeft.Emit = false;
+						}
+					}
+					else
+					{
+						bool flag12 = null != this.Property.weaponTrailEffectLeft;
+						if (flag12)
+						{
+							this.Property.weaponTrailEffectLeft.Emit = false;
+						}
+					}
+				}
+				else
+				{
+					bool flag13 = null != this.Property.weaponTrailEffectLeft;
+					if (flag13)
+					{
+						this.Property.weaponTrailEffectLeft.Emit = false;
+					}
+				}
+				bool flag14 = null != this.Property.weaponTrailEffectRight;
+				if (flag14)
+				{
+					bool flag15 = 0 < this.curComboEffectData.WeaponTrailRightFrameBegin || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd;
+					if (flag15)
+					{
+						float num4 = (float)this.curComboEffectData.WeaponTrailRightFrameBegin / frameRate;
+						float num5 = (float)this.curComboEffectData.WeaponTrailRightFrameEnd / frameRate;
+						bool flag16 = num4 <= this.Property.anim[this.curComboData.AnimClip.name].time && num5 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag16)
+						{
+							this.Property.weaponTrailEffectRight.Emit = true;
+						}
+						else
+						{
+							this.Property.weaponTrailEffectRight.Emit = false;
+						}
+					}
+					else
+					{
+						bool flag17 = null != this.Property.weaponTrailEffectRight;
+						if (flag17)
+						{
+							this.Property.weaponTrailEffectRight.Emit = false;
+						}
+					}
+				}
+				else
+				{
+					bool flag18 = null != this.Property.weaponTrailEffectRight;
+					if (flag18)
+					{
+						this.Property.weaponTrailEffectRight.Emit = false;
+					}
+				}
+				bool flag19 = null != this.Property.weaponTrailEffectLeft2;
+				if (flag19)
+				{
+					bool flag20 = 0 < this.curComboEffectData.WeaponTrailLeftFrameBegin2 || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd2;
+					if (flag20)
+					{
+						float num6 = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin2 / frameRate;
+						float num7 = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd2 / frameRate;
+						bool flag21 = num6 <= this.Property.anim[this.curComboData.AnimClip.name].time && num7 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag21)
+						{
+							this.Property.weaponTrailEffectLeft2.Emit = true;
+						}
+						else
+						{
+							this.Property.weaponTrailEffectLeft2.Emit = false;
+						}
+					}
+					else
+					{
+						bool flag22 = null != this.Property.weaponTrailEffectLeft2;
+						if (flag22)
+						{
+							this.Property.weaponTrailEffectLeft2.Emit = false;
+						}
+					}
+				}
+				else
+				{
+					bool flag23 = null != this.Property.weaponTrailEffectLeft2;
+					if (flag23)
+					{
+						this.Property.weaponTrailEffectLeft2.Emit = false;
+					}
+				}
+				bool flag24 = null != this.Property.weaponTrailEffectRight2;
+				if (flag24)
+				{
+					bool flag25 = 0 < this.curComboEffectData.WeaponTrailRightFrameBegin2 || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd2;
+					if (flag25)
+					{
+						float num8 = (float)this.curComboEffectData.WeaponTrailRightFrameBegin2 / frameRate;
+						float num9 = (float)this.curComboEffectData.WeaponTrailRightFrameEnd2 / frameRate;
+						bool flag26 = num8 <= this.Property.anim[this.curComboData.AnimClip.name].time && num9 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag26)
+						{
+							this.Property.weaponTrailEffectRight2.Emit = true;
+						}
+						else
+						{
+							this.Property.weaponTrailEffectRight2.Emit = false;
+						}
+					}
+					else
+					{
+						bool flag27 = null != this.Property.weaponTrailEffectRight2;
+						if (flag27)
+						{
+							this.Property.weaponTrailEffectRight2.Emit = false;
+						}
+					}
+				}
+				else
+				{
+					bool flag28 = null != this.Property.weaponTrailEffectRight2;
+					if (flag28)
+					{
+						this.Property.weaponTrailEffectRight2.Emit = false;
+					}
+				}
+				bool flag29 = null != this.Property.weaponTrailEffectLeft3;
+				if (flag29)
+				{
+					bool flag30 = 0 < this.curComboEffectData.WeaponTrailLeftFrameBegin3 || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd3;
+					if (flag30)
+					{
+						float num10 = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin3 / frameRate;
+						float num11 = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd3 / frameRate;
+						bool flag31 = num10 <= this.Property.anim[this.curComboData.AnimClip.name].time && num11 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag31)
+						{
+							this.Property.weaponTrailEffectLeft3.Emit = true;
+						}
+						else
+						{
+							this.Property.weaponTrailEffectLeft3.Emit = false;
+						}
+					}
+					else
+					{
+						bool flag32 = null != this.Property.weaponTrailEffectLeft3;
+						if (flag32)
+						{
+							this.Property.weaponTrailEffectLeft3.Emit = false;
+						}
+					}
+				}
+				else
+				{
+					bool flag33 = null != this.Property.weaponTrailEffectLeft3;
+					if (flag33)
+					{
+						this.Property.weaponTrailEffectLeft3.Emit = false;
+					}
+				}
+				bool flag34 = null != this.Property.weaponTrailEffectRight3;
+				if (flag34)
+				{
+					bool flag35 = 0 < this.curComboEffectData.WeaponTrailRightFrameBegin3 || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd3;
+					if (flag35)
+					{
+						float num12 = (float)this.curComboEffectData.WeaponTrailRightFrameBegin3 / frameRate;
+						float num13 = (float)this.curComboEffectData.WeaponTrailRightFrameEnd3 / frameRate;
+						bool flag36 = num12 <= this.Property.anim[this.curComboData.AnimClip.name].time && num13 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag36)
+						{
+							this.Property.weaponTrailEffectRight3.Emit = true;
+						}
+						else
+						{
+							this.Property.weaponTrailEffectRight3.Emit = false;
+						}
+					}
+					else
+					{
+						bool flag37 = null != this.Property.weaponTrailEffectRight3;
+						if (flag37)
+						{
+							this.Property.weaponTrailEffectRight3.Emit = false;
+						}
+					}
+				}
+				else
+				{
+					bool flag38 = null != this.Property.weaponTrailEffectRight3;
+					if (flag38)
+					{
+						this.Property.weaponTrailEffectRight3.Emit = false;
+					}
+				}
+				bool flag39 = null != this.Property.weaponLeft;
+				if (flag39)
+				{
+					bool flag40 = 0f < this.curComboData.HitFrameLeftBegin || 0f < this.curComboData.HitFrameLeftEnd;
+					if (flag40)
+					{
+						float num14 = this.curComboData.HitFrameLeftBegin / frameRate;
+						float num15 = this.curComboData.HitFrameLeftEnd / frameRate;
+						bool flag41 = num14 <= this.Property.anim[this.curComboData.AnimClip.name].time && num15 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag41)
+						{
+							for (int i = 0; i < this.Property.colliderL.Length; i++)
+							{
+								bool enabled = false;
+								int[] hitLeftCollNumber = this.curComboData.HitLeftCollNumber;
+								foreach (int num16 in hitLeftCollNumber)
+								{
+									// Collider numbers in the data are 1-based. A value of 1
+									// enables colliderL[0], and values outside 1..Length enable
+									// nothing.
+									bool flag42 = num16 - 1 == i;
+									if (flag42)
+									{
+										enabled = true;
+										break;
+									}
+								}
+								this.Property.colliderL[i].enabled = enabled;
+							}
+							bool flag43 = this.Property.colliderAddL != null;
+							if (flag43)
+							{
+								for (int j = 0; j < this.Property.colliderAddL.Length; j++)
+								{
+									bool enabled2 = false;
+									int[] hitLeftAddCollNumber = this.curComboData.HitLeftAddCollNumber;
+									foreach (int num17 in hitLeftAddCollNumber)
+									{
+										bool flag44 = num17 - 1 == j;
+										if (flag44)
+										{
+											enabled2 = true;
+											break;
+										}
+									}
+									this.Property.colliderAddL[j].enabled = enabled2;
+								}
+							}
+						}
+						else
+						{
+							SphereCollider[] colliderL = this.Property.colliderL;
+							for (int k = 0; k < colliderL.Length; k++)
+							{
+								SphereCollider sphereCollider = colliderL[k];
+								bool flag45 = null != sphereCollider;
+								if (flag45)
+								{
+									sphereCollider.enabled = false;
+								}
+							}
+							bool flag46 = this.Property.colliderAddL != null;
+							if (flag46)
+							{
+								SphereCollider[] colliderAddL = this.Property.colliderAddL;
+								for (int l = 0; l < colliderAddL.Length; l++)
+								{
+									colliderAddL[l].enabled = false;
+								}
+							}
+						}
+					}
+					else
+					{
+						SphereCollider[] colliderL = this.Property.colliderL;
+						for (int k = 0; k < colliderL.Length; k++)
+						{
+							SphereCollider sphereCollider2 = colliderL[k];
+							bool flag47 = null != sphereCollider2;
+							if (flag47)
+							{
+								sphereCollider2.enabled = false;
+							}
+						}
+						bool flag48 = this.Property.colliderAddL != null;
+						if (flag48)
+						{
+							SphereCollider[] colliderAddL = this.Property.colliderAddL;
+							for (int l = 0; l < colliderAddL.Length; l++)
+							{
+								colliderAddL[l].enabled = false;
+							}
+						}
+					}
+				}
+				bool flag49 = null != this.Property.weaponRight;
+				if (flag49)
+				{
+					bool flag50 = 0f < this.curComboData.HitFrameRightBegin || 0f < this.curComboData.HitFrameRightEnd;
+					if (flag50)
+					{
+						float num18 = this.curComboData.HitFrameRightBegin / frameRate;
+						float num19 = this.curComboData.HitFrameRightEnd / frameRate;
+						bool flag51 = num18 <= this.Property.anim[this.curComboData.AnimClip.name].time && num19 > this.Property.anim[this.curComboData.AnimClip.name].time;
+						if (flag51)
+						{
+							for (int m = 0; m < this.Property.colliderR.Length; m++)
+							{
+								bool enabled3 = false;
+								int[] hitRightCollNumber = this.curComboData.HitRightCollNumber;
+								foreach (int num20 in hitRightCollNumber)
+								{
+									// Collider numbers are 1-based. A value of 2 enables
+									// colliderR[1], and every collider not listed is disabled.
+									bool flag52 = num20 - 1 == m;
+									if (flag52)
+									{
+										enabled3 = true;
+										break;
+									}
+								}
+								this.Property.colliderR[m].enabled = enabled3;
+							}
+							bool flag53 = this.Property.colliderAddR != null;
+							if (flag53)
+							{
+								for (int n = 0; n < this.Property.colliderAddR.Length; n++)
+								{
+									bool enabled4 = false;
+									int[] hitRightAddCollNumber = this.curComboData.HitRightAddCollNumber;
+									foreach (int num21 in hitRightAddCollNumber)
+									{
+										bool flag54 = num21 - 1 == n;
+										if (flag54)
+										{
+											enabled4 = true;
+											break;
+										}
+									}
+									this.Property.colliderAddR[n].enabled = enabled4;
+								}
+							}
+						}
+						else
+						{
+							SphereCollider[] colliderR = this.Property.colliderR;
+							for (int o = 0; o < colliderR.Length; o++)
+							{
+								SphereCollider sphereCollider3 = colliderR[o];
+								bool flag55 = null != sphereCollider3;
+								if (flag55)
+								{
+									sphereCollider3.enabled = false;
+								}
+							}
+							bool flag56 = this.Property.colliderAddR != null;
+							if (flag56)
+							{
+								SphereCollider[] colliderAddR = this.Property.colliderAddR;
+								for (int k = 0; k < colliderAddR.Length; k++)
+								{
+									colliderAddR[k].enabled = false;
+								}
+							}
+						}
+					}
+					else
+					{
+						SphereCollider[] colliderR = this.Property.colliderR;
+						for (int o = 0; o < colliderR.Length; o++)
+						{
+							SphereCollider sphereCollider4 = colliderR[o];
+							bool flag57 = null != sphereCollider4;
+							if (flag57)
+							{
+								sphereCollider4.enabled = false;
+							}
+						}
+						bool flag58 = this.Property.colliderAddR != null;
+						if (flag58)
+						{
+							SphereCollider[] colliderAddR = this.Property.colliderAddR;
+							for (int k = 0; k < colliderAddR.Length; k++)
+							{
+								colliderAddR[k].enabled = false;
+							}
+						}
+					}
+				}
+				bool flag59 = 0f < this.curComboData.HoldingStartFrame || 0f < this.curComboData.HoldingEndFrame;
+				if (flag59)
+				{
+					float num22 = this.curComboData.HoldingStartFrame / frameRate;
+					float num23 = this.curComboData.HoldingEndFrame / frameRate;
+					bool flag60 = num22 <= this.Property.anim[this.curComboData.AnimClip.name].time && num23 > this.Property.anim[this.curComboData.AnimClip.name].time;
+					if (flag60)
+					{
+						for (int p = 0; p < this.Property.colliderHolding.Length; p++)
+						{
+							bool enabled5 = false;
+							int[] holdingCollNumber = this.curComboData.HoldingCollNumber;
+							foreach (int num24 in holdingCollNumber)
+							{
+								// Holding collider numbers are 1-based like the hit colliders.
+								bool flag61 = num24 - 1 == p;
+								if (flag61)
+								{
+									enabled5 = true;
+									break;
+								}
+							}
+							this.Property.colliderHolding[p].enabled = enabled5;
+						}
+					}
+					else
+					{
+						SphereCollider[] colliderHolding = this.Property.colliderHolding;
+						for (int k = 0; k < colliderHolding.Length; k++)
+						{
+							colliderHolding[k].enabled = false;
+						}
+						// Outside the holding window, every holding collider is turned off and
+						// EnemyManager releases whatever is held.
+						EnemyManager.Instance.DetachHoldingCollider();
+					}
+				}
+				else
+				{
+					SphereCollider[] colliderHolding = this.Property.colliderHolding;
+					for (int k = 0; k < colliderHolding.Length; k++)
+					{
+						colliderHolding[k].enabled = false;
+					}
+					EnemyManager.Instance.DetachHoldingCollider();
+				}
+				bool ableMove = this.curComboData.AbleMove;
+				if (ableMove)
+				{
+					float num25 = this.curComboData.AbleMoveBeginFrame / frameRate;
+					float num26 = this.curComboData.AbleMoveEndFrame / frameRate;
+					// With AbleMove set, movement is blocked outside [AbleMoveBeginFrame,
+					// AbleMoveEndFrame) and allowed inside it.
+					bool flag62 = num25 > this.Property.anim[this.curComboData.AnimClip.name].time || num26 <= this.Property.anim[this.curComboData.AnimClip.name].time;
+					if (flag62)
+					{
+						this.Property.movement.PreventMoving = true;
+					}
+					else
+					{
+						this.Property.movement.PreventMoving = false;
+					}
+				}
+				bool ableDirection = this.curComboData.AbleDirection;
+				if (ableDirection)
+				{
+					float num27 = this.curComboData.AbleDirectionBeginFrame / frameRate;
+					float num28 = this.curComboData.AbleDirectionEndFrame / frameRate;
+					bool flag63 = num27 <= this.Property.anim[this.curComboData.AnimClip.name].time && num28 > this.Property.anim[this.curComboData.AnimClip.name].time;
+					if (flag63)
+					{
+						bool flag64 = Vector3.zero != this.Property.movement.movementDirection;
+						if (flag64)
+						{
+							this.owner.transform.forward = this.Property.movement.movementDirection.normalized;
+						}
+					}
+				}
+				float num29 = this.Property.elapsedSkillTime * this.animSpeed / 1f;
+				bool flag65 = this.bIsNextCombo;
+				if (flag65)
+				{
+					float num30 = (float)this.curComboData.SkillFrame / this.curComboData.AnimClip.frameRate;
+					// A queued next step fires once scaled time reaches SkillFrame. The flag is
+					// cleared first so it fires only once.
+					bool flag66 = num29 >= num30;
+					if (flag66)
+					{
+						this.bIsNextCombo = false;
+						this.OnActionCombo(true);
+					}
+				}
+				float length = this.curComboData.AnimClip.length;
+				// Movement is allowed MovingAllowTimeMinus frames before the clip ends. A 1.5 s
+				// clip with 9 frames at 30 fps opens at 1.2 s, but only once there is a movement
+				// direction.
+				float num31 = this.curComboData.AnimClip.length - (float)this.curComboData.MovingAllowTimeMinus / this.curComboData.AnimClip.frameRate;
+				bool flag67 = !this.Property.anim.IsPlaying(this.curComboData.AnimClip.name);
+				bool flag68 = num31 <= num29;
+				if (flag68)
+				{
+					bool flag69 = 0f < this.Property.movement.movementDirection.magnitude;
+					if (flag69)
+					{
+						this.Property.movement.PreventMoving = false;
+						this.stuckAttackAnim = true;
+						bool flag70 = null != this.Property.weaponTrailEffectLeft;
+						if (flag70)
+						{
+							this.Property.weaponTrailEffectLeft.Emit = false;
+						}
+						bool flag71 = null != this.Property.weaponTrailEffectRight;
+						if (flag71)
+						{
+							this.Property.weaponTrailEffectRight.Emit = false;
+						}
+					}
+				}
+				// The reset compares against the clip length in scaled skill time, not against the
+				// animation state. A clip that stops early still waits for this.
+				bool flag72 = length <= this.Property.elapsedSkillTime;
+				if (flag72)
+				{
+					this._ResetCombo();
+				}
+			}
+		}
+	}
+
+	public void OnActionCombo(bool _bIsNextCombo)
+	{
+		int curSkillID = this.Property.CurSkillID;
+		// While a skill is running, combo input is ignored entirely.
+		if (curSkillID != -1)
+		{
+		}
+		else
+		{
+			SkillControlData.SkillControllType skillControllType = SkillControlData.SkillControllType.ActionA;
+			SkillControlData skillControlData = null;
+			bool flag = -1 < this.Property.curComboID;
+			if (flag)
+			{
+				skillControlData = null;
+				float num = (float)this.curComboData.ComboAllowTimeMinus / this.curComboData.AnimClip.frameRate;
+				float num2 = (float)this.curComboData.ComboAllowTimePlus / this.curComboData.AnimClip.frameRate;
+				float num3 = (float)this.curComboData.SkillFrame / this.curComboData.AnimClip.frameRate;
+				float num4 = this.Property.elapsedSkillTime * this.animSpeed / 1f;
+				// Input that lands inside the ComboAllowTimeMinus..ComboAllowTimePlus window
+				// queues the next step for _UpdateCombo. Input at or past SkillFrame advances
+				// immediately. For example, at 30 fps with SkillFrame 15, the immediate advance
+				// needs 0.5 s of scaled elapsed time.
+				bool flag2 = num <= num4 && num4 <= num2;
+				if (flag2)
+				{
+					this.bIsNextCombo = true;
+				}
+				bool flag3 = num4 >= num3;
+				if (flag3)
+				{
+					this.Property.skillControlSeq.Add(skillControllType);
+					SkillControlData[] controlDatas = this.Property.skillControl.ControlDatas;
+					for (int i = 0; i < controlDatas.Length; i++)
+					{
+						SkillControlData skillControlData2 = controlDatas[i];
+						int count = this.Property.skillControlSeq.Count;
+						// A control entry matches only when its MapToControll has the same length
+						// as the input sequence and every element is equal. The first matching
+						// entry in ControlDatas wins.
+						bool flag4 = count == skillControlData2.MapToControll.Length;
+						if (flag4)
+						{
+							for (int j = 0; j < count; j++)
+							{
+								// The inner loop breaks on the first mismatching element. An entry
+								// is taken only when the last index is reached with every element
+								// equal.
+								bool flag5 = skillControlData2.MapToControll[j] == this.Property.skillControlSeq[j];
+								if (flag5)
+								{
+									bool flag6 = count - 1 == j;
+									if (flag6)
+									{
+										skillControlData = skillControlData2;
+									}
+								}
+								else
+								{
+									bool flag7 = skillControlData2.MapToControll[j] != this.Property.skillControlSeq[j];
+									if (flag7)
+									{
+										break;
+									}
+								}
+							}
+						}
+						bool flag8 = skillControlData != null;
+						if (flag8)
+						{
+							break;
+						}
+					}
+					bool flag9 = skillControlData != null;
+					if (flag9)
+					{
+						// _ResetCombo must run before curComboID is assigned, because it sets
+						// curComboID back to -1 and clears curComboData and curComboEffectData.
+						this._ResetCombo();
+						this.Property.curComboID = skillControlData.SkillInfoID;
+						this.curComboData = this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID];
+						this.curComboEffectData = this.Property.comboEffectSet.ComboEffectSetDatas[this.Property.curComboID];
+						bool flag10 = !this.owner.OnConsumeRageAmount(this.curComboData.ConsumeRage);
+						if (flag10)
+						{
+							// If the rage cost cannot be paid, the input just appended is removed
+							// so the stored sequence is as it was before this press. The combo is
+							// then reset.
+							this.Property.skillControlSeq.RemoveAt(this.Property.skillControlSeq.Count - 1);
+							this._ResetCombo();
+						}
+						else
+						{
+							bool flag11 = this.curComboData.NextSkillID != 0;
+							if (flag11)
+							{
+								this.bIsNextCombo = true;
+							}
+							bool flag12 = this.Property.anim.Play(this.curComboData.AnimClip.name);
+							this.Property.SkillStartTime = Time.time;
+							bool flag13 = null != this.curComboData.WeaponLAnimClip;
+							if (flag13)
+							{
+								this.attackAnimState = this.Property.animWeaponL[this.curComboData.WeaponLAnimClip.name];
+								this.attackAnimState.time = 0f;
+								this.attackAnimState.speed = this.animSpeed;
+								bool flag14 = this.Property.animWeaponL.Play(this.curComboData.WeaponLAnimClip.name);
+							}
+							bool flag15 = null != this.curComboData.WeaponRAnimClip;
+							if (flag15)
+							{
+								this.attackAnimState = this.Property.animWeaponR[this.curComboData.WeaponRAnimClip.name];
+								this.attackAnimState.time = 0f;
+								this.attackAnimState.speed = this.animSpeed;
+								bool flag16 = this.Property.animWeaponR.Play(this.curComboData.WeaponRAnimClip.name);
+							}
+							this.Property.movement.PreventMoving = !this.curComboData.AbleMove;
+							this.owner.rigidbody.velocity = Vector3.zero;
+							bool flag17 = Vector3.zero != this.Property.movement.movementDirection;
+							if (flag17)
+							{
+								this.owner.transform.forward = this.Property.movement.movementDirection.normalized;
+							}
+							// The closest target from EnemyManager overrides the facing taken from
+							// movementDirection. Heights are flattened so the actor only turns
+							// about Y.
+							Vector3 closedDistance = EnemyManager.Instance.GetClosedDistance(this.owner.transform.position, this.owner.transform.forward);
+							bool flag18 = Vector3.zero != closedDistance;
+							if (flag18)
+							{
+								Vector3 position = this.owner.transform.position;
+								position.y = 0f;
+								closedDistance.y = 0f;
+								this.owner.transform.forward = (closedDistance - position).normalized;
+							}
+							// The step only starts when the x or z component is positive. A pure
+							// vertical or negative step force does not start it.
+							bool flag19 = 0f < this.curComboData.StepForce.x || 0f < this.curComboData.StepForce.z;
+							if (flag19)
+							{
+								Vector3 force = Vector3.zero;
+								force += this.owner.transform.forward * this.curComboData.StepForce.z;
+								force += this.owner.transform.right * this.curComboData.StepForce.x;
+								force += this.owner.transform.up * this.curComboData.StepForce.y;
+								Coroutine coroutine = base.StartCoroutine(this.StepForce(force, this.curComboData.StepBeginFrame, this.curComboData.StepFreeFrame, this.curComboData.StepEndFrame));
+							}
+							bool flag20 = 0f < this.curComboData.FrameTimeShiftTime;
+							if (flag20)
+							{
+								this.Property.LastCharTimeScaleStartTime = Time.time;
+							}
+							else
+							{
+								this.Property.LastCharTimeScaleStartTime = 0f;
+							}
+							// A UnityEngine.Object used as a bool is false when it is null or has
+							// been destroyed.
+							bool flag21 = this.Property.weaponPropInfo;
+							if (flag21)
+							{
+								int currentWeaponPropLevel = InGameData.CurrentWeaponPropLevel;
+								bool flag22 = this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate == 0;
+								if (flag22)
+								{
+									Coroutine coroutine2 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+								}
+								else
+								{
+									bool weaponPropHit = this.curComboData.WeaponPropHit;
+									if (weaponPropHit)
+									{
+										// Random.Range with int arguments excludes the maximum, so
+										// the roll is 0..100 inclusive. A Rate of 30 succeeds on
+										// 30 of 101 values, about 29.7%. Rate 0 is handled above,
+										// and a Rate over 100 always succeeds.
+										int num5 = UnityEngine.Random.Range(0, 101);
+										bool flag23 = num5 < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate;
+										if (flag23)
+										{
+											WeaponPropEffectData wPEffectDatas = this.Property.weaponPropEffect.WPEffectDatas[currentWeaponPropLevel];
+											Coroutine coroutine3 = base.StartCoroutine(this.PlayDelayedWeaponPropEff(wPEffectDatas));
+										}
+										else
+										{
+											Coroutine coroutine4 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+										}
+									}
+									else
+									{
+										Coroutine coroutine5 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+									}
+								}
+							}
+							else
+							{
+								Coroutine coroutine6 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+							}
+						}
+					}
+					else
+					{
+						// When no control entry matches the extended sequence, the new input is
+						// dropped. The current combo keeps running unchanged.
+						this.Property.skillControlSeq.RemoveAt(this.Property.skillControlSeq.Count - 1);
+					}
+				}
+			}
+			else
+			{
+				// This is a fresh combo, so the input history restarts from this single input.
+				this.Property.skillControlSeq.Clear();
+				this.Property.skillControlSeq.Add(skillControllType);
+				skillControlData = null;
+				SkillControlData[] controlDatas = this.Property.skillControl.ControlDatas;
+				for (int i = 0; i < controlDatas.Length; i++)
+				{
+					SkillControlData skillControlData3 = controlDatas[i];
+					int count2 = this.Property.skillControlSeq.Count;
+					bool flag24 = count2 == skillControlData3.MapToControll.Length;
+					if (flag24)
+					{
+						for (int k = 0; k < count2; k++)
+						{
+							bool flag25 = skillControlData3.MapToControll[k] == this.Property.skillControlSeq[k];
+							if (flag25)
+							{
+								bool flag26 = count2 - 1 == k;
+								if (flag26)
+								{
+									skillControlData = skillControlData3;
+								}
+							}
+							else
+							{
+								bool flag27 = skillControlData3.MapToControll[k] != this.Property.skillControlSeq[k];
+								if (flag27)
+								{
+									break;
+								}
+							}
+						}
+					}
+					bool flag28 = skillControlData != null;
+					if (flag28)
+					{
+						break;
+					}
+				}
+				bool flag29 = skillControlData != null;
+				if (flag29)
+				{
+					// _ResetCombo must run before curComboID is assigned, because it sets
+					// curComboID back to -1 and clears curComboData and curComboEffectData.
+					this._ResetCombo();
+					this.Property.curComboID = skillControlData.SkillInfoID;
+					this.curComboData = this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID];
+					this.curComboEffectData = this.Property.comboEffectSet.ComboEffectSetDatas[this.Property.curComboID];
+					bool flag30 = !this.owner.OnConsumeRageAmount(this.curComboData.ConsumeRage);
+					if (flag30)
+					{
+						// If the rage cost cannot be paid, the appended input is removed and the
+						// combo is reset, so no action starts.
+						this.Property.skillControlSeq.RemoveAt(this.Property.skillControlSeq.Count - 1);
+						this._ResetCombo();
+					}
+					else
+					{
+						bool flag31 = this.curComboData.NextSkillID != 0;
+						if (flag31)
+						{
+							this.bIsNextCombo = true;
+						}
+						bool flag32 = this.Property.anim.Play(this.curComboData.AnimClip.name);
+						this.Property.SkillStartTime = Time.time;
+						bool flag33 = null != this.curComboData.WeaponLAnimClip;
+						if (flag33)
+						{
+							this.attackAnimState = this.Property.animWeaponL[this.curComboData.WeaponLAnimClip.name];
+							this.attackAnimState.time = 0f;
+							this.attackAnimState.speed = this.animSpeed;
+							bool flag34 = this.Property.animWeaponL.Play(this.curComboData.WeaponLAnimClip.name);
+						}
+						bool flag35 = null != this.curComboData.WeaponRAnimClip;
+						if (flag35)
+						{
+							this.attackAnimState = this.Property.animWeaponR[this.curComboData.WeaponRAnimClip.name];
+							this.attackAnimState.time = 0f;
+							this.attackAnimState.speed = this.animSpeed;
+							bool flag36 = this.Property.animWeaponR.Play(this.curComboData.WeaponRAnimClip.name);
+						}
+						this.Property.movement.PreventMoving = !this.curComboData.AbleMove;
+						this.owner.rigidbody.velocity = Vector3.zero;
+						bool flag37 = Vector3.zero != this.Property.movement.movementDirection;
+						if (flag37)
+						{
+							this.owner.transform.forward = this.Property.movement.movementDirection.normalized;
+						}
+						Vector3 closedDistance2 = EnemyManager.Instance.GetClosedDistance(this.owner.transform.position, this.owner.transform.forward);
+						bool flag38 = Vector3.zero != closedDistance2;
+						if (flag38)
+						{
+							Vector3 position2 = this.owner.transform.position;
+							position2.y = 0f;
+							closedDistance2.y = 0f;
+							this.owner.transform.forward = (closedDistance2 - position2).normalized;
+						}
+						bool flag39 = 0f < this.curComboData.StepForce.x || 0f < this.curComboData.StepForce.z;
+						if (flag39)
+						{
+							Vector3 force2 = Vector3.zero;
+							force2 += this.owner.transform.forward * this.curComboData.StepForce.z;
+							force2 += this.owner.transform.right * this.curComboData.StepForce.x;
+							force2 += this.owner.transform.up * this.curComboData.StepForce.y;
+							Coroutine coroutine7 = base.StartCoroutine(this.StepForce(force2, this.curComboData.StepBeginFrame, this.curComboData.StepFreeFrame, this.curComboData.StepEndFrame));
+						}
+						bool flag40 = 0f < this.curComboData.FrameTimeShiftTime;
+						if (flag40)
+						{
+							this.Property.LastCharTimeScaleStartTime = Time.time;
+						}
+						else
+						{
+							this.Property.LastCharTimeScaleStartTime = 0f;
+						}
+						// A UnityEngine.Object used as a bool is false when it is null or has been
+						// destroyed.
+						bool flag41 = this.Property.weaponPropInfo;
+						if (flag41)
+						{
+							int currentWeaponPropLevel2 = InGameData.CurrentWeaponPropLevel;
+							bool flag42 = this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel2].Rate == 0;
+							if (flag42)
+							{
+								Coroutine coroutine8 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+							}
+							else
+							{
+								bool weaponPropHit2 = this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID].WeaponPropHit;
+								if (weaponPropHit2)
+								{
+									// The roll is 0..100 inclusive. The weapon-prop effect plays
+									// when the roll is below Rate, so Rate 50 gives 50 of 101
+									// values.
+									int num6 = UnityEngine.Random.Range(0, 101);
+									bool flag43 = num6 < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel2].Rate;
+									if (flag43)
+									{
+										WeaponPropEffectData wPEffectDatas2 = this.Property.weaponPropEffect.WPEffectDatas[currentWeaponPropLevel2];
+										Coroutine coroutine9 = base.StartCoroutine(this.PlayDelayedWeaponPropEff(wPEffectDatas2));
+									}
+									else
+									{
+										Coroutine coroutine10 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+									}
+								}
+								else
+								{
+									Coroutine coroutine11 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+								}
+							}
+						}
+						else
+						{
+							Coroutine coroutine12 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+						}
+					}
+				}
+				else
+				{
+					// No entry starts with this input, so the sequence is emptied again and
+					// nothing plays.
+					this.Property.skillControlSeq.RemoveAt(this.Property.skillControlSeq.Count - 1);
+				}
+			}
+		}
+	}
+
+	private void _ResetCombo()
+	{
+		bool flag = this.curComboData != null;
+		if (flag)
+		{
+			this.Property.anim.Stop(this.curComboData.AnimClip.name);
+		}
+		this.Property.elapsedSkillTime = 0f;
+		this.Property.SkillStartTime = 0f;
+		this.Property.curComboID = -1;
+		this.curComboData = null;
+		this.curComboEffectData = null;
+		this.Property.movement.PreventMoving = false;
+		// Only the first left and right trails are switched off here. Trails 2 and 3 are left to
+		// _UpdateCombo.
+		this.stuckAttackAnim = true;
+		bool flag2 = null != this.Property.weaponTrailEffectLeft;
+		if (flag2)
+		{
+			this.Property.weaponTrailEffectLeft.Emit = false;
+		}
+		bool flag3 = null != this.Property.weaponTrailEffectRight;
+		if (flag3)
+		{
+			this.Property.weaponTrailEffectRight.Emit = false;
+		}
+	}
+
+	protected override void _CombatUpdate()
+	{
+		bool flag = this.owner == null;
+		if (!flag)
+		{
+			bool flag2 = this.Property == null;
+			if (!flag2)
+			{
+				// With neither a combo nor a skill active, holding colliders are forced off and
+				// any held object is released every frame.
+				bool flag3 = -1 >= this.Property.curComboID && -1 >= this.Property.CurSkillID;
+				if (flag3)
+				{
+					SphereCollider[] colliderHolding = this.Property.colliderHolding;
+					for (int i = 0; i < colliderHolding.Length; i++)
+					{
+						colliderHolding[i].enabled = false;
+					}
+					EnemyManager.Instance.DetachHoldingCollider();
+				}
+				else
+				{
+					// A skill updates only while no combo is active, and a combo only while no
+					// skill is active.
+					bool flag4 = this.Property.CurSkillID != -1 && this.Property.curComboID == -1;
+					if (flag4)
+					{
+						this._UpdateSkill();
+					}
+					else
+					{
+						bool flag5 = this.Property.curComboID != -1;
+						if (flag5)
+						{
+							bool flag6 = this.Property.CurSkillID == -1;
+							if (flag6)
+							{
+								this._UpdateCombo();
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public void OnCheckAttackEnemy(GameObject _go)
+	{
+		bool flag = this.state == PlayerStateFSMGeneral.FSMState.AutoMove;
+		if (flag)
+		{
+			// The target is only taken from the path objects while in AutoMove.
+			this.TargetAgent = PathObjectManager.Instance.FindGameObject(_go);
+		}
+	}
+
+	private void UpdateSkillCombo()
+	{
+		bool flag = 0 <= this.Property.curComboID || 0 <= this.Property.CurSkillID;
+		if (flag)
+		{
+			bool flag2 = null != this.TargetAgent;
+			if (flag2)
+			{
+				// During an action the actor keeps turning toward a non-player target. Player and
+				// ally-player targets are not tracked here.
+				bool flag3 = !this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) && !this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER);
+				if (flag3)
+				{
+					Vector3 normalized = (this.TargetAgent.transform.position - this.owner.transform.position).normalized;
+					normalized.y = 0f;
+					this.owner.transform.forward = normalized;
+				}
+			}
+		}
+		else
+		{
+			bool flag4 = !this.Property.movement.PreventMoving;
+			if (flag4)
+			{
+				bool flag5 = this.state != PlayerStateFSMGeneral.FSMState.AutoMove && this.state != PlayerStateFSMGeneral.FSMState.Attacking && this.state != PlayerStateFSMGeneral.FSMState.Dash && this.state != PlayerStateFSMGeneral.FSMState.AttackIdle;
+				// The stuck-attack flag that _ResetCombo sets is cleared here once movement is
+				// allowed again.
+				if (flag5 || this.stuckAttackAnim)
+				{
+					this.stuckAttackAnim = false;
+				}
+			}
+		}
+		bool keyUp = Input.GetKeyUp(KeyCode.Space);
+		// Releasing the Space key triggers action id 2 on this actor.
+		if (keyUp)
+		{
+			this.OnActionSkill(2, false);
+		}
+	}
+
+	private void UpdateGravity()
+	{
+		bool flag = this.rigidAwake;
+		if (flag)
+		{
+			// Below 0.01 and on the ground, velocity is snapped to zero. This is what allows the
+			// exact-zero check at the end of the method to put the body to sleep.
+			bool flag2 = 0.01f > this.rigidVelocity.magnitude && this.rigidYOffset == 0f;
+			if (flag2)
+			{
+				this.rigidVelocity = Vector3.zero;
+			}
+			this.rigidGravityForce.x = 0f;
+			this.rigidGravityForce.y = -2.98f;
+			this.rigidGravityForce.z = 0f;
+			// Gravity is added as force times mass and then divided by the same mass, so the mass
+			// cancels. Vertical velocity changes by -2.98 * deltaTime, which is about -0.05 per
+			// frame at 60 fps.
+			this.rigidForce += this.rigidGravityForce * this.rigidMass;
+			this.rigidVelocity += this.rigidForce / this.rigidMass * Time.deltaTime;
+			this.rigidDamping *= Mathf.Pow(this.rigidDamping, Time.deltaTime);
+			this.rigidVelocity *= this.rigidDamping;
+			float y = this.rigidVelocity.y;
+			this.rigidYOffset += this.rigidVelocity.y;
+			bool flag3 = 0f > this.rigidYOffset;
+			if (flag3)
+			{
+				this.rigidYOffset = 0f;
+				y = 0f;
+			}
+			// Only the horizontal part of the velocity moves the transform. Height is kept in
+			// rigidYOffset and clamped to zero, never applied to the position here. The velocity
+			// is used as a per-frame displacement and is not scaled by deltaTime.
+			this.rigidVelocity.y = 0f;
+			this.owner.transform.position = this.owner.transform.position + this.rigidVelocity;
+			NavMeshHit navMeshHit;
+			// If a navmesh point is found and lies above the tracked height, the height resets to
+			// ground and the vertical velocity is dropped.
+			bool flag4 = NavMesh.SamplePosition(this.owner.transform.position, out navMeshHit, 0f, -1) && navMeshHit.position.y > this.rigidYOffset;
+			if (flag4)
+			{
+				this.rigidYOffset = 0f;
+				y = 0f;
+			}
+			this.rigidVelocity.y = y;
+			this.rigidForce = Vector3.zero;
+			bool flag5 = Vector3.zero == this.rigidVelocity;
+			if (flag5)
+			{
+				this.rigidAwake = false;
+			}
+		}
+	}
+
+	private IEnumerator StepForce(Vector3 force, float beginFrame, float freeFrame, float endFrame)
+	{
+		// Frames are converted at a fixed 30 fps (0.033333335 is 1/30). For example, frame 9
+		// becomes 0.3 s whatever the clip's own frame rate is.
+		float beginSeconds = beginFrame * 0.033333335f;
+		float freeSeconds = freeFrame * 0.033333335f;
+		float endSeconds = endFrame * 0.033333335f;
+		Vector3 startDirection;
+		bool flag0 = Vector3.zero != this.owner.rigidbody.velocity;
+		if (flag0)
+		{
+			startDirection = this.owner.rigidbody.velocity.normalized;
+		}
+		else
+		{
+			startDirection = this.owner.transform.forward;
+		}
+		bool isForceStarted = false;
+		// Starting at -deltaTime means the first pass through the loop sees an elapsed time of
+		// exactly 0.
+		float elapsedTime = -Time.deltaTime;
+		Vector3 stepVector = Vector3.zero;
+		// The push vector is the current heading (a unit vector) plus the combo's step force. A
+		// zero force therefore still nudges the body along its heading.
+		stepVector.x = startDirection.x + force.x;
+		stepVector.y = startDirection.y + force.y;
+		stepVector.z = startDirection.z + force.z;
+		while (true)
+		{
+			elapsedTime += Time.deltaTime;
+			bool flag = endSeconds <= elapsedTime;
+			if (flag)
+			{
+				// Velocity is zeroed once endSeconds is reached, so the step never leaves drift
+				// behind.
+				this.owner.rigidbody.velocity = Vector3.zero;
+				break;
+			}
+			// From freeSeconds on, the reverse push is applied. If the forward push has already
+			// started it is still applied below, so the two pushes cancel. If begin is not before
+			// free, only the reverse push ever runs.
+			bool flag2 = freeSeconds <= elapsedTime;
+			if (flag2)
+			{
+				// Scaling by deltaTime / fixedDeltaTime spreads the force to match frame length. A
+				// 1/60 s frame with a 0.02 s physics step applies 0.833 of the force.
+				this.owner.rigidbody.AddForce(-stepVector * (Time.deltaTime / Time.fixedDeltaTime));
+			}
+			else
+			{
+				bool flag3 = !isForceStarted && beginSeconds <= elapsedTime;
+				if (flag3)
+				{
+					isForceStarted = true;
+				}
+			}
+			bool flag4 = isForceStarted;
+			if (flag4)
+			{
+				this.owner.rigidbody.AddForce(stepVector * (Time.deltaTime / Time.fixedDeltaTime));
+			}
+			yield return 0;
+		}
+		yield break;
+	}
+
+	private IEnumerator PlayDelayedComboEff(PlayerComboEffectSetData comboEffectSetData)
+	{
+		bool[] playedFlags = new bool[]
+		{
+			false,
+			false,
+			false,
+			false,
+			false,
+			false,
+			false,
+			false
+		};
+		float[] beginTimes = new float[]
+		{
+			comboEffectSetData.BeginFrame1 * 0.033333335f,
+			comboEffectSetData.BeginFrame2 * 0.033333335f,
+			comboEffectSetData.BeginFrame3 * 0.033333335f,
+			comboEffectSetData.BeginFrame4 * 0.033333335f,
+			comboEffectSetData.BeginFrame5 * 0.033333335f,
+			comboEffectSetData.BeginFrame6 * 0.033333335f,
+			comboEffectSetData.BeginFrame7 * 0.033333335f,
+			comboEffectSetData.BeginFrame8 * 0.033333335f
+		};
+		GameObject[] effectDefaults = new GameObject[]
+		{
+			comboEffectSetData.EffDefault1,
+			comboEffectSetData.EffDefault2,
+			comboEffectSetData.EffDefault3,
+			comboEffectSetData.EffDefault4,
+			comboEffectSetData.EffDefault5,
+			comboEffectSetData.EffDefault6,
+			comboEffectSetData.EffDefault7,
+			comboEffectSetData.EffDefault8
+		};
+		Transform[] effectTransforms = new Transform[]
+		{
+			comboEffectSetData.EffTransDefault1,
+			comboEffectSetData.EffTransDefault2,
+			comboEffectSetData.EffTransDefault3,
+			comboEffectSetData.EffTransDefault4,
+			comboEffectSetData.EffTransDefault5,
+			comboEffectSetData.EffTransDefault6,
+			comboEffectSetData.EffTransDefault7,
+			comboEffectSetData.EffTransDefault8
+		};
+		bool[] fixedPositionFlags = new bool[]
+		{
+			comboEffectSetData.FixedPosition1,
+			comboEffectSetData.FixedPosition2,
+			comboEffectSetData.FixedPosition3,
+			comboEffectSetData.FixedPosition4,
+			comboEffectSetData.FixedPosition5,
+			comboEffectSetData.FixedPosition6,
+			comboEffectSetData.FixedPosition7,
+			comboEffectSetData.FixedPosition8
+		};
+		AudioClip[][] soundClips = new AudioClip[][]
+		{
+			comboEffectSetData.SndDefault1,
+			comboEffectSetData.SndDefault2,
+			comboEffectSetData.SndDefault3,
+			comboEffectSetData.SndDefault4,
+			comboEffectSetData.SndDefault5,
+			comboEffectSetData.SndDefault6,
+			comboEffectSetData.SndDefault7,
+			comboEffectSetData.SndDefault8
+		};
+		float[][] soundVolumes = new float[][]
+		{
+			comboEffectSetData.SndDefaultVol1,
+			comboEffectSetData.SndDefaultVol2,
+			comboEffectSetData.SndDefaultVol3,
+			comboEffectSetData.SndDefaultVol4,
+			comboEffectSetData.SndDefaultVol5,
+			comboEffectSetData.SndDefaultVol6,
+			comboEffectSetData.SndDefaultVol7,
+			comboEffectSetData.SndDefaultVol8
+		};
+		bool allPlayed = true;
+		GameObject spawnedEffect = null;
+		while (true)
+		{
+			allPlayed = true;
+			for (int index = 0; index < 8; index++)
+			{
+				float elapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
+				// Each of the eight slots fires at most once, when skill time reaches its begin
+				// frame at 30 fps. A slot with no effect and no sound still counts as fired.
+				bool flag = beginTimes[index] <= elapsedTime * this.animSpeed / 1f && !playedFlags[index];
+				if (flag)
+				{
+					bool flag2 = null != effectDefaults[index];
+					if (flag2)
+					{
+						spawnedEffect = (UnityEngine.Object.Instantiate(effectDefaults[index]) as GameObject);
+						// A fixed-position effect is parented to the actor and follows it. The
+						// other kind is left unparented at its spawn point and is skipped when no
+						// transform is given.
+						bool flag3 = fixedPositionFlags[index];
+						if (flag3)
+						{
+							spawnedEffect.transform.parent = this.owner.transform;
+							spawnedEffect.transform.position = this.owner.transform.TransformPoint(effectTransforms[index].localPosition);
+							spawnedEffect.transform.rotation = this.owner.transform.rotation;
+							bool flag4 = !InGameData.bInGameEnter;
+							if (flag4)
+							{
+								// Outside the game scene (bInGameEnter false), spawned effects are
+								// shown at 0.6 scale.
+								spawnedEffect.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+							}
+							spawnedEffect.transform.Rotate(effectTransforms[index].localRotation.eulerAngles, Space.World);
+						}
+						else
+						{
+							bool flag5 = null == effectTransforms[index];
+							if (!flag5)
+							{
+								spawnedEffect.transform.parent = null;
+								spawnedEffect.transform.position = this.owner.transform.TransformPoint(effectTransforms[index].localPosition);
+								spawnedEffect.transform.rotation = this.owner.transform.rotation;
+								bool flag6 = !InGameData.bInGameEnter;
+								if (flag6)
+								{
+									spawnedEffect.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+								}
+								spawnedEffect.transform.Rotate(effectTransforms[index].localRotation.eulerAngles, Space.World);
+							}
+						}
+					}
+					bool flag7 = soundClips[index] != null && 0 < soundClips[index].Length;
+					if (flag7)
+					{
+						// The volume array is indexed with the same index as the clip array, so it
+						// must be at least as long. Sounds play only when effect sounds are
+						// enabled in options.
+						int soundIndex = EXPHelper.Probability(soundClips[index].Length);
+						bool flag8 = null != soundClips[index][soundIndex] && OptionManager.Instance._isEnabledEffect;
+						if (flag8)
+						{
+							this.Property.AudSource.PlayOneShot(soundClips[index][soundIndex], soundVolumes[index][soundIndex]);
+						}
+					}
+					playedFlags[index] = true;
+				}
+				allPlayed &= playedFlags[index];
+			}
+			// The coroutine ends only after all eight slots have fired. It reads the shared
+			// elapsedSkillTime, which _ResetCombo sets back to zero, so a slot that has not fired
+			// yet waits on the time of whatever action follows.
+			bool flag9 = allPlayed;
+			if (flag9)
+			{
+				break;
+			}
+			yield return 0;
+		}
+		yield break;
+	}
+
+	private IEnumerator PlayDelayedWeaponPropEff(WeaponPropEffectData wpEffectData)
+	{
+		bool[] playedFlags = new bool[]
+		{
+			false,
+			false,
+			false,
+			false,
+			false,
+			false,
+			false,
+			false
+		};
+		float[] beginTimes = new float[]
+		{
+			wpEffectData.BeginFrame1 * 0.033333335f,
+			wpEffectData.BeginFrame2 * 0.033333335f,
+			wpEffectData.BeginFrame3 * 0.033333335f,
+			wpEffectData.BeginFrame4 * 0.033333335f,
+			wpEffectData.BeginFrame5 * 0.033333335f,
+			wpEffectData.BeginFrame6 * 0.033333335f,
+			wpEffectData.BeginFrame7 * 0.033333335f,
+			wpEffectData.BeginFrame8 * 0.033333335f
+		};
+		GameObject[] effectDefaults = new GameObject[]
+		{
+			wpEffectData.EffDefault1,
+			wpEffectData.EffDefault2,
+			wpEffectData.EffDefault3,
+			wpEffectData.EffDefault4,
+			wpEffectData.EffDefault5,
+			wpEffectData.EffDefault6,
+			wpEffectData.EffDefault7,
+			wpEffectData.EffDefault8
+		};
+		Transform[] effectTransforms = new Transform[]
+		{
+			wpEffectData.EffTransDefault1,
+			wpEffectData.EffTransDefault2,
+			wpEffectData.EffTransDefault3,
+			wpEffectData.EffTransDefault4,
+			wpEffectData.EffTransDefault5,
+			wpEffectData.EffTransDefault6,
+			wpEffectData.EffTransDefault7,
+			wpEffectData.EffTransDefault8
+		};
+		bool[] fixedPositionFlags = new bool[]
+		{
+			wpEffectData.FixedPosition1,
+			wpEffectData.FixedPosition2,
+			wpEffectData.FixedPosition3,
+			wpEffectData.FixedPosition4,
+			wpEffectData.FixedPosition5,
+			wpEffectData.FixedPosition6,
+			wpEffectData.FixedPosition7,
+			wpEffectData.FixedPosition8
+		};
+		AudioClip[][] soundClips = new AudioClip[][]
+		{
+			wpEffectData.SndDefault1,
+			wpEffectData.SndDefault2,
+			wpEffectData.SndDefault3,
+			wpEffectData.SndDefault4,
+			wpEffectData.SndDefault5,
+			wpEffectData.SndDefault6,
+			wpEffectData.SndDefault7,
+			wpEffectData.SndDefault8
+		};
+		float[][] soundVolumes = new float[][]
+		{
+			wpEffectData.SndDefaultVol1,
+			wpEffectData.SndDefaultVol2,
+			wpEffectData.SndDefaultVol3,
+			wpEffectData.SndDefaultVol4,
+			wpEffectData.SndDefaultVol5,
+			wpEffectData.SndDefaultVol6,
+			wpEffectData.SndDefaultVol7,
+			wpEffectData.SndDefaultVol8
+		};
+		bool allPlayed = true;
+		GameObject spawnedEffect = null;
+		while (true)
+		{
+			allPlayed = true;
+			for (int index = 0; index < 8; index++)
+			{
+				float elapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
+				// Unlike the combo version, this compares the begin time against skill time scaled
+				// once by animSpeed.
+				bool flag = beginTimes[index] <= elapsedTime && !playedFlags[index];
+				if (flag)
+				{
+					bool flag2 = null != effectDefaults[index];
+					if (flag2)
+					{
+						spawnedEffect = (UnityEngine.Object.Instantiate(effectDefaults[index]) as GameObject);
+						bool flag3 = fixedPositionFlags[index];
+						if (flag3)
+						{
+							// Fixed-position effects are parented to the actor. The others spawn
+							// unparented and are skipped when no transform is given.
+							spawnedEffect.transform.parent = this.owner.transform;
+							spawnedEffect.transform.position = this.owner.transform.TransformPoint(effectTransforms[index].localPosition);
+							spawnedEffect.transform.rotation = this.owner.transform.rotation;
+							spawnedEffect.transform.Rotate(effectTransforms[index].localRotation.eulerAngles, Space.World);
+						}
+						else
+						{
+							bool flag4 = null == effectTransforms[index];
+							if (!flag4)
+							{
+								spawnedEffect.transform.parent = null;
+								spawnedEffect.transform.position = this.owner.transform.TransformPoint(effectTransforms[index].localPosition);
+								spawnedEffect.transform.rotation = this.owner.transform.rotation;
+								spawnedEffect.transform.Rotate(effectTransforms[index].localRotation.eulerAngles, Space.World);
+							}
+						}
+					}
+					bool flag5 = soundClips[index] != null && 0 < soundClips[index].Length;
+					// The volume array must be at least as long as the clip array, because both
+					// are read with the same index.
+					if (flag5)
+					{
+						int soundIndex = EXPHelper.Probability(soundClips[index].Length);
+						bool flag6 = null != soundClips[index][soundIndex] && OptionManager.Instance._isEnabledEffect;
+						if (flag6)
+						{
+							this.Property.AudSource.PlayOneShot(soundClips[index][soundIndex], soundVolumes[index][soundIndex]);
+						}
+					}
+					playedFlags[index] = true;
+				}
+				allPlayed &= playedFlags[index];
+			}
+			bool flag7 = allPlayed;
+			if (flag7)
+			{
+				break;
+			}
+			yield return 0;
+		}
+		yield break;
+	}
+
+	private void RemovePathObject(GameObject goDeleteTargetObj)
+	{
+		foreach (KeyValuePair<int, GameObject> item in this.dicPathObj)
+		{
+			bool flag = item.Value == goDeleteTargetObj;
+			if (flag)
+			{
+				// The break is required. Removing from a Dictionary while its foreach is running
+				// invalidates the enumerator, so only the first matching entry can be removed per
+				// call.
+				this.dicPathObj.Remove(item.Key);
+				break;
+			}
+		}
+	}
+
+	private GameObject FindGameObject(GameObject _go)
+	{
+		GameObject result = null;
+		foreach (KeyValuePair<int, GameObject> item in this.dicPathObj)
+		{
+			bool flag = item.Value == _go;
+			if (flag)
+			{
+				// Returns the argument itself when it is one of the stored values, otherwise null.
+				result = _go;
+				break;
+			}
+		}
+		return result;
+	}
+
+	private GameObject GetClosestWithTag(Vector3 _vPos, string _tag)
+	{
+		Dictionary<int, GameObject>.Enumerator enumerator = this.dicPathObj.GetEnumerator();
+		GameObject result = null;
+		float num = float.PositiveInfinity;
+		while (enumerator.MoveNext())
+		{
+			bool flag = enumerator.Current.Value.tag == _tag;
+			if (flag)
+			{
+				Vector3 vector = enumerator.Current.Value.transform.position - _vPos;
+				vector.y = 0f;
+				// Distances ignore height and use squared length. Ties keep the first entry found,
+				// and the result is null when no object has the tag.
+				float sqrMagnitude = vector.sqrMagnitude;
+				bool flag2 = num > sqrMagnitude;
+				if (flag2)
+				{
+					num = sqrMagnitude;
+					result = enumerator.Current.Value;
+				}
+			}
+		}
+		return result;
+	}
+
+	private GameObject GetDistance(Vector3 vPlayerPos)
+	{
+		this.goTargetObj = null;
+		float num = 0f;
+		Dictionary<int, GameObject>.Enumerator enumerator = this.dicPathObj.GetEnumerator();
+		num = float.PositiveInfinity;
+		while (enumerator.MoveNext())
+		{
+			// Inactive objects are skipped. The nearest remaining object is also stored in
+			// goTargetObj, which is null when none qualifies.
+			bool flag3 = !enumerator.Current.Value.activeInHierarchy;
+			if (!flag3)
+			{
+				Vector3 vector = enumerator.Current.Value.transform.position - vPlayerPos;
+				vector.y = 0f;
+				float sqrMagnitude = vector.sqrMagnitude;
+				bool flag4 = sqrMagnitude < num;
+				if (flag4)
+				{
+					num = sqrMagnitude;
+					this.goTargetObj = enumerator.Current.Value;
+				}
+			}
+		}
+		return this.goTargetObj;
+	}
+
+	private void ResetPathObject()
+	{
+		this.dicPathObj.Clear();
+	}
+
+	private IEnumerator FindTargetProc()
+	{
+		while (true)
+		{
+			bool flag = null != this.TargetAgent;
+			if (flag)
+			{
+				Actor targetActor = this.TargetAgent.GetComponent<Actor>();
+				bool flag2 = null != targetActor;
+				if (flag2)
+				{
+					bool isDead = targetActor.IsDead;
+					if (isDead)
+					{
+						this.TargetAgent = null;
+					}
+				}
+			}
+			// In the PVP modes the target is replaced by the closest target each period, even when
+			// the current one is still alive. Outside these modes only a dead target is cleared.
+			bool flag3 = GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly;
+			if (flag3)
+			{
+				this.TargetAgent = GameClient.Instance.pvpGameModeInfo.GetATeamClosestTarget(this.owner.transform.position);
+			}
+			// The search repeats every AIRecalcTime seconds for as long as the coroutine runs on
+			// an active object.
+			yield return new WaitForSeconds(this.AIRecalcTime);
+		}
+	}
+
+	protected override void FindTarget(bool isEnemy = false)
+	{
+		bool flag = GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly;
+		if (flag)
+		{
+			this.TargetAgent = GameClient.Instance.pvpGameModeInfo.GetATeamClosestTarget(this.owner.transform.position);
+		}
+	}
+
+	private bool IsEffectiveRange(Vector3 vPos1, Vector3 vPos2, float fEffectiveRange)
+	{
+		float num = Vector3.Distance(vPos1, vPos2);
+		// Returns true when the distance exceeds fEffectiveRange. For example, 3 units apart with
+		// a range of 2.5 gives true, and exactly 2.5 gives false.
+		return fEffectiveRange < num;
+	}
+
+	private IEnumerator AttackIdleProc()
+	{
+		while (true)
+		{
+			bool flag = !this.Property.anim.isPlaying;
+			if (flag)
+			{
+				bool flag2 = !this.Property.anim.IsPlaying(this.Property.animIdle.name);
+				if (flag2)
+				{
+					this.Property.anim.CrossFade(this.Property.animIdle.name);
+				}
+				this.Property.movement.movementDirection = Vector3.zero;
+			}
+			this.FindTarget(false);
+			bool flag3 = null == this.TargetAgent;
+			if (flag3)
+			{
+				break;
+			}
+			bool flag4 = this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) || this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER);
+			if (!flag4)
+			{
+				break;
+			}
+			Vector3 playerPosition = this.playerActor.transform.position;
+			Vector3 ownerPosition = this.owner.transform.position;
+			// IsEffectiveRange is true when the points are farther apart than the range. The loop
+			// therefore ends once the player actor is more than 2.5 units away.
+			bool flag5 = this.IsEffectiveRange(playerPosition, ownerPosition, 2.5f);
+			if (flag5)
+			{
+				break;
+			}
+			yield return 0;
+		}
+		yield break;
+	}
+
+	protected override void AttackingBegin()
+	{
+		bool flag = !this.Property.anim.IsPlaying(this.Property.animIdle.name);
+		if (flag)
+		{
+			bool flag2 = this.Property.anim.Play(this.Property.animIdle.name);
+		}
+	}
+
+	private IEnumerator AttackingProc()
+	{
+		while (true)
+		{
+			Vector3 toTargetVector = Vector3.zero;
+			bool flag = !this.Property.anim.isPlaying;
+			if (flag)
+			{
+				bool flag2 = !this.Property.anim.IsPlaying(this.Property.animIdle.name);
+				if (flag2)
+				{
+					bool flag3 = this.Property.anim.Play(this.Property.animIdle.name);
+				}
+			}
+			// A running skill ends the attack loop.
+			bool flag4 = this.Property.CurSkillID != -1;
+			if (flag4)
+			{
+				break;
+			}
+			bool flag5 = null == this.TargetAgent;
+			if (flag5)
+			{
+				// With no target, the closest target in the previous group is tried. Finding none
+				// clears the group id and ends the loop.
+				this.TargetAgent = PathObjectManager.Instance.GetClosestGroupTarget(this.owner.transform.position, this.nPreGroupID);
+				bool flag6 = null == this.TargetAgent;
+				if (flag6)
+				{
+					this.nPreGroupID = -1;
+					break;
+				}
+				this.nCurAutoComboID = 0;
+			}
+			bool flag7 = null != this.TargetAgent;
+			if (flag7)
+			{
+				bool flag8 = this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) || this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER);
+				// Targets tagged as a player or ally player get no facing or attack here. The loop
+				// keeps running for them without acting.
+				if (!flag8)
+				{
+					toTargetVector = this.TargetAgent.transform.position - this.owner.transform.position;
+					Vector3 normalizedDirection = toTargetVector.normalized;
+					normalizedDirection.y = 0f;
+					this.owner.transform.forward = normalizedDirection;
+					float targetDistance = toTargetVector.magnitude;
+					// Leaving autoTargetRange ends this attack loop.
+					bool flag9 = targetDistance > this.owner.autoTargetRange;
+					if (flag9)
+					{
+						break;
+					}
+					bool skillTriggered = false;
+					bool flag11 = this.Property.CurSkillID == -1;
+					if (flag11)
+					{
+						bool flag12 = null != this.Property.skill1Info && !skillTriggered;
+						if (flag12)
+						{
+							// Skill slots are tried in order 1 to 4, which map to action ids 2 to
+							// 5. At most one fires per pass. The cooldown is set before the action
+							// starts, so a refused action still spends it.
+							float skill1Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill1Info.SkillInfoData[0].SkillCooltime);
+							int skill1Id = this.Property.skill1Info.SkillInfoData[0].ID;
+							bool flag13 = this.actorCoolTimes.GetLeftTime(skill1Id) <= 0f;
+							if (flag13)
+							{
+								this.actorCoolTimes.SetTime(skill1Cooldown, skill1Id);
+								this.OnActionSkill(2, false);
+								skillTriggered = true;
+							}
+						}
+						bool flag14 = null != this.Property.skill2Info && !skillTriggered;
+						if (flag14)
+						{
+							float skill2Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill2Info.SkillInfoData[0].SkillCooltime);
+							int skill2Id = this.Property.skill2Info.SkillInfoData[0].ID;
+							bool flag15 = this.actorCoolTimes.GetLeftTime(skill2Id) <= 0f;
+							if (flag15)
+							{
+								this.actorCoolTimes.SetTime(skill2Cooldown, skill2Id);
+								this.OnActionSkill(3, false);
+								skillTriggered = true;
+							}
+						}
+						bool flag16 = null != this.Property.skill3Info && !skillTriggered;
+						if (flag16)
+						{
+							float skill3Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill3Info.SkillInfoData[0].SkillCooltime);
+							int skill3Id = this.Property.skill3Info.SkillInfoData[0].ID;
+							bool flag17 = this.actorCoolTimes.GetLeftTime(skill3Id) <= 0f;
+							if (flag17)
+							{
+								this.actorCoolTimes.SetTime(skill3Cooldown, skill3Id);
+								this.OnActionSkill(4, false);
+								skillTriggered = true;
+							}
+						}
+						bool flag18 = null != this.Property.skill4Info && !skillTriggered;
+						if (flag18)
+						{
+							float skill4Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill4Info.SkillInfoData[0].SkillCooltime);
+							int skill4Id = this.Property.skill4Info.SkillInfoData[0].ID;
+							bool flag19 = this.actorCoolTimes.GetLeftTime(skill4Id) <= 0f;
+							if (flag19)
+							{
+								this.actorCoolTimes.SetTime(skill4Cooldown, skill4Id);
+								this.OnActionSkill(5, false);
+								skillTriggered = true;
+							}
+						}
+					}
+					// A basic combo is used only when no skill was ready. The first pass after a
+					// new target starts a fresh sequence and later passes continue it.
+					bool flag20 = !skillTriggered;
+					if (flag20)
+					{
+						bool flag21 = this.nCurAutoComboID != 0;
+						if (flag21)
+						{
+							this.OnActionCombo(true);
+						}
+						else
+						{
+							this.OnActionCombo(false);
+						}
+						this.nCurAutoComboID++;
+					}
+				}
+			}
+			yield return 0;
+		}
+		yield break;
+	}
+}

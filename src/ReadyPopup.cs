@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Has no members; adds no behaviour to its object.
+/// </summary>
+public class ReadyPopup : MonoBehaviour
+{
+
+
+
+}

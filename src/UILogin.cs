@@ -1,0 +1,17 @@
+using UnityEngine;
+using LitJson;
+
+public class UILogin : MonoBehaviour {
+	GameObject Btn;
+	void Start (){
+		InitUI();
+	}
+	
+	void InitUI()
+	{
+	}
+
+	void UpdateUI()
+	{
+	}
+}

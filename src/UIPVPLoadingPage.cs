@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using Util;
+using Define;
+
+/// <summary>
+/// Start calls an empty Init; the page adds no behaviour.
+/// </summary>
+public class UIPVPLoadingPage : MonoBehaviour
+{
+	void Start()
+	{
+		Init();
+	}
+
+	void Init()
+	{
+	}
+}
