@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using GameData;
-using ProtocolProcess_IngameGame;
 
 public partial class GameClient : MonoBehaviour {
 

@@ -5,17 +5,12 @@ using System.Runtime.InteropServices;
 
 using UnityEngine;
 
-using EventBus;
-using UIExtension;
 
 using ICSharpCode.SharpZipLib.GZip;
 using System.Xml;
 using System.Xml.XPath;
 using System.Security.Cryptography;
 
-using DraveLioS.Communication;
-using DraveLioS.Communication.DataModel;
-using BY.GameServer;
 using DraveLio.IAP;
 using DraveLio;
 

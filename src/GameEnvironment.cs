@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using GameData;
-using CollectionExtension;
 
 public class GameEnvironment : MonoBehaviour {
     public static GameEnvironment Instance;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HttpGameServer;
+using static HttpGameServer;
 using StaticHolders;
 /// <summary>
 /// Last-season guild ranking. It works like GuildRankListData but reads LastSeasonGuildList and

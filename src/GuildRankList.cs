@@ -1,5 +1,5 @@
 using Util;
-using GameClient;
+using static GameClient;
 using GameObjects;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HttpGameServer;
+using static HttpGameServer;
 using StaticHolders;
 /// <summary>
 /// Current guild ranking. Rows follow the order of GuildList exactly, because nothing is sorted

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using Util;
-using GameClient;
+using static GameClient;
 using GameObjects;
 
 

@@ -1,6 +1,3 @@
-using LsData;
-using LsGui;
-using LsUtil;
 using System.Collections;
 using UnityEngine;
 

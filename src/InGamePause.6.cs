@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using PgTaskManager;
-using PgTaskManager.TaskAction;
 using JsonFx.Json;
 using Util;
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
-using HttpGameServer;
-using GameClient;
+using static HttpGameServer;
+using static GameClient;
 using GameObjects;
 using Util;
 using UnityEngine;

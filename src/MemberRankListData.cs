@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HttpGameServer;
+using static HttpGameServer;
 using StaticHolders;
 /// <summary>
 /// Guild member ranking by guildWarPoint. Each row's rank comes from its position after ListSort,

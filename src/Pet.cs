@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using HttpGameServer;
+using static HttpGameServer;
 using System;
 
 public class Pet : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using GameDataEnum;
 using StaticHolders;
 using UnityEngine;
 

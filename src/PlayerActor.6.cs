@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GameDB;
 using GameTable;
-using GameClient;
+using static GameClient;
 
 //캐릭터 객체의 컨트롤과 관리를 하는 스크립트로 입력을 받으면 각종 컴포넌트들에 전달하고 적당한 처리를 해준다.
 //입력을 이용해서 움직임 또는 기타 명령들의 처리를 하고 추가 컨트롤과 행동을 만든다.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HttpGameServer;
+using static HttpGameServer;
 using StaticHolders;
 /// <summary>
 /// Feeds the recommended-guild scroll panel from GameClient.MyGuildManager.RecommendGuildList. Each

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HttpGameServer;
+using static HttpGameServer;
 using StaticHolders;
 /// <summary>
 /// Holds the player's pending join requests for the request panel. The data comes from SetList and

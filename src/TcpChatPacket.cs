@@ -1,7 +1,6 @@
 using UnityEngine;
 using Nettention.Proud;
 using Raven.Net;
-using SAC;
 
 public class TcpChatPacket {
 

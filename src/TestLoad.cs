@@ -1,5 +1,4 @@
 using UnityEngine;
-using WellFired;
 
 public class TestLoad : MonoBehaviour {
 

@@ -5,8 +5,6 @@ using System.Text;
 using System;
 using LitJson;
 
-using MageVerification;
-using WelveVel;
 
 using StoreType = ProtocolTypes.m_eStoreType;
 

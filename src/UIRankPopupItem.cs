@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using TrustPortal;
-using MsgPack;
 using Util;
 
 public class UIRankPopupItem : MonoBehaviour {

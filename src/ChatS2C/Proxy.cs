@@ -1,6 +1,6 @@
 using Nettention.Proud;
 using Raven.Net;
-using TcpChatPacket;
+using static TcpChatPacket;
 namespace ChatS2C
 {
 	/// <summary>

@@ -2,7 +2,6 @@ using Nettention.Proud;
 using UnityEngine;
 using CTC;
 using Raven.Net;
-using SAC;
 
 namespace STSC2S
 {

@@ -1,0 +1,9 @@
+/// <summary>
+/// Slots of an enemy's basic animation sets.
+/// </summary>
+public enum AnimSetting
+{
+	ATTACKIDLE = 1,
+	ATTACKING = 1,
+	CHASING = 3,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Character classes of the cinematic owner.
+/// </summary>
+public enum ClassType
+{
+	eJust = 0,
+	eSword,
+}

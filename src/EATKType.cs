@@ -1,0 +1,7 @@
+/// <summary>
+/// Enemy attack kinds.
+/// </summary>
+public enum EATKType
+{
+	Normal = 0,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Boss attack kinds.
+/// </summary>
+public enum EAttack
+{
+	SKILL = 0,
+}

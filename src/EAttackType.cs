@@ -1,0 +1,8 @@
+/// <summary>
+/// Attack reach.
+/// </summary>
+public enum EAttackType
+{
+	Melee = 0,
+	Range,
+}

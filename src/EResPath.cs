@@ -1,0 +1,7 @@
+/// <summary>
+/// Resource folders.
+/// </summary>
+public enum EResPath
+{
+	Prefab_Shop = 0,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Skill depth.
+/// </summary>
+public enum ESkillDepth
+{
+	Normal = 0,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Skill kinds.
+/// </summary>
+public enum ESkillType
+{
+	Normal = 0,
+}

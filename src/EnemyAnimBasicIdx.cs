@@ -1,0 +1,7 @@
+/// <summary>
+/// Slots of an enemy's basic animation sets.
+/// </summary>
+public enum EnemyAnimBasicIdx
+{
+	Chase = 3,
+}

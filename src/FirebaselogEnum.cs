@@ -1,0 +1,7 @@
+/// <summary>
+/// Analytics log kinds.
+/// </summary>
+public enum FirebaselogEnum
+{
+	UPDATE = 0,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The mission list a mission belongs to.
+/// </summary>
+public enum MissionType
+{
+	eDailyMission = 0,
+	eWeeklyMission,
+	eRepeatMission,
+}

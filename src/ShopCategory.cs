@@ -1,0 +1,7 @@
+/// <summary>
+/// Shop tabs.
+/// </summary>
+public enum ShopCategory
+{
+	cat_Gold = 0,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Enemy skill slots.
+/// </summary>
+public enum SkillType
+{
+	MAX_ = 8,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Animation set states.
+/// </summary>
+public enum eActionType
+{
+	Die = 0,
+}

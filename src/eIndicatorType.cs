@@ -1,0 +1,9 @@
+/// <summary>
+/// Indicator kinds.
+/// </summary>
+public enum eIndicatorType
+{
+	General = 0,
+	LifeTime,
+	SpecifyName,
+}

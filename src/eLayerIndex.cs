@@ -1,0 +1,7 @@
+/// <summary>
+/// Layer numbers; PVP enemies go on 11.
+/// </summary>
+public enum eLayerIndex
+{
+	RemotePlayer = 11,
+}

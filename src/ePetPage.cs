@@ -1,0 +1,9 @@
+/// <summary>
+/// Pet screen tabs.
+/// </summary>
+public enum ePetPage
+{
+	eManagement = 0,
+	eBuy,
+	eMix,
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The currency a thing is sold for.
+/// </summary>
+public enum eSaleType
+{
+	None = 0,
+	Gold,
+	Crystal,
+	FriendShip,
+	HeavenStone,
+	Portal,
+}

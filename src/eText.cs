@@ -1,0 +1,11 @@
+/// <summary>
+/// Keys of single texts.
+/// </summary>
+public enum eText
+{
+	itemCodeError = 0,
+	InsufficientItem,
+	NotEnoughBossAmmo,
+	NotEnoughGamer,
+	NotEquipWeapon,
+}
