@@ -7,7 +7,7 @@ using HutongGames.PlayMaker.Actions;
 /// Base fighter. HP, death flag, ranges, combo count and shield value sit in SecureValues wrappers
 /// behind properties. The Basic_ stats are virtual defaults for subclasses.
 /// </summary>
-public class Actor : MonoBehaviour
+public partial class Actor : MonoBehaviour
 {
 	public	HutongGames.PlayMaker.FsmStateAction	HPCheckTriggerFsm;
 

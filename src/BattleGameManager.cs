@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataRowClient.ClientProtocol;
 using System.Text;
 
 public enum eBattleGameTarget

@@ -13,7 +13,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 	/// </summary>
 	/// <param name="skillSetInfoData">Skill set info data.</param>
 	/// <returns>The eff sync anim.</returns>
-	public override IEnumerator FireEffSyncAnim(EnemySkillEffectData skillSetInfoData)
+	public IEnumerator FireEffSyncAnim(EnemySkillEffectData skillSetInfoData)
 	{
 		bool[] _oneShot = new bool[8];
 		bool _bShot = true;
@@ -236,7 +236,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 	/// 플레이어추적
 	/// </summary>
 	/// <returns>The player.</returns>
-	public override IEnumerator ChasePlayer()
+	public IEnumerator ChasePlayer()
 	{
 		EnemyBasicAnimationSetData boss = enemyActor.MineProperty.AnimSet.AnimSetData[(int)eAnimationType.E_RUN];
 		// Run-effect timings are converted from frames to seconds once, before the loop.
@@ -429,7 +429,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 	/// 보스몬스터 출현.
 	/// </summary>
 	/// <returns>The enemy.</returns>
-	public override IEnumerator BornEnemy(float beginFrame, float frame)
+	public IEnumerator BornEnemy(float beginFrame, float frame)
 	{
 		string _fromShaderName = "mat1/Game/Character/mon_super_chr_fresnelrim";
 		string _toShaderName = null;
@@ -517,7 +517,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 	/// 아이템 드랍.
 	/// </summary>
 	/// <returns>The drop item.</returns>
-	public override IEnumerator DropGoods(Transform _tr)
+	public IEnumerator DropGoods(Transform _tr)
 	{
 		// 생성 및 드랍
 		enemyActor.MineProperty.DropItem = Instantiate(Resources.Load(dropItemName)) as GameObject;
@@ -578,7 +578,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 	/// 사망후 보스 퇴장.
 	/// </summary>
 	/// <returns>The after dead.</returns>
-	public override IEnumerator AfterDead()
+	public IEnumerator AfterDead()
 	{
 		// This never ends by itself. The lift is per frame, so its speed follows frame rate: for
 		// example, 0.01 at 30 fps is 0.3 units per second.
@@ -595,7 +595,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 	/// 보스 날리기.
 	/// </summary>
 	/// <returns>The ragdoll removing.</returns>
-	public override IEnumerator RagdollRemoving(float beginFrame, float freeFrame, float endFrame, Vector3 force)
+	public IEnumerator RagdollRemoving(float beginFrame, float freeFrame, float endFrame, Vector3 force)
 	{
 		// Timeline: push from begin, reversed push from free, force cleared at end.
 		float _beginSec = beginFrame * BossFrameToSec;

@@ -26,11 +26,6 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 		}
 	}
 
-	IEnumerator IdleRoutine()
-	{
-		yield break;
-	}
-
 	IEnumerator SkillAttackRoutine()
 	{
 		// Without valid data for the current skill ID the routine ends before any state is

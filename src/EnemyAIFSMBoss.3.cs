@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Enemy;
 
 [RequireComponent(typeof(NavMeshAgent))]
 [Serializable]

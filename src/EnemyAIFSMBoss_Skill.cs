@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Enemy;
 
 #region ActorSkill
 public partial class EnemyAIFSMBoss : EnemyAIFSM

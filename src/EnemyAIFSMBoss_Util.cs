@@ -1,5 +1,4 @@
 using UnityEngine;
-using Enemy;
 
 public partial class EnemyAIFSMBoss : EnemyAIFSM
 {

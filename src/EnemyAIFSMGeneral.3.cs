@@ -246,7 +246,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
     private IEnumerator ConditionProc()
     {
-        yield return null;
+        return ProcessCondition();
     }
 
     /// <summary>
@@ -1251,10 +1251,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
     /// </summary>
     private IEnumerator IdleProc()
     {
-        while (true)
-        {
-            yield return null;
-        }
+        return Idle();
     }
 
     /// <summary>
@@ -1309,7 +1306,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
     /// </summary>
     private IEnumerator MoveTriggerProc()
     {
-        yield return null;
+        return MoveTrigger();
     }
 
     /// <summary>

@@ -217,7 +217,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
 
                         // Hit Collider Setting.
-                        if (EATKType.Normal == sidata.ATKType)
+                        if ((EAttackType)EATKType.Normal == sidata.ATKType)
                         {
                             if (0 < sidata.HitFrameLeftBegin || 0 < sidata.HitFrameLeftEnd)
                             {
@@ -614,7 +614,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         }
     }
 
-    private IEnumerator Wandering()
+    private IEnumerator FearWandering()
     {
         EnemyBasicAnimationSetData animSetData = enemyActor.MineProperty.AnimSet.AnimSetData[2];
 

@@ -103,13 +103,13 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	private IEnumerator ShowOverlimitUseEffect()
 	{
 		ShowCancelEffect();
-		StartCoroutine( ShowAfterImage() );
-		StartCoroutine( ShowSlowMotion() );
+		StartCoroutine( ShowAfterImageClone() );
+		StartCoroutine( ShowSlowMotionTimeScale() );
 		StopCoroutine( PlayDelayedSkillEff( enemyActor.MineProperty.SkillEffectSet.SkillEffectDatas[enemyActor.MineProperty.CurSkillID] ) );
 		yield return 0;
 	}
 	
-	private IEnumerator ShowAfterImage()
+	private IEnumerator ShowAfterImageClone()
 	{
 		Actor m_Actor = this.gameObject.GetComponent< Actor >();
 		if( m_Actor != null )
@@ -182,7 +182,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 		}
 	}
 	
-	private IEnumerator ShowSlowMotion()
+	private IEnumerator ShowSlowMotionTimeScale()
 	{
 		// 시간 느리게 하기.
 		Time.timeScale = EnemyManager.Instance.slowMotionScale;

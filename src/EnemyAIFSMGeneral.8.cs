@@ -10,7 +10,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	/// <summary>
 	/// Spawn 상태를 진행하는 함수.
 	/// </summary>
-	protected override System.Collections.IEnumerator Spawn()
+	protected System.Collections.IEnumerator Spawn()
 	{
 		// 스폰 애니메이션이 끝날 때까지 대기
 		while(anim.IsPlaying(EnemySpawnPoints.SpawnAnimation.name))
@@ -33,7 +33,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	/// <summary>
 	/// Idle 상태를 진행하는 함수.
 	/// </summary>
-	protected override System.Collections.IEnumerator Idle()
+	protected System.Collections.IEnumerator Idle()
 	{
 		EnemyBasicAnimationSetData animSetData = enemyActor.MineProperty.AnimSet.AnimSetData[(int)AnimSetData.ADT_idle];
 
@@ -125,7 +125,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	/// <summary>
 	/// MoveTrigger 상태를 진행하는 함수.
 	/// </summary>
-	protected override System.Collections.IEnumerator MoveTrigger()
+	protected System.Collections.IEnumerator MoveTrigger()
 	{
 		EnemyBasicAnimationSetData animSet = enemyActor.MineProperty.AnimSet.AnimSetData[(int)AnimSetData.ADT_chase];
 		float[] clipBeginAndEndTime = new float[2]
@@ -198,7 +198,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	/// <summary>
 	/// Chasing 상태를 진행하는 함수.
 	/// </summary>
-	protected override System.Collections.IEnumerator Chasing()
+	protected System.Collections.IEnumerator Chasing()
 	{
 		EnemyBasicAnimationSetData animSet = enemyActor.MineProperty.AnimSet.AnimSetData[(int)AnimSetData.ADT_chase];
 		float[] clipBeginAndEndTime = new float[2]
@@ -354,7 +354,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	/// <summary>
 	/// Wandering 상태를 진행하는 함수.
 	/// </summary>
-	protected override System.Collections.IEnumerator Wandering()
+	protected System.Collections.IEnumerator Wandering()
 	{
 		EnemyBasicAnimationSetData animSetData = enemyActor.MineProperty.AnimSet.AnimSetData[(int)AnimSetData.ADT_wander];
 		float[] clipBeginAndEndTime = new float[2]
@@ -450,7 +450,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	/// <summary>
 	/// Attacking 상태를 진행하는 함수.
 	/// </summary>
-	protected override System.Collections.IEnumerator Attacking()
+	protected System.Collections.IEnumerator CoStepBackForce()
 	{
 		EnemyBasicAnimationSetData animSetData = enemyActor.MineProperty.AnimSet.AnimSetData[(int)AnimSetData.ADT_chase];
 		float[] clipBeginAndEndTime = new float[2]
@@ -582,7 +582,8 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 		WaitPrevAnim,
 		WaitAnim,
 		PlayStunAnim,
-		StunIdle
+		StunIdle,
+		Beginning
 	}
 
 	struct EventMoveGameObjectInfo

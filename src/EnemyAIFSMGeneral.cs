@@ -613,7 +613,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             effPlay.SetLayerKind(IFUtil.GetLayerStrByLayerNum(enemyActor.ActorLayerKind));
         }
 
-        EnemySkillInfoSData skillInfoSet = enemyActor.MineProperty.SkillInfoSet;
+        EnemySkillInfo skillInfoSet = enemyActor.MineProperty.SkillInfoSet;
 
         effPlay.ActivatorEffectTransform = enemyActor.transform;
         effPlay.EffectPlayTime = skillInfoSet.SkillInfoData[skillDecisionIdx].ExplosionDelayTime;
@@ -959,13 +959,16 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
     private IEnumerator CoDropItem(float _fTime, Transform _tr)
     {
-        yield return null;
+        if (0.0f < _fTime)
+            yield return new WaitForSeconds(_fTime);
+
+        if (false == string.IsNullOrEmpty(dropItemName))
+            yield return StartCoroutine(DropItemTime(_tr));
     }
 
     private IEnumerator CoFindDropItem()
     {
-        yield return null;
-
+        return CoSetDefaultED();
     }
 
     public override void Action_NoDamageCounterAttack()

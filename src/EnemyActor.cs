@@ -11,7 +11,7 @@ using System.Linq;
 /// combos and dashes and from other monsters, and each path ends in the same sequence: HUD, gauges,
 /// then death or reactions.
 /// </summary>
-public class EnemyActor : Actor
+public partial class EnemyActor : Actor
 {
 	public static EnemyActor Instance;
 

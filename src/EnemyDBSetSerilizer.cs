@@ -64,7 +64,7 @@ public class EnemyDBSetSerilizer
 		csAISet.CallEnemyDamageCount = md.Call_Enemy_Damage_Count;
 		csAISet.EnemyCountMin = md.Enemy_Count_Min;
 		csAISet.EnemyCountMax = md.Enemy_Count_Max;
-		csAISet.CallEnemyDamageHpPercent = md.Call_Enemy_Damage_Hp_Percent;
+		csAISet.CallEnemyDamageHpPercent = (int)md.Call_Enemy_Damage_Hp_Percent;
 		csAISet.EnemyHpPercentMin = md.Enemy_Hp_Percent_Min;
 		csAISet.EnemyHpPercentMax = md.Enemy_Hp_Percent_Max;
         if (md.Ignore_Call_Enemy > 0)

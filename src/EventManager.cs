@@ -258,7 +258,7 @@ public class EventManager
 				// is offered instead.
 				if (this.buyEventPrefsData.groupValue == 0)
 				{
-					bool flag = GameClient.Instance.CurrentStage == STAGE.STAGE_MAIN;
+					bool flag = GameClient.Instance.CurrentStage == UIStats.e_MAIN;
 					if (flag)
 					{
 						bool flag2 = 0 < DummyDataManager.Instance.GameUser.m_iFirstLogin && DummyDataManager.Instance.GameUser.m_bAttendanceFirstShow;

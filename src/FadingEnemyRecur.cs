@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Fades skinned meshes by writing alpha into the vertex colours of per-renderer mesh copies.
 /// </summary>
-public class FadingEnemyRecur : MonoBehaviour
+public partial class FadingEnemyRecur : MonoBehaviour
 {
 	List<SkinnedMeshRenderer> rendererList = null;
 	float alpha;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class FriendAIFSMGeneral : PlayerStateFSMGeneral {
+public partial class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 	PlayerActor playerActor = null;
 	FriendActor friendActor = null;
 	
@@ -2131,7 +2131,7 @@ public class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 		float[] runFrames = null;
 		AnimationState runAnimState = null;
 		
-		GetAnimSetData(PlayerBasicAnimationSetData.Type.Run, Property.animRun.name, ref runAnimSet, ref runFrames, ref runAnimState);
+		GetAnimSetData(PlayerBasicAnimationSetData.Type.Run, Property.animRun.name, out runAnimSet, out runFrames, out runAnimState);
 		Vector3 vMoveDir = Vector3.zero;
 		
 		while (true)

@@ -852,7 +852,7 @@ public class FriendActor : PlayerActor
 			
 			if( 0 >= skillData.SkillDamage )
 			{
-				if( eConditionType.None != skillData.Conditions )
+				if( ECondition.NoCondition != skillData.Conditions )
 				{
 					playerFSM.OnCondition( skillData, enemyActor.transform.position );
 				}
@@ -927,7 +927,7 @@ public class FriendActor : PlayerActor
 			{
 				Coroutine crt = StartCoroutine( CrtHitShading( fPlayerShaderDurationFrame, 0) );
 			
-				if( skillData.Conditions != eConditionType.None  )
+				if( skillData.Conditions != ECondition.NoCondition  )
 				{
 					// Conditions from a surviving hit are applied only in boss raid mode.
 					if( GlobalVar.GameMode == EGameMode.E_GM_BOSSRAID )

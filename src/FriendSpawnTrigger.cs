@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetworkBase.ProudNet;
 
 /// <summary>
 /// Places friends' characters at FriendZonePoints when PreLoad is called. The trigger callbacks do

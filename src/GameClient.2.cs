@@ -120,6 +120,9 @@ public partial class GameClient : MonoBehaviour
         yield return null;
     }
 
+#if UNBUILT_COPY
+    // A second copy of LoadServerDownSettingFile/CheckServerDown (the /Config format). The copy in
+    // GameClient.cs is the one built: it reads server_down_set_info.txt, which the boot ships.
     IEnumerator LoadServerDownSettingFile()
     {
         string serverDownSetting = Application.dataPath + "/Raw/" + configInfo + "." + DateTime.UtcNow.Ticks;
@@ -195,6 +198,8 @@ public partial class GameClient : MonoBehaviour
             yield return new WaitForSeconds (.5f);
         }
     }
+
+#endif
 
     public IEnumerator GotoPlatformUnSupportScene()
     {

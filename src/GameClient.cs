@@ -422,7 +422,7 @@ public partial class GameClient : MonoBehaviour
         {
 
             string content = StringTable.Get(StringData.STR_MESSAGE_CONFIG_DOWNLOAD_FAIL_RETRY_MSG) + "\n" + "format error";
-            MessageBox.Show(null, content, true, (()=> { DraveLio.IxvaVelDraveLioHandler.Instance.Restart_App(); }) , MessageBox.PopupDepth.RefPrefab);
+            MessageBox.Show(null, content, true, (()=> { IxvaVelDraveLioHandler.Instance.Restart_App(); }) , MessageBox.PopupDepth.RefPrefab);
             return false;
         }
 

@@ -1,6 +1,5 @@
 using Util;
 using static GameClient;
-using GameObjects;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Util;
 using static GameClient;
-using GameObjects;
 
 
 /// <summary>

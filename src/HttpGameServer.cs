@@ -511,25 +511,129 @@ public partial class HttpGameServer : MonoBehaviour, IPostable
         // 대기 큐에 넣어줌
     }
 
+    /// <summary>
+    /// Watches the request being sent: past TimeoutSec seconds without an answer, or with the
+    /// network gone, the request is dropped and the timeout popup offers to send it again.
+    /// </summary>
     IEnumerator CheckNetwork()
     {
-        yield return null;
+        elasped = 0f;
+        while (sendingPacket)
+        {
+            elasped += Time.unscaledDeltaTime;
+            if (elasped >= TimeoutSec || !NativeUtils.internetConnected)
+            {
+                sendingPacket = false;
+                StopCoroutine(requestBase);
+                yield return StartCoroutine(ShowTimeoutPopup());
+                yield break;
+            }
+            yield return null;
+        }
     }
 
+    /// <summary>
+    /// OK sends the request again; Cancel gives it up and the caller gets null.
+    /// </summary>
     IEnumerator ShowTimeoutPopup()
     {
-        yield return null;
+        ErrorCount++;
+        string error = (www != null && www.isDone && !string.IsNullOrEmpty(www.error)) ? www.error : "timeout";
+        Debug.Log("[HttpGameServer] " + url + " failed (" + ErrorCount + ") : " + error);
+
+        bool answered = false;
+        ConnetFailMsgBox = MessageBox.Show(string.Empty, error, false, () => { isRetry = true; answered = true; }, () => { isRetry = false; answered = true; });
+        while (!answered)
+        {
+            yield return null;
+        }
+        ConnetFailMsgBox = null;
+
+        if (isRetry)
+        {
+            Process();
+        }
+        else
+        {
+            Complete(null);
+        }
     }
 
+    /// <summary>
+    /// Posts the JSON body (with the session ID header once a session is open), waits for the
+    /// answer and hands it on: a network error to the timeout popup, a result code to
+    /// ProcessSuccess or to the error handlers.
+    /// </summary>
     IEnumerator RequestBaseProc()
     {
-        yield return null;
+        Dictionary<string, string> headers = new Dictionary<string, string>();
+        headers["Content-Type"] = "application/json";
+        if (session && DummyDataManager.Instance != null && !string.IsNullOrEmpty(SessionID))
+            headers["SessionID"] = SessionID;
+
+        requestCompleted = false;
+        sendingPacket = true;
+        www = new WWW(url, System.Text.Encoding.UTF8.GetBytes(req), headers);
+        StartCoroutine(checkNetwork);
+
+        while (!www.isDone)
+        {
+            yield return null;
+        }
+        sendingPacket = false;
+
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield return StartCoroutine(ShowTimeoutPopup());
+            yield break;
+        }
+
+        PacketResult result = JsonParse.Deserialize<PacketResult>(www.text);
+        GameServerErrorCode code = (result == null) ? GameServerErrorCode.CLIENT_RE_REQUEST : (GameServerErrorCode)result.resultCode;
+        if ((GameServerErrorCode.OK <= code && code <= GameServerErrorCode.OK_WEEK_REWARD_BREAK_TIME) || code == GameServerErrorCode.GUILD_ADD_MEMBER_AUTO_SUCCESS)
+        {
+            yield return StartCoroutine(ProcessSuccess());
+            yield break;
+        }
+
+        Debug.Log("[HttpGameServer] " + url + " error : " + code);
+        Release();
+        ProcessErrorMessageHandler(url, code);
+        ProcessError(url, code, res);
     }
 
     IEnumerator ProcessSuccess()
     {
-
+        Complete(www.text);
         yield return null;
+    }
+
+    /// <summary>
+    /// The request is over: the dispatcher may send the next one and this component goes at the
+    /// end of the frame.
+    /// </summary>
+    void Release()
+    {
+        requestCompleted = true;
+        processing = false;
+        Destroy(this);
+    }
+
+    void Complete(string text)
+    {
+        Release();
+        if (res != null)
+            res(text);
+    }
+
+    const float TimeoutSec = 15f;
+
+    /// <summary>
+    /// The result code every answer carries.
+    /// </summary>
+    class PacketResult
+    {
+        public int resultCode;
     }
 
 }

@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
-using ItemInfo;
-using AsData;
+using static ItemInfo;
 using UnityEngine;
 using Nettention.Proud;
 

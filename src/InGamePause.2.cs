@@ -460,7 +460,7 @@ public partial class InGamePause : MonoBehaviour
         {
             if( actionTargetFSM.Owner.characterType == ClassType.eJust )
             {
-                ResourceLoadController.Instance.SetCinematicRequest( (int)cinematicType, actionTargetFSM );
+                StartCinematicAction( cinematicType, actionTargetFSM );
             }
         }
         else

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 
 using Util;
-using PlayerInputData;
 
 public partial class InGamePause : MonoBehaviour 
 {        

@@ -2,11 +2,9 @@ using UnityEngine;
 using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using ClientCommon;
 using JsonFx.Json;
 using Util;
 using Nettention.Proud;
-using CGameServerLib2;
 using LitJson;
 
 public partial class InGamePause : MonoBehaviour
@@ -73,7 +71,7 @@ public partial class InGamePause : MonoBehaviour
     [HideInInspector] public GameObject objRewardItem;
     [HideInInspector] public GameObject objRewardItemStat;
     [HideInInspector] public GameObject objGuildnfo;
-    [HideInInspector] public ClientCommon.CRewardInfo rewardInfo;
+    [HideInInspector] public CRewardInfo rewardInfo;
 
     private int rewardGuildExp = 0;
     private int rewardGuildPoint = 0;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Routes InputSensor touches to InputListener components on the UI layer, plus the global drag and
 /// pinch listener.
 /// </summary>
-public class InputDispatcher : MonoBehaviour {
+public partial class InputDispatcher : MonoBehaviour {
 
 	public static int InvalidUIID = 0;
 	public static int EnableDirectionUIID;

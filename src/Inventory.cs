@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using ProtocolClass;
 
 public partial class Inventory : MonoBehaviour
 {
@@ -806,7 +805,7 @@ public partial class Inventory : MonoBehaviour
             if (null == item)
                 continue;
 
-            if (eItemLock.None != item.Regist)
+            if (RegistType.eNone != item.Regist)
             {
                 inList.Remove(inList[i]);
             }

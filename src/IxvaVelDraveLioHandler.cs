@@ -644,7 +644,7 @@ public class IxvaVelDraveLioHandler : MonoBehaviour
 					}
 					NMChannelConnectOption findOption = FindNMChannelOption(channelType, NMChannelConnectOptionType.LoadChannelConnection, channelConnectOptionList);
 						
-					MessageBox mb = MessageBox.Show(string.Empty, LoginStringTable.Get(LoginStringTable.IDTable.CHARACTER_HERE) + MessageHelperStringTableBattle.Get(1903)
+					MessageBox mb = MessageBox.Show(string.Empty, LoginStringTable.Get(LoginStringTable.IDTable.CHARACTER_HERE) + StringTable.Get(1903)
 						+ LoginStringTable.Get(LoginStringTable.IDTable.GAME_LOGIN_AGAIN)
 					, true, LoginStringTable.Get(1802), LoginStringTable.Get(9)
 					, () => {

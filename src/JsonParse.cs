@@ -29,4 +29,23 @@ public static class JsonParse
 
         return deserialized;
     }
+
+    /// <summary>
+    /// Same as Deserialize&lt;T&gt; for a type known only at run time.
+    /// </summary>
+    public static object Deserialize(string str, Type type) {
+        if(str == null || str == string.Empty)
+            return null;
+
+        object deserialized;
+
+        try {
+            deserialized = JsonReader.Deserialize(str, type);
+        }
+        catch(Exception) {
+            deserialized = null;
+        }
+
+        return deserialized;
+    }
 }

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 using static HttpGameServer;
 using static GameClient;
-using GameObjects;
 using Util;
 using UnityEngine;
 
@@ -99,7 +98,7 @@ public class MemberListData
             //길마면 부길마의 버튼을 활성화 시켜줌( 길원인 경우 꺼져있음 )
             if (prefabData.gameObject.name == "Guild_Member_Info_View(Clone)")
             {
-                if (MyGuildManager.MyMemberGrade == EGuildMemberClass.CHAIRMAN)
+                if (MyGuildManager.MyMemberGrade == Guild.GuildMemberClass.CHAIRMAN)
                 {
                     prefabData.Profile_Second.GetComponent<BoxCollider>().enabled = true;
                     prefabData.Profile_Member.GetComponent<BoxCollider>().enabled = true;
@@ -112,7 +111,7 @@ public class MemberListData
         if (prefabData.gameObject.transform.FindChild("Enter_Btn") != null)
         {
             // Hidden when the viewer is a MEMBER or the row is grade 1 or 2.
-            if (MyGuildManager.MyMemberGrade == EGuildMemberClass.MEMBER ||
+            if (MyGuildManager.MyMemberGrade == Guild.GuildMemberClass.MEMBER ||
                 memberInfo.guildMemberGrade == 2 ||
                 memberInfo.guildMemberGrade == 1)
             {

@@ -140,7 +140,7 @@ public class Mission : MonoBehaviour {
 					else
 					{
 						//업적 완료
-						achievelist.check = (int)eProceedState.Receipt;					
+						achievelist.check = (int)AchievementEnums.eProceedState.Receipt;					
 					}
 					RefreshAchievement(missionData.Type);
 					//보상

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 
-public class MovementFree : MovementBase
+public partial class MovementFree : MovementBase
 {
 	[HideInInspector]
 	public bool PreventMoving = false;

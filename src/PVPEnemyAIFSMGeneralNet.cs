@@ -8,7 +8,7 @@ using UnityEngine;
 /// through input-sequence matching, fires cooldown-gated skills, and times trails, hit colliders,
 /// effects and sounds from the current clip.
 /// </summary>
-public class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
+public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 {
 	private PlayerActor playerActor;
 
@@ -38,16 +38,15 @@ public class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	public override void StartAI()
 	{
-		bool flag = PlayerStateFSMGeneralNet.constDictConditionPriority == null;
-		// The priority table is static and shared, so it is filled only by the first instance to
-		// start.
+		bool flag = this.constDictConditionPriority == null;
+		// The priority table (the base's) is filled only on the first start.
 		if (flag)
 		{
-			PlayerStateFSMGeneralNet.constDictConditionPriority = new Dictionary<PlayerStateFSMGeneral.ECondition, PlayerStateFSMGeneral.ConditionPriority>();
-			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.BlowUp, PlayerStateFSMGeneral.ConditionPriority.BlowUp);
-			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.KnockDown, PlayerStateFSMGeneral.ConditionPriority.KnockDown);
-			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.KnockBack, PlayerStateFSMGeneral.ConditionPriority.KnockBack);
-			PlayerStateFSMGeneralNet.constDictConditionPriority.Add(PlayerStateFSMGeneral.ECondition.Stiff, PlayerStateFSMGeneral.ConditionPriority.Stiff);
+			this.constDictConditionPriority = new Dictionary<ECondition, PlayerStateFSMGeneral.ConditionPriority>();
+			this.constDictConditionPriority.Add(ECondition.BlowUp, PlayerStateFSMGeneral.ConditionPriority.BlowUp);
+			this.constDictConditionPriority.Add(ECondition.KnockDown, PlayerStateFSMGeneral.ConditionPriority.KnockDown);
+			this.constDictConditionPriority.Add(ECondition.KnockBack, PlayerStateFSMGeneral.ConditionPriority.KnockBack);
+			this.constDictConditionPriority.Add(ECondition.Stiff, PlayerStateFSMGeneral.ConditionPriority.Stiff);
 		}
 		this.owner = base.GetComponent<PVPEnemyActor>();
 		this.Property = this.owner.MineProperty;

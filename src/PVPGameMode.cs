@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataRowClient.ClientProtocol;
 
 /// <summary>
 /// Shared state for a PVP match. The virtual members here only set flags or return defaults.

@@ -442,7 +442,7 @@ public partial class PlayerActor : Actor
 		this.nComboCount++;
 		if (this.bComboCountPassive)
 		{
-			base.PassiveInvokeComboCount();
+			this.PassiveInvokeComboCount();
 		}
 		if (!this.goCombo.activeSelf)
 		{
@@ -595,7 +595,7 @@ public partial class PlayerActor : Actor
 		this.HpSlider.fillAmount = (float)this.HP / (float)this.OriginHP;
 		if (this.bLowerHpPassive)
 		{
-			base.PassiveInvokeLowerHP();
+			this.PassiveInvokeLowerHP();
 		}
 		if (null != this.HPCheckTriggerFsm)
 		{

@@ -611,8 +611,8 @@ public partial class PlayerActor : Actor
 
 		_goPassive.PushEffectToPool();
 
-		MineProperty.PassiveInfo = string.Empty;
-		MineProperty.PassiveEffectInfo = string.Empty;
+		MineProperty.PassiveInfo = null;
+		MineProperty.PassiveEffectInfo = null;
 
 		// When the passive ends, Angelo goes to Passive_End and every other character goes to
 		// Idle.
@@ -1084,6 +1084,8 @@ public partial class PlayerActor : Actor
 		ActiveUIPool.Instance.PushActiveUI(actorctorProperty.healingTextRef);
 	}
 
+#if UNBUILT_COPY
+	// A second copy of WaitForFail: the one built is in PlayerActor.6.cs (the fail flow).
 	// 죽은 캐릭터의 체크
 	public IEnumerator WaitForFail()
 	{
@@ -1107,6 +1109,7 @@ public partial class PlayerActor : Actor
 			yield return new WaitForEndOfFrame();
 		}
 	}
+#endif
 
 	//Revive시간만큼 기다린 후  revive 실행
 	public IEnumerator WaitForRevive()
@@ -1133,6 +1136,8 @@ public partial class PlayerActor : Actor
 		}
 	}
 
+#if UNBUILT_COPY
+	// A second copy of DeathingProc: the one built is in PlayerActor.6.cs.
 	IEnumerator DeathingProc()
 	{
 		yield return new WaitForEndOfFrame();
@@ -1164,6 +1169,7 @@ public partial class PlayerActor : Actor
 			yield return new WaitForEndOfFrame();
 		}
 	}
+#endif
 
 	// 타격받은 쉐이더
 	protected IEnumerator CrtHitShading(float _duration, float _beginframe = 0f)

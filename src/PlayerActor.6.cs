@@ -3,8 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameDB;
-using GameTable;
 using static GameClient;
 
 //캐릭터 객체의 컨트롤과 관리를 하는 스크립트로 입력을 받으면 각종 컴포넌트들에 전달하고 적당한 처리를 해준다.
@@ -136,7 +134,7 @@ public partial class PlayerActor : Actor
 
                 // Only Confirm revives and only Cancel runs the death flow; any other result
                 // leaves the player dead with nothing further started.
-                if (InGamePause.Instance.revivabilityPopup.result == RevivabilityPopup.Result.Confirm)
+                if (InGamePause.Instance.revivabilityPopup.result == RevivabilityPopup.Result.OK)
                 {
                     // 부활 성공
                     // 돈으로 확인 눌렀을때

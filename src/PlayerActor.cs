@@ -395,7 +395,7 @@ public partial class PlayerActor : Actor
 
 
         float finalDamage = 0;
-        if(GlobalVar.GameMode == NS_GlobalVars.EGameMode.E_GM_DAILY_ADVENTURE)
+        if(GlobalVar.GameMode == EGameMode.E_GM_DAILY_ADVENTURE)
         {
         		// In these modes a skill with no positive damage does nothing at all, and the
         		// value comes from the enemy's skill damage.

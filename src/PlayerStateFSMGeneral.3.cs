@@ -1,4 +1,3 @@
-using NetData;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,17 +21,17 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
                 SetCloudControl(2, fDuration);
         }
 
-        // The stun or fear roll above still runs while in the Condition state. Only the stored hit
+        // The stun or fear roll above still runs while in the PvCondition state. Only the stored hit
         // data and the state change are skipped.
-        if (state == FSMState.Condition)
+        if (state == FSMState.PvCondition)
         return;
 
         // These are set before ChangeState so they are already in place when the state change
-        // runs.
+        // runs. A player's skill runs the PvCondition state, which reads playerskillInfo.
         condEnemyPosition = playerPos;
         playerskillInfo = skillData;
         m_bIsEnemySkill = false;
-        ChangeState(FSMState.Condition);    
+        ChangeState(FSMState.PvCondition);    
     }
     void IndicateCoverPosition(Transform _tran)
     {
@@ -202,7 +201,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
         }
         else if (GlobalVar.GameMode == EGameMode.E_GM_GUILD_WAR)
         {
-            TargetAgent = GuildWarInfo.Instance.GetBTeamClosestTarget(owner.transform.position);
+            TargetAgent = GuildWar.GuildWarInfo_InGame.Instance.GetBTeamClosestTarget(owner.transform.position);
         }
         else if (GlobalVar.GameMode == EGameMode.E_GM_BOSSRAID)
         {
@@ -408,8 +407,9 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
             owner.rigidbody.angularDrag = 100.0f;
         }
     }
-    protected void GetAnimSetData( PlayerBasicAnimationSetData.Type animType, string animName, ref PlayerBasicAnimationSetData animSetData, ref float[] effBeginTime, ref AnimationState animState )
+    protected void GetAnimSetData( PlayerBasicAnimationSetData.Type animType, string animName, out PlayerBasicAnimationSetData animSetData, out float[] effBeginTime, out AnimationState animState )
     {
+        animSetData = null; effBeginTime = null; animState = null;
         PlayerBasicAnimationSet curAnimSet = owner.GetCurBasicAnimSet();
         if( null == curAnimSet)
         {
@@ -418,7 +418,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
         if (null == curAnimSet.AnimSetData)
             return;
 
-        // animType is used as an index, and out of range leaves every ref unchanged. beginFrame
+        // animType is used as an index, and out of range leaves every out null. beginFrame
         // needs two entries. Frame 15 becomes 0.5 seconds.
         if (curAnimSet.AnimSetData.Length <= (int)animType)
         {
@@ -433,7 +433,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
         };
         
         // animSetData and effBeginTime are already written when no clip of this name exists. Only
-        // animState is left unchanged.
+        // animState is left null.
         if( null == Property.anim[animName] )
         {
             return;

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using Util.EnumSupportedType;
 using Util.TypeOperation;
-using Util.CheckCondition;
 using NS_PlayerActor;
 
 public partial class PlayerStateFSMGeneral : PlayerStateFSM
@@ -167,8 +165,8 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 		{
 			// Rotation runs only while a side-run animation plays and ends as soon as neither is
 			// current.
-			if (!Util.IsSameCurrentAnim(Property.anim, Property.animRunLeft.name)
-				&& !Util.IsSameCurrentAnim(Property.anim, Property.animRunRight.name))
+			if (!Util.UtilAnim.IsSameCurrentAnim(Property.anim, Property.animRunLeft.name)
+				&& !Util.UtilAnim.IsSameCurrentAnim(Property.anim, Property.animRunRight.name))
 				yield break;
 			
 			Vector3 direction = new Vector3(Property.movement.movementDirection.x, 0.0f, Property.movement.movementDirection.z).normalized;

@@ -230,11 +230,11 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 					{
 						switch (owner.WeaponAbilityProperty)
 						{
-							case WeaponChest.ITEM_PROPERTY.FIRE:
+							case WEAPON_ABILTY.FIRE:
 								return SkillEffectData.EffectType.Fire;
-							case WeaponChest.ITEM_PROPERTY.ICE:
+							case WEAPON_ABILTY.ICE:
 								return SkillEffectData.EffectType.Ice;
-							case WeaponChest.ITEM_PROPERTY.LIGHTNING:
+							case WEAPON_ABILTY.THUNDER:
 								return SkillEffectData.EffectType.Lightning;
 							default:
 								break;

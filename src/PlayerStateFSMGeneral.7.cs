@@ -32,7 +32,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
             PlayerBasicAnimationSetData run = null;
             AnimationState animStateRun = null;
             float[] runSpeed = null;
-            GetAnimSetData(PlayerBasicAnimationSetData.Type.Run, Property.animRun.name, ref run, ref runSpeed, ref animStateRun);
+            GetAnimSetData(PlayerBasicAnimationSetData.Type.Run, Property.animRun.name, out run, out runSpeed, out animStateRun);
 
             float checkTargetTime = 0.0f;
             float checkTargetInterval = 0.5f;
@@ -245,7 +245,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
             yield break;
         }
 
-        GetAnimSetData(PlayerBasicAnimationSetData.Type.Run, Property.animRun.name, ref run, ref runSpeed, ref animStateRun);
+        GetAnimSetData(PlayerBasicAnimationSetData.Type.Run, Property.animRun.name, out run, out runSpeed, out animStateRun);
 
         // A comeback point takes priority over the target. The player turns to match the point's
         // facing, flattened to the horizontal plane.

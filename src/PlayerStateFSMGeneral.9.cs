@@ -75,6 +75,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 		MoveTo,
 		MoveRelay,
 		StartMotion,
+		Passive_End,	// 패시브 종료
 		
 		MAX_,
 	}	

@@ -1,6 +1,5 @@
 using static GameClient;
 using Util;
-using GameObjects;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GameDB;
 
 
 public struct StatInfo

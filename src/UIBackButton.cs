@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using ProtocolClass;
 
 /// <summary>
 /// Closes the current screen or popup on a back press and restores the previous one from

@@ -240,7 +240,7 @@ public class UIGuildManagement : MonoBehaviour
 	{
 		// Only a vice chairman loses the handover, disband and auto-accept buttons. Every other
 		// grade keeps them as laid out.
-		if(GameClient.MyGuildManager.MyMemberGrade == EGuildMemberClass.VICE_CHAIRMAN)
+		if(GameClient.MyGuildManager.MyMemberGrade == Guild.GuildMemberClass.VICE_CHAIRMAN)
 		{
 			//부마스터 버튼 비활성화
 			delegateBtn.SetActive(false);
@@ -814,15 +814,15 @@ public class UIGuildManagement : MonoBehaviour
 
     private void ChangeMemberGrade_To_ViceChairman(MessageArg _arg)
     {
-        ChangeMemberGrade(_arg, EGuildMemberClass.VICE_CHAIRMAN, "Menu2");
+        ChangeMemberGrade(_arg, Guild.GuildMemberClass.VICE_CHAIRMAN, "Menu2");
     }
 
     private void ChangeMemberGrade_To_Member(MessageArg _arg)
     {
-        ChangeMemberGrade(_arg, EGuildMemberClass.MEMBER, "Menu3");
+        ChangeMemberGrade(_arg, Guild.GuildMemberClass.MEMBER, "Menu3");
     }
 
-    private void ChangeMemberGrade(MessageArg _arg, EGuildMemberClass inMemberGrade, string inChildName)
+    private void ChangeMemberGrade(MessageArg _arg, Guild.GuildMemberClass inMemberGrade, string inChildName)
     {
         // The member code label sits three parents above the clicked menu item.
         long SelectMemberCode = long.Parse(_arg.gameObject.transform.parent.transform.parent.transform.parent.FindChild("GuildTrusteeMemberCode").GetComponent<UILabel>().text);

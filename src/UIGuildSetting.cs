@@ -112,15 +112,15 @@ public class UIGuildSetting : MonoBehaviour {
 			// Any grade not listed leaves the shop and management tabs as they were.
 			switch(GameClient.MyGuildManager.MyMemberGrade)
 			{
-			case EGuildMemberClass.CHAIRMAN:
+			case Guild.GuildMemberClass.CHAIRMAN:
 				shopTab.SetActive(true);
 				managementTab.SetActive(true);
 				break;
-			case EGuildMemberClass.VICE_CHAIRMAN:
+			case Guild.GuildMemberClass.VICE_CHAIRMAN:
 				shopTab.SetActive(false);
 				managementTab.SetActive(true);
 				break;
-			case EGuildMemberClass.MEMBER:
+			case Guild.GuildMemberClass.MEMBER:
 				shopTab.SetActive(false);
 				managementTab.SetActive(false);
 				break;

@@ -6,7 +6,6 @@ using System;
 using LitJson;
 
 
-using StoreType = ProtocolTypes.m_eStoreType;
 
 
 public partial class UIMain : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Util;
-using Define;
 
 /// <summary>
 /// Start calls an empty Init; the page adds no behaviour.

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-using GameDB;
 using Util;
-using Define;
 
 public class UIPVPReadyPopup : MonoBehaviour
 {

@@ -3,6 +3,7 @@ using Raven.Net;
 using static TcpChatPacket;
 namespace ChatS2C
 {
+	using ErrorCode = Raven.Net.ErrorCode;
 	/// <summary>
 	/// Server-to-client chat replies and notices. Every call has a one-host and a many-host
 	/// overload that build the same message, and only the recipient list differs.

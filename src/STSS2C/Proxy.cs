@@ -2,6 +2,7 @@ using Nettention.Proud;
 using Raven.Net;
 namespace STSS2C
 {
+	using ErrorCode = Raven.Net.ErrorCode;
 	/// <summary>
 	/// Replies to Logon. LogonSuccess carries no payload, and LogonFailed carries one reason value.
 	/// </summary>

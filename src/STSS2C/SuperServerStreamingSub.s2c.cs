@@ -5,6 +5,7 @@ using Raven.Net;
 
 namespace STSS2C
 {
+	using ErrorCode = Raven.Net.ErrorCode;
 	/// <summary>
 	/// Handles the server's logon result. ID 3101 is success with no payload, and 3102 is failure
 	/// carrying a RalranorLogonResult reason.

@@ -325,7 +325,7 @@ namespace StaticHolders
     }
     sealed class ResultListSlot
     {
-        internal static System.Collections.Generic.List<Result> Value;
+        internal static System.Collections.Generic.List<RevivabilityPopup.Result> Value;
     }
     sealed class ObjectSlot
     {
@@ -334,6 +334,7 @@ namespace StaticHolders
         /// through the slot, and reading it back needs a cast to the exact boxed type.
         /// </summary>
         internal static object Value;
+        internal static readonly object NullObject = null;
     }
     sealed class IndicatorSlot
     {
@@ -354,6 +355,7 @@ namespace StaticHolders
     sealed class AnimationClipArraySlot
     {
         internal static UnityEngine.AnimationClip[] Value;
+        internal static readonly UnityEngine.AnimationClip[] EmptyAnimationClips = new UnityEngine.AnimationClip[0];
     }
     sealed class CinematicTriggerSlot
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Util
 {
-		public static class ObjectFunc
+		public static partial class ObjectFunc
 		{
 				public static T GetComponentInGameObject<T>( string path ) where T : Component
 				{

@@ -550,6 +550,18 @@ namespace Raven.Net
 		}
 		#endregion
 
+		internal static void Write(Message __msg, ChatLogonFailedReason type)
+		{
+			uint val = (uint) type;
+			__msg.Write(val);
+		}
+
+		internal static void Write(Message __msg, ChatMoveChannelResult type)
+		{
+			uint val = (uint) type;
+			__msg.Write(val);
+		}
+
 		internal static void Write(Message __msg, ChatMoveChannelResult_Login type)
 		{
 			uint val = (uint) type;
@@ -575,9 +587,9 @@ namespace ChatC2S
 	// C2S의 RMI ID들.
 	internal sealed class Common
 	{
-		public static Nettention.Proud.RmiID RequestChatLogon;
-		public static Nettention.Proud.RmiID RequestMoveChannel;
-		public static Nettention.Proud.RmiID RequestMoveChannel_Login;
+		public static Nettention.Proud.RmiID RequestChatLogon = (Nettention.Proud.RmiID)2001;
+		public static Nettention.Proud.RmiID RequestMoveChannel = (Nettention.Proud.RmiID)2002;
+		public static Nettention.Proud.RmiID RequestMoveChannel_Login = (Nettention.Proud.RmiID)2003;
 		/// <summary>
 		/// Client and server must agree on these IDs. The proxy methods below hard-code 2001 and
 		/// 2002 themselves, so changing an entry here alone breaks that pairing.
@@ -595,15 +607,15 @@ namespace ChatS2C
 	// S2C의 RMI ID들.
 	internal sealed class Common
 	{
-		public static Nettention.Proud.RmiID ResponseChatLogonSuccess;
-		public static Nettention.Proud.RmiID ResponseChatLogonFailed;
-		public static Nettention.Proud.RmiID ResponseMoveChannelsSuccess;
-		public static Nettention.Proud.RmiID ResponseMoveChannelFailed;
-		public static Nettention.Proud.RmiID ResponseMoveChannelsSuccess_Login;
-		public static Nettention.Proud.RmiID ResponseMoveChannelFailed_Login;
-		public static Nettention.Proud.RmiID NotifyBroadcastNoticeMessage;
-		public static Nettention.Proud.RmiID NotifyChatBlockState;
-		public static Nettention.Proud.RmiID NotifyOverlapLogon;
+		public static Nettention.Proud.RmiID ResponseChatLogonSuccess = (Nettention.Proud.RmiID)2101;
+		public static Nettention.Proud.RmiID ResponseChatLogonFailed = (Nettention.Proud.RmiID)2102;
+		public static Nettention.Proud.RmiID ResponseMoveChannelsSuccess = (Nettention.Proud.RmiID)2103;
+		public static Nettention.Proud.RmiID ResponseMoveChannelFailed = (Nettention.Proud.RmiID)2104;
+		public static Nettention.Proud.RmiID ResponseMoveChannelsSuccess_Login = (Nettention.Proud.RmiID)2105;
+		public static Nettention.Proud.RmiID ResponseMoveChannelFailed_Login = (Nettention.Proud.RmiID)2106;
+		public static Nettention.Proud.RmiID NotifyBroadcastNoticeMessage = (Nettention.Proud.RmiID)2107;
+		public static Nettention.Proud.RmiID NotifyChatBlockState = (Nettention.Proud.RmiID)2108;
+		public static Nettention.Proud.RmiID NotifyOverlapLogon = (Nettention.Proud.RmiID)2109;
 		/// <summary>
 		/// These server-to-client IDs, 2101 to 2109, must match the ones the server sends.
 		/// </summary>
@@ -625,7 +637,7 @@ namespace STSC2S
 	// C2S의 RMI ID들.
 	internal sealed class Common
 	{
-		public static Nettention.Proud.RmiID Logon;
+		public static Nettention.Proud.RmiID Logon = (Nettention.Proud.RmiID)3001;
 		public static Nettention.Proud.RmiID[] RmiIDList = new Nettention.Proud.RmiID[] { 
 			(Nettention.Proud.RmiID)3001,
 		};
@@ -637,8 +649,8 @@ namespace STSS2C
 	// S2C의 RMI ID들.
 	internal sealed class Common
 	{
-		public static Nettention.Proud.RmiID LogonSuccess;
-		public static Nettention.Proud.RmiID LogonFailed;
+		public static Nettention.Proud.RmiID LogonSuccess = (Nettention.Proud.RmiID)3101;
+		public static Nettention.Proud.RmiID LogonFailed = (Nettention.Proud.RmiID)3102;
 		public static Nettention.Proud.RmiID[] RmiIDList = new Nettention.Proud.RmiID[] { 
 			(Nettention.Proud.RmiID)3101,
 			(Nettention.Proud.RmiID)3102,
@@ -650,9 +662,9 @@ namespace CTC
 	// Client to Client의 RMI ID들.
 	internal sealed class Common
 	{
-		public static Nettention.Proud.RmiID CtoC_BroadcastChannelChatMessage;
-		public static Nettention.Proud.RmiID CtoC_BroadcastItemAcquireMessage;
-		public static Nettention.Proud.RmiID CtoC_BroadcastGuildChatMessage;
+		public static Nettention.Proud.RmiID CtoC_BroadcastChannelChatMessage = (Nettention.Proud.RmiID)4001;
+		public static Nettention.Proud.RmiID CtoC_BroadcastItemAcquireMessage = (Nettention.Proud.RmiID)4002;
+		public static Nettention.Proud.RmiID CtoC_BroadcastGuildChatMessage = (Nettention.Proud.RmiID)4003;
 		/// <summary>
 		/// Both peers must agree on the client-to-client IDs 4001 to 4003.
 		/// </summary>

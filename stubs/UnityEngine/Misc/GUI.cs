@@ -24,7 +24,10 @@ namespace UnityEngine
 	// Immediate-mode GUI that draws nothing: nothing is ever clicked; a text area answers its text.
 	public static class GUI
 	{
+		public static Color color { get; set; } = Color.white;
+
 		public static bool Button(Rect position, string text) { return false; }
+		public static void DrawTexture(Rect position, Texture image) { }
 	}
 
 	public static class GUILayout

@@ -23,10 +23,17 @@ namespace UnityEngine
 		public static float GetAxis(string axisName) { return 0f; }
 	}
 
-	// A fixed 1280x720 landscape window.
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	// A fixed 1280x720 landscape window; the sleep timeout is kept.
 	public static class Screen
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 }

@@ -1,0 +1,153 @@
+// The start: a console program doing the engine's part of the game's first scene. It sets the
+// data paths and level names, starts the game server stand-in in-process (or uses one already
+// running), creates the objects the login scene holds that the boot reads (the UI root with
+// UIManager and IndicatorManager, AssetBundleManager, NetConnect, the title image and GameClient),
+// then runs frames until Application.Quit or the frame limit. The engine stand-in's Debug prints
+// what the game logs.
+//
+//   dotnet run --project host -- [--data <folder>] [--frames <n>] [--dt <seconds>]
+//                                [--port <n>] [--player <file>] [--no-server] [--server-only]
+//
+//   --data         persistent data folder (PlayerPrefs, saved settings); default: a new temp folder
+//   --frames       frame limit (default 3000); --dt frame time in seconds (default 1/30)
+//   --port         the game server's port on 127.0.0.1 (default 18080, the port the shipped settings
+//                  name; 0 picks a free one and the settings are rewritten to it)
+//   --player       the stand-in's seed of a new player (default: its player.json)
+//   --no-server    don't start the stand-in: one runs already on --port
+//   --server-only  run only the game server stand-in until Enter (or until killed)
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using GameServerStandIn;
+
+public static class Program
+{
+	public const int ShippedPort = 18080;
+
+	public static int Main(string[] args)
+	{
+		string persistent = null;
+		int frames = 3000;
+		float dt = 1f / 30f;
+		int port = ShippedPort;
+		bool startServer = true;
+		bool serverOnly = false;
+		string playerFile = null;
+
+		for (int i = 0; i < args.Length; i++)
+		{
+			switch (args[i])
+			{
+				case "--data": persistent = args[++i]; break;
+				case "--frames": frames = int.Parse(args[++i]); break;
+				case "--dt": dt = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
+				case "--port": port = int.Parse(args[++i]); break;
+				case "--player": playerFile = args[++i]; break;
+				case "--no-server": startServer = false; break;
+				case "--server-only": serverOnly = true; break;
+				default:
+					Console.Error.WriteLine("unknown option " + args[i]);
+					return 2;
+			}
+		}
+
+		GameServer server = startServer ? GameServer.Start(port, playerFile) : null;
+		if (server != null)
+		{
+			port = server.Port;
+			Console.WriteLine("[host] game server stand-in on " + server.URLBase);
+		}
+		if (serverOnly)
+		{
+			Console.WriteLine("[host] press Enter to stop");
+			if (Console.ReadLine() == null)
+				System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+			server.Dispose();
+			return 0;
+		}
+
+		try
+		{
+			if (persistent == null)
+				persistent = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(persistent);
+
+			Boot(persistent, PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), port, persistent));
+			int run = Engine.Run(frames, dt);
+
+			Console.WriteLine("[host] " + run + " frames, level " + Application.loadedLevel + " (" + Application.loadedLevelName + ")" + (Engine.QuitRequested ? ", quit" : ""));
+		}
+		finally
+		{
+			if (server != null)
+				server.Dispose();
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// The engine's part of the first scene, up to the frames: paths, levels, the device's saved
+	/// guest, and the scene's objects. Tests call it too.
+	/// </summary>
+	public static GameClient Boot(string persistentDataPath, string dataPath)
+	{
+		Engine.SetDataPaths(persistentDataPath, dataPath);
+		Engine.SetLevelNames("00_LoginScene", "01_VideoLogo", "02_PlatFormUnSupport");
+		Engine.SetLoadedLevel((int)SCENE.Login, "00_LoginScene");
+
+		SeedReturningGuest();
+
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIManager>();
+		uiRoot.AddComponent<IndicatorManager>();
+
+		new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
+		new GameObject("NetConnect").AddComponent<ServerConnetCheck>();
+
+		GameObject title = new GameObject("TitleImage");
+
+		// Like a scene load: the inspector fields are set before Awake runs.
+		GameObject client = new GameObject("GameClient");
+		client.SetActive(false);
+		GameClient gameClient = client.AddComponent<GameClient>();
+		gameClient.titleIamge = title;
+		client.SetActive(true);
+		return gameClient;
+	}
+
+	/// <summary>
+	/// The game has no guest login screen: the device is made that of a returning guest (the
+	/// sign-in SDK's saved player id is the saved GuestPID), so the boot signs in and opens the
+	/// game session at once.
+	/// </summary>
+	static void SeedReturningGuest()
+	{
+		NMSession.CreateSession();
+		NMSession.GetInstance().SignIn(null);
+		PlayerPrefs.SetString(GlobalString.GuestPID, NMSession.GetInstance().GetPlayerID());
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>
+	/// The shipped data folder, or, when the game server is on another port than the shipped
+	/// settings name, a copy of it (under the persistent folder) whose settings name that port.
+	/// </summary>
+	public static string PrepareData(string shippedDataPath, int port, string persistentDataPath)
+	{
+		if (port == ShippedPort)
+			return shippedDataPath;
+
+		string copy = Path.Combine(persistentDataPath, "Data-" + port);
+		foreach (string file in Directory.GetFiles(shippedDataPath, "*", SearchOption.AllDirectories))
+		{
+			string target = Path.Combine(copy, Path.GetRelativePath(shippedDataPath, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			if (Path.GetFileName(file).StartsWith("url_info_"))
+				File.WriteAllText(target, File.ReadAllText(file).Replace("127.0.0.1:" + ShippedPort, "127.0.0.1:" + port));
+			else
+				File.Copy(file, target, true);
+		}
+		return copy;
+	}
+}

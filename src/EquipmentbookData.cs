@@ -1,0 +1,6 @@
+/// <summary>
+/// An equipment book row (only held in a static slot list; src reads no member).
+/// </summary>
+public class EquipmentbookData
+{
+}

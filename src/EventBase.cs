@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// An event the EventScheduler watches until TimeExpired.
+/// </summary>
+public class EventBase
+{
+	public DateTime TimeExpired;
+}

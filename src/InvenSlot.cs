@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// One entry of an inventory tab: the grid object shown for an item, the item's ISN and whether
+/// a character wears it.
+/// </summary>
+public class InvenSlot
+{
+	public bool isEquip;
+	public GameObject component;
+	public long isn;
+
+	public InvenSlot(bool _isEquip, GameObject _component, long _isn)
+	{
+		isEquip = _isEquip;
+		component = _component;
+		isn = _isn;
+	}
+
+	/// <summary>
+	/// Exchanges the contents of two entries, so their places in the tab's list are swapped.
+	/// </summary>
+	public void Swap(InvenSlot other)
+	{
+		bool tempEquip = isEquip;
+		GameObject tempComponent = component;
+		long tempIsn = isn;
+
+		isEquip = other.isEquip;
+		component = other.component;
+		isn = other.isn;
+
+		other.isEquip = tempEquip;
+		other.component = tempComponent;
+		other.isn = tempIsn;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// PvP settings kept on the GameEnvironment object.
+/// </summary>
+public class PVPConfig : MonoBehaviour
+{
+}

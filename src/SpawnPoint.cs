@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A point where the player (re)appears; the actor keeps the last one reached.
+/// </summary>
+public class SpawnPoint : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+namespace StaticHolders
+{
+    sealed class GameObjectHolder
+    {
+        internal static UnityEngine.GameObject Instance;
+    }
+}

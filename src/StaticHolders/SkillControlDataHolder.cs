@@ -1,0 +1,7 @@
+namespace StaticHolders
+{
+    sealed class SkillControlDataHolder
+    {
+        internal static SkillControlData Instance;
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How the friend-select lists lay out their grid.
+/// </summary>
+public enum Style
+{
+	Horizontal = 0,
+	Vertical,
+}

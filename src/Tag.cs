@@ -1,0 +1,7 @@
+/// <summary>
+/// Tags of the game's objects.
+/// </summary>
+public static class Tag
+{
+	public const string Player = "Player";
+}

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The lobby's main button bar (UIManager.MainButton): the new-friend mark and the period package
+/// event button.
+/// </summary>
+public class UIMainButton : MonoBehaviour
+{
+	// Shown while friend requests are waiting.
+	public GameObject friendNewIcon;
+	// The period package event button.
+	public GameObject periodBMButton;
+
+	private static List<UIMainButton> shown = new List<UIMainButton>();
+
+	void OnEnable()
+	{
+		shown.Add(this);
+		Refresh();
+		UpdateEventPeriodBM();
+	}
+
+	void OnDisable()
+	{
+		shown.Remove(this);
+	}
+
+	/// <summary>
+	/// Refreshes every button bar on screen.
+	/// </summary>
+	public static void SendRefresh()
+	{
+		foreach (UIMainButton bar in shown.ToArray())
+			bar.Refresh();
+	}
+
+	void Refresh()
+	{
+		if (friendNewIcon != null && DummyDataManager.Instance != null)
+			friendNewIcon.SetActive(DummyDataManager.Instance.GetWaitFriend.Count > 0);
+	}
+
+	/// <summary>
+	/// The period package button shows while the contents switch is on and a period package event
+	/// runs.
+	/// </summary>
+	public void UpdateEventPeriodBM()
+	{
+		if (periodBMButton == null)
+			return;
+
+		bool open = GameClient.Contents_On_Off_Data != null
+			&& GameClient.Contents_On_Off_Data.Contents_On_Off_PeriodBMPackage
+			&& EventManager.Instance != null
+			&& EventManager.Instance.GetEventData() != null
+			&& EventManager.Instance.GetEventData().FindByType((int)EventManager.EventCRM_Type.e_PeriodBM) != null;
+		periodBMButton.SetActive(open);
+	}
+}

@@ -1,0 +1,285 @@
+// Stand-in for the game's HTTP game server (not the server): a handler per protocol the client sends.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+	/// <summary>
+	/// The protocols of the boot, the hero select/creation and the lobby. Each reads the fields of
+	/// the client's Req and fills the fields of its Res that the client reads, from and into the
+	/// player's record. Plain: no prices, rewards or limits of the game's rules.
+	/// </summary>
+	static class Protocols
+	{
+		// Result codes the client knows (GameServerErrorCode).
+		const int CommonContentError = -50;
+		const int NotExistEquipCharacter = -1102;
+		const int FailEquipItem = -2602;
+
+		const string LoginStepDone = "LoginStepDone";
+
+		internal static Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> Create(GameServer server)
+		{
+			Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h = new Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>>();
+
+			// Boot: opens a session for the player id; a new player gets the seed record.
+			h["SessionStart"] = (p, req, res) =>
+			{
+				string pid = Str(req, "pid");
+				if (pid.Length == 0)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				PlayerRecord player = server.GetPlayer(pid);
+				string nickName = Str(req, "nickName");
+				if (player.nickName.Length == 0 && nickName.Length > 0)
+					player.nickName = nickName;
+				res["sessionID"] = server.OpenSession(player);
+				res["loginStep"] = player.loginStep;
+			};
+
+			// Hero creation: the first hero ends the account creation.
+			h["MakeCharacter"] = (p, req, res) =>
+			{
+				int code = Int(req, "characterCode");
+				if (p.FindCharacter(code) == null)
+				{
+					CharacterRecord character = new CharacterRecord();
+					character.characterCode = code;
+					character.isn = p.nextISN++;
+					p.characters.Add(character);
+				}
+				p.currentCharacter = code;
+				p.loginStep = LoginStepDone;
+			};
+
+			h["PlayerLoginAll"] = (p, req, res) =>
+			{
+			};
+
+			h["EquipCharacter"] = (p, req, res) =>
+			{
+				int code = Int(req, "characterCode");
+				if (p.FindCharacter(code) == null)
+				{
+					res["resultCode"] = NotExistEquipCharacter;
+					return;
+				}
+				p.currentCharacter = code;
+			};
+
+			h["ShopBuy"] = (p, req, res) =>
+			{
+				ItemRecord item = new ItemRecord();
+				item.isn = p.nextISN++;
+				item.itemCode = Int(req, "itemCode");
+				p.items.Add(item);
+				res["resultMessage"] = "";
+				res["giveISN"] = item.isn;
+				res["giveItemCode"] = item.itemCode;
+				res["level"] = item.level;
+			};
+
+			h["ShopSell"] = (p, req, res) =>
+			{
+				ItemRecord item = p.FindItem(Long(req, "isn"));
+				if (item == null)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.items.Remove(item);
+				p.gold += Int(req, "price");
+				res["resultMessage"] = "";
+			};
+
+			h["ShopSellList"] = (p, req, res) =>
+			{
+				JsonArray sold = new JsonArray();
+				foreach (long isn in Longs(req, "isnList"))
+				{
+					ItemRecord item = p.FindItem(isn);
+					if (item != null)
+					{
+						p.items.Remove(item);
+						sold.Add(isn);
+					}
+				}
+				res["resultMessage"] = "";
+				res["soldISNList"] = sold;
+			};
+
+			h["EquipItem"] = (p, req, res) =>
+			{
+				res["resultMessage"] = "";
+				if (!Equip(p, Long(req, "isn"), Int(req, "characterCode")))
+					res["resultCode"] = FailEquipItem;
+			};
+
+			h["EquipItemAll"] = (p, req, res) =>
+			{
+				JsonArray equipped = new JsonArray();
+				int code = Int(req, "characterCode");
+				foreach (long isn in Longs(req, "isnList"))
+				{
+					if (Equip(p, isn, code))
+						equipped.Add(isn);
+				}
+				res["isnList"] = equipped;
+			};
+
+			h["UnequipItem"] = (p, req, res) =>
+			{
+				ItemRecord item = p.FindItem(Long(req, "isn"));
+				if (item == null)
+				{
+					res["resultCode"] = FailEquipItem;
+					return;
+				}
+				item.equippedBy = 0;
+			};
+
+			// Lobby: the reloads answer the record.
+			h["ReloadAll"] = (p, req, res) =>
+			{
+			};
+			h["ReloadTotal"] = (p, req, res) =>
+			{
+			};
+			h["ContentsOnOff"] = (p, req, res) =>
+			{
+			};
+			h["UserAttendanceInfo"] = (p, req, res) =>
+			{
+			};
+			h["BuddyList"] = (p, req, res) =>
+			{
+				res["buddyList"] = new JsonArray();
+				res["waitList"] = new JsonArray();
+			};
+
+			h["ReloadMenu"] = (p, req, res) =>
+			{
+				JsonObject achieve = new JsonObject();
+				achieve["resultCode"] = 1;
+				achieve["list"] = JsonSerializer.SerializeToNode(p.achievements, PlayerRecord.Options);
+				JsonObject post = new JsonObject();
+				post["resultCode"] = 1;
+				post["friendshipPoint"] = p.friendshipPoint;
+				post["ticket"] = p.ticket;
+				post["gift"] = p.gift;
+				post["roulette"] = p.roulette;
+				res["userAchieveCompleteResponse"] = achieve;
+				res["postCountResponse"] = post;
+			};
+
+			h["ReloadCrystal"] = (p, req, res) =>
+			{
+				res["count"] = p.crystal;
+			};
+
+			h["ReloadGold"] = (p, req, res) =>
+			{
+				res["count"] = p.gold;
+			};
+
+			h["ReloadHeavenStone"] = (p, req, res) =>
+			{
+				res["whCount"] = p.weaponHeavenStone;
+				res["dhCount"] = p.defenceHeavenStone;
+				res["ahCount"] = p.accessoryHeavenStone;
+			};
+
+			h["RechargeBattle1vs1"] = (p, req, res) =>
+			{
+				p.life1vs1 = p.lifeMax;
+				res["life"] = p.life1vs1;
+				res["lifeTime"] = 0L;
+			};
+
+			h["RechargeBattle3vs3"] = (p, req, res) =>
+			{
+				p.life3vs3 = p.lifeMax;
+				res["life"] = p.life3vs3;
+				res["lifeTime"] = 0L;
+			};
+
+			// The week's dungeon: the server's time (ms since the epoch, UTC) and a fresh key.
+			h["WeeklyDungeoninfo"] = (p, req, res) =>
+			{
+				res["weekDate"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+				res["dungeonUniqueKey"] = p.nextISN++;
+				res["dungeonGuid"] = Guid.NewGuid().ToString("N");
+			};
+
+			h["AchievementProceedList"] = (p, req, res) =>
+			{
+				res["list"] = JsonSerializer.SerializeToNode(p.achievements, PlayerRecord.Options);
+			};
+
+			h["CheckUserTutorialProgress"] = (p, req, res) =>
+			{
+				TutorialRecord step = new TutorialRecord();
+				step.checkType = Int(req, "checkType");
+				step.param1 = Int(req, "param1");
+				step.param2 = Int(req, "param2");
+				step.param3 = Int(req, "param3");
+				p.tutorialProgress.Add(step);
+			};
+
+			h["Guild_RequestConsentList"] = (p, req, res) =>
+			{
+				res["consentList"] = new JsonArray();
+			};
+
+			h["BossRaidList"] = (p, req, res) =>
+			{
+				res["bossRaidList"] = new JsonArray();
+			};
+
+			return h;
+		}
+
+		static bool Equip(PlayerRecord p, long isn, int characterCode)
+		{
+			ItemRecord item = p.FindItem(isn);
+			if (item == null || p.FindCharacter(characterCode) == null)
+				return false;
+			item.equippedBy = characterCode;
+			return true;
+		}
+
+		static string Str(JsonObject o, string name)
+		{
+			JsonNode n = o[name];
+			return n == null ? "" : n.GetValue<string>();
+		}
+
+		static int Int(JsonObject o, string name)
+		{
+			JsonNode n = o[name];
+			return n == null ? 0 : n.GetValue<int>();
+		}
+
+		static long Long(JsonObject o, string name)
+		{
+			JsonNode n = o[name];
+			return n == null ? 0L : n.GetValue<long>();
+		}
+
+		static List<long> Longs(JsonObject o, string name)
+		{
+			List<long> list = new List<long>();
+			JsonArray a = o[name] as JsonArray;
+			if (a != null)
+			{
+				foreach (JsonNode n in a)
+					list.Add(n.GetValue<long>());
+			}
+			return list;
+		}
+	}
+}
