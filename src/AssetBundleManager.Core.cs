@@ -316,9 +316,9 @@ public partial class AssetBundleManager : MonoBehaviour
         yield return StartCoroutine(UnloadBundleProc(GetCharModelBaseBundleName(_charCode), _unLoadAllLoadedObjects));
     }
 
-    public IEnumerator LoadBasicAbilityBundleProc(eCharacterCode _charCode, eRootWeaponType _rootWeaponType, BasicAbility _ability, Action inComplete = null)
+    public IEnumerator LoadBasicAbilityBundleProc(eCharacterCode _charCode, eRootWeaponType _rootWeaponType, BasicAbility _ability, Action inComplete = null, bool UseLocalWWW = false)
     {
-        yield return StartCoroutine(LoadBundleProc(GetBasicAbilityBundleName(_charCode, _rootWeaponType, _ability), inComplete, false));
+        yield return StartCoroutine(LoadBundleProc(GetBasicAbilityBundleName(_charCode, _rootWeaponType, _ability), inComplete, UseLocalWWW));
     }
 
     IEnumerator UnLoadBasicAbilityBundleProc(eCharacterCode _charCode, eRootWeaponType _rootWeaponType, BasicAbility _ability, bool _unLoadAllLoadedObjects)
@@ -730,9 +730,9 @@ public partial class AssetBundleManager : MonoBehaviour
         return LoadAsset(BUNDLE_ROOT + "Character", name, typeof(GameObject));
     }
 
-    public void GetCharacterAsync(string name, eCharacterCode _charCode, Action<GameObject> inComplete)
+    public void GetCharacterAsync(string name, int _charCode, Action<GameObject> inComplete)
     {
-        inComplete(GetCharModelBase(name, _charCode) as GameObject);
+        inComplete(GetCharModelBase(name, (eCharacterCode)_charCode) as GameObject);
     }
 
     public UnityEngine.Object GetArmor_Ver2(string name, eCharacterCode _charCode)

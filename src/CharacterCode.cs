@@ -1,9 +1,10 @@
 /// <summary>
-/// The main character's play style.
+/// The main character's play style, named by the hero's item code (InGameData.mainCharacterCode),
+/// in hero order.
 /// </summary>
 public enum CharacterCode
 {
-	NORMAL = 0,
-	SPEED,
-	POWER,
+	NORMAL = 1000100,
+	SPEED = 1000200,
+	POWER = 1000300,
 }

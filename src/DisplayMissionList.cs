@@ -22,7 +22,7 @@ public class DisplayMissionList {
         prefab.spMission_Reward.spriteName = achievementList[index].RewardInfo.ItemIcon;
 
         switch (DataManager.Instance.GetItemShowLabelType(achievementList[index].RewardInfo.ItemCode)) {
-            case GlobalEnums.eShowItmeLabelType.eItemType:
+            case GlobalEnums.eShowItmeLabelType.eItemName:
                 prefab.lbMission_Reward.text = DataManager.Instance.GetItemNameFromPostTable(achievementList[index].RewardInfo.ItemCode);   // 이름
                 break;
             case GlobalEnums.eShowItmeLabelType.eItemCount:

@@ -146,6 +146,22 @@ public class EffectPool_PerPlayer
 		return f_PoolManager.PopEffect( _effectName );
 	}
 
+	/// <summary>
+	/// Gives an effect popped with PopEffect( _effectName ) back to that pool.
+	/// </summary>
+	public void PushEffect( GameObject _effect, string _effectName )
+	{
+		if( f_PoolManager == null ) return;
+
+		if( _effect == null || _effectName == null ) return;
+
+		EffectPool.EffectInfo effectInfo = new EffectPool.EffectInfo();
+		effectInfo.Effect = _effect;
+		effectInfo.Component_ForPusingEffect = _effect.GetComponent<PushEffectToPool>();
+
+		f_PoolManager.PushEffect( _effectName, effectInfo );
+	}
+
 	public GameObject PopEffect( string _effectName, string _prefix, bool active = true )
 	{
 		if( f_PoolManager == null ) return null;

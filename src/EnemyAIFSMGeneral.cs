@@ -929,7 +929,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                                 for (int j = 0; j < l_renderers[i].materials.Length; j++)
                                 {
                                     float transposureAmount = Mathf.Lerp(-1.0f, 1.5f, LerpTime);
-                                    _deathingShader.SetFloat("_Dissolve", transposureAmount);
+                                    l_renderers[i].materials[j].SetFloat("_Dissolve", transposureAmount);
 
                                     l_renderers[i].materials[j].shader = this._deathingShader;
                                     l_renderers[i].materials[j].color = Color.white;

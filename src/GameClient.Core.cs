@@ -711,4 +711,13 @@ public partial class GameClient : MonoBehaviour
     }
 
     #endregion
+
+    /// <summary>
+    /// Fills the talk lines the stage end shows for _actor. This version has no result talk data,
+    /// so the list is left empty and the stage end shows none.
+    /// </summary>
+    public void SetActorResultTalkData(PlayerActor _actor)
+    {
+        GlobalVar.ResultTalkList.Clear();
+    }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-interface IIndicator
+public interface IIndicator
 {
 	string Name
 	{

@@ -25,7 +25,7 @@ public class InGame
 	/// removal itself is done by ProjectileManager, which ends a flight once RunningFrame reaches
 	/// RemoveFrame; nothing more is kept here.
 	/// </summary>
-	public void ReservationsRemoveTarget(UnityEngine.Collider other, UnityEngine.MonoBehaviour bodyCollider, UnityEngine.GameObject owner, float delay)
+	public void ReservationsRemoveTarget(ColliderBase other, UnityEngine.MonoBehaviour bodyCollider, UnityEngine.GameObject owner, float delay)
 	{
 	}
 

@@ -687,7 +687,7 @@ public partial class InGamePause : MonoBehaviour
                     // PVP waits 2 s before playing the win or loss motion.
                     yield return new WaitForSeconds(2.0f);
 
-                    if (true == GameClient.Instance.pvpGameModeInfo.MyWin)
+                    if (true == GameClient.Instance.pvpGameModeInfo.PlayResultSucces())
                     {
                         playerActor.VictoryMotion();
                     }

@@ -369,7 +369,7 @@ public partial class InGamePause : MonoBehaviour
 	{
 		HTTPRequest hRequest = new HTTPRequest(new Uri(DevTestManager.Instance.TestURL.Replace("data.php", "MyBoss.php")), HTTPMethods.Post, OnMyBossRequestFinished);
 		hRequest.AddField("user", GameInfo.Instance.UserId);
-		hRequest.AddField("bossId", DataManager.Instance.SelectChapter);
+		hRequest.AddField("bossId", DataManager.Instance.SelectChapter.ToString());
 		hRequest.Send();
 		yield return 0;
 

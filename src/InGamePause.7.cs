@@ -43,13 +43,13 @@ public partial class InGamePause : MonoBehaviour
         switch (DataManager.Instance.WhatType(RewardItemInfo_Daily.giveItemCode))
         {
             case ItemType.eWeapon:
-                atlasData = ObjectFunc.GetWeaponAtlas((int)RewardItemInfo_Daily.onlyCharIdx);
+                atlasData = ObjectFunc.GetWeaponAtlas((byte)RewardItemInfo_Daily.onlyCharIdx);
                 objCloneRewardUI.transform.FindChild(GlobalVar.ItemIconBgPath_).gameObject.GetComponent<UISprite>().atlas = atlasData;
                 objCloneRewardUI.transform.FindChild(GlobalVar.ItemIconBgPath_).gameObject.GetComponent<UISprite>().spriteName = ItemImage.sName;
                 objCloneRewardUI.transform.FindChild(GlobalVar.ItemIconBgPath_).gameObject.GetComponent<UISprite>().MakePixelPerfect();
                 break;
             case ItemType.eArmor:
-                atlasData = ObjectFunc.GetArmorAtlas(RewardItemInfo_Daily.giveItemCode, (int)RewardItemInfo_Daily.onlyCharIdx);
+                atlasData = ObjectFunc.GetArmorAtlas(RewardItemInfo_Daily.giveItemCode, (byte)RewardItemInfo_Daily.onlyCharIdx);
                 objCloneRewardUI.transform.FindChild(GlobalVar.ItemIconBgPath_).gameObject.GetComponent<UISprite>().atlas = atlasData;
                 objCloneRewardUI.transform.FindChild(GlobalVar.ItemIconBgPath_).gameObject.GetComponent<UISprite>().spriteName = ItemImage.sName;
                 objCloneRewardUI.transform.FindChild(GlobalVar.ItemIconBgPath_).gameObject.GetComponent<UISprite>().MakePixelPerfect();

@@ -62,6 +62,8 @@ public partial class InGamePause : MonoBehaviour
             RequestProtocolClearWeeklyDungeon(res);
     }
 
+#if UNBUILT_COPY
+    // A second copy of sItemInfoSet: the one built is in InGamePause.8.cs.
     public struct sItemInfoSet
     {
         public sItemInfoSet(string _name, string _ablity, string _grade, string _frame) {
@@ -76,6 +78,7 @@ public partial class InGamePause : MonoBehaviour
         public string   sGrade;
         public string   sFrame;
     }
+#endif
 
     /// <summary>
     /// Hand-written coroutine. State 0 starts, 1 waits each frame for the cinematic, 2 steps the

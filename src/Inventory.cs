@@ -16,6 +16,10 @@ public partial class Inventory : MonoBehaviour
         e_CombatPower,          //!< 전투력 높은 순으로 정렬
         e_Parts,                //!< 부위가 높은 순으로 정렬
         e_Set,                  //!< 세트 정보
+        // The tabs' own names for the default entry: accessory name sort, armor none, weapon default.
+        e_Name = e_DefaultSorting,
+        e_None = e_DefaultSorting,
+        e_Defalut = e_DefaultSorting,
     }
 
     /// <summary>

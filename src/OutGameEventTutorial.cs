@@ -185,7 +185,7 @@ public class OutGameEventTutorial : FsmStateAction
             // '_'. The empty name is already excluded above, so Length - 1 is at least 0.
             if (TutorialImage[TutorialImage.Length - 1] == '_')
             {
-                switch (InGameData.mainCharacterCode)
+                switch ((CharacterCode)InGameData.mainCharacterCode)
                 {
                     case CharacterCode.NORMAL:
                         TutorialImage += "n";

@@ -41,7 +41,7 @@ public partial class PlayerActor : Actor
 	[HideInInspector]
 	public bool IsStop = false;
 	[HideInInspector]
-	public bool playerDead = false;
+	public static bool playerDead = false;
 	[HideInInspector]
 	public bool Reviving = false;
 	[HideInInspector]
@@ -63,6 +63,9 @@ public partial class PlayerActor : Actor
 	// False while the PvP body collider of this player is switched off.
 	[HideInInspector]
 	public bool Is_PvP_ColliderAlive = true;
+	// The character's class; this version has no sword master, so every player is eJust.
+	[HideInInspector]
+	public ClassType characterType = ClassType.eJust;
 
 	// hit bookkeeping: the start time of the combo, skill or dash that last hit this player, and
 	// the combo of the opponent that hit it
@@ -91,6 +94,8 @@ public partial class PlayerActor : Actor
 	public float fPlayerShaderBeginFrame = 3f;
 	public Color fPlayerShaderDamageColor = new Color(1f, 0f, 0f, 1f);
 	protected ShaderController _ShaderController;
+	// The model's emission colour, which the stage end holds at black.
+	public ShaderController BlackSkillEffect { get { return _ShaderController; } }
 
 	// passive values
 	[HideInInspector]
@@ -990,6 +995,23 @@ public partial class PlayerActor : Actor
 		yield return new WaitForSeconds(InGameInitializer.Instance.RevivingInvincibleTime);
 
 		Reviving = false;
+	}
+
+	/// <summary>
+	/// Builds the attack values anew: the combat power data the Basic_ stats read, from the
+	/// session data.
+	/// </summary>
+	public void CreateAttackValue()
+	{
+		InitPowerFullData();
+	}
+
+	/// <summary>
+	/// Hides the hero waiting behind the player. This version has one hero on the field and none
+	/// behind, so there is nothing to hide.
+	/// </summary>
+	public void BackHeroDisappear()
+	{
 	}
 	#endregion
 

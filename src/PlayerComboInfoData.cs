@@ -59,6 +59,9 @@ public class PlayerComboInfoData : SkillInfoData
 	public float AnimSpeed_Second = 1.0f;
 	
 	public int Divided_SkillFrame = 0;
+
+	// the last step push of the enemy this combo hit (EnemyAIFSMGeneral.StepForce)
+	public Vector3 E_Force;
 	
 	public PlayerSkillInfo NextSkillInfo;
 	public SkillEffectInfo NextSkillEffectInfo;

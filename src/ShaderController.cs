@@ -21,6 +21,22 @@ public class ShaderController : MonoBehaviour
 		running = StartCoroutine(CoReset(_duration));
 	}
 
+	/// <summary>
+	/// True puts the emission back to black at once and stops a running flash; false leaves the
+	/// colour to the flashes.
+	/// </summary>
+	public void SetTagBlackEffect(bool _bBlack)
+	{
+		if (!_bBlack)
+			return;
+
+		if (null != running)
+			StopCoroutine(running);
+		running = null;
+
+		SetColor(Color.black);
+	}
+
 	IEnumerator CoReset(float _duration)
 	{
 		yield return new WaitForSeconds(_duration);

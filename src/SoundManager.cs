@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class SoundManager : MonoBehaviour {
+public partial class SoundManager : MonoBehaviour {
 
 	public static SoundManager Instance;
 

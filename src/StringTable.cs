@@ -152,14 +152,10 @@ public static class StringTable
 	}
 
 	/// <summary>
-	/// The text of the id read as a number; 0 where the table has no number for it.
+	/// The text of a numeric id; TutorialManager stores it as the login step.
 	/// </summary>
-	public static int GetAsInt(int id)
+	public static string GetAsInt(int id)
 	{
-		string text;
-		int value;
-		if (TryGet(id.ToString(), out text) && int.TryParse(text, out value))
-			return value;
-		return 0;
+		return Get(id);
 	}
 }

@@ -474,7 +474,7 @@ public class Training : Shop
 
     void PopClose()
     {
-        if (m_Popup.State == TrainingPopup.EPopState.ePopState_Warning)
+        if (m_Popup.State == TrainingPopup.EPopState.ePopState_WarningNotEquipWeapon)
         {
             UITopManager.Instance.UIBackButtonClick();
         }

@@ -9,6 +9,6 @@ public class TrainingData
 {
 	public int			Index;
 	public int			Cost;
-	public eSaleType	MoneyType;
+	public int			MoneyType;	// 1 gold, 2 crystal, else heaven stone
 	public int			Exp;
 }

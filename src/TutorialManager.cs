@@ -5,7 +5,7 @@ using System.Collections;
 
 
 //튜토리얼 관련된 메니저.
-public class TutorialManager {
+public partial class TutorialManager {
 
     // 무료 아이템 뽑기 강제 튜토리얼을 위한 AchievementCode
     public static int COMPULSION_TUTORIAL_CODE = 200001;
@@ -379,7 +379,7 @@ public class TutorialManager {
 														  , containData[index].Param3
 														, completeRes =>
         {
-            AchievementManager.Instance.RequestAchievementProceedList(AchievementEnums.eViewType.CheckTutorial, () =>
+            AchievementManager.Instance.RequestAchievementProceedList(AchievementEnums.eViewType.Tutorial, () =>
                 {
                     // currentProcessingTutorialCode is read when this callback runs, not when the
                     // request was sent.

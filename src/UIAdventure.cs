@@ -1161,7 +1161,7 @@ public partial class UIAdventure : MonoBehaviour
         mission_List.transform.FindChild("Title").GetComponent<UILabel>().text = StringTable.Get(StringTable.Key.GetStarHelpTooltip);
 
         // Value List는 짧은 기간 내 유지되니 이렇게 호출
-        achievementDataList.Clear();
+        this.achievementDataList.Clear();
         List<AchievementPresent> achievementPresentList = new List<AchievementPresent>();
         // This local list shadows the field of the same name, so "this." is what reaches the
         // field.
@@ -1171,7 +1171,7 @@ public partial class UIAdventure : MonoBehaviour
         tempReceiptList = new List<AchievementData>();
 
         UICustomDraggablePanel draggablePanel = mission_List_Grid.transform.parent.GetComponent<UICustomDraggablePanel>();
-        achievementPresentList = AchievementManager.Instance.GetAchievementPresent(AchievementEnums.eViewType.AdventureStar, true, true);
+        achievementPresentList = AchievementManager.Instance.GetAchievementPresent(AchievementEnums.eViewType.Star, true, true);
         for (int i = 0; i < achievementPresentList.Count; i++)
         {
             achievementDataList = achievementPresentList[i].GetContainAchievementDatas();
@@ -1233,7 +1233,7 @@ public partial class UIAdventure : MonoBehaviour
 
     private void ShowMission(int inType)
     {
-        achievementDataList.Clear();
+        this.achievementDataList.Clear();
         List<AchievementPresent> achievementPresentList = new List<AchievementPresent>();
         List<AchievementData> achievementDataList = new List<AchievementData>();
         List<AchievementData> tempReceiptList = new List<AchievementData>();
@@ -1247,7 +1247,7 @@ public partial class UIAdventure : MonoBehaviour
         switch (inType)
         {
             case 1: //act
-                achievementPresentList = AchievementManager.Instance.GetAchievementPresent(AchievementEnums.eViewType.AdventureAct, true, false);
+                achievementPresentList = AchievementManager.Instance.GetAchievementPresent(AchievementEnums.eViewType.Act, true, false);
                 for (int i = 0; i < achievementPresentList.Count; i++)
                 {
                     achievementDataList = achievementPresentList[i].GetContainAchievementDatas();
@@ -1272,7 +1272,7 @@ public partial class UIAdventure : MonoBehaviour
                 break;
 
             case 2: //star
-                achievementPresentList = AchievementManager.Instance.GetAchievementPresent(AchievementEnums.eViewType.AdventureStar, true, true);
+                achievementPresentList = AchievementManager.Instance.GetAchievementPresent(AchievementEnums.eViewType.Star, true, true);
                 for (int i = 0; i < achievementPresentList.Count; i++)
                 {
                     achievementDataList = achievementPresentList[i].GetContainAchievementDatas();

@@ -81,7 +81,7 @@ namespace Util
 						return GetComponentInParentGameObject<T> (__trans.gameObject);
 				}
 
-				public static T GetComponentInGameObject<T>( GameObject obj, string path ) where T : Component
+				public static T GetComponentInGameObject<T>( this GameObject obj, string path ) where T : Component
 				{
 						if (obj == null) {
 								return null;

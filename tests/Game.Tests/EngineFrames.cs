@@ -12,19 +12,24 @@ namespace Game.Tests
 	{
 	}
 
+	// A fresh scene, time and saved state for each test, with the game's shipped data folder.
 	[Collection("Engine")]
-	public class EngineFrames : IDisposable
+	public abstract class EngineTest : IDisposable
 	{
-		public EngineFrames()
+		protected EngineTest()
 		{
 			Engine.Reset();
-			Engine.SetDataPaths(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), AppContext.BaseDirectory);
+			Engine.SetDataPaths(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), System.IO.Path.Combine(AppContext.BaseDirectory, "Data"));
 		}
 
 		public void Dispose()
 		{
 			Engine.Reset();
 		}
+	}
+
+	public class EngineFrames : EngineTest
+	{
 
 		[Fact]
 		public void BillboardFollowsItsTargetEachFrameAndStopsWhenTheTargetGoes()
