@@ -21,7 +21,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using GameServerStandIn;
 
-public static class Program
+public static class GameHost
 {
 	public const int ShippedPort = 18080;
 

@@ -1,33 +1,17 @@
 namespace SecureValues
 {
 	/// <summary>
-	/// A float kept in memory as its bit pattern XOR-ed with a key of its own.
+	/// The same secure float as TORRALOR.TorraLorFloat, under the name the actors use.
 	/// </summary>
 	[System.Serializable]
-	public class TorraLorFloat
+	public class TorraLorFloat : TORRALOR.TorraLorFloat
 	{
-		int m_Key;
-		int m_Value;
-
-		public TorraLorFloat() : this( 0.0f )
+		public TorraLorFloat() : base( 0.0f )
 		{
 		}
 
-		public TorraLorFloat( float _value )
+		public TorraLorFloat( float _value ) : base( _value )
 		{
-			m_Key = UnityEngine.Random.Range( 1, int.MaxValue );
-			set( _value );
-		}
-
-		public float get()
-		{
-			return System.BitConverter.Int32BitsToSingle( m_Value ^ m_Key );
-		}
-
-		public bool set( float _value )
-		{
-			m_Value = System.BitConverter.SingleToInt32Bits( _value ) ^ m_Key;
-			return get().Equals( _value );
 		}
 	}
 }

@@ -20,6 +20,9 @@ namespace GameServerStandIn
 
 		const string LoginStepDone = "LoginStepDone";
 
+		// The heroes' item codes (eCharacterCode); MakeCharacter names a hero by its index here.
+		static readonly int[] HeroCodes = { 1000100, 1000200, 1000300 };
+
 		internal static Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> Create(GameServer server)
 		{
 			Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h = new Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>>();
@@ -44,15 +47,14 @@ namespace GameServerStandIn
 			// Hero creation: the first hero ends the account creation.
 			h["MakeCharacter"] = (p, req, res) =>
 			{
-				int code = Int(req, "characterCode");
-				if (p.FindCharacter(code) == null)
+				int index = Int(req, "characterCode");
+				if (index < 0 || index >= HeroCodes.Length)
 				{
-					CharacterRecord character = new CharacterRecord();
-					character.characterCode = code;
-					character.isn = p.nextISN++;
-					p.characters.Add(character);
+					res["resultCode"] = CommonContentError;
+					return;
 				}
-				p.currentCharacter = code;
+				AddHero(p, HeroCodes[index]);
+				p.currentCharacter = HeroCodes[index];
 				p.loginStep = LoginStepDone;
 			};
 
@@ -71,16 +73,31 @@ namespace GameServerStandIn
 				p.currentCharacter = code;
 			};
 
+			// A hero's code buys the hero, any other code an item.
 			h["ShopBuy"] = (p, req, res) =>
 			{
-				ItemRecord item = new ItemRecord();
-				item.isn = p.nextISN++;
-				item.itemCode = Int(req, "itemCode");
-				p.items.Add(item);
+				int code = Int(req, "itemCode");
+				long isn;
+				int level;
+				if (Array.IndexOf(HeroCodes, code) >= 0)
+				{
+					CharacterRecord hero = AddHero(p, code);
+					isn = hero.isn;
+					level = hero.level;
+				}
+				else
+				{
+					ItemRecord item = new ItemRecord();
+					item.isn = p.nextISN++;
+					item.itemCode = code;
+					p.items.Add(item);
+					isn = item.isn;
+					level = item.level;
+				}
 				res["resultMessage"] = "";
-				res["giveISN"] = item.isn;
-				res["giveItemCode"] = item.itemCode;
-				res["level"] = item.level;
+				res["giveISN"] = isn;
+				res["giveItemCode"] = code;
+				res["level"] = level;
 			};
 
 			h["ShopSell"] = (p, req, res) =>
@@ -241,6 +258,19 @@ namespace GameServerStandIn
 			};
 
 			return h;
+		}
+
+		static CharacterRecord AddHero(PlayerRecord p, int code)
+		{
+			CharacterRecord hero = p.FindCharacter(code);
+			if (hero == null)
+			{
+				hero = new CharacterRecord();
+				hero.characterCode = code;
+				hero.isn = p.nextISN++;
+				p.characters.Add(hero);
+			}
+			return hero;
 		}
 
 		static bool Equip(PlayerRecord p, long isn, int characterCode)

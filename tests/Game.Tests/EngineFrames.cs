@@ -22,7 +22,7 @@ namespace Game.Tests
 			Engine.SetDataPaths(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), System.IO.Path.Combine(AppContext.BaseDirectory, "Data"));
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			Engine.Reset();
 		}

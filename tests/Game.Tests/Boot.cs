@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using GameServerStandIn;
+
+namespace Game.Tests
+{
+	// The boot as the host runs it, against the game server stand-in on a free loopback port.
+	public class Boot : EngineTest
+	{
+		readonly GameServer server = GameServer.Start(0);
+		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-boot-" + Guid.NewGuid().ToString("N"));
+
+		public Boot()
+		{
+			// The game's statics outlive a scene, as they outlive a level in the engine.
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+		}
+
+		string Data()
+		{
+			return GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent);
+		}
+
+		[Fact]
+		public void SignInOpensASessionAndReachesTheLobby()
+		{
+			GameHost.Boot(persistent, Data());
+
+			Assert.True(Engine.RunUntil(() => Application.loadedLevel == (int)SCENE.VideoLogo, 900, 1f / 30f));
+			Assert.Contains(server.Received, r => r.StartsWith("SessionStart "));
+			Assert.False(string.IsNullOrEmpty(DummyDataManager.Instance.DefalutUserInfo.SessionID));
+		}
+
+		[Fact]
+		public void AnErrorCodeFromTheServerReachesTheErrorHandlerAndTheCallerGetsNull()
+		{
+			GameHost.Boot(persistent, Data());
+			Assert.True(Engine.RunUntil(() => Application.loadedLevel == (int)SCENE.VideoLogo, 900, 1f / 30f));
+
+			// A request with a session the server doesn't know is answered with an error code.
+			DummyDataManager.Instance.DefalutUserInfo.SessionID = "unknown";
+			bool answered = false;
+			HttpGameServer.ProtocolReloadTotal.Res result = new HttpGameServer.ProtocolReloadTotal.Res();
+			HttpGameServer.RequestReloadTotal(res => { answered = true; result = res; });
+
+			Assert.True(Engine.RunUntil(() => answered, 300, 1f / 30f));
+			Assert.Null(result);
+			Assert.True(MessageBox.isShow);
+		}
+
+		[Fact]
+		public void AMissingSettingsFileShowsTheFailurePopupWhoseOkQuits()
+		{
+			string data = Data();
+			foreach (string file in Directory.GetFiles(Path.Combine(data, "Raw"), "url_info_*"))
+				File.Delete(file);
+			GameHost.Boot(persistent, data);
+
+			Assert.True(Engine.RunUntil(() => MessageBox.isShow, 300, 1f / 30f));
+			Assert.DoesNotContain(server.Received, r => r.StartsWith("SessionStart "));
+			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
+			Assert.True(Engine.QuitRequested);
+		}
+
+		public override void Dispose()
+		{
+			server.Dispose();
+			base.Dispose();
+		}
+	}
+}
