@@ -1,8 +1,5 @@
-using System;
-using System.Collections.Generic;
-
 /// <summary>
-/// Passes player character events on to whoever listens for them.
+/// Passes player character events on to whoever listens for them. Nothing in this version listens.
 /// </summary>
 public class ActorEventManager
 {
@@ -18,22 +15,10 @@ public class ActorEventManager
 		}
 	}
 
-	private Dictionary<PlayerEvent, Action<int>> listeners = new Dictionary<PlayerEvent, Action<int>>();
-
-	public void AddListener(PlayerEvent playerEvent, Action<int> listener)
-	{
-		Action<int> current;
-		listeners.TryGetValue(playerEvent, out current);
-		listeners[playerEvent] = current + listener;
-	}
-
 	/// <summary>
-	/// Calls the listeners of the event with the player character's key.
+	/// Calls the listeners of the event with the player character's key: there are none to call.
 	/// </summary>
 	public void CallAfterPC(PlayerEvent playerEvent, int key)
 	{
-		Action<int> current;
-		if (listeners.TryGetValue(playerEvent, out current) && current != null)
-			current(key);
 	}
 }

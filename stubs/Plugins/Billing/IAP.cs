@@ -146,15 +146,12 @@ namespace DraveLio.IAP
 
 	/// <summary>
 	/// The store of this build: nothing can be bought. Set-up calls succeed, the product and
-	/// pending lists are empty, and a purchase answers "cancelled" unless a test sets Paid.
+	/// pending lists are empty, and a purchase always answers "cancelled" (unpaid).
 	/// </summary>
 	public sealed class StandInStore : IIAP
 	{
 		public const int OK = 0;
 		public const int CANCELLED = 1;
-
-		/// <summary>For tests only: when true a purchase answers OK with its purchase record.</summary>
-		public static bool Paid;
 
 		public void setSkuZone(string zone) { }
 		public void startupSkuService(StoreType storeType, string gameCode) { }
@@ -167,14 +164,7 @@ namespace DraveLio.IAP
 
 		public void purchase(string itemInfo, long transactionId, OnCallback listener)
 		{
-			if (!Paid)
-			{
-				Answer(listener, CallbackType.PURCHASE, CANCELLED, null);
-				return;
-			}
-			string product = JSONParser.getValue(ItemKeys.PRODUCT_ID, itemInfo);
-			Purchase p = new Purchase("StandInStore", string.Empty, transactionId, product, string.Empty, itemInfo, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null);
-			Answer(listener, CallbackType.PURCHASE, OK, p.toJSONString());
+			Answer(listener, CallbackType.PURCHASE, CANCELLED, null);
 		}
 
 		/// <summary>Answers {"code":..,"message":..[,"data":..]} where data is raw JSON.</summary>
