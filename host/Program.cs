@@ -1,7 +1,8 @@
 // The start: a console program doing the engine's part of the game's first scene. It sets the
 // data paths and level names, starts the game server stand-in in-process (or uses one already
 // running), creates the objects the login scene holds that the boot reads (the UI root with
-// UIManager and IndicatorManager, AssetBundleManager, NetConnect, the title image and GameClient),
+// UIManager and IndicatorManager, AssetBundleManager, NetConnect, the title image and GameClient
+// with its DataManager),
 // then runs frames until Application.Quit or the frame limit. The engine stand-in's Debug prints
 // what the game logs.
 //
@@ -112,6 +113,7 @@ public static class GameHost
 		client.SetActive(false);
 		GameClient gameClient = client.AddComponent<GameClient>();
 		gameClient.titleIamge = title;
+		gameClient.DataManager = client.AddComponent<DataManager>();
 		client.SetActive(true);
 		return gameClient;
 	}
