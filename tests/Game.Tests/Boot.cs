@@ -54,6 +54,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void QueuedRequestsGoOutOneAtATimeInTheirOrder()
+		{
+			GameHost.Boot(persistent, Data());
+			Assert.True(Engine.RunUntil(() => Application.loadedLevel == (int)SCENE.VideoLogo, 900, 1f / 30f));
+			int before = server.Received.Count;
+
+			var log = new System.Collections.Generic.List<string>();
+			HttpGameServer.RequestReloadGold(res => log.Add("gold " + (res != null) + " " + (server.Received.Count - before)));
+			HttpGameServer.RequestReloadCrystal(res => log.Add("crystal " + (res != null) + " " + (server.Received.Count - before)));
+
+			Assert.True(Engine.RunUntil(() => log.Count == 2, 300, 1f / 30f));
+			// the crystal request was sent only after the gold answer came back
+			Assert.Equal(new[] { "gold True 1", "crystal True 2" }, log.ToArray());
+			Assert.StartsWith("ReloadGold ", server.Received[before]);
+			Assert.StartsWith("ReloadCrystal ", server.Received[before + 1]);
+		}
+
+		[Fact]
 		public void AMissingSettingsFileShowsTheFailurePopupWhoseOkQuits()
 		{
 			string data = Data();
