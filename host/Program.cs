@@ -1,10 +1,10 @@
 // The start: a console program doing the engine's part of the game's first scene. It sets the
 // data paths and level names, starts the game server stand-in in-process (or uses one already
 // running), creates the objects the login scene holds that the boot reads (the UI root with
-// UIManager and IndicatorManager, AssetBundleManager, NetConnect, the title image and GameClient
-// with its DataManager),
-// then runs frames until Application.Quit or the frame limit. The engine stand-in's Debug prints
-// what the game logs.
+// UIManager, IndicatorManager and the audio listener, AssetBundleManager, NetConnect, the title
+// image and GameClient with its DataManager) and the lobby window's labels, then runs frames until
+// Application.Quit or the frame limit. The engine stand-in's Debug prints what the game logs; at
+// the end the host prints what the lobby window shows.
 //
 //   dotnet run --project host -- [--data <folder>] [--frames <n>] [--dt <seconds>]
 //                                [--port <n>] [--player <file>] [--no-server] [--server-only]
@@ -77,6 +77,7 @@ public static class GameHost
 			Boot(persistent, PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), port, persistent));
 			int run = Engine.Run(frames, dt);
 
+			PrintLobby();
 			Console.WriteLine("[host] " + run + " frames, level " + Application.loadedLevel + " (" + Application.loadedLevelName + ")" + (Engine.QuitRequested ? ", quit" : ""));
 		}
 		finally
@@ -102,6 +103,8 @@ public static class GameHost
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIManager>();
 		uiRoot.AddComponent<IndicatorManager>();
+		Child(uiRoot, StaticHolders.StringLookup.GetString2(64091)).AddComponent<AudioListener>();
+		LobbyWindow();
 
 		new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
 		new GameObject("NetConnect").AddComponent<ServerConnetCheck>();
@@ -116,6 +119,45 @@ public static class GameHost
 		gameClient.DataManager = client.AddComponent<DataManager>();
 		client.SetActive(true);
 		return gameClient;
+	}
+
+	/// <summary>
+	/// What the lobby window's prefab holds that the game's code reads (as the scene's objects,
+	/// set before the window is made): UIMain's labels, exp gauge, lock and the root its hero model
+	/// goes under.
+	/// </summary>
+	static void LobbyWindow()
+	{
+		GameObject main = ((UIMain)Resources.Load("Prefabs/UI/Main", typeof(UIMain))).gameObject;
+		UIMain ui = main.GetComponent<UIMain>();
+		ui.CharacterLevel = Child(main, "Label_Level").AddComponent<UILabel>();
+		ui.NickName = Child(main, "Label_NickName").AddComponent<UILabel>();
+		ui.ExpGauge = Child(main, "ExpGauge").AddComponent<UISlider>();
+		ui.Exp = Child(main, "Label_Exp").AddComponent<UILabel>();
+		ui.Lock = Child(main, "Lock").transform;
+		Child(main, "Char_Root");
+	}
+
+	/// <summary>
+	/// What the lobby window shows, as the game's code set it: its labels and the hero model
+	/// under its root.
+	/// </summary>
+	static void PrintLobby()
+	{
+		UIMain ui = UnityEngine.Object.FindObjectOfType(typeof(UIMain)) as UIMain;
+		if (ui == null)
+			return;
+		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>(true))
+			Console.WriteLine("[host] lobby " + label.name + ": " + label.text);
+		Transform root = ui.transform.FindChild("Char_Root");
+		Console.WriteLine("[host] lobby hero model: " + (root.childCount > 0 ? root.GetChild(0).name : "none"));
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
 	}
 
 	/// <summary>

@@ -260,6 +260,8 @@ public class AchievementManager
 			{
 				UpdateProceedList(res.list);
 			}
+			if (res != null)
+				GlobalVar.isCompleteInitializeAchievementList = true;
 
 			if (callback != null)
 			{

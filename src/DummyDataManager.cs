@@ -208,6 +208,40 @@ public class DummyDataManager
 	/// The character in use (the one InGameData.CharItemInfo.Character.Code names), or null when it
 	/// is not owned.
 	/// </summary>
+	/// <summary>
+	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
+	/// items, the heroes, the story progress and the hero in use.
+	/// </summary>
+	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
+	{
+		DefalutUserInfo.nickName = _res.nickName;
+		GameUser.m_NickName = _res.nickName;
+		GameUser.ReloadData( _res );
+		GameUser.m_nProgressingStoryChapter = _res.storyChapter;
+		GameUser.m_nProgressingStoryStage = _res.storyStage;
+
+		GameUser.GetCharacterInven.Clear();
+		if( _res.characterList != null )
+		{
+			foreach( HttpGameServer.ProtocolPlayerLoginAll.Character hero in _res.characterList )
+			{
+				CCharacter character = new CCharacter( hero.csn, hero.characterCode, hero.level );
+				character.m_nCurrentExpPoint = hero.exp;
+				GameUser.AddCharacter( hero.characterCode, character );
+			}
+		}
+
+		InGameData.CharItemInfo.Character.Code = _res.currentCharacter;
+		InGameData.CurrentCharacterCSN = _res.currentCharacter;
+		CCharacter current = GetMyCurrentCharater();
+		if( current != null )
+		{
+			current.m_byEquip = 1;
+			InGameData.CharItemInfo.Character.Level = current.ItemLevel;
+			InGameData.CharItemInfo.Character.Exp = current.m_nCurrentExpPoint;
+		}
+	}
+
 	public CCharacter GetMyCurrentCharater()
 	{
 		CCharacter character;

@@ -241,6 +241,7 @@ public partial class GameClient : MonoBehaviour
         yield return Application.LoadLevelAsync( (int)SCENE.VideoLogo );
         
         UIManager.Instance.Loading.Show(false);
+        StartCoroutine(Beging_Quick_Send_LoadingMain());
     }
 
     private IEnumerator _goOutGameByPartialResource(string name)

@@ -282,8 +282,9 @@ public partial class GameClient : MonoBehaviour
     #region Server connection
 
     /// <summary>
-    /// Waits until the session request sent at sign-in has answered, then goes on to the out-game
-    /// for a player whose login steps are done, or to the account creation for a new one.
+    /// Waits until the session request sent at sign-in has answered, logs in (the player's record
+    /// is taken in), then goes on to the out-game for a player whose login steps are done, or to
+    /// the account creation for a new one. A failed login stops here; its error popup is shown.
     /// </summary>
     void GoServerConnection()
     {
@@ -295,6 +296,22 @@ public partial class GameClient : MonoBehaviour
         while (DummyDataManager.Instance == null || string.IsNullOrEmpty(DummyDataManager.Instance.DefalutUserInfo.SessionID))
         {
             yield return null;
+        }
+
+        bool answered = false, loggedIn = false;
+        string deviceOS = Application.platform == RuntimePlatform.Android ? "aos" : Application.platform == RuntimePlatform.IPhonePlayer ? "ios" : "winphone";
+        HttpGameServer.RequestPlayerLoginAll(CertValue, deviceOS, (res) =>
+        {
+            answered = true;
+            loggedIn = res != null;
+        });
+        while (!answered)
+        {
+            yield return null;
+        }
+        if (!loggedIn)
+        {
+            yield break;
         }
 
         bool firstUser = DummyDataManager.Instance.DefalutUserInfo.LoginStep != GlobalString.LoginStepDone;

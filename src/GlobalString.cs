@@ -5,5 +5,5 @@
 public static class GlobalString
 {
 	public const string GuestPID = "GuestPID";
-	public const string LoginStepDone = "LoginStepDone";
+	public const string LoginStepDone = "Idle";
 }

@@ -64,7 +64,7 @@ public static class GlobalVar
 
 	#region Game mode
 
-	public static EGameMode GameMode = EGameMode.E_GM_STORY;
+	public static EGameMode GameMode = EGameMode.E_GM_MAX;
 
 	/// <summary>
 	/// What entering the current mode costs.
@@ -139,7 +139,7 @@ public static class GlobalVar
 	/// </summary>
 	public static void _init()
 	{
-		GameMode = EGameMode.E_GM_STORY;
+		GameMode = EGameMode.E_GM_MAX;
 		GameModeConsumeType = eConsumeType.NONE;
 		IsInGame = false;
 		InGame = false;

@@ -186,9 +186,25 @@ public partial class HttpGameServer
             public string deviceOS;
         }
 
-        public class Res
+        /// <summary>
+        /// The player's record: the full reload's currencies, items and missions, with the
+        /// nickname, the heroes, the hero in use and the story progress.
+        /// </summary>
+        public class Res : ProtocolReloadTotal.Res
         {
-            public int resultCode;
+            public string nickName;
+            public int currentCharacter;
+            public int storyChapter;
+            public int storyStage;
+            public List<Character> characterList;
+        }
+
+        public class Character
+        {
+            public long csn;
+            public int characterCode;
+            public int level;
+            public int exp;
         }
 
         public static void Request(Req req, Action<Res> ret)
@@ -1420,7 +1436,12 @@ public partial class HttpGameServer
         ProtocolPlayerLoginAll.Req info = new ProtocolPlayerLoginAll.Req();
         info.certValue = certValue;
         info.deviceOS = deviceOS;
-        ProtocolPlayerLoginAll.Request(info, ret);
+        ProtocolPlayerLoginAll.Request(info, (res) =>
+            {
+                if (res != null)
+                    DummyDataManager.Instance.SetLoginData(res);
+                ret(res);
+            });
     }
 
     public static void RequestEquipCharacter(int characterCode, Action<ProtocolEquipCharacter.Res> ret)

@@ -189,6 +189,7 @@ namespace GameServerStandIn
 			lock (gate)
 			{
 				Received.Add(protocol + " " + body);
+				Console.WriteLine("[server] " + protocol);
 
 				PlayerRecord player = null;
 				if (protocol != "SessionStart")

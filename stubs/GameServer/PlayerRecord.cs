@@ -14,6 +14,8 @@ namespace GameServerStandIn
 		public string nickName = "";
 		public string loginStep = "";
 		public int currentCharacter;
+		public int storyChapter;
+		public int storyStage;
 		public int gold;
 		public int crystal;
 		public int weaponHeavenStone;
@@ -60,6 +62,7 @@ namespace GameServerStandIn
 		public int characterCode;
 		public long isn;
 		public int level = 1;
+		public int exp;
 	}
 
 	/// <summary>

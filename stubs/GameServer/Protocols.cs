@@ -18,7 +18,7 @@ namespace GameServerStandIn
 		const int NotExistEquipCharacter = -1102;
 		const int FailEquipItem = -2602;
 
-		const string LoginStepDone = "LoginStepDone";
+		const string LoginStepDone = "Idle";
 
 		// The heroes' item codes (eCharacterCode); MakeCharacter names a hero by its index here.
 		static readonly int[] HeroCodes = { 1000100, 1000200, 1000300 };
@@ -58,8 +58,25 @@ namespace GameServerStandIn
 				p.loginStep = LoginStepDone;
 			};
 
+			// Login: the whole record (the full reload's fields, the heroes and the progress).
 			h["PlayerLoginAll"] = (p, req, res) =>
 			{
+				Total(p, res);
+				res["nickName"] = p.nickName;
+				res["currentCharacter"] = p.currentCharacter;
+				res["storyChapter"] = p.storyChapter;
+				res["storyStage"] = p.storyStage;
+				JsonArray heroes = new JsonArray();
+				foreach (CharacterRecord hero in p.characters)
+				{
+					JsonObject o = new JsonObject();
+					o["csn"] = hero.isn;
+					o["characterCode"] = hero.characterCode;
+					o["level"] = hero.level;
+					o["exp"] = hero.exp;
+					heroes.Add(o);
+				}
+				res["characterList"] = heroes;
 			};
 
 			h["EquipCharacter"] = (p, req, res) =>
@@ -163,9 +180,7 @@ namespace GameServerStandIn
 			h["ReloadAll"] = (p, req, res) =>
 			{
 			};
-			h["ReloadTotal"] = (p, req, res) =>
-			{
-			};
+			h["ReloadTotal"] = (p, req, res) => Total(p, res);
 			h["ContentsOnOff"] = (p, req, res) =>
 			{
 			};
@@ -258,6 +273,32 @@ namespace GameServerStandIn
 			};
 
 			return h;
+		}
+
+		// The currencies and the items, an item's type named by its code's millions as the client
+		// reads them (2: weapon, 3: armor, 4: accessory, 5: pet).
+		static void Total(PlayerRecord p, JsonObject res)
+		{
+			res["gold"] = p.gold;
+			res["crystal"] = p.crystal;
+			res["friendShipPoint"] = p.friendshipPoint;
+			res["wpnHeavenStone"] = p.weaponHeavenStone;
+			res["armHeavenStone"] = p.defenceHeavenStone;
+			res["accHeavenStone"] = p.accessoryHeavenStone;
+			string[] types = { "Weapon", "Armor", "Accessory", "Pet" };
+			JsonArray items = new JsonArray();
+			foreach (ItemRecord item in p.items)
+			{
+				int type = item.itemCode / 1000000 - 2;
+				JsonObject o = new JsonObject();
+				o["isn"] = item.isn;
+				o["itemCode"] = item.itemCode;
+				o["itemType"] = type >= 0 && type < types.Length ? types[type] : "";
+				o["level"] = item.level;
+				o["equipCharCode"] = item.equippedBy;
+				items.Add(o);
+			}
+			res["itemList"] = items;
 		}
 
 		static CharacterRecord AddHero(PlayerRecord p, int code)

@@ -27,13 +27,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SignInOpensASessionAndReachesTheLobby()
+		public void SignInOpensASessionAndTheLobbyShowsTheHeroAndThePlayersRecord()
 		{
 			GameHost.Boot(persistent, Data());
 
-			Assert.True(Engine.RunUntil(() => Application.loadedLevel == (int)SCENE.VideoLogo, 900, 1f / 30f));
-			Assert.Contains(server.Received, r => r.StartsWith("SessionStart "));
-			Assert.False(string.IsNullOrEmpty(DummyDataManager.Instance.DefalutUserInfo.SessionID));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(UIMain)) != null, 900, 1f / 30f));
+			UIMain lobby = (UIMain)UnityEngine.Object.FindObjectOfType(typeof(UIMain));
+			Engine.RunUntil(() => lobby.transform.FindChild("Char_Root").childCount > 0, 300, 1f / 30f);
+
+			Assert.Equal((int)SCENE.VideoLogo, Application.loadedLevel);
+			Assert.Equal(new[] { "SessionStart", "PlayerLoginAll" }, server.Received.GetRange(0, 2).ConvertAll(r => r.Split(' ')[0]).ToArray());
+			// the seed's hero 1000100 at level 1 with 40 of the 100 exp to level 2, and its nickname
+			Assert.Equal("1", lobby.CharacterLevel.text);
+			Assert.Equal("Guest", lobby.NickName.text);
+			Assert.Equal("(40.00%) (40/100)", lobby.Exp.text);
+			Assert.Equal(1000100, InGameData.CharItemInfo.Character.Code);
+			Assert.Equal("character", lobby.transform.FindChild("Char_Root").GetChild(0).name);
 		}
 
 		[Fact]
