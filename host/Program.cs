@@ -108,6 +108,7 @@ public static class GameHost
 
 		new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
 		new GameObject("NetConnect").AddComponent<ServerConnetCheck>();
+		CharacterSelectScene();
 
 		GameObject title = new GameObject("TitleImage");
 
@@ -119,6 +120,75 @@ public static class GameHost
 		gameClient.DataManager = client.AddComponent<DataManager>();
 		client.SetActive(true);
 		return gameClient;
+	}
+
+	/// <summary>
+	/// The hero creation/select part of the scene that the game's code finds: the UI root with its
+	/// camera, the creation window with the children it looks up, the three heroes (no art: empty
+	/// models with their attachment points) on their stands, the turning camera and the lights.
+	/// </summary>
+	static void CharacterSelectScene()
+	{
+		new GameObject("@UI_Root");
+		new GameObject("NGUIRootCamera").AddComponent<Camera>();
+
+		GameObject window = new GameObject("CreateCharacter_UI_Prefab");
+		window.SetActive(false);
+		AtPath<TweenPosition>(window, "CharacterJob");
+		AtPath<UILabel>(window, "CharacterJob/UpText1/Text_Name");
+		AtPath<UILabel>(window, "CharacterJob/UpText2/Text_Desc");
+		AtPath<UILabel>(window, "CharacterJob/DownText/Text");
+		AtPath<TweenPosition>(window, "Stats_Info");
+		AtPath<UILabel>(window, "CharInfo");
+		foreach (string stats in new[] { "Stats_Have", "Stats_NonHave_Create", "Stats_NonHave_Select" })
+		{
+			foreach (string label in new[] { "Text_HP", "Text_Atk", "Text_ATPD", "Text_Def", "Name" })
+				AtPath<UILabel>(window, stats + "/" + label);
+		}
+		foreach (string gauge in new[] { "HpGuage", "AttackGuage", "DfenceGuage", "CriticalGuage" })
+			AtPath<UISprite>(window, "Stats_NonHave_Create/" + gauge);
+		AtPath<UILabel>(window, "Btn_Create/Text");
+		AtPath<UILabel>(window, "Btn_Select/Gold/Text");
+		AtPath<UILabel>(window, "Btn_Select/Selected/Text_shadow");
+		AtPath<UILabel>(window, "Btn_Select/TypeText");
+		AtPath<TweenPosition>(window, "Btn_Left");
+		AtPath<TweenPosition>(window, "Btn_Right");
+		window.AddComponent<CreateCharacter_UI>();
+		window.SetActive(true);
+
+		GameObject scene = new GameObject("CharacterSelect");
+		scene.SetActive(false);
+		CharacterSelect select = scene.AddComponent<CharacterSelect>();
+		select.renderSettings = new CharacterSelectRenderSettings();
+		select.characterCamera = AtPath<TweenRotation>(scene, "Camera").transform;
+		select.lukePosition = Child(scene, "LukePosition").transform;
+		select.nyelPosition = Child(scene, "NyelPosition").transform;
+		select.bangoPosition = Child(scene, "BangoPosition").transform;
+		select.lukeLight = Child(scene, "LukeLight");
+		select.nyelLight = Child(scene, "NyelLight");
+		select.bangoLight = Child(scene, "BangoLight");
+		foreach (string hero in new[] { UISelectCharacterManager.LukeFileName, UISelectCharacterManager.NyelFileName, UISelectCharacterManager.BangoFileName })
+		{
+			GameObject model = new GameObject(hero);
+			model.AddComponent<Animation>();
+			foreach (string point in new[] { "con_Head_unequip", "con_Head_equip", "con_Weapon_equip_L", "con_Weapon_unequip_L", "con_Weapon_equip_R", "con_Weapon_unequip_R" })
+				Child(model, point);
+		}
+		scene.SetActive(true);
+	}
+
+	/// <summary>
+	/// The object at path under root (made where missing) with a new component T.
+	/// </summary>
+	static T AtPath<T>(GameObject root, string path) where T : Component
+	{
+		Transform at = root.transform;
+		foreach (string name in path.Split('/'))
+		{
+			Transform next = at.FindChild(name);
+			at = next != null ? next : Child(at.gameObject, name).transform;
+		}
+		return at.gameObject.AddComponent<T>();
 	}
 
 	/// <summary>
@@ -139,11 +209,20 @@ public static class GameHost
 	}
 
 	/// <summary>
-	/// What the lobby window shows, as the game's code set it: its labels and the hero model
-	/// under its root.
+	/// What the hero creation or the lobby window shows, as the game's code set it: their labels
+	/// and the lobby's hero model under its root.
 	/// </summary>
 	static void PrintLobby()
 	{
+		CreateCharacter_UI creation = UnityEngine.Object.FindObjectOfType(typeof(CreateCharacter_UI)) as CreateCharacter_UI;
+		if (creation != null)
+		{
+			foreach (UILabel label in creation.GetComponentsInChildren<UILabel>())
+			{
+				if (!string.IsNullOrEmpty(label.text))
+					Console.WriteLine("[host] hero creation " + label.name + ": " + label.text);
+			}
+		}
 		UIMain ui = UnityEngine.Object.FindObjectOfType(typeof(UIMain)) as UIMain;
 		if (ui == null)
 			return;

@@ -249,7 +249,7 @@ public class CreateCharacter_UI : MonoBehaviour
         characterDef.text = powerData.OutGame_String_CombatPower_DEF;
 		
 		UILabel lvText = m_cStats_Have_Level.GetComponent<UILabel>();
-		lvText.text = characterInfo.ItemLevel.ToString("NO");
+		lvText.text = characterInfo.ItemLevel.ToString("N0");
 	}
 
 	private void ShowCharStatus_NonHave(eCharacterCode code)
@@ -335,10 +335,10 @@ public class CreateCharacter_UI : MonoBehaviour
 		// The speed is scaled by 0.0001 and shown with one decimal, so 12000 displays as "1.2".
 		float movement = ((float)info.m_Max_Speed) * 0.0001f;
 
-		m_cStats_NonHave_Select.transform.FindChild("Text_HP").gameObject.GetComponent<UILabel>().text = info.m_Max_HP.ToString("NO");
-		m_cStats_NonHave_Select.transform.FindChild("Text_Atk").gameObject.GetComponent<UILabel>().text = info.m_Max_ATK.ToString("NO");
+		m_cStats_NonHave_Select.transform.FindChild("Text_HP").gameObject.GetComponent<UILabel>().text = info.m_Max_HP.ToString("N0");
+		m_cStats_NonHave_Select.transform.FindChild("Text_Atk").gameObject.GetComponent<UILabel>().text = info.m_Max_ATK.ToString("N0");
 		m_cStats_NonHave_Select.transform.FindChild("Text_ATPD").gameObject.GetComponent<UILabel>().text = movement.ToString("0.0");
-		m_cStats_NonHave_Select.transform.FindChild("Text_Def").gameObject.GetComponent<UILabel>().text = info.m_Max_DEF.ToString("NO");
+		m_cStats_NonHave_Select.transform.FindChild("Text_Def").gameObject.GetComponent<UILabel>().text = info.m_Max_DEF.ToString("N0");
 	}
 
 	private void ShowCharStatusBtn_Create(eCharacterCode code, PossessType type)
@@ -359,7 +359,7 @@ public class CreateCharacter_UI : MonoBehaviour
 			str = LoginStringTable.Get("PopupShop_50");
 			m_cBtn_Select.transform.FindChild("Gold").gameObject.SetActive(true);
 			m_cBtn_Select.transform.FindChild("Selected").gameObject.SetActive(false);
-			m_cBtn_Select.transform.FindChild("Gold/Text").gameObject.GetComponent<UILabel>().text = DataManager.Instance.storeItemData_lookUp[(int)code].Price.ToString("NO");
+			m_cBtn_Select.transform.FindChild("Gold/Text").gameObject.GetComponent<UILabel>().text = DataManager.Instance.storeItemData_lookUp[(int)code].Price.ToString("N0");
 			break;
 		// Have and Selected differ only in whether Text_shadow is shown.
 		case PossessType.Have:

@@ -9,7 +9,7 @@ namespace Game.Tests
 	// The boot as the host runs it, against the game server stand-in on a free loopback port.
 	public class Boot : EngineTest
 	{
-		readonly GameServer server = GameServer.Start(0);
+		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-boot-" + Guid.NewGuid().ToString("N"));
 
 		public Boot()
@@ -43,6 +43,28 @@ namespace Game.Tests
 			Assert.Equal("(40.00%) (40/100)", lobby.Exp.text);
 			Assert.Equal(1000100, InGameData.CharItemInfo.Character.Code);
 			Assert.Equal("character", lobby.transform.FindChild("Char_Root").GetChild(0).name);
+		}
+
+		[Fact]
+		public void ANewPlayerMakesTheHeroShownAtCreationAndGoesOnToTheProlog()
+		{
+			server.Dispose();
+			server = GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "GameServer", "new_player.json"));
+			GameHost.Boot(persistent, Data());
+
+			CreateCharacter_UI creation = UnityEngine.Object.FindObjectOfType<CreateCharacter_UI>();
+			UILabel heroUse = creation.transform.FindChild("CharacterJob/DownText/Text").GetComponent<UILabel>();
+			// the creation opens on Luke
+			Assert.True(Engine.RunUntil(() => heroUse.text == "ChaSelect_16", 900, 1f / 30f));
+
+			creation.SendMessage("CreateCharacter");
+			Assert.True(Engine.RunUntil(() => GlobalVar.bProlog, 900, 1f / 30f));
+
+			Assert.Contains("MakeCharacter {\"characterCode\":0}", server.Received);
+			Assert.Equal(2, server.Received.FindAll(r => r.StartsWith("PlayerLoginAll ")).Count);
+			Assert.True(DummyDataManager.Instance.GameUser.GetCharPossessInfo(1000100));
+			Assert.Equal(1000100, InGameData.CharItemInfo.Character.Code);
+			Assert.Equal((int)SCENE.VideoLogo, Application.loadedLevel);
 		}
 
 		[Fact]
