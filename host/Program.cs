@@ -134,12 +134,11 @@ public static class GameHost
 
 		GameObject window = new GameObject("CreateCharacter_UI_Prefab");
 		window.SetActive(false);
-		AtPath<TweenPosition>(window, "CharacterJob");
-		AtPath<UILabel>(window, "CharacterJob/UpText1/Text_Name");
-		AtPath<UILabel>(window, "CharacterJob/UpText2/Text_Desc");
-		AtPath<UILabel>(window, "CharacterJob/DownText/Text");
-		AtPath<TweenPosition>(window, "Stats_Info");
-		AtPath<UILabel>(window, "CharInfo");
+		foreach (string moving in new[] { "CharacterJob", "Stats_Info", "Btn_Left", "Btn_Right" })
+			AtPath<TweenPosition>(window, moving);
+		foreach (string label in new[] { "CharacterJob/UpText1/Text_Name", "CharacterJob/UpText2/Text_Desc", "CharacterJob/DownText/Text", "CharInfo",
+			"Btn_Create/Text", "Btn_Select/Gold/Text", "Btn_Select/Selected/Text_shadow", "Btn_Select/TypeText" })
+			AtPath<UILabel>(window, label);
 		foreach (string stats in new[] { "Stats_Have", "Stats_NonHave_Create", "Stats_NonHave_Select" })
 		{
 			foreach (string label in new[] { "Text_HP", "Text_Atk", "Text_ATPD", "Text_Def", "Name" })
@@ -147,12 +146,6 @@ public static class GameHost
 		}
 		foreach (string gauge in new[] { "HpGuage", "AttackGuage", "DfenceGuage", "CriticalGuage" })
 			AtPath<UISprite>(window, "Stats_NonHave_Create/" + gauge);
-		AtPath<UILabel>(window, "Btn_Create/Text");
-		AtPath<UILabel>(window, "Btn_Select/Gold/Text");
-		AtPath<UILabel>(window, "Btn_Select/Selected/Text_shadow");
-		AtPath<UILabel>(window, "Btn_Select/TypeText");
-		AtPath<TweenPosition>(window, "Btn_Left");
-		AtPath<TweenPosition>(window, "Btn_Right");
 		window.AddComponent<CreateCharacter_UI>();
 		window.SetActive(true);
 
