@@ -185,9 +185,9 @@ public static class GameHost
 	}
 
 	/// <summary>
-	/// What the lobby window's prefab holds that the game's code reads (as the scene's objects,
-	/// set before the window is made): UIMain's labels, exp gauge, lock and the root its hero model
-	/// goes under.
+	/// What the lobby window's and the top bar's prefabs hold that the game's code reads (as the
+	/// scene's objects, set before the windows are made): UIMain's labels, exp gauge, lock and the
+	/// root its hero model goes under; the top bar's gold and crystal labels.
 	/// </summary>
 	static void LobbyWindow()
 	{
@@ -199,6 +199,10 @@ public static class GameHost
 		ui.Exp = Child(main, "Label_Exp").AddComponent<UILabel>();
 		ui.Lock = Child(main, "Lock").transform;
 		Child(main, "Char_Root");
+
+		UITopBar top = (UITopBar)Resources.Load("Prefabs/UI/Top", typeof(UITopBar));
+		top.GoldLabel = Child(top.gameObject, "Label_Gold").AddComponent<UILabel>();
+		top.CrystalLabel = Child(top.gameObject, "Label_Crystal").AddComponent<UILabel>();
 	}
 
 	/// <summary>
@@ -221,6 +225,8 @@ public static class GameHost
 			return;
 		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>(true))
 			Console.WriteLine("[host] lobby " + label.name + ": " + label.text);
+		foreach (UILabel label in UITopBar.Instance.GetComponentsInChildren<UILabel>(true))
+			Console.WriteLine("[host] lobby top bar " + label.name + ": " + label.text);
 		Transform root = ui.transform.FindChild("Char_Root");
 		Console.WriteLine("[host] lobby hero model: " + (root.childCount > 0 ? root.GetChild(0).name : "none"));
 	}

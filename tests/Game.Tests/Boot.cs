@@ -41,6 +41,7 @@ namespace Game.Tests
 			Assert.Equal("1", lobby.CharacterLevel.text);
 			Assert.Equal("Guest", lobby.NickName.text);
 			Assert.Equal("(40.00%) (40/100)", lobby.Exp.text);
+			Assert.Equal("10,000", UITopBar.Instance.GoldLabel.text);
 			Assert.Equal(1000100, InGameData.CharItemInfo.Character.Code);
 			Assert.Equal("character", lobby.transform.FindChild("Char_Root").GetChild(0).name);
 		}
