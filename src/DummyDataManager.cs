@@ -205,10 +205,6 @@ public class DummyDataManager
 	}
 
 	/// <summary>
-	/// The character in use (the one InGameData.CharItemInfo.Character.Code names), or null when it
-	/// is not owned.
-	/// </summary>
-	/// <summary>
 	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
 	/// items, the heroes, the story progress and the hero in use.
 	/// </summary>
@@ -242,6 +238,10 @@ public class DummyDataManager
 		}
 	}
 
+	/// <summary>
+	/// The character in use (the one InGameData.CharItemInfo.Character.Code names), or null when it
+	/// is not owned.
+	/// </summary>
 	public CCharacter GetMyCurrentCharater()
 	{
 		CCharacter character;
