@@ -262,6 +262,7 @@ public partial class GameClient : MonoBehaviour
         string SD_URI = "file://" + Config_isExistFile(serverDownSetFileName);
         UnityEngine.Debug.Log( SD_URI );
         WWW SD_File = new WWW(SD_URI);
+        yield return SD_File;
 
         if (SD_File.error == null || SD_File.error.Length <= 0)
         {

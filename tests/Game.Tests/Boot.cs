@@ -82,7 +82,7 @@ namespace Game.Tests
 
 			Assert.True(Engine.RunUntil(() => answered, 300, 1f / 30f));
 			Assert.Null(result);
-			Assert.True(MessageBox.isShow);
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<MessageBox>());
 		}
 
 		[Fact]
@@ -111,8 +111,21 @@ namespace Game.Tests
 				File.Delete(file);
 			GameHost.Boot(persistent, data);
 
-			Assert.True(Engine.RunUntil(() => MessageBox.isShow, 300, 1f / 30f));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<MessageBox>() != null, 300, 1f / 30f));
 			Assert.DoesNotContain(server.Received, r => r.StartsWith("SessionStart "));
+			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
+			Assert.True(Engine.QuitRequested);
+		}
+
+		[Fact]
+		public void AServerDownUnderWayShowsTheMaintenancePopupWhoseOkQuits()
+		{
+			string data = Data();
+			File.WriteAllText(Path.Combine(data, "Raw", "server_down_set_info.txt"),
+				"<server_down_set_info><the_server_session><key activation=\"true\" startup_date=\"2000-01-01 00:00:00\" server_down_date=\"2999-01-01 00:00:00\" /></the_server_session></server_down_set_info>");
+			GameHost.Boot(persistent, data);
+
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<MessageBox>() != null, 300, 1f / 30f));
 			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
 			Assert.True(Engine.QuitRequested);
 		}
