@@ -104,7 +104,6 @@ public static class GameHost
 		uiRoot.AddComponent<UIManager>();
 		uiRoot.AddComponent<IndicatorManager>();
 		Child(uiRoot, StaticHolders.StringLookup.GetString2(64091)).AddComponent<AudioListener>();
-		LobbyWindow();
 
 		new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
 		new GameObject("NetConnect").AddComponent<ServerConnetCheck>();
@@ -182,27 +181,6 @@ public static class GameHost
 			at = next != null ? next : Child(at.gameObject, name).transform;
 		}
 		return at.gameObject.AddComponent<T>();
-	}
-
-	/// <summary>
-	/// What the lobby window's and the top bar's prefabs hold that the game's code reads (as the
-	/// scene's objects, set before the windows are made): UIMain's labels, exp gauge, lock and the
-	/// root its hero model goes under; the top bar's gold and crystal labels.
-	/// </summary>
-	static void LobbyWindow()
-	{
-		GameObject main = ((UIMain)Resources.Load("Prefabs/UI/Main", typeof(UIMain))).gameObject;
-		UIMain ui = main.GetComponent<UIMain>();
-		ui.CharacterLevel = Child(main, "Label_Level").AddComponent<UILabel>();
-		ui.NickName = Child(main, "Label_NickName").AddComponent<UILabel>();
-		ui.ExpGauge = Child(main, "ExpGauge").AddComponent<UISlider>();
-		ui.Exp = Child(main, "Label_Exp").AddComponent<UILabel>();
-		ui.Lock = Child(main, "Lock").transform;
-		Child(main, "Char_Root");
-
-		UITopBar top = (UITopBar)Resources.Load("Prefabs/UI/Top", typeof(UITopBar));
-		top.GoldLabel = Child(top.gameObject, "Label_Gold").AddComponent<UILabel>();
-		top.CrystalLabel = Child(top.gameObject, "Label_Crystal").AddComponent<UILabel>();
 	}
 
 	/// <summary>

@@ -6,12 +6,18 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-	// No art ships: every load answers a blank placeholder asset, the same one for the same path and type.
+	// No art ships: a load answers the prefab built from its view file where one ships (Views.cs), else
+	// a blank placeholder asset; the same one for the same path and type.
 	public sealed class Resources
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
 		internal static Object Placeholder(string path, Type type)
+		{
+			return Placeholder(path, type, path);
+		}
+
+		internal static Object Placeholder(string path, Type type, string viewName)
 		{
 			if (type == null)
 				type = typeof(Object);
@@ -19,10 +25,36 @@ namespace UnityEngine
 			Object o;
 			if (loaded.TryGetValue(key, out o) && o)
 				return o;
-			o = Make(path, type);
+			string view = Views.FileOf(viewName);
+			if (view != null && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+				o = FromView(path, type, view);
+			else
+				o = Make(path, type);
 			if (o != null)
 				loaded[key] = o;
 			return o;
+		}
+
+		// The view's prefab, built once for its path; a typed load answers the root's component of that type.
+		static Object FromView(string path, Type type, string view)
+		{
+			Object o;
+			GameObject root;
+			if (loaded.TryGetValue("view|" + path, out o) && o)
+				root = (GameObject)o;
+			else
+				loaded["view|" + path] = root = Views.Build(view);
+			if (type == typeof(Object) || type == typeof(GameObject))
+				return root;
+			Component c = root.GetComponent(type);
+			if (c == null && !type.IsAbstract)
+			{
+				bool was = Scene.CreatingAsset;
+				Scene.CreatingAsset = true;
+				c = root.AddComponent(type);
+				Scene.CreatingAsset = was;
+			}
+			return c;
 		}
 
 		static Object Make(string path, Type type)
@@ -118,7 +150,7 @@ namespace UnityEngine
 
 		public Object Load(string name, Type type)
 		{
-			return unloaded ? null : Resources.Placeholder(source + "/" + name, type);
+			return unloaded ? null : Resources.Placeholder(source + "/" + name, type, name);
 		}
 
 		public AssetBundleRequest LoadAsync(string name, Type type)

@@ -43,6 +43,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
+		None = 0,
 		Escape = 27,
 		Space = 32,
 		Alpha1 = 49,

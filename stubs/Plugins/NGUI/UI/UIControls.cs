@@ -146,6 +146,20 @@ public class UIButton : MonoBehaviour
 	}
 }
 
+/// Clicks its object when its key goes down (as a touch would: press, release, click).
+public class UIKeyBinding : MonoBehaviour
+{
+	public KeyCode keyCode = KeyCode.None;
+
+	void Update()
+	{
+		if (!Input.GetKeyDown(keyCode)) return;
+		SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+}
+
 /// Sets its label's text from the localisation key; with no texts loaded the key is shown.
 public class UILocalize : MonoBehaviour
 {
