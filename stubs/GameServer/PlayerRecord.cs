@@ -8,7 +8,7 @@ namespace GameServerStandIn
 	/// <summary>
 	/// One player as the server keeps him, seeded from player.json. Field names are the JSON names.
 	/// </summary>
-	public class PlayerRecord
+	public partial class PlayerRecord
 	{
 		public string pid = "";
 		public string nickName = "";

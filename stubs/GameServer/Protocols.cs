@@ -11,7 +11,7 @@ namespace GameServerStandIn
 	/// the client's Req and fills the fields of its Res that the client reads, from and into the
 	/// player's record. Plain: no prices, rewards or limits of the game's rules.
 	/// </summary>
-	static class Protocols
+	static partial class Protocols
 	{
 		// Result codes the client knows (GameServerErrorCode).
 		const int CommonContentError = -50;
@@ -272,8 +272,26 @@ namespace GameServerStandIn
 				res["bossRaidList"] = new JsonArray();
 			};
 
+			AddLobby(h, server);
+			AddStage(h, server);
+			AddCombat(h, server);
+			AddItems(h, server);
+			AddShop(h, server);
+			AddSocial(h, server);
+			AddPvp(h, server);
+			AddMisc(h, server);
 			return h;
 		}
+
+		// Each area's protocols, in its own file (Protocols.<Area>.cs).
+		static partial void AddLobby(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
+		static partial void AddStage(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
+		static partial void AddCombat(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
+		static partial void AddItems(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
+		static partial void AddShop(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
+		static partial void AddSocial(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
+		static partial void AddPvp(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
+		static partial void AddMisc(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server);
 
 		// The currencies and the items, an item's type named by its code's millions as the client
 		// reads them (2: weapon, 3: armor, 4: accessory, 5: pet).

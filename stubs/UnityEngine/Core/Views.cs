@@ -249,7 +249,7 @@ namespace UnityEngine.StandIn
 		{
 			if (text.StartsWith("@"))
 			{
-				string path = text.Substring(1);
+				string path = text.Substring(1).Replace("\"", "");
 				string method = null;
 				int colon = path.IndexOf(':');
 				if (colon >= 0)
