@@ -43,12 +43,14 @@ namespace UnityEngine
 		}
 	}
 
-	// Keeps its settings and destination; the path is the straight line to it. It doesn't steer the
-	// transform by itself (no frame hook): Move and setting nextPosition move it.
+	// The path is the straight line to the destination: each frame, after Update, an enabled agent of
+	// a live object walks it at its speed until it is within stoppingDistance (Stop pauses it, Resume
+	// goes on), turning at its angularSpeed when updateRotation is set.
 	public sealed class NavMeshAgent : Behaviour
 	{
 		Vector3 m_Destination;
 		bool m_HasPath;
+		bool m_Stopped;
 
 		public float speed { get; set; } = 3.5f;
 		public float angularSpeed { get; set; } = 120f;
@@ -102,9 +104,44 @@ namespace UnityEngine
 			hit.distance = Vector3.Distance(from, hit.position);
 			return false;
 		}
-		public void Stop() { velocity = Vector3.zero; }
+		public void Stop()
+		{
+			m_Stopped = true;
+			velocity = Vector3.zero;
+		}
 		public void Stop(bool stopUpdates) { Stop(); }
-		public void Resume() { }
+		public void Resume() { m_Stopped = false; }
 		public void Move(Vector3 offset) { transform.position += offset; }
+
+		// Steps every enabled agent of the live objects (Engine.RunFrame, after Update).
+		internal static void StepAll(float dt)
+		{
+			foreach (GameObject go in StandIn.Scene.Objects.ToArray())
+			{
+				if (!go.IsLive) continue;
+				foreach (NavMeshAgent agent in go.GetComponents<NavMeshAgent>())
+				{
+					if (agent.enabled && !agent.destroyed) agent.Step(dt);
+				}
+			}
+		}
+
+		void Step(float dt)
+		{
+			Vector3 pos = transform.position;
+			float left = m_HasPath && !m_Stopped && dt > 0f ? Vector3.Distance(pos, m_Destination) - stoppingDistance : 0f;
+			if (left <= 0f)
+			{
+				velocity = Vector3.zero;
+				return;
+			}
+			Vector3 dir = (m_Destination - pos).normalized;
+			float step = Mathf.Min(speed * dt, left);
+			transform.position = pos + dir * step;
+			velocity = dir * (step / dt);
+			Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+			if (updateRotation && flat != Vector3.zero)
+				transform.rotation = Quaternion.LookRotation(Vector3.RotateTowards(transform.forward, flat.normalized, angularSpeed * Mathf.Deg2Rad * dt, 0f));
+		}
 	}
 }

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (not the engine): see README.md.
 using System;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
@@ -85,7 +87,8 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, Mathf.Max(height, radius * 2f), radius * 2f); } }
 	}
 
-	// Keeps its values; forces change the velocity, but nothing integrates it (no physics solver).
+	// Forces change the velocity; each fixed step the velocity moves the body (Physics.Simulate).
+	// No solver: bodies pass through each other and only get the contact messages.
 	public sealed class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
@@ -118,9 +121,28 @@ namespace UnityEngine
 		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
 		public void WakeUp() { }
+
+		// One fixed step of a non-kinematic body: drag slows it (as PhysX damps), the velocity moves it,
+		// frozen axes stay. No gravity: there is no ground geometry here, so everything would fall forever.
+		internal void Step(float dt)
+		{
+			if (isKinematic) return;
+			Vector3 v = velocity / (1f + drag * dt), w = angularVelocity / (1f + angularDrag * dt);
+			RigidbodyConstraints c = constraints;
+			if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
+			if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
+			if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
+			if ((c & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0f;
+			if ((c & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0f;
+			if ((c & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0f;
+			velocity = v;
+			angularVelocity = w;
+			if (v != Vector3.zero) transform.position += v * dt;
+			if (w != Vector3.zero) transform.rotation = Quaternion.AngleAxis(w.magnitude * Mathf.Rad2Deg * dt, w) * transform.rotation;
+		}
 	}
 
-	// Move moves the transform by the motion: there is nothing to collide with.
+	// Move moves the transform by the motion: nothing stops it. For contacts it counts as a kinematic body.
 	public sealed class CharacterController : Collider
 	{
 		public Vector3 center { get; set; }
@@ -157,16 +179,188 @@ namespace UnityEngine
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
 	}
 
-	// No physics solver and no scene geometry: casts hit nothing, so no collision is ignored either.
+	// Contacts and casts test the colliders' world bounds (the axis-aligned boxes of Collider.bounds)
+	// of live objects with enabled colliders: no solver, no meshes.
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, float distance, int layerMask) { return false; }
+		static readonly int[] ignoredLayers = new int[32];
+		static Dictionary<Pair, bool> touching = new Dictionary<Pair, bool>();
+
+		// Two colliders in either order (compared by reference: destroyed objects all equal null).
+		struct Pair : IEquatable<Pair>
+		{
+			public Collider a, b;
+			public bool Equals(Pair o) { return ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b) || ReferenceEquals(a, o.b) && ReferenceEquals(b, o.a); }
+			public override bool Equals(object o) { return o is Pair && Equals((Pair)o); }
+			public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(a) ^ System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(b); }
+		}
+
+		public static bool Raycast(Ray ray, float distance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, distance, layerMask);
+		}
+		// The nearest hit. Triggers are hit too (Unity's default).
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			bool found = false;
+			foreach (RaycastHit h in RaycastAll(ray, distance, layerMask))
+			{
+				if (!found || h.distance < hitInfo.distance) hitInfo = h;
+				found = true;
+			}
+			return found;
 		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return new RaycastHit[0]; }
-		public static void IgnoreLayerCollision(int layer1, int layer2) { }
+		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Collider c in LiveColliders())
+			{
+				float t;
+				Vector3 normal;
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Enter(ray, c.bounds, out t, out normal) && t <= distance)
+					hits.Add(new RaycastHit { point = ray.origin + ray.direction * t, normal = normal, distance = t, collider = c });
+			}
+			return hits.ToArray();
+		}
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			ignoredLayers[layer1 & 31] |= 1 << layer2;
+			ignoredLayers[layer2 & 31] |= 1 << layer1;
+		}
+
+		// Slab test: where the ray enters the box and the normal of the face it enters by. A ray that
+		// starts inside finds nothing, as in Unity.
+		static bool Enter(Ray ray, Bounds box, out float near, out Vector3 normal)
+		{
+			Vector3 o3 = ray.origin, d3 = ray.direction, min3 = box.min, max3 = box.max;
+			float[] o = { o3.x, o3.y, o3.z }, d = { d3.x, d3.y, d3.z }, min = { min3.x, min3.y, min3.z }, max = { max3.x, max3.y, max3.z };
+			float far = float.PositiveInfinity;
+			int face = -1;
+			near = 0f;
+			normal = Vector3.zero;
+			for (int i = 0; i < 3; i++)
+			{
+				if (d[i] == 0f)
+				{
+					if (o[i] < min[i] || o[i] > max[i]) return false;
+					continue;
+				}
+				float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
+				if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
+				if (t1 > near) { near = t1; face = i; }
+				far = Mathf.Min(far, t2);
+				if (near > far) return false;
+			}
+			if (face < 0) return false;
+			float sign = d[face] > 0f ? -1f : 1f;
+			normal = new Vector3(face == 0 ? sign : 0f, face == 1 ? sign : 0f, face == 2 ? sign : 0f);
+			return true;
+		}
+
+		static List<Collider> LiveColliders()
+		{
+			List<Collider> list = new List<Collider>();
+			foreach (GameObject go in Scene.Objects)
+			{
+				if (!go.IsLive) continue;
+				foreach (Component c in go.components)
+				{
+					Collider col = c as Collider;
+					if (col != null && !col.destroyed && col.enabled) list.Add(col);
+				}
+			}
+			return list;
+		}
+
+		// The body a collider moves with: its object's rigidbody or the nearest parent's.
+		static Rigidbody Body(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+			{
+				Rigidbody r = t.gameObject.GetComponent<Rigidbody>();
+				if (r != null) return r;
+			}
+			return null;
+		}
+
+		// One fixed step, after FixedUpdate: bodies move, then the contact messages as Unity's rules
+		// have them. A trigger pair needs a rigidbody (or character controller) on one side, a
+		// collision pair a non-kinematic rigidbody; pairs on ignored layers or of one body send nothing.
+		internal static void Simulate(float dt)
+		{
+			foreach (GameObject go in Scene.Objects.ToArray())
+			{
+				Rigidbody r = go.IsLive ? go.GetComponent<Rigidbody>() : null;
+				if (r != null) r.Step(dt);
+			}
+			List<Collider> live = LiveColliders();
+			Bounds[] bounds = live.ConvertAll(c => c.bounds).ToArray();
+			Rigidbody[] bodies = live.ConvertAll(Body).ToArray();
+			Dictionary<Pair, bool> now = new Dictionary<Pair, bool>();
+			for (int i = 0; i < live.Count; i++)
+			{
+				for (int j = i + 1; j < live.Count; j++)
+				{
+					Collider a = live[i], b = live[j];
+					Rigidbody ra = bodies[i], rb = bodies[j];
+					if (ra != null && ReferenceEquals(ra, rb) || (ignoredLayers[a.gameObject.layer & 31] & (1 << b.gameObject.layer)) != 0)
+						continue;
+					bool trigger = a.isTrigger || b.isTrigger;
+					bool sends = trigger ? ra != null || rb != null || a is CharacterController || b is CharacterController
+						: ra != null && !ra.isKinematic || rb != null && !rb.isKinematic;
+					if (sends && Overlap(bounds[i], bounds[j]))
+						now[new Pair { a = a, b = b }] = trigger;
+				}
+			}
+			Dictionary<Pair, bool> before = touching;
+			touching = now;
+			foreach (KeyValuePair<Pair, bool> p in before)
+			{
+				bool t;
+				if (!now.TryGetValue(p.Key, out t) || t != p.Value)
+					Send(p.Key, p.Value, "Exit");
+			}
+			foreach (KeyValuePair<Pair, bool> p in now)
+			{
+				bool t;
+				Send(p.Key, p.Value, before.TryGetValue(p.Key, out t) && t == p.Value ? "Stay" : "Enter");
+			}
+		}
+
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
+			return amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y && amin.z < bmax.z && bmin.z < amax.z;
+		}
+
+		// OnTrigger*/OnCollision* to both sides' scripts (and a parent body's), while their objects live.
+		static void Send(Pair p, bool trigger, string phase)
+		{
+			ContactPoint[] contacts = new ContactPoint[0];
+			if (!trigger && phase != "Exit")
+			{
+				Bounds a = p.a.bounds, b = p.b.bounds;
+				contacts = new ContactPoint[] { new ContactPoint { point = (Vector3.Max(a.min, b.min) + Vector3.Min(a.max, b.max)) * 0.5f } };
+			}
+			string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
+			for (int side = 0; side < 2; side++)
+			{
+				Collider self = side == 0 ? p.a : p.b, other = side == 0 ? p.b : p.a;
+				object arg = trigger ? (object)other : new Collision { collider = other, contacts = contacts };
+				GameObject go = self.gameObject;
+				if (go != null && go.IsLive) Messages.Send(go, message, arg);
+				Rigidbody body = Body(self);
+				if (body != null && !ReferenceEquals(body.gameObject, go) && body.gameObject.IsLive) Messages.Send(body.gameObject, message, arg);
+			}
+		}
+
+		// For tests: forgets the contacts and the ignored layers.
+		internal static void Reset()
+		{
+			touching.Clear();
+			Array.Clear(ignoredLayers, 0, ignoredLayers.Length);
+		}
 	}
 }

@@ -55,6 +55,7 @@ namespace UnityEngine.StandIn
 					Time.fixedTimeValue += Time.fixedDeltaTime;
 					Scene.FixedSteps++;
 					Scene.CallAll("FixedUpdate", false);
+					Physics.Simulate(Time.fixedDeltaTime);
 					Scene.ResumeCoroutines(Wait.Fixed);
 				}
 			}
@@ -69,6 +70,7 @@ namespace UnityEngine.StandIn
 			Scene.CallAll("Update", false);
 			Scene.RunInvokes();
 			Scene.ResumeCoroutines(Wait.Frame);
+			NavMeshAgent.StepAll(Time.deltaTime);
 			Scene.CallAll("LateUpdate", false);
 			Scene.ResumeCoroutines(Wait.EndOfFrame);
 			Scene.RunPendingDestroys();
@@ -108,6 +110,7 @@ namespace UnityEngine.StandIn
 		public static void Reset()
 		{
 			Scene.Clear();
+			Physics.Reset();
 			quitSent = false;
 			Time.Reset();
 			Application.Reset();
