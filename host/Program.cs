@@ -1,16 +1,20 @@
 // The start: a console program doing the engine's part of the game's first scene. It sets the
 // data paths and level names, starts the game server stand-in in-process (or uses one already
-// running), creates the objects the login scene holds that the boot reads (the UI root with
-// UIManager, IndicatorManager and the audio listener, AssetBundleManager, NetConnect, the title
-// image and GameClient with its DataManager) and the lobby window's labels, then runs frames until
-// Application.Quit or the frame limit. The engine stand-in's Debug prints what the game logs; at
-// the end the host prints what the lobby window shows.
+// running), makes the first level's objects through the level table (host/Levels.cs: the login
+// scene's UI root with UIManager, IndicatorManager and the audio listener, AssetBundleManager,
+// NetConnect, the title image and GameClient with its DataManager; then each level's own as it
+// loads) and the lobby window's labels, then runs frames until Application.Quit or the frame limit,
+// or does the player's actions of a script (host/Play.cs). The engine stand-in's Debug prints what
+// the game logs; at the end the host prints what the lobby window shows.
 //
-//   dotnet run --project host -- [--data <folder>] [--frames <n>] [--dt <seconds>]
+//   dotnet run --project host -- [--data <folder>] [--frames <n>] [--dt <seconds>] [--play <file>]
 //                                [--port <n>] [--player <file>] [--no-server] [--server-only]
 //
 //   --data         persistent data folder (PlayerPrefs, saved settings); default: a new temp folder
 //   --frames       frame limit (default 3000); --dt frame time in seconds (default 1/30)
+//   --play         the player's actions, one a line (tap <object>, hold <object> <frames>,
+//                  joystick <dx> <dy> <frames>, back, wait <frames>; see Play.cs), done in place of
+//                  the frame limit; "[play]" lines print what the player sees after each
 //   --port         the game server's port on 127.0.0.1 (default 18080, the port the shipped settings
 //                  name; 0 picks a free one and the settings are rewritten to it)
 //   --player       the stand-in's seed of a new player (default: its player.json)
@@ -35,6 +39,7 @@ public static class GameHost
 		bool startServer = true;
 		bool serverOnly = false;
 		string playerFile = null;
+		string playFile = null;
 
 		for (int i = 0; i < args.Length; i++)
 		{
@@ -45,6 +50,7 @@ public static class GameHost
 				case "--dt": dt = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
 				case "--port": port = int.Parse(args[++i]); break;
 				case "--player": playerFile = args[++i]; break;
+				case "--play": playFile = args[++i]; break;
 				case "--no-server": startServer = false; break;
 				case "--server-only": serverOnly = true; break;
 				default:
@@ -75,7 +81,15 @@ public static class GameHost
 			Directory.CreateDirectory(persistent);
 
 			Boot(persistent, PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), port, persistent));
-			int run = Engine.Run(frames, dt);
+			int run;
+			if (playFile != null)
+			{
+				Play.DeltaTime = dt;
+				Play.Run(playFile);
+				run = Time.frameCount;
+			}
+			else
+				run = Engine.Run(frames, dt);
 
 			PrintLobby();
 			Console.WriteLine("[host] " + run + " frames, level " + Application.loadedLevel + " (" + Application.loadedLevelName + ")" + (Engine.QuitRequested ? ", quit" : ""));
@@ -89,17 +103,29 @@ public static class GameHost
 	}
 
 	/// <summary>
-	/// The engine's part of the first scene, up to the frames: paths, levels, the device's saved
-	/// guest, and the scene's objects. Tests call it too.
+	/// The engine's part of the first scene, up to the frames: paths, levels and their table, the
+	/// device's saved guest, and the first level (its objects made by the table's entry). Tests
+	/// call it too.
 	/// </summary>
 	public static GameClient Boot(string persistentDataPath, string dataPath)
 	{
 		Engine.SetDataPaths(persistentDataPath, dataPath);
 		Engine.SetLevelNames("00_LoginScene", "01_VideoLogo", "02_PlatFormUnSupport");
-		Engine.SetLoadedLevel((int)SCENE.Login, "00_LoginScene");
+		Engine.LevelLoaded = Levels.Loaded;
 
 		SeedReturningGuest();
 
+		Engine.SetLoadedLevel((int)SCENE.Login, "00_LoginScene");
+		return (GameClient)UnityEngine.Object.FindObjectOfType(typeof(GameClient));
+	}
+
+	/// <summary>
+	/// The login scene's objects that the boot reads (the level table's entry for it): the UI root
+	/// with UIManager, IndicatorManager and the audio listener, AssetBundleManager, NetConnect, the
+	/// hero creation's part, the title image and GameClient with its DataManager.
+	/// </summary>
+	internal static void LoginScene()
+	{
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIManager>();
 		uiRoot.AddComponent<IndicatorManager>();
@@ -119,7 +145,6 @@ public static class GameHost
 		gameClient.titleIamge = title;
 		gameClient.DataManager = client.AddComponent<DataManager>();
 		client.SetActive(true);
-		return gameClient;
 	}
 
 	/// <summary>

@@ -97,6 +97,8 @@ namespace UnityEngine
 					Scene.UnloadLevel();
 					Record(index, name);
 				}
+				if (Engine.LevelLoaded != null)
+					Engine.LevelLoaded(name);
 			}));
 			return op;
 		}
@@ -111,7 +113,8 @@ namespace UnityEngine
 			return index >= 0 && index < LevelNames.Count ? LevelNames[index] : "Level" + index;
 		}
 
-		// Done at the end of the frame (as the engine does): unloads the scene objects, records the level.
+		// Done at the end of the frame (as the engine does): unloads the scene objects, records the
+		// level, lets the host make the level's content (Engine.LevelLoaded), completes the load.
 		internal static void RunPendingLoads()
 		{
 			foreach (KeyValuePair<AsyncOperation, Action> load in pendingLoads.ToArray())

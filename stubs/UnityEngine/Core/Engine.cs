@@ -6,6 +6,10 @@ namespace UnityEngine.StandIn
 	{
 		static bool quitSent;
 
+		// Called with a level's name once it has loaded (Application.LoadLevel*, and the level the
+		// host starts in): the host makes what the level holds, as no scene is written.
+		public static System.Action<string> LevelLoaded;
+
 		// True once Application.Quit has been called.
 		public static bool QuitRequested
 		{
@@ -30,11 +34,13 @@ namespace UnityEngine.StandIn
 			Application.LevelNames.AddRange(names);
 		}
 
-		// Records the level the host starts in (no content is loaded).
+		// Records the level the host starts in; LevelLoaded makes its content.
 		public static void SetLoadedLevel(int index, string name)
 		{
 			Application.levelIndex = index;
 			Application.levelName = name;
+			if (LevelLoaded != null)
+				LevelLoaded(name);
 		}
 
 		// Runs one frame of deltaTime seconds (unscaled).
@@ -78,6 +84,7 @@ namespace UnityEngine.StandIn
 				quitSent = true;
 				Scene.CallAll("OnApplicationQuit", false);
 			}
+			Input.EndFrame();
 		}
 
 		// Runs frames until Application.Quit or maxFrames; answers the number of frames run.
@@ -104,11 +111,14 @@ namespace UnityEngine.StandIn
 			return condition();
 		}
 
-		// For tests: forgets every object, the time, the level and the loaded placeholders.
+		// For tests: forgets every object, the time, the level, the level hook, the input and the
+		// loaded placeholders.
 		public static void Reset()
 		{
 			Scene.Clear();
 			quitSent = false;
+			LevelLoaded = null;
+			Input.Reset();
 			Time.Reset();
 			Application.Reset();
 			Resources.Reset();

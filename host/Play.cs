@@ -1,0 +1,239 @@
+// The player's actions (--play FILE): the host has no device, so a script gives them, one action a
+// line (a line starting with # is a comment):
+//
+//   tap <object>                  what NGUI's UICamera sends a touched widget (OnPress true, OnPress
+//                                 false, OnClick), with the engine touch at the object's screen
+//                                 position (began, ended the next frame) that the game's input reads
+//   hold <object> <frames>        OnPress true and the touch held for that many frames, then released
+//   joystick <dx> <dy> <frames>   a touch on the joystick, moved full over in that direction and held
+//   back                          the back key (Escape) down for one frame
+//   wait <frames>                 frames run
+//
+// An object is named as GameObject.Find takes it (a name, or a path ending in it); the action waits
+// until it is active, at most Timeout frames, else says so and goes on. After each action it prints
+// what the player sees: the windows open under the UI root with their labels, and in a stage the
+// player's and the monsters' HP.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+public static class Play
+{
+	public static float DeltaTime = 1f / 30f;
+	public const int Timeout = 900;
+
+	/// <summary>
+	/// Does the file's actions in turn, until the game quits, and prints what the player sees at the
+	/// end.
+	/// </summary>
+	public static void Run(string file)
+	{
+		foreach (string line in File.ReadAllLines(file))
+		{
+			if (Engine.QuitRequested)
+				break;
+			Act(line);
+		}
+		Console.WriteLine("[play] end");
+		Show();
+	}
+
+	/// <summary>
+	/// Does one action line, then prints what the player sees.
+	/// </summary>
+	public static void Act(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return;
+		string last = words[words.Length - 1];
+		GameObject target;
+		switch (words[0])
+		{
+			case "tap":
+				if ((target = WaitFor(Rest(words, 1, words.Length))) != null)
+					Tap(target);
+				break;
+			case "hold":
+				if ((target = WaitFor(Rest(words, 1, words.Length - 1))) != null)
+					Hold(target, int.Parse(last));
+				break;
+			case "joystick":
+				UIJoystickListener stick = WaitFor("joystick", () => (UIJoystickListener)UnityEngine.Object.FindObjectOfType(typeof(UIJoystickListener)));
+				if (stick != null)
+					Joystick(stick, float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), int.Parse(last));
+				break;
+			case "back":
+				Back();
+				break;
+			case "wait":
+				Frames(int.Parse(last));
+				break;
+			default:
+				Console.WriteLine("[play] unknown action: " + line.Trim());
+				return;
+		}
+		Console.WriteLine("[play] > " + line.Trim());
+		Show();
+	}
+
+	/// <summary>
+	/// A touch on the object: OnPress(true) with the touch began at its screen position, a frame,
+	/// then OnPress(false) and OnClick with the touch ended, a frame.
+	/// </summary>
+	public static void Tap(GameObject target)
+	{
+		Vector2 at = ScreenPoint(target);
+		Device.SetTouch(0, at, TouchPhase.Began);
+		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+		Device.SetTouch(0, at, TouchPhase.Ended);
+		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+	}
+
+	/// <summary>
+	/// The object pressed (OnPress true, the touch began then resting) for that many frames, then
+	/// released (OnPress false, the touch ended) for a frame.
+	/// </summary>
+	public static void Hold(GameObject target, int frames)
+	{
+		Vector2 at = ScreenPoint(target);
+		Device.SetTouch(0, at, TouchPhase.Began);
+		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Frames(frames);
+		Device.SetTouch(0, at, TouchPhase.Ended);
+		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+	}
+
+	/// <summary>
+	/// A touch began on the stick's centre (where UIJoystickListener puts it, through the game's UI
+	/// camera), moved past its rim in the direction (dx, dy) and held there for that many frames,
+	/// then lifted.
+	/// </summary>
+	public static void Joystick(UIJoystickListener stick, float dx, float dy, int frames)
+	{
+		Vector2 centre = ScreenPoint(stick.BGSprite.gameObject);
+		Vector2 over = centre + new Vector2(dx, dy).normalized * Screen.height;
+		Device.SetTouch(0, centre, TouchPhase.Began);
+		Frames(1);
+		Device.SetTouch(0, over, TouchPhase.Moved);
+		Frames(frames);
+		Device.SetTouch(0, over, TouchPhase.Ended);
+		Frames(1);
+	}
+
+	/// <summary>
+	/// The back key down for one frame, up the next.
+	/// </summary>
+	public static void Back()
+	{
+		Device.PressKey(KeyCode.Escape);
+		Frames(1);
+		Device.ReleaseKey(KeyCode.Escape);
+		Frames(1);
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n && !Engine.QuitRequested; i++)
+			Engine.RunFrame(DeltaTime);
+	}
+
+	static string Rest(string[] words, int from, int to)
+	{
+		return string.Join(" ", words, from, Math.Max(0, to - from));
+	}
+
+	static GameObject WaitFor(string name)
+	{
+		return WaitFor(name, () => GameObject.Find(name));
+	}
+
+	// Runs frames until the object is there (active), at most Timeout frames.
+	static T WaitFor<T>(string name, Func<T> find) where T : UnityEngine.Object
+	{
+		for (int n = 0; n <= Timeout && !Engine.QuitRequested; n++)
+		{
+			T found = find();
+			if (found != null)
+				return found;
+			Engine.RunFrame(DeltaTime);
+		}
+		Console.WriteLine("[play] no active " + name + " after " + Timeout + " frames; going on");
+		return null;
+	}
+
+	/// <summary>
+	/// Where the player sees the object: through the game's UI camera (InputDispatcher's, whose
+	/// rays the game casts), else the deepest camera drawing its layer, else the screen's centre.
+	/// </summary>
+	static Vector2 ScreenPoint(GameObject target)
+	{
+		Camera camera = InputDispatcher.Instance != null ? InputDispatcher.Instance.UICamera : null;
+		if (camera == null)
+		{
+			foreach (Camera c in UnityEngine.Object.FindObjectsOfType<Camera>())
+			{
+				if (c.enabled && (c.cullingMask & (1 << target.layer)) != 0 && (camera == null || c.depth > camera.depth))
+					camera = c;
+			}
+		}
+		if (camera == null)
+			return new Vector2(Screen.width / 2f, Screen.height / 2f);
+		Vector3 at = camera.WorldToScreenPoint(target.transform.position);
+		return new Vector2(at.x, at.y);
+	}
+
+	/// <summary>
+	/// Prints the open windows of UIManager (its panels) with their active labels' texts, and in a
+	/// stage the player's and the monsters' HP.
+	/// </summary>
+	public static void Show()
+	{
+		if (UIManager.Instance != null)
+		{
+			foreach (FieldInfo field in typeof(UIManager).GetFields())
+			{
+				if (field.FieldType == typeof(UIManager.Panel))
+					ShowWindow(field.Name, (UIManager.Panel)field.GetValue(UIManager.Instance));
+				else if (field.FieldType == typeof(UIManager.Panel[]))
+				{
+					UIManager.Panel[] panels = (UIManager.Panel[])field.GetValue(UIManager.Instance);
+					for (int i = 0; i < panels.Length; i++)
+						ShowWindow(field.Name + "[" + i + "]", panels[i]);
+				}
+			}
+		}
+		if (InGameInitializer.Instance == null)
+			return;
+		PlayerActor player = InGameInitializer.Instance.PlayerActorInst;
+		if (player != null)
+			Console.WriteLine("[play] player HP " + player.HP + "/" + player.OriginHP);
+		List<string> monsters = new List<string>();
+		foreach (EnemyActor enemy in EnemyManager.Instance.dicEnemyList.Values)
+		{
+			if (enemy != null)
+				monsters.Add(enemy.name + " " + enemy.HP + "/" + enemy.OriginHP);
+		}
+		Console.WriteLine("[play] monsters: " + (monsters.Count > 0 ? string.Join(", ", monsters) : "none"));
+	}
+
+	static void ShowWindow(string name, UIManager.Panel panel)
+	{
+		if (panel == null || !panel.IsShow())
+			return;
+		List<string> texts = new List<string>();
+		foreach (UILabel label in panel.obj.GetComponentsInChildren<UILabel>())
+		{
+			if (label.enabled && !string.IsNullOrEmpty(label.text))
+				texts.Add(label.name + " \"" + label.text + "\"");
+		}
+		Console.WriteLine("[play] window " + name + (texts.Count > 0 ? ": " + string.Join(", ", texts) : ""));
+	}
+}
