@@ -288,7 +288,7 @@ public class DummyDataManager
 			foreach( CFriendInfo info in _res.waitList )
 				m_WaitFriend[ info.usn ] = info;
 		}
-		UpdateFriendListTime = DateTime.Now;
+		UpdateFriendListTime = Util.UtilTime.serverTime.Now;
 	}
 	#endregion friends
 

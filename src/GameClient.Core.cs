@@ -488,6 +488,9 @@ public partial class GameClient : MonoBehaviour
 
     public void CreateOutGameTutorial()
     {
+        if (OutGame_Tutorial != null)
+            return;
+
         OutGame_Tutorial = Instantiate(AssetBundleManager.Instance.GetUtility("OutGame_Tutorial")) as GameObject;
         OutGame_Tutorial.name = "OutGame_Tutorial";
     }

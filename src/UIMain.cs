@@ -617,7 +617,7 @@ public partial class UIMain : MonoBehaviour {
         TimeSpan beforetime = 
             Util.UtilTime.GetMoveTime(DummyDataManager.Instance.ReloadAll_ReciveTime);
 
-        // Reload-all runs every 10 minutes. Its response only clears the in-flight flag here.
+        // Reload-all runs every 10 minutes, counted from its last answer.
         TimeSpan temp = new TimeSpan(0, 10, 0);
         long remaintime = temp.Ticks - beforetime.Ticks;
 
@@ -633,6 +633,8 @@ public partial class UIMain : MonoBehaviour {
 
                 if (res == null)
                     return;
+
+                DummyDataManager.Instance.ReloadAll_ReciveTime = Util.UtilTime.serverTime.Now;
             }
         );
     }
