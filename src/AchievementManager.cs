@@ -290,13 +290,26 @@ public class AchievementManager
 	}
 
 	/// <summary>
-	/// Claims the reward of the step the code names, then refreshes that chain's screen before
-	/// answering.
+	/// Claims the reward of the step the code names; a paid reward reloads the currencies into the
+	/// user and the top bar. Then refreshes that chain's screen before answering.
 	/// </summary>
 	public void RequestAchievementReward(int code, Action<ResponseReward> callback)
 	{
 		HttpGameServer.RequestAchievementReward(code, delegate(ResponseReward res)
 		{
+			if (res != null)
+			{
+				HttpGameServer.RequestReloadTotal(delegate(HttpGameServer.ProtocolReloadTotal.Res total)
+				{
+					if (total == null)
+					{
+						return;
+					}
+					DummyDataManager.Instance.GameUser.ReloadData(total);
+					UITopBar.Instance.SetTopPanel();
+				});
+			}
+
 			AchievementSeed seed = FindSeed(code);
 			int viewType = (seed != null) ? (int)seed.ViewType : 0;
 

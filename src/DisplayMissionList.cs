@@ -12,8 +12,8 @@ public class DisplayMissionList {
     #region [UICustomDraggablePanel]
     public void SetData(UIListItem item, int index) {
         UIAchievementPrefab prefab = item.Target.GetComponent<UIAchievementPrefab>();
-        prefab.Init();
         prefab.Item = item;
+        prefab.Init();
         prefab.achievementPresent = achievementList[index];
         prefab.spMission_Type.spriteName = achievementList[index].TimeLimitIconName;
         prefab.lbMission_Description.text = achievementList[index].Description;

@@ -258,7 +258,7 @@ public class UIMission_Period : MonoBehaviour
         {
             RewardAmount.text = StringTable.Get(StringKey.e_Achievement_Reward_Completed_String);
             ProgressExplain.text = string.Empty;
-            MissionProgress_img.color = new Color(128, 128, 128, 255);
+            MissionProgress_img.color = Color.grey;
             RewardImage.spriteName = string.Empty;
         }
         else
@@ -331,7 +331,7 @@ public class UIMission_Period : MonoBehaviour
 
              RewardAmount.text = StringTable.Get(StringKey.e_Achievement_Reward_Completed_String);
              ProgressExplain.text = string.Empty;
-             MissionProgress_img.color = new Color(128, 128, 128, 255);
+             MissionProgress_img.color = Color.grey;
              RewardImage.spriteName = string.Empty;
 
              //업적 리스트에서 업적(m_AchievementCode)을 다시 검색하도록 함

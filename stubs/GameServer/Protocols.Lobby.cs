@@ -1,0 +1,85 @@
+// Stand-in for the game's HTTP game server (not the server): the lobby's protocols.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+	static partial class Protocols
+	{
+		const int AchievementProgress = 1;
+		const int AchievementComplete = 2;
+		const int AchievementReceipt = 3;
+
+		static partial void AddLobby(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
+		{
+			// A mission's reward: the step the code names (chain code + step - 1) must be complete.
+			// Pays the step's reward row of the shipped achievement table (CatalogueID is the item,
+			// PostItem's type the currency) and moves the chain to its next step, or marks it received
+			// after its last.
+			h["AchievementReward"] = (p, req, res) =>
+			{
+				int code = Int(req, "achievementCode");
+				AchievementRecord record = p.achievements.Find(a => a.Code + a.Step - 1 == code);
+				Dictionary<string, string> row = record == null ? null
+					: Table("Achievement").Find(r => r["Code"] == record.Code.ToString() && r["Step"] == record.Step.ToString());
+				if (row == null || record.State != AchievementComplete)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				int itemCode = int.Parse(row["CatalogueID"]);
+				int amount = int.Parse(row["Amount"]);
+				Pay(p, itemCode, amount);
+
+				Dictionary<string, string> next = Table("Achievement").Find(r => r["Code"] == record.Code.ToString() && r["Step"] == (record.Step + 1).ToString());
+				if (next == null)
+					record.State = AchievementReceipt;
+				else
+				{
+					record.Step++;
+					record.State = record.Count >= int.Parse(next["CheckCount"]) ? AchievementComplete : AchievementProgress;
+				}
+				res["itemCode"] = itemCode;
+				res["amount"] = amount;
+			};
+		}
+
+		/// <summary>
+		/// Adds a reward to the currency its PostItem row names.
+		/// </summary>
+		static void Pay(PlayerRecord p, int itemCode, int amount)
+		{
+			Dictionary<string, string> post = Table("PostItem").Find(r => r["Code"] == itemCode.ToString());
+			switch (post == null ? "" : post["Type"])
+			{
+				case "eGold": p.gold += amount; break;
+				case "eCrystal": p.crystal += amount; break;
+				case "eFriendShip": p.friendshipPoint += amount; break;
+			}
+		}
+
+		/// <summary>
+		/// The rows of a table shipped with the game (Data/Tables/<name>.csv beside the program),
+		/// each by its header's field names.
+		/// </summary>
+		static List<Dictionary<string, string>> Table(string name)
+		{
+			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
+			string[] header = lines[0].Split(',');
+			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+			for (int i = 1; i < lines.Length; i++)
+			{
+				if (lines[i].Length == 0)
+					continue;
+				string[] cells = lines[i].Split(',');
+				Dictionary<string, string> row = new Dictionary<string, string>();
+				for (int c = 0; c < header.Length && c < cells.Length; c++)
+					row[header[c]] = cells[c];
+				rows.Add(row);
+			}
+			return rows;
+		}
+	}
+}

@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using GameServerStandIn;
+
+namespace Game.Tests
+{
+	// The lobby and what hangs off it, from the boot as the host runs it, against the game server
+	// stand-in on a free loopback port.
+	public class Lobby : EngineTest
+	{
+		const float Dt = 1f / 30f;
+		GameServer server;
+		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-lobby-" + Guid.NewGuid().ToString("N"));
+
+		public Lobby()
+		{
+			// The game's statics outlive a scene, as they outlive a level in the engine.
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+			typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		UIMain BootToLobby(string seed = null)
+		{
+			server = GameServer.Start(0, seed == null ? null : Path.Combine(AppContext.BaseDirectory, "GameServer", seed));
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
+			return UnityEngine.Object.FindObjectOfType<UIMain>();
+		}
+
+		// A tap: what NGUI's camera sends the touched widget.
+		static void Tap(GameObject root, string path)
+		{
+			Transform at = root.transform.Find(path);
+			Assert.NotNull(at);
+			at.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Engine.Run(3, Dt);
+		}
+
+		[Fact]
+		public void TheLobbyDressesItsHeroFromItsViewAndAMenuOpensItsWindowWhichTheBackKeyCloses()
+		{
+			UIMain lobby = BootToLobby();
+			Transform root = lobby.transform.FindChild("Char_Root");
+			Assert.True(Engine.RunUntil(() => root.childCount > 0, 300, Dt));
+
+			PlayerTotalSet hero = root.GetChild(0).GetComponent<PlayerTotalSet>();
+			Assert.NotNull(hero.Model.GetComponent<SpinWithMouse>());
+			// the starter weapon's (DualSword) basic animations were loaded and its idle plays
+			Assert.True(hero.Model.animation.IsPlaying("Luke_Sword_Idle"));
+
+			Tap(lobby.gameObject, "Btn_Shop");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.ItemShop.obj != null, 60, Dt));
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.ItemShop.obj == null && UIManager.Instance.Main.obj != null, 60, Dt));
+		}
+
+		[Fact]
+		public void TheNoticeOfACompleteMissionLeadsToItsListWhoseRewardTheServerPaysAndTheTopBarShows()
+		{
+			BootToLobby("missions_player.json");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.MissionNotice.obj != null, 900, Dt));
+
+			Tap(UIManager.Instance.MissionNotice.obj, "Btn_Move");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.Mission.obj != null
+				&& UIManager.Instance.Mission.obj.transform.Find("List/Grid").childCount == 1, 120, Dt));
+			Transform row = UIManager.Instance.Mission.obj.transform.Find("List/Grid").GetChild(0);
+			Assert.Equal("Hunter", row.Find("Mission_Title").GetComponent<UILabel>().text);
+			Assert.Equal("\t120 / 100", row.Find("Mission_Progress_Guage_Text").GetComponent<UILabel>().text);
+
+			Tap(row.gameObject, "Reward_BtnBox");
+			// Hunter's first step pays 100 gold; the chain moves to its second step
+			Assert.True(Engine.RunUntil(() => UITopBar.Instance.GoldLabel.text == "10,100", 120, Dt));
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.Mission.obj.transform.Find("List/Grid").GetChild(0).Find("Mission_Progress_Guage_Text").GetComponent<UILabel>().text == "\t120 / 300", 60, Dt));
+			Assert.Equal(10100, server.GetPlayer(NMSession.GetInstance().GetPlayerID()).gold);
+		}
+
+		public override void Dispose()
+		{
+			if (server != null)
+				server.Dispose();
+			base.Dispose();
+		}
+	}
+}
