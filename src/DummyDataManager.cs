@@ -215,6 +215,8 @@ public class DummyDataManager
 		GameUser.ReloadData( _res );
 		GameUser.m_nProgressingStoryChapter = _res.storyChapter;
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
+		GameUser.m_iFirstLogin = _res.firstLogin;
+		GameUser.m_bAttendanceFirstShow = 0 < _res.firstLogin;
 
 		GameUser.GetCharacterInven.Clear();
 		if( _res.characterList != null )

@@ -161,6 +161,7 @@ public partial class GameClient : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         OptionManager.Initialize_Language();
+        InGameSave.Read_OptionData();
         CurrentStage = UIStats.e_MAIN;
         this.InitializeManager();
         this.certValue = string.Empty;

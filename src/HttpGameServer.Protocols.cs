@@ -188,7 +188,8 @@ public partial class HttpGameServer
 
         /// <summary>
         /// The player's record: the full reload's currencies, items and missions, with the
-        /// nickname, the heroes, the hero in use and the story progress.
+        /// nickname, the heroes, the hero in use and the story progress; firstLogin is above 0 on
+        /// the first login of the day.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
@@ -197,6 +198,7 @@ public partial class HttpGameServer
             public int storyChapter;
             public int storyStage;
             public List<Character> characterList;
+            public int firstLogin;
         }
 
         public class Character

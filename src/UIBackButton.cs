@@ -679,6 +679,11 @@ public class UIBackButton : MonoBehaviour {
                     // stack top.
                     GameClient.Instance.CurrentStage = UIStats.e_MAIN;
                 }
+                else
+                {
+                    // Open, it is the popup the back key closes.
+                    GameClient.Instance.CurrentStage = UIStats.e_ATTENDANCE_POPUP;
+                }
                 break;
             case UIStats.e_EQUIPMENTBOOK:
                 {

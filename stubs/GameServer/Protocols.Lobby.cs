@@ -6,6 +6,14 @@ using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
+	public partial class PlayerRecord
+	{
+		/// <summary>
+		/// The day (UTC, yyyy-MM-dd) of the last login.
+		/// </summary>
+		public string lastLoginDay = "";
+	}
+
 	static partial class Protocols
 	{
 		const int AchievementProgress = 1;
@@ -14,6 +22,19 @@ namespace GameServerStandIn
 
 		static partial void AddLobby(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
+			// Login: the first of the day (UTC) after an earlier day's says so, for the attendance
+			// window. A record with no login day (a seed without one) is not counted, as the
+			// server's plain choice.
+			Action<PlayerRecord, JsonObject, JsonObject> login = h["PlayerLoginAll"];
+			h["PlayerLoginAll"] = (p, req, res) =>
+			{
+				login(p, req, res);
+				string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+				res["firstLogin"] = p.lastLoginDay.Length > 0 && p.lastLoginDay != today ? 1 : 0;
+				if (p.lastLoginDay.Length > 0)
+					p.lastLoginDay = today;
+			};
+
 			// A mission's reward: the step the code names (chain code + step - 1) must be complete.
 			// Pays the step's reward row of the shipped achievement table (CatalogueID is the item,
 			// PostItem's type the currency) and moves the chain to its next step, or marks it received

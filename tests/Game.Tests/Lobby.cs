@@ -80,6 +80,56 @@ namespace Game.Tests
 			Assert.Equal(10100, server.GetPlayer(NMSession.GetInstance().GetPlayerID()).gold);
 		}
 
+		[Fact]
+		public void TheFirstLoginOfTheDayOpensTheAttendanceWhichTheBackKeyClosesAndTheNextLoginDoesNot()
+		{
+			BootToLobby("returning_player.json");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.Attendance.obj != null, 300, Dt));
+			Assert.Equal(UIStats.e_ATTENDANCE_POPUP, GameClient.Instance.CurrentStage);
+
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Engine.Run(3, Dt);
+			Assert.Null(UIManager.Instance.Attendance.obj);
+			Assert.Equal(UIStats.e_MAIN, GameClient.Instance.CurrentStage);
+
+			// the same day again: a second login is not the first
+			HttpGameServer.ProtocolPlayerLoginAll.Res again = null;
+			HttpGameServer.RequestPlayerLoginAll("", "aos", res => again = res);
+			Assert.True(Engine.RunUntil(() => again != null, 300, Dt));
+			Assert.Equal(0, again.firstLogin);
+		}
+
+		[Fact]
+		public void TheLobbyReloadsEveryTenMinutesCountedFromTheLastAnswer()
+		{
+			BootToLobby();
+			Engine.Run(30, Dt);
+			int reloads = server.Received.FindAll(r => r.StartsWith("ReloadAll ")).Count;
+			Assert.Equal(1, reloads);
+
+			// the lobby's refresh runs each minute; the reload waits its ten
+			Engine.Run(9 * 60 - 10, 1f);
+			Assert.Single(server.Received.FindAll(r => r.StartsWith("ReloadAll ")));
+			Engine.Run(80, 1f);
+			Assert.Equal(2, server.Received.FindAll(r => r.StartsWith("ReloadAll ")).Count);
+		}
+
+		[Fact]
+		public void SavedOptionsAreReadBackAtTheNextStart()
+		{
+			// saved on this device before
+			Engine.SetDataPaths(persistent, Path.Combine(AppContext.BaseDirectory, "Data"));
+			OptionManager.Instance.SetBgmEnable(false);
+			OptionManager.Instance.CurrentRes = ResolutionState.Resolution_Low;
+			InGameSave.SaveOptionData();
+			OptionManager.Instance.SetBgmEnable(true);
+			OptionManager.Instance.CurrentRes = ResolutionState.Resolution_High;
+
+			BootToLobby();
+			Assert.False(OptionManager.Instance._isEnabledBgm);
+			Assert.Equal(ResolutionState.Resolution_Low, OptionManager.Instance.CurrentRes);
+		}
+
 		public override void Dispose()
 		{
 			if (server != null)
