@@ -245,6 +245,8 @@ public partial class HttpGameServer
             public long giveISN;
             public int giveItemCode;
             public int level;
+            public List<CRewardInfo> giveItemList;     // a ten-item chest's items
+            public CRewardInfo bonusItem;              // and its bonus
         }
 
         public static void Request(Req req, Action<Res> ret, bool enableIndicator)

@@ -4,4 +4,6 @@
 public enum ShopCategory
 {
 	cat_Gold = 0,
+	cat_Crystal,
+	cat_Item,
 }

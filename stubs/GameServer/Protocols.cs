@@ -90,33 +90,6 @@ namespace GameServerStandIn
 				p.currentCharacter = code;
 			};
 
-			// A hero's code buys the hero, any other code an item.
-			h["ShopBuy"] = (p, req, res) =>
-			{
-				int code = Int(req, "itemCode");
-				long isn;
-				int level;
-				if (Array.IndexOf(HeroCodes, code) >= 0)
-				{
-					CharacterRecord hero = AddHero(p, code);
-					isn = hero.isn;
-					level = hero.level;
-				}
-				else
-				{
-					ItemRecord item = new ItemRecord();
-					item.isn = p.nextISN++;
-					item.itemCode = code;
-					p.items.Add(item);
-					isn = item.isn;
-					level = item.level;
-				}
-				res["resultMessage"] = "";
-				res["giveISN"] = isn;
-				res["giveItemCode"] = code;
-				res["level"] = level;
-			};
-
 			h["ShopSell"] = (p, req, res) =>
 			{
 				ItemRecord item = p.FindItem(Long(req, "isn"));

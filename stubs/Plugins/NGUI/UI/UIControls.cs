@@ -38,6 +38,8 @@ public class UISlider : UIProgressBar
 public class UIToggle : MonoBehaviour
 {
 	static public BetterList<UIToggle> list = new BetterList<UIToggle>();
+	/// The toggle whose onChange is running.
+	static public UIToggle current;
 
 	public int group;
 	public UIWidget activeSprite;
@@ -98,7 +100,37 @@ public class UIToggle : MonoBehaviour
 		}
 		mIsActive = state;
 		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+		UIToggle prev = current;
+		current = this;
 		EventDelegate.Execute(onChange);
+		current = prev;
+	}
+
+	/// A tap turns it over; the option on in a group stays on.
+	void OnClick()
+	{
+		if (enabled && (group == 0 || !value)) value = !value;
+	}
+}
+
+/// Shows its objects while its toggle is on (and the others while it is off).
+public class UIToggledObjects : MonoBehaviour
+{
+	public List<GameObject> activate = new List<GameObject>();
+	public List<GameObject> deactivate = new List<GameObject>();
+
+	void Awake()
+	{
+		UIToggle toggle = GetComponent<UIToggle>();
+		EventDelegate.Add(toggle.onChange, Toggle);
+	}
+
+	public void Toggle()
+	{
+		bool val = UIToggle.current.value;
+		if (!enabled) return;
+		foreach (GameObject go in activate) if (go != null) go.SetActive(val);
+		foreach (GameObject go in deactivate) if (go != null) go.SetActive(!val);
 	}
 }
 

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using GameServerStandIn;
+
+namespace Game.Tests
+{
+	// The item shop and its gacha from the lobby, against the game server stand-in on a free port.
+	public class Shop : EngineTest
+	{
+		const float Dt = 1f / 30f;
+		GameServer server = GameServer.Start(0);
+		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-shop-" + Guid.NewGuid().ToString("N"));
+
+		public Shop()
+		{
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+		}
+
+		// Boots to the lobby and taps its shop button.
+		UIShop OpenShop()
+		{
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
+			Engine.RunUntil(() => server.Received.Contains("BuddyList {}"), 300, Dt);
+			Tap(UnityEngine.Object.FindObjectOfType<UIMain>().transform.FindChild("Btn_Shop").gameObject);
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.ItemShop.IsShow(), 300, Dt));
+			Engine.RunFrame(Dt);
+			return UIManager.Instance.ItemShop.obj.GetComponent<UIShop>();
+		}
+
+		static void Tap(GameObject target)
+		{
+			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		static void Tap(UIShop shop, string path)
+		{
+			Tap(shop.transform.FindChild(path).gameObject);
+		}
+
+		[Fact]
+		public void TheLobbysShopBuysABoxWithGoldAndAGoldPackWithCrystal()
+		{
+			UIShop shop = OpenShop();
+			CGamer user = DummyDataManager.Instance.GameUser;
+
+			// the shop opens on the gold tab, its packs priced from the store table
+			Assert.Equal("10", shop.transform.FindChild("Shop/Page_Gold/GoldPack1/Price/Label_Price").GetComponent<UILabel>().text);
+			Tap(shop, "Shop/Page_Gold/GoldPack1");
+			Assert.True(Engine.RunUntil(() => user.m_nGold != 10000, 300, Dt));
+			Assert.Equal(100 - 10, user.m_nCrystal);
+			Assert.Equal(10000 + 1000, user.m_nGold);
+			Assert.Equal("11,000", UITopBar.Instance.GoldLabel.text);
+
+			Tap(shop, "Shop/TabMenu/Bg_BL/Tab00");
+			Assert.True(shop.transform.FindChild("Shop/Page_Item").gameObject.activeSelf);
+			Assert.False(GameClient.Instance.isShopGoldTab);
+			Tap(shop, "Shop/Page_Item/WeaponBox");
+			Assert.True(Engine.RunUntil(() => user.GetWeaponInven.Count > 0, 300, Dt));
+			Assert.Equal(11000 - 1000, user.m_nGold);
+			Assert.Single(user.GetWeaponInven);
+			Assert.Equal("10,000", UITopBar.Instance.GoldLabel.text);
+		}
+	}
+}
