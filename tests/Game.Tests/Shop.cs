@@ -69,5 +69,44 @@ namespace Game.Tests
 			Assert.Single(user.GetWeaponInven);
 			Assert.Equal("10,000", UITopBar.Instance.GoldLabel.text);
 		}
+		[Fact]
+		public void TheTenWeaponChestShowsItsCardsOneByOneAndIsBoughtAgain()
+		{
+			UIShop shop = OpenShop();
+			CGamer user = DummyDataManager.Instance.GameUser;
+			user.m_nMaxInvenWeapon = 30;
+
+			Tap(shop, "Shop/TabMenu/Bg_BL/Tab00");
+			Tap(shop, "Shop/Page_Item/WeaponChest");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.DequpleGacha_Ef.IsShow(), 300, Dt));
+			Engine.RunFrame(Dt);
+			UIDequpleGacha gacha = UIManager.Instance.DequpleGacha_Ef.obj.GetComponent<UIDequpleGacha>();
+			// ten items and the bonus, typed, in the weapon inventory; the price charged
+			Assert.Equal(11, user.GetWeaponInven.Count);
+			Assert.Equal(100 - 30, user.m_nCrystal);
+			Assert.Equal("70", UITopBar.Instance.CrystalLabel.text);
+
+			foreach (GameObject card in gacha.CardImage)
+			{
+				Assert.False(gacha.acceptButton.activeSelf);
+				Tap(card);
+			}
+			string[] names = user.GetWeaponInven.Values.Select(i => DataManager.Instance.GetData(i.ItemCode).Name).ToArray();
+			Assert.All(gacha.CardSlots, slot => Assert.True(slot.gameObject.activeSelf && names.Contains(slot.ItemName.text)));
+			Assert.False(gacha.reBuyButton.activeSelf);
+			Tap(gacha.bonusCardImage);
+			Assert.True(gacha.bonusCardSlot.gameObject.activeSelf);
+			Assert.True(gacha.reBuyButton.activeSelf);
+
+			Tap(gacha.reBuyButton);
+			MessageBox box = UnityEngine.Object.FindObjectOfType<MessageBox>();
+			box.OnOK();
+			Assert.True(Engine.RunUntil(() => user.GetWeaponInven.Count == 22, 300, Dt));
+			Engine.RunFrame(Dt);
+			UIDequpleGacha again = UIManager.Instance.DequpleGacha_Ef.obj.GetComponent<UIDequpleGacha>();
+			Assert.NotSame(gacha, again);
+			Assert.True(again.CardImage[0].activeSelf);
+			Assert.Equal(100 - 60, user.m_nCrystal);
+		}
 	}
 }
