@@ -37,10 +37,12 @@ public class BuyEventWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A buy button: index is the package's place in the group.
+	/// A package's buy button, under the package's label: the label's place is the package's place
+	/// in the group.
 	/// </summary>
-	public void OnClickBuy(int index)
+	void OnClickBuy(MessageArg _arg)
 	{
+		int index = System.Array.IndexOf(ItemLabels, _arg.gameObject.transform.parent.GetComponent<UILabel>());
 		if (eventGroup == null || index < 0 || index >= eventGroup.eventItemDataList.Count)
 		{
 			return;

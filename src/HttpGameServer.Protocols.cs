@@ -508,6 +508,7 @@ public partial class HttpGameServer
         public class Res
         {
             public int resultCode;
+            public EventCRM eventCRM;      // the package offers
         }
 
         public static void Request(Req req, Action<Res> ret)
@@ -1514,9 +1515,24 @@ public partial class HttpGameServer
         ProtocolTrainingcenter.Request(info, ret);
     }
 
+    /// <summary>
+    /// The package offers of the answer go to EventManager (and the lobby's period package button)
+    /// before the caller's callback.
+    /// </summary>
     public static void RequestReloadAll(Action<ProtocolReloadAll.Res> ret)
     {
-        ProtocolReloadAll.Request(new ProtocolReloadAll.Req(), ret);
+        ProtocolReloadAll.Request(new ProtocolReloadAll.Req(), (res) =>
+        {
+            if (res != null)
+            {
+                EventManager.Instance.SetEventData(res.eventCRM);
+                if (UIManager.Instance.MainButton.obj != null)
+                {
+                    UIManager.Instance.MainButton.obj.GetComponent<UIMainButton>().UpdateEventPeriodBM();
+                }
+            }
+            ret(res);
+        });
     }
 
     public static void RequestReloadTotal(Action<ProtocolReloadTotal.Res> ret)

@@ -42,6 +42,14 @@ public class UIMainButton : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The period package button: opens the period package's offer.
+	/// </summary>
+	public void OnClickPeriodBM()
+	{
+		EventManager.Instance.LoadCurrentPackageEvent(EventManager.EventCRM_Type.e_PeriodBM);
+	}
+
+	/// <summary>
 	/// The period package button shows while the contents switch is on and a period package event
 	/// runs.
 	/// </summary>

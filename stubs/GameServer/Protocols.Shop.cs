@@ -78,6 +78,16 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
+		/// The package offers (EventCRM: the paid packages by type, season and group), as the
+		/// stand-in's packages.json beside the program lists them. They are bought through the
+		/// billing SDK, never here.
+		/// </summary>
+		static JsonNode Offers()
+		{
+			return JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "packages.json")));
+		}
+
+		/// <summary>
 		/// Takes the price in the currency named; answers 0, or the lack's result code.
 		/// </summary>
 		static int Pay(PlayerRecord p, string saleType, int price)

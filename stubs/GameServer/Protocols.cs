@@ -152,6 +152,7 @@ namespace GameServerStandIn
 			// Lobby: the reloads answer the record.
 			h["ReloadAll"] = (p, req, res) =>
 			{
+				res["eventCRM"] = Offers();
 			};
 			h["ReloadTotal"] = (p, req, res) => Total(p, res);
 			h["ContentsOnOff"] = (p, req, res) =>

@@ -108,5 +108,34 @@ namespace Game.Tests
 			Assert.True(again.CardImage[0].activeSelf);
 			Assert.Equal(100 - 60, user.m_nCrystal);
 		}
+		[Fact]
+		public void ThePeriodPackageOpensFromTheLobbyAndItsPurchaseEndsInTheBillingFailure()
+		{
+			// a player past the tutorials, which hold the offers back
+			server.Dispose();
+			server = GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "GameServer", "tutorials_done_player.json"));
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => server.Received.Contains("BuddyList {}"), 900, Dt));
+			GameObject period = UIManager.Instance.MainButton.obj.transform.FindChild("PeriodBMButton").gameObject;
+			Assert.True(period.activeSelf);
+
+			Tap(period);
+			Assert.True(UIManager.Instance.BuyEventWindow.IsShow());
+			BuyEventWindow window = UIManager.Instance.BuyEventWindow.obj.GetComponent<BuyEventWindow>();
+			Assert.Equal(UIStats.e_BUYPOPUP, GameClient.Instance.CurrentStage);
+			Assert.False(window.ItemLabels[2].gameObject.activeSelf);
+
+			Tap(window.ItemLabels[1].transform.FindChild("BuyButton").gameObject);
+			MessageBox guest = UnityEngine.Object.FindObjectOfType<MessageBox>();
+			Assert.Equal("GUEST_WARNING_MESSAGE", guest.message);
+			guest.OnOK();
+			Engine.RunFrame(Dt);
+			MessageBox failed = UnityEngine.Object.FindObjectsOfType<MessageBox>().Single(b => b != guest && b);
+			Assert.Equal("MSG_PURCHASE_FAIL_TEXT", failed.message);
+			Assert.True(GlobalVar.preventCrystalDoubleClick);
+			failed.OnOK();
+			Assert.False(GlobalVar.preventCrystalDoubleClick);
+			Assert.Equal(100, DummyDataManager.Instance.GameUser.m_nCrystal);
+		}
 	}
 }
