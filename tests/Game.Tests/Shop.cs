@@ -137,5 +137,55 @@ namespace Game.Tests
 			Assert.False(GlobalVar.preventCrystalDoubleClick);
 			Assert.Equal(100, DummyDataManager.Instance.GameUser.m_nCrystal);
 		}
+		[Fact]
+		public void AChestTheCrystalDoesNotCoverSendsNothingAndTheNotEnoughBoxLeadsToTheCrystalTab()
+		{
+			UIShop shop = OpenShop();
+			DummyDataManager.Instance.GameUser.m_nCrystal = 29;
+			int sent = server.Received.Count;
+
+			Tap(shop, "Shop/TabMenu/Bg_BL/Tab00");
+			Tap(shop, "Shop/Page_Item/WeaponChest");
+			NotEnoughBox box = UnityEngine.Object.FindObjectOfType<NotEnoughBox>();
+			Assert.True(box.ShopButton.activeSelf);
+			Tap(box.ShopButton);
+			Engine.RunFrame(Dt);
+
+			Assert.DoesNotContain(server.Received.Skip(sent), r => r.StartsWith("ShopBuy "));
+			UIShop reopened = UIManager.Instance.ItemShop.obj.GetComponent<UIShop>();
+			Assert.Equal(ShopCategory.cat_Crystal, reopened.m_CurrentCategory);
+			Assert.True(reopened.transform.FindChild("Shop/Page_Crystal").gameObject.activeSelf);
+			Assert.False(reopened.transform.FindChild("Shop/Page_Gold").gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void AChestThatWouldOverfillTheInventoryIsNotBoughtAndCanBeTriedAgain()
+		{
+			UIShop shop = OpenShop();
+			DummyDataManager.Instance.GameUser.m_nMaxInvenWeapon = 9;
+			int sent = server.Received.Count;
+
+			Tap(shop, "Shop/TabMenu/Bg_BL/Tab00");
+			Tap(shop, "Shop/Page_Item/WeaponChest");
+			Engine.RunFrame(Dt);
+
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<MessageBox>());
+			Assert.DoesNotContain(server.Received.Skip(sent), r => r.StartsWith("ShopBuy "));
+			Assert.False(shop.preventRetryBuyDequpleItemDuplicateClick);
+			Assert.False(UIManager.Instance.DequpleGacha_Ef.IsShow());
+		}
+
+		[Fact]
+		public void ThePetRouletteWithCrystalGivesAPetOfThePetTable()
+		{
+			UIShop shop = OpenShop();
+			CGamer user = DummyDataManager.Instance.GameUser;
+
+			shop.first_RouletteItemSet("Tab_Ruby");
+			Assert.True(Engine.RunUntil(() => user.GetPetInven.Count > 0, 300, Dt));
+			Assert.NotNull(DataManager.Instance.GetPetDataByCode(user.GetPetInven.Values.First().ItemCode));
+			Assert.Equal(100 - 30, user.m_nCrystal);
+			Assert.Equal("70", UITopBar.Instance.CrystalLabel.text);
+		}
 	}
 }
