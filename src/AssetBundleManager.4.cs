@@ -118,7 +118,7 @@ public partial class AssetBundleManager : MonoBehaviour
 			CurrentDownloadBundleName = info.Name;
 
 			// The error check below reads DownloadWWW after this call.
-			yield return StartCoroutine( LoadBundleProc( info.Name, null, false ) );
+			yield return StartCoroutine( LoadBundleProc_New( info.Name, null, false ) );
 
 			while( DownloadWWW.error != null )
 			{
@@ -146,7 +146,7 @@ public partial class AssetBundleManager : MonoBehaviour
 			// is unloaded right after loading.
 			if( false == info.Name.Contains( StringLookup.GetString2( 78529 ) ) )
 			{
-				yield return StartCoroutine( UnloadBundleProc( info.Name, false ) );
+				yield return StartCoroutine( UnloadBundleProc_Legacy( info.Name, false ) );
 
 				ServerConnetCheck.ConnetOk();
 			}

@@ -779,10 +779,16 @@ public partial class AssetBundleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// An enemy prefab from the current enemy bundles (EnemyPrefabLoader).
+    /// An enemy prefab from the current enemy bundles (EnemyPrefabLoader), else from Resources as
+    /// LoadAsset does.
     /// </summary>
     public IEnumerator GetEnemyAsync(string name, Action<GameObject> inComplete)
     {
+        if (GetCurrentLoadEnemyBasicAssetBundle() == null && GetCurrentLoadEnemyChapterAssetBundle() == null)
+        {
+            inComplete(Resources.Load(name, typeof(GameObject)) as GameObject);
+            return EmptyRoutine();
+        }
         return EnemyPrefabLoader(name, inComplete);
     }
 

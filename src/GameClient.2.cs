@@ -114,7 +114,9 @@ public partial class GameClient : MonoBehaviour
 
             yield break;
         }
-        
+
+        yield return StartCoroutine(StartPatch());
+
         GoServerConnection();
 
         yield return null;

@@ -178,7 +178,7 @@ public class UIManager : MonoBehaviour
 	public Panel OutGame_Tutorial_Quest = new Panel("Prefabs/UI/OutGame_Tutorial_Quest");
 	public Panel OutgameTutorial = new Panel("Prefabs/UI/OutgameTutorial");
 	public Panel OutGameTutorialObj = new Panel("Prefabs/UI/OutGameTutorialObj");
-	public Panel Patch = new Panel("Prefabs/UI/Patch");
+	public Panel Patch = new Panel("Prefabs/UI/Patch", typeof(global::UIPatch));
 	public Panel Pet = new Panel("Prefabs/UI/Pet", typeof(global::Pet));
 	public Panel PlayerVisit = new Panel("Prefabs/UI/PlayerVisit", typeof(global::PlayerVisit));
 	public Panel Post = new Panel("Prefabs/UI/Post");
@@ -202,7 +202,7 @@ public class UIManager : MonoBehaviour
 	public Panel StageStart_Story = new Panel("Prefabs/UI/StageStart_Story");
 	public Panel StageStart_Title = new Panel("Prefabs/UI/StageStart_Title");
 	public Panel StartScene = new Panel("Prefabs/UI/StartScene");
-	public Panel StoreBox = new Panel("Prefabs/UI/StoreBox");
+	public Panel StoreBox = new Panel("Prefabs/UI/StoreBox", typeof(global::GoldBoxScene));
 	public Panel Story_Fail = new Panel("Prefabs/UI/Story_Fail");
 	public Panel TextNoticeUI = new Panel("Prefabs/UI/TextNoticeUI");
 	public Panel TextureTutorial = new Panel("Prefabs/UI/TextureTutorial");

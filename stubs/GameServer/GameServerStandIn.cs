@@ -133,6 +133,11 @@ namespace GameServerStandIn
 					Dictionary<string, string> headers;
 					if (!ReadRequest(stream, out method, out path, out headers, out body))
 						return;
+					if (method == "GET")
+					{
+						PatchServer.Serve(stream, path);
+						return;
+					}
 
 					int status;
 					string answer = Answer(method, path, headers, body, out status);
