@@ -49,7 +49,7 @@ public class UIShop : MonoBehaviour
 	/// <summary>
 	/// A store entry's buy button; the entry's StoreItemDataRefer names the store item. A ten-item
 	/// chest opens the gacha window once bought, a gold pack adds its gold, any other entry adds
-	/// the item the server gives.
+	/// the item the server gives and shows it in the store box.
 	/// </summary>
 	void OnClickBuyItem(MessageArg _arg)
 	{
@@ -103,7 +103,11 @@ public class UIShop : MonoBehaviour
 				reward.giveISN = res.giveISN;
 				reward.giveItemCode = res.giveItemCode;
 				reward.level = res.level;
-				AddItem(reward);
+				CItem item = AddItem(reward);
+
+				UIManager.Instance.StoreBox.Show(true);
+				GameClient.Instance.OneGachaPopup = UIManager.Instance.StoreBox.obj;
+				UIManager.Instance.StoreBox.obj.GetComponent<GoldBoxScene>().SetItem(item);
 			}
 		});
 	}

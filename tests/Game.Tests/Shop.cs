@@ -68,6 +68,10 @@ namespace Game.Tests
 			Assert.Equal(11000 - 1000, user.m_nGold);
 			Assert.Single(user.GetWeaponInven);
 			Assert.Equal("10,000", UITopBar.Instance.GoldLabel.text);
+			// the store box shows it
+			GoldBoxScene box = UIManager.Instance.StoreBox.obj.GetComponent<GoldBoxScene>();
+			Assert.Equal(DataManager.Instance.GetData(user.GetWeaponInven.Values.First().ItemCode).Name, box.Card.ItemName.text);
+			Assert.Same(box.gameObject, GameClient.Instance.OneGachaPopup);
 		}
 		[Fact]
 		public void TheTenWeaponChestShowsItsCardsOneByOneAndIsBoughtAgain()
