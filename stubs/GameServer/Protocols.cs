@@ -1,6 +1,7 @@
 // Stand-in for the game's HTTP game server (not the server): a handler per protocol the client sends.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -90,33 +91,6 @@ namespace GameServerStandIn
 				p.currentCharacter = code;
 			};
 
-			// A hero's code buys the hero, any other code an item.
-			h["ShopBuy"] = (p, req, res) =>
-			{
-				int code = Int(req, "itemCode");
-				long isn;
-				int level;
-				if (Array.IndexOf(HeroCodes, code) >= 0)
-				{
-					CharacterRecord hero = AddHero(p, code);
-					isn = hero.isn;
-					level = hero.level;
-				}
-				else
-				{
-					ItemRecord item = new ItemRecord();
-					item.isn = p.nextISN++;
-					item.itemCode = code;
-					p.items.Add(item);
-					isn = item.isn;
-					level = item.level;
-				}
-				res["resultMessage"] = "";
-				res["giveISN"] = isn;
-				res["giveItemCode"] = code;
-				res["level"] = level;
-			};
-
 			h["ShopSell"] = (p, req, res) =>
 			{
 				ItemRecord item = p.FindItem(Long(req, "isn"));
@@ -179,6 +153,7 @@ namespace GameServerStandIn
 			// Lobby: the reloads answer the record.
 			h["ReloadAll"] = (p, req, res) =>
 			{
+				res["eventCRM"] = Offers();
 			};
 			h["ReloadTotal"] = (p, req, res) => Total(p, res);
 			h["ContentsOnOff"] = (p, req, res) =>
@@ -339,6 +314,28 @@ namespace GameServerStandIn
 				return false;
 			item.equippedBy = characterCode;
 			return true;
+		}
+
+		/// <summary>
+		/// The rows of a table shipped with the game (Data/Tables/<name>.csv beside the program),
+		/// each by its header's field names.
+		/// </summary>
+		static List<Dictionary<string, string>> Table(string name)
+		{
+			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
+			string[] header = lines[0].Split(',');
+			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+			for (int i = 1; i < lines.Length; i++)
+			{
+				if (lines[i].Length == 0)
+					continue;
+				string[] cells = lines[i].Split(',');
+				Dictionary<string, string> row = new Dictionary<string, string>();
+				for (int c = 0; c < header.Length && c < cells.Length; c++)
+					row[header[c]] = cells[c];
+				rows.Add(row);
+			}
+			return rows;
 		}
 
 		static string Str(JsonObject o, string name)
