@@ -103,6 +103,7 @@ public static class GameHost
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIManager>();
 		uiRoot.AddComponent<IndicatorManager>();
+		uiRoot.AddComponent<UIShopManager>();
 		Child(uiRoot, StaticHolders.StringLookup.GetString2(64091)).AddComponent<AudioListener>();
 
 		new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();

@@ -35,6 +35,15 @@ public class UIMainButton : MonoBehaviour
 			bar.Refresh();
 	}
 
+	/// <summary>
+	/// The friend button opens the friend list.
+	/// </summary>
+	public void OnClickFriend()
+	{
+		GameClient.Instance.PushStage(UIStats.e_KAKAOFRIEND);
+		UITopBar.Instance.IsBackButton(true);
+	}
+
 	void Refresh()
 	{
 		if (friendNewIcon != null && DummyDataManager.Instance != null)

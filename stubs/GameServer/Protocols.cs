@@ -187,11 +187,6 @@ namespace GameServerStandIn
 			h["UserAttendanceInfo"] = (p, req, res) =>
 			{
 			};
-			h["BuddyList"] = (p, req, res) =>
-			{
-				res["buddyList"] = new JsonArray();
-				res["waitList"] = new JsonArray();
-			};
 
 			h["ReloadMenu"] = (p, req, res) =>
 			{

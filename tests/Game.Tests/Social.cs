@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using GameServerStandIn;
+
+namespace Game.Tests
+{
+	// Friends, the guild, rankings and chat, from the lobby as the host boots it, against the game
+	// server stand-in on a free loopback port.
+	public class Social : EngineTest
+	{
+		readonly GameServer server = GameServer.Start(0);
+		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-social-" + Guid.NewGuid().ToString("N"));
+
+		public Social()
+		{
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+		}
+
+		void Lobby()
+		{
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(UIMainButton)) != null, 900, 1f / 30f));
+		}
+
+		static void Tap(string path)
+		{
+			GameObject.Find(path).SendMessage("OnClick");
+		}
+
+		static bool Wait(Func<bool> done)
+		{
+			return Engine.RunUntil(done, 300, 1f / 30f);
+		}
+
+		static void Ok()
+		{
+			MessageBox box = UnityEngine.Object.FindObjectOfType<MessageBox>();
+			Assert.NotNull(box);
+			box.OnOK();
+			Engine.RunFrame(1f / 30f);
+		}
+
+		[Fact]
+		public void TheFriendListShowsTheFriendsWhoGetAPointEachOneIsDeletedAndOneVisited()
+		{
+			Lobby();
+			// the lobby asks for the buddy list once it opens
+			Assert.True(Wait(() => DummyDataManager.Instance.GetBuddy.Count == 2));
+			Tap("MainButton/Btn_Friend");
+			Assert.True(Wait(() => GameObject.Find("Friend/FriendList/FriendList_BG/Grid/2000001") != null));
+			Assert.Equal("2", GameObject.Find("Friend/FriendList/Friendlist_Info/Friend_Number_Label").GetComponent<UILabel>().text);
+
+			Tap("Friend/FriendList/FriendList_BG/Grid/2000001/BuddyGiveFriendship");
+			Assert.True(Wait(() => DummyDataManager.Instance.GameUser.m_nFriendShip == 1));
+			Assert.True(GameObject.Find("Friend/FriendList/FriendList_BG/Grid/2000001/BuddyGiveFriendship/SendUI") != null);
+
+			// the other friend only: the first one waits his 24 hours
+			Tap("Friend/FriendList/Friendlist_Menus/SendFriendship_All_Btn");
+			Assert.True(Wait(() => DummyDataManager.Instance.GameUser.m_nFriendShip == 2));
+			Assert.Contains("GiveFriendShipAll {\"usnList\":[2000002]}", server.Received);
+			Ok();
+
+			Tap("Friend/FriendList/FriendList_BG/Grid/2000002/SendFriendShip");
+			Ok();
+			Assert.True(Wait(() => GameObject.Find("Friend/FriendList/FriendList_BG/Grid/2000002") == null));
+			Assert.Equal("1", GameObject.Find("Friend/FriendList/Friendlist_Info/Friend_Number_Label").GetComponent<UILabel>().text);
+			Assert.False(DummyDataManager.Instance.GetBuddy.ContainsKey(2000002));
+
+			Tap("Friend/FriendList/FriendList_BG/Grid/2000001/Visit_Btn");
+			Assert.Equal("Rival", GameObject.Find("PlayerVisit/Label_NickName").GetComponent<UILabel>().text);
+		}
+
+		public override void Dispose()
+		{
+			server.Dispose();
+			base.Dispose();
+		}
+	}
+}
