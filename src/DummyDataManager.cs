@@ -205,11 +205,12 @@ public class DummyDataManager
 	}
 
 	/// <summary>
-	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
+	/// Takes in the player's record of the login: his USN, the nickname, the full reload's currencies and
 	/// items, the heroes, the story progress and the hero in use.
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
+		GameUser.m_GameUsn = _res.usn;
 		DefalutUserInfo.nickName = _res.nickName;
 		GameUser.m_NickName = _res.nickName;
 		GameUser.ReloadData( _res );

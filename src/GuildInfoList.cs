@@ -88,7 +88,7 @@ public class GuildInfoList : MonoBehaviour
                 ArrangeContribute();
 
                 // 검색 버튼 잠그자
-                GameObject.Find("Guild_Root").GetComponent<UIGuildSetting>().SetDependentButton(false);
+                UIManager.Instance.Guild_Setting.obj.GetComponent<UIGuildSetting>().SetDependentButton(false);
             }
         });
 

@@ -245,7 +245,11 @@ public class GuildManager
 	/// </summary>
 	public void CheckMyGuildInfo(Action<int> callback)
 	{
-		GetMyGuildInfo(callback);
+		GetMyGuildInfo((result) =>
+		{
+			if (callback != null)
+				callback(result == GuildResultSuccess && !IsJoinGuild() ? 0 : result);
+		});
 	}
 
 	public void GetMyGuildRank(Action<int> callback, bool enableIndicator)
@@ -487,6 +491,29 @@ public class GuildManager
 			}
 			if (callback != null)
 				callback();
+		});
+	}
+
+	/// <summary>
+	/// Asks to join the guild; a guild taking members at once answers
+	/// GUILD_ADD_MEMBER_AUTO_SUCCESS and the own guild is then loaded before callback runs.
+	/// </summary>
+	public void JoinGuild(long guildSN, Action<int> callback)
+	{
+		Req req = NewReq();
+		req.guildSN = guildSN;
+		GameServerPost.Send<Req, ResultRes>("Guild_Join", req, (res) =>
+		{
+			int result = ResultOf(res);
+			if (result == (int)GameServerErrorCode.GUILD_ADD_MEMBER_AUTO_SUCCESS)
+			{
+				GetMyGuildInfo(callback);
+				return;
+			}
+			if (result == GuildResultSuccess && !MyApplicatedList.Contains(guildSN))
+				MyApplicatedList.Add(guildSN);
+			if (callback != null)
+				callback(result);
 		});
 	}
 

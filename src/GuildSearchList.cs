@@ -37,6 +37,7 @@ public class GuildSearchList : MonoBehaviour
     void Start()
     {
         LoadInitializer();
+        Show(UIGuildList.GuildSearchTab.e_Apply);
     }
 
     //하이라키 정리
@@ -228,6 +229,47 @@ public class GuildSearchList : MonoBehaviour
                     }
                 } );
         }
+    }
+
+    /// <summary>
+    /// 길드 만들기: opens the guild creation popup.
+    /// </summary>
+    public void OnCreateGuild()
+    {
+        UIManager.Instance.MakeGuild.Show(true);
+        UIBackButton.Instance.SetCurStage(UIStats.e_GUILD_CREAT_POPUP);
+    }
+
+    /// <summary>
+    /// 길드 가입신청: a guild that takes members at once makes the player a member and opens his
+    /// guild; any other keeps the request, shown as the row's cancel button.
+    /// </summary>
+    public void JoinGuild(MessageArg _arg)
+    {
+        // Join_Btn sits on the row, AutoJoin_Btn under its Rank_NotFull; the row is named by the
+        // guild serial.
+        Transform row = _arg.gameObject.transform.parent;
+        if (row.name == "Rank_NotFull")
+            row = row.parent;
+        long guildSN = long.Parse(row.name);
+
+        GameClient.MyGuildManager.JoinGuild(guildSN, (inRes) =>
+            {
+                if (GameClient.MyGuildManager.IsJoinGuild())
+                {
+                    GameClient.Instance.UIStage.Pop();
+                    GameClient.Instance.PushStage(UIStats.e_UIGUILDSETTING);
+                    UIManager.Instance.Guild_Setting.obj.GetComponent<UIGuildSetting>().SetDependentButton(true);
+                }
+                else if (inRes == GuildResultSuccess)
+                {
+                    UpdateRequestFullMsg();
+                    if (guildListMode == GuildListMode.e_Recommend)
+                        m_RecommendGuildListData.Show();
+                    else
+                        m_GuildListData.Show();
+                }
+            });
     }
 
     /// <summary>

@@ -187,11 +187,12 @@ public partial class HttpGameServer
         }
 
         /// <summary>
-        /// The player's record: the full reload's currencies, items and missions, with the
+        /// The player's record: the full reload's currencies, items and missions, with his USN, the
         /// nickname, the heroes, the hero in use and the story progress.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
+            public long usn;
             public string nickName;
             public int currentCharacter;
             public int storyChapter;
@@ -1289,6 +1290,15 @@ public partial class HttpGameServer
         {
             RequestBase<Req, Res>(URLBase + "CheckUserTutorialProgress", req, ret);
         }
+    }
+
+    /// <summary>
+    /// Posts req to the page through RequestBase (the session, the queue and the error handlers),
+    /// for the guild and ranking pages that have no Protocol class of their own.
+    /// </summary>
+    public static void Post<Req, Res>(string page, Req req, Action<Res> ret) where Res : class
+    {
+        RequestBase<Req, Res>(URLBase + page, req, ret);
     }
 
     public class ProtocolGuild_RequestConsentList

@@ -85,7 +85,7 @@ public class UICreateGuild : MonoBehaviour
         yield return new WaitByFrame();
         // Reads a child's position only after the frame wait, once the grid has placed its
         // children.
-        choiceSprite.transform.localPosition = grid.transform.FindChild("EmblemList_001").localPosition;
+        choiceSprite.transform.localPosition = grid.transform.FindChild("1").localPosition;
     }
 
     /// <summary>

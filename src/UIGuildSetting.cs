@@ -64,7 +64,7 @@ public class UIGuildSetting : MonoBehaviour {
 		UIPlaySound infoTabSound = infoTab.GetComponent<UIPlaySound>();	
 		if(infoTabSound != null)
 		infoTab.GetComponent<UIPlaySound>().enabled = false;
-		infoTab.SendMessage("ShowPage", null, SendMessageOptions.DontRequireReceiver);
+		infoTab.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 		if(infoTabSound != null)
 		infoTab.GetComponent<UIPlaySound>().enabled = true;
 		
@@ -97,7 +97,7 @@ public class UIGuildSetting : MonoBehaviour {
 			// The search tab is about to be hidden, so the view falls back to the info tab first.
 			if(currentTab == GuildTab.e_Search)
 			{
-				infoTab.SendMessage("ShowPage", null, SendMessageOptions.DontRequireReceiver);
+				infoTab.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 				currentTab = GuildTab.e_Info;
 			}	
 			GuildSearchTab.SetActive(false);

@@ -62,6 +62,7 @@ namespace GameServerStandIn
 			h["PlayerLoginAll"] = (p, req, res) =>
 			{
 				Total(p, res);
+				res["usn"] = p.usn;
 				res["nickName"] = p.nickName;
 				res["currentCharacter"] = p.currentCharacter;
 				res["storyChapter"] = p.storyChapter;
@@ -255,11 +256,6 @@ namespace GameServerStandIn
 				step.param2 = Int(req, "param2");
 				step.param3 = Int(req, "param3");
 				p.tutorialProgress.Add(step);
-			};
-
-			h["Guild_RequestConsentList"] = (p, req, res) =>
-			{
-				res["consentList"] = new JsonArray();
 			};
 
 			h["BossRaidList"] = (p, req, res) =>

@@ -75,6 +75,33 @@ namespace Game.Tests
 			Assert.Equal("Rival", GameObject.Find("PlayerVisit/Label_NickName").GetComponent<UILabel>().text);
 		}
 
+		[Fact]
+		public void TheGuildSearchListsTheGuildsTakesARequestAndTheCreatedGuildShowsItsPage()
+		{
+			Lobby();
+			Tap("Main/Btn_Guild");
+			Assert.True(Wait(() => GameObject.Find("Guild_Search/Contents_SearchGuild/sub_pannel/ListpannelScrollview/Grid/3000001") != null));
+			Assert.Equal("Knights", GameObject.Find("Guild_Search/Contents_SearchGuild/sub_pannel/ListpannelScrollview/Grid/3000001/Rank_NotFull/GuildName_Text").GetComponent<UILabel>().text);
+
+			Tap("Guild_Search/Contents_SearchGuild/sub_pannel/ListpannelScrollview/Grid/3000001/Join_Btn");
+			Assert.True(Wait(() => GameClient.MyGuildManager.MyApplicatedList.Contains(3000001)));
+			Engine.RunFrame(1f / 30f);
+			Assert.True(GameObject.Find("Guild_Search/Contents_SearchGuild/sub_pannel/ListpannelScrollview/Grid/3000001/Joinclear_Btn").activeInHierarchy);
+
+			Tap("Guild_Search/Contents_SearchGuild/CreateBtn");
+			Engine.RunFrame(1f / 30f);
+			// the name as the input leaves it in its label
+			GameObject.Find("MakeGuild/SelectedCrestText").GetComponent<UILabel>().text = "Lions";
+			Tap("MakeGuild/Grid/4");
+			Tap("MakeGuild/OkBtn");
+			Assert.True(Wait(() => GameClient.MyGuildManager.IsJoinGuild()));
+			Ok();
+			Assert.True(Wait(() => GameObject.Find("Guild_Info/Members/MemberList/Grid/Guild_Member_Information_Line0") != null));
+			Assert.Equal("Guest", GameObject.Find("Guild_Info/Members/MemberList/Grid/Guild_Member_Information_Line0/Profile/Name/Name_Text").GetComponent<UILabel>().text);
+			Assert.Equal(4, GameClient.MyGuildManager.MyGuildInfo.guildEmblem);
+			Assert.Equal(Guild.GuildMemberClass.CHAIRMAN, GameClient.MyGuildManager.MyMemberGrade);
+		}
+
 		public override void Dispose()
 		{
 			server.Dispose();
