@@ -624,8 +624,8 @@ public class UIGuildManagement : MonoBehaviour
 
     public void OnViewJoinMember(MessageArg _arg)
     {
-		long inRequestUsn = long.Parse(_arg.gameObject.transform.parent.transform.FindChild("GuildSolicitationMemberCode").GetComponent<UILabel>().text);
-		string charname = _arg.gameObject.transform.parent.transform.FindChild("GuildSolicitationMemberName").GetComponent<UILabel>().text;
+		long inRequestUsn = long.Parse(_arg.gameObject.transform.parent.transform.FindChild("Profile/Id/Id_Text").GetComponent<UILabel>().text);
+		string charname = _arg.gameObject.transform.parent.transform.FindChild("Profile/Name/Name_Text").GetComponent<UILabel>().text;
 
 		GameClient.Instance.PushStage(UIStats.e_PLAYERVISIT);
 		UIManager.Instance.PlayerVisit.obj.GetComponent<PlayerVisit>().PlayerVisitStart(inRequestUsn, charname);
@@ -633,8 +633,8 @@ public class UIGuildManagement : MonoBehaviour
 
     public void OnAcceptJoinMember(MessageArg _arg)
     {
-        string SelectMemberCode = _arg.gameObject.transform.parent.FindChild("GuildSolicitationMemberCode").GetComponent<UILabel>().text;
-        GameClient.MyGuildManager.AcceptApplicant(int.Parse(SelectMemberCode),
+        string SelectMemberCode = _arg.gameObject.transform.parent.FindChild("Profile/Id/Id_Text").GetComponent<UILabel>().text;
+        GameClient.MyGuildManager.AcceptApplicant(long.Parse(SelectMemberCode),
 			(HttpGameServer.ProtocolGuild_AcceptApplicant.Res inResult) => {
 				if(inResult.resultCode == 1)
 				{
@@ -659,8 +659,8 @@ public class UIGuildManagement : MonoBehaviour
 
     public void OnRejectJoinMember(MessageArg _arg)
     {
-		string SelectMemberCode = _arg.gameObject.transform.parent.FindChild("GuildSolicitationMemberCode").GetComponent<UILabel>().text;
-	    GameClient.MyGuildManager.RejectApplicant(int.Parse(SelectMemberCode), 
+		string SelectMemberCode = _arg.gameObject.transform.parent.FindChild("Profile/Id/Id_Text").GetComponent<UILabel>().text;
+	    GameClient.MyGuildManager.RejectApplicant(long.Parse(SelectMemberCode), 
             (int inResult) =>
             {
 				if(inResult == 1)
@@ -694,8 +694,8 @@ public class UIGuildManagement : MonoBehaviour
 
     public void OnGuildMemberDeport(MessageArg _arg)
     {
-        string MemberName = _arg.gameObject.transform.parent.FindChild("GuildTrusteeNameLabel").GetComponent<UILabel>().text;
-		string MemberUSN = _arg.gameObject.transform.parent.FindChild("GuildTrusteeMemberCode").GetComponent<UILabel>().text;
+        string MemberName = _arg.gameObject.transform.parent.FindChild("Profile/Name/Name_Text").GetComponent<UILabel>().text;
+		string MemberUSN = _arg.gameObject.transform.parent.FindChild("Profile/Id/Id_Text").GetComponent<UILabel>().text;
 
 		string strContents = string.Empty;
         strContents = string.Format(StringTable.Get(StringData.GetStringByIndex(100062)), MemberName);
@@ -709,7 +709,7 @@ public class UIGuildManagement : MonoBehaviour
     {
         string strContents = string.Empty;
 
-        GameClient.MyGuildManager.KickGuildMember(int.Parse(MemberUSN),
+        GameClient.MyGuildManager.KickGuildMember(long.Parse(MemberUSN),
             (int inRes) =>
 			{
 				// On success the row is removed only when the message is dismissed. On failure the

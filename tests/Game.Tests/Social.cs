@@ -100,6 +100,29 @@ namespace Game.Tests
 			Assert.Equal("Guest", GameObject.Find("Guild_Info/Members/MemberList/Grid/Guild_Member_Information_Line0/Profile/Name/Name_Text").GetComponent<UILabel>().text);
 			Assert.Equal(4, GameClient.MyGuildManager.MyGuildInfo.guildEmblem);
 			Assert.Equal(Guild.GuildMemberClass.CHAIRMAN, GameClient.MyGuildManager.MyMemberGrade);
+
+			// management: the request accepted, the note changed, the new member kicked, the guild disbanded
+			Tap("Guild_Setting/TapGroup/Tab_Management");
+			Assert.True(Wait(() => GameObject.Find("Guild_Management/GuildManagementScrollView/Management_List/Grid/Guild_Applicants_Information_Line0") != null));
+			Tap("Guild_Management/GuildManagementScrollView/Management_List/Grid/Guild_Applicants_Information_Line0/AcceptBtn");
+			Assert.True(Wait(() => GameClient.MyGuildManager.MyGuildInfo.guildPerson == 2));
+			GameObject.Find("Guild_Management/GuildInEditBox").GetComponent<UILabel>().text = "Welcome";
+			Tap("Guild_Management/NoteOkBtn");
+			Assert.True(Wait(() => GameClient.MyGuildManager.MyGuildInfo.guildNote == "welcome"));
+
+			Tap("Guild_Management/MenegeTab1");
+			Assert.True(Wait(() => GameObject.Find("Guild_Management/GuildManagementScrollView/Management_List/Grid/Guild_Member_Info_View1") != null));
+			GameObject newcomer = Array.Find(GameObject.Find("Guild_Management/GuildManagementScrollView/Management_List/Grid").GetComponentsInChildren<UIMemberPrefapData>(), m => m.Name.text == "Newcomer").gameObject;
+			newcomer.transform.FindChild("DeportBtn").SendMessage("OnClick");
+			Ok();
+			Assert.True(Wait(() => GameClient.MyGuildManager.MyGuildInfo.Members.Count == 1));
+			Ok();
+
+			Tap("Guild_Management/GuildBreakUpBtn");
+			Ok();
+			Assert.True(Wait(() => !GameClient.MyGuildManager.IsJoinGuild()));
+			Ok();
+			Assert.True(Wait(() => UIManager.Instance.Guild_Search.obj != null && UIManager.Instance.Guild_Search.obj.activeInHierarchy));
 		}
 
 		public override void Dispose()
