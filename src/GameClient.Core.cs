@@ -55,6 +55,7 @@ public partial class GameClient : MonoBehaviour
         TcpChatGameServer = new TcpChatGameServer();
 
         MyGuildManager = new GuildManager();
+        GuildWar_OutGameManager = new GuildWar.GuildWar_OutGameMan();
         MyFriendManager = new FriendManager();
         MyEventItemMnger = new EventItemMnger();
         MyForbiddenWordManger = new ForbiddenWordManger();

@@ -41,6 +41,10 @@ namespace GameServerStandIn
 		};
 		public long guildSN;
 		public List<long> appliedGuilds = new List<long>();
+		/// <summary>
+		/// The rank rewards claimed, "mode rank".
+		/// </summary>
+		public List<string> rankRewards = new List<string>();
 
 		public GuildRecord FindGuild(long sn)
 		{
@@ -366,6 +370,20 @@ namespace GameServerStandIn
 				g.guildAutoConsentFlag = req["flag"] != null && req["flag"].GetValue<bool>() ? "1" : "0";
 				return 1;
 			});
+			// The guild war team: the player alone, his hero as the login has it.
+			h["GuildWar_UserTeamInfo"] = (p, req, res) =>
+			{
+				JsonObject me = new JsonObject();
+				me["USN"] = p.usn;
+				me["NickName"] = p.nickName;
+				me["Level"] = p.FindCharacter(p.currentCharacter) != null ? p.FindCharacter(p.currentCharacter).level : 1;
+				res["userTeam"] = new JsonArray(me);
+			};
+
+			// A rank or daily reward claimed: the server would send it by mail; the stand-in keeps
+			// the claims only.
+			h["RankReward"] = (p, req, res) => p.rankRewards.Add(Str(req, "rankMode") + " " + Long(req, "rank"));
+
 			h["Guild_Breakup"] = (p, req, res) => Manage(p, res, GradeMaster, g =>
 			{
 				p.guilds.Remove(g);
@@ -428,6 +446,7 @@ namespace GameServerStandIn
 			o["MaxNum_OfMember"] = g.MaxNum_OfMember;
 			o["guildAutoConsentFlag"] = g.guildAutoConsentFlag;
 			o["Rank"] = RankOf(p, g) - 1;
+			o["Score"] = g.score;
 			return o;
 		}
 

@@ -125,6 +125,39 @@ namespace Game.Tests
 			Assert.True(Wait(() => UIManager.Instance.Guild_Search.obj != null && UIManager.Instance.Guild_Search.obj.activeInHierarchy));
 		}
 
+		[Fact]
+		public void TheGuildWarShowsTheRankingsAndTheRewardsAndTheEntryOpensTheReadyScreen()
+		{
+			Lobby();
+			Tap("Main/Btn_Guild");
+			// Wanderers takes members at once
+			Assert.True(Wait(() => GameObject.Find("Guild_Search/Contents_SearchGuild/sub_pannel/ListpannelScrollview/Grid/3000002") != null));
+			Tap("Guild_Search/Contents_SearchGuild/sub_pannel/ListpannelScrollview/Grid/3000002/Join_Btn");
+			Assert.True(Wait(() => GameObject.Find("Guild_Setting/BtnGroup/OnGuildBattle") != null));
+			Assert.Equal(Guild.GuildMemberClass.MEMBER, GameClient.MyGuildManager.MyMemberGrade);
+			Assert.False(GameObject.Find("Guild_Setting/TapGroup/Tab_Management") != null);
+
+			Tap("Guild_Setting/BtnGroup/OnGuildBattle");
+			Assert.True(Wait(() => GameObject.Find("GuildWar_Search/GuildRankList/Management_List/Grid/S2_932591") != null));
+			Tap("GuildWar_Search/GuildWarRank_Tab");
+			Assert.True(Wait(() => GameObject.Find("GuildWar_Search/GuildRankList/Management_List/Grid/S2_932861") != null));
+			Assert.Equal("Wanderers", GameObject.Find("GuildWar_Search/GuildRankList/Management_List/Grid/S2_932861/GuildName_Text").GetComponent<UILabel>().text);
+
+			Tap("GuildWar_Search/RankReward_Btn");
+			Assert.Equal(3, GameObject.Find("GuildWar_Search/RewardPanel/RankReward/Grid").transform.childCount);
+			Tap("GuildWar_Search/ReceiveReward_Btn");
+			Tap("GuildWar_Search/ReceiveDailyReward_Btn");
+			Assert.True(Wait(() => server.Received.FindAll(r => r.StartsWith("RankReward ")).Count == 2));
+			Assert.Contains("RankReward {\"rankMode\":\"GUILD\",\"rank\":1}", server.Received);
+
+			// the war is closed on Monday's break (UTC)
+			if (!BreakTime_Function.GetRemainTime_IsPlay())
+				return;
+			Tap("GuildWar_Search/GuildWarStart_Btn");
+			Assert.True(Wait(() => GameClient.Instance.CurrentStage == UIStats.e_UIGUILDWAR_READY));
+			Assert.Single(GameClient.GuildWar_OutGameManager.UserTeam);
+		}
+
 		public override void Dispose()
 		{
 			server.Dispose();
