@@ -34,8 +34,21 @@ public class RankList : MonoBehaviour
 		LoadInitializer();
 	}
 
+	/// <summary>
+	/// Asks for the first page of the current league's ranking, keeps it in the cache the rows
+	/// read, then shows the league's list.
+	/// </summary>
 	private void LoadInitializer()
 	{
+		string league = FenretoRanking.GetCurrentRankMode();
+		RankRange range = new RankRange(1, RankListData.PageSize);
+		FenretoRankingGlobalScores.Request(FenretoRanking.GameCode_Init, league, range, 0, (scores) =>
+		{
+			if (scores == null)
+				return;
+			GameClient.NetworkCacheSystem.AddPVPRankingGlobalCache(league, range, scores);
+			Reflash(RankListMgr.PVP_RANK_MODE.LEAGUE);
+		});
 	}
 
 	public void Show(RankListMgr.PVP_RANK_MODE mode)

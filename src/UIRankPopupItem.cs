@@ -117,7 +117,7 @@ public class UIRankPopupItem : MonoBehaviour {
 
 
     /// <summary>
-    /// Picks the up/down sprite suffix by rank band: 100 gives 6, 101 gives 5, 3000 gives 3, 20001
+    /// Picks the up/down sprite suffix by rank band: 100 gives 6, 101 gives 5, 3000 gives 4, 5000 gives 3, 20001
     /// gives 1. Zero or negative ranks also give 6.
     /// </summary>
     public static int GetRankIconNum(long rank) {
@@ -127,7 +127,7 @@ public class UIRankPopupItem : MonoBehaviour {
         if (rank <= 1000)
             return 5;
 
-        if (rank <= 1000)
+        if (rank <= 3000)
             return 4;
 
         if (rank <= 5000)
@@ -198,5 +198,7 @@ public class UIRankPopupItem : MonoBehaviour {
     }
 
     void ShowVisit() {
+        GameClient.Instance.PushStage(UIStats.e_PLAYERVISIT);
+        UIManager.Instance.PlayerVisit.obj.GetComponent<PlayerVisit>().PlayerVisitStart(VisitUserSet.curUserSet.usn, VisitUserSet.curUserSet.nickName);
     }
 }

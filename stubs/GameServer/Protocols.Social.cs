@@ -384,6 +384,61 @@ namespace GameServerStandIn
 			// the claims only.
 			h["RankReward"] = (p, req, res) => p.rankRewards.Add(Str(req, "rankMode") + " " + Long(req, "rank"));
 
+			// The rankings: the stand-in ranks the player and his friends by their combat power (the
+			// player's own counts as 0), in every mode alike.
+			h["Ranking_GlobalScores"] = (p, req, res) =>
+			{
+				JsonArray list = new JsonArray();
+				List<BuddyRecord> ranked = Ranked(p);
+				for (int i = 0; i < ranked.Count; ++i)
+				{
+					if (i + 1 < Long(req, "rankFrom") || i + 1 > Long(req, "rankTo"))
+						continue;
+					JsonObject o = new JsonObject();
+					o["userId"] = UserId(ranked[i].usn);
+					o["nickName"] = ranked[i].nickName;
+					o["imageUrl"] = "";
+					o["rank"] = i + 1;
+					o["score"] = ranked[i].combatPower;
+					o["extraInfo"] = ExtraInfo(ranked[i]).ToJsonString();
+					list.Add(o);
+				}
+				res["list"] = list;
+			};
+
+			h["Ranking_MyScore"] = (p, req, res) =>
+			{
+				List<BuddyRecord> ranked = Ranked(p);
+				int i = ranked.FindIndex(b => UserId(b.usn) == Str(req, "userId"));
+				if (i < 0)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				res["rank"] = i + 1;
+				res["score"] = ranked[i].combatPower;
+				res["extraInfo"] = ExtraInfo(ranked[i]).ToJsonString();
+			};
+
+			// The helpers offered before a stage: the player's friends, ranked as above.
+			h["Ranking_RecommendFriendList"] = (p, req, res) =>
+			{
+				JsonArray list = new JsonArray();
+				List<BuddyRecord> ranked = Ranked(p);
+				for (int i = 0; i < ranked.Count && list.Count < Int(req, "count"); ++i)
+				{
+					if (ranked[i].usn == p.usn)
+						continue;
+					JsonObject o = new JsonObject();
+					o["userId"] = UserId(ranked[i].usn);
+					o["rank"] = i + 1;
+					o["score"] = ranked[i].combatPower;
+					o["extraInfo"] = ExtraInfo(ranked[i]);
+					list.Add(o);
+				}
+				res["list"] = list;
+			};
+
 			h["Guild_Breakup"] = (p, req, res) => Manage(p, res, GradeMaster, g =>
 			{
 				p.guilds.Remove(g);
@@ -404,6 +459,38 @@ namespace GameServerStandIn
 					return int.Parse(cells[column]);
 			}
 			throw new KeyNotFoundException("Store.csv has no row " + code);
+		}
+
+		// The ranking's user id of a player.
+		static string UserId(long usn)
+		{
+			return "user-" + usn;
+		}
+
+		// The player and his friends by combat power, best first.
+		static List<BuddyRecord> Ranked(PlayerRecord p)
+		{
+			List<BuddyRecord> ranked = new List<BuddyRecord>(p.buddies);
+			CharacterRecord hero = p.FindCharacter(p.currentCharacter);
+			ranked.Add(new BuddyRecord { usn = p.usn, nickName = p.nickName, characterItemCode = p.currentCharacter, characterLv = hero != null ? hero.level : 1 });
+			ranked.Sort((a, b) => b.combatPower.CompareTo(a.combatPower));
+			return ranked;
+		}
+
+		// The extra info kept with a score: the player's hero and weapon (FenretoRanking.ExtraInfo).
+		static JsonObject ExtraInfo(BuddyRecord b)
+		{
+			JsonObject user = new JsonObject();
+			user["usn"] = b.usn;
+			user["n"] = b.nickName;
+			user["bp"] = b.combatPower;
+			user["cI"] = b.characterItemCode;
+			user["cL"] = b.characterLv;
+			user["wI"] = b.weaponItemCode;
+			user["wL"] = b.weaponLv;
+			JsonObject info = new JsonObject();
+			info["user"] = user;
+			return info;
 		}
 
 		static void AddMember(PlayerRecord p, GuildRecord g, int grade)

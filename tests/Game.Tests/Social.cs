@@ -73,6 +73,13 @@ namespace Game.Tests
 
 			Tap("Friend/FriendList/FriendList_BG/Grid/2000001/Visit_Btn");
 			Assert.Equal("Rival", GameObject.Find("PlayerVisit/Label_NickName").GetComponent<UILabel>().text);
+
+			// the helpers offered before a stage, as the stage map asks for them
+			bool filled = false;
+			GameClient.HelperManager.RequestRecommendFriendList(FenretoRanking.GameCode_Init, FenretoRanking.RankModePCI, 2, 20, () => filled = true);
+			Assert.True(Wait(() => filled));
+			// the friend deleted above is no longer offered
+			Assert.Equal(new[] { "Rival" }, GameClient.HelperManager.HelperInfoList.ConvertAll(h => h.nickName).ToArray());
 		}
 
 		[Fact]
@@ -156,6 +163,35 @@ namespace Game.Tests
 			Tap("GuildWar_Search/GuildWarStart_Btn");
 			Assert.True(Wait(() => GameClient.Instance.CurrentStage == UIStats.e_UIGUILDWAR_READY));
 			Assert.Single(GameClient.GuildWar_OutGameManager.UserTeam);
+		}
+
+		[Fact]
+		public void TheRankingListsThePlayersByScoreAndARowVisitsThePlayer()
+		{
+			Lobby();
+			Tap("Main/Btn_Arcade");
+			Assert.True(Wait(() => GameObject.Find("Ranking/DraggablePanel/Grid/RankRow2") != null));
+			Engine.RunFrame(1f / 30f);
+			Assert.Equal("Rival", GameObject.Find("Ranking/DraggablePanel/Grid/RankRow0/LbName").GetComponent<UILabel>().text);
+			Assert.Equal("1200", GameObject.Find("Ranking/DraggablePanel/Grid/RankRow0/Label").GetComponent<UILabel>().text);
+			Assert.Equal("Guest", GameObject.Find("Ranking/DraggablePanel/Grid/RankRow2/LbName").GetComponent<UILabel>().text);
+
+			Tap("Ranking/DraggablePanel/Grid/RankRow1");
+			Assert.True(Wait(() => UIManager.Instance.PlayerVisit.obj != null));
+			Assert.Equal("Helper", GameObject.Find("PlayerVisit/Label_NickName").GetComponent<UILabel>().text);
+			Assert.Equal(2000002, UIManager.Instance.PlayerVisit.obj.GetComponent<PlayerVisit>().VisitUSN);
+		}
+
+		[Theory]
+		[InlineData(100, 6)]
+		[InlineData(1000, 5)]
+		[InlineData(3000, 4)]
+		[InlineData(5000, 3)]
+		[InlineData(20000, 2)]
+		[InlineData(20001, 1)]
+		public void TheRankSpriteFollowsTheRanksBand(long rank, int sprite)
+		{
+			Assert.Equal(sprite, UIRankPopupItem.GetRankIconNum(rank));
 		}
 
 		public override void Dispose()
