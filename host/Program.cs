@@ -12,7 +12,8 @@
 //   --data         persistent data folder (PlayerPrefs, saved settings); default: a new temp folder
 //   --frames       frame limit (default 3000); --dt frame time in seconds (default 1/30)
 //   --port         the game server's port on 127.0.0.1 (default 18080, the port the shipped settings
-//                  name; 0 picks a free one and the settings are rewritten to it)
+//                  name; 0 picks a free one and the settings are rewritten to it); the chat server's
+//                  is the next one
 //   --player       the stand-in's seed of a new player (default: its player.json)
 //   --no-server    don't start the stand-in: one runs already on --port
 //   --server-only  run only the game server stand-in until Enter (or until killed)
@@ -57,7 +58,7 @@ public static class GameHost
 		if (server != null)
 		{
 			port = server.Port;
-			Console.WriteLine("[host] game server stand-in on " + server.URLBase);
+			Console.WriteLine("[host] game server stand-in on " + server.URLBase + (server.Chat != null ? ", chat server stand-in on port " + server.Chat.Port : ""));
 		}
 		if (serverOnly)
 		{
@@ -232,7 +233,8 @@ public static class GameHost
 
 	/// <summary>
 	/// The shipped data folder, or, when the game server is on another port than the shipped
-	/// settings name, a copy of it (under the persistent folder) whose settings name that port.
+	/// settings name, a copy of it (under the persistent folder) whose settings name that port (and
+	/// the chat server's, the next one).
 	/// </summary>
 	public static string PrepareData(string shippedDataPath, int port, string persistentDataPath)
 	{
@@ -246,6 +248,8 @@ public static class GameHost
 			Directory.CreateDirectory(Path.GetDirectoryName(target));
 			if (Path.GetFileName(file).StartsWith("url_info_"))
 				File.WriteAllText(target, File.ReadAllText(file).Replace("127.0.0.1:" + ShippedPort, "127.0.0.1:" + port));
+			else if (Path.GetFileName(file).StartsWith("chat_server_info_"))
+				File.WriteAllText(target, File.ReadAllText(file).Replace("\"PORT\":" + (ShippedPort + 1), "\"PORT\":" + (port + 1)));
 			else
 				File.Copy(file, target, true);
 		}

@@ -427,6 +427,7 @@ public partial class GameClient : MonoBehaviour
                 UIManager.Instance.StartScene.Show(false);
                 UIManager.Instance.Main.Show(true);
                 UIManager.Instance.MainButton.Show(true);
+                TcpChatGameServer.Connect(MyGuildManager.IsJoinGuild() ? NetManager.block_GuildChat : NetManager.block_ChannelChat);
 
                 this.CurrentStage = UIStats.e_MAIN;
                 break;

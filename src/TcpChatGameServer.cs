@@ -1,11 +1,13 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Nettention.Proud;
 using Raven.Net;
 
 /// <summary>
 /// The client of the chat server (ProudNet RMI). It logs on with the game session once the
-/// connection is joined, keeps the channel the server gives, and broadcasts item acquisitions.
+/// connection is joined, keeps the channel the server gives and the lines it relays, moves
+/// channels, and says the player's channel and guild chat and item acquisitions.
 /// FrameMove must run every frame to hand the received messages to the stubs.
 /// </summary>
 public class TcpChatGameServer
@@ -29,7 +31,26 @@ public class TcpChatGameServer
         chatStub.ResponseChatLogonFailed = OnChatLogonFailed;
         chatStub.ResponseMoveChannelsSuccess = OnMoveChannelSuccess;
         chatStub.NotifyOverlapLogon = OnOverlapLogon;
+        chatStub.ResponseMoveChannelFailed = OnMoveChannelFailed;
+        chatStub.NotifyBroadcastNoticeMessage = OnNotice;
+        chatStub.NotifyChatBlockState = OnChatBlockState;
+        ctcStub.CtoC_BroadcastChannelChatMessage = OnChannelChat;
+        ctcStub.CtoC_BroadcastItemAcquireMessage = OnItemAcquire;
+        ctcStub.CtoC_BroadcastGuildChatMessage = OnGuildChat;
     }
+
+    /// <summary>
+    /// The chat lines received since the logon, oldest first: the channel's, the guild's and the
+    /// item acquisitions relayed (the notices go to Chat_Funtor's system chat).
+    /// </summary>
+    public readonly List<TcpChatPacket.PacketChstMassage> ChannelMessages = new List<TcpChatPacket.PacketChstMassage>();
+    public readonly List<TcpChatPacket.PacketChstMassage> GuildMessages = new List<TcpChatPacket.PacketChstMassage>();
+    public readonly List<TcpChatPacket.PacketItemAcquire> ItemMessages = new List<TcpChatPacket.PacketItemAcquire>();
+
+    /// <summary>
+    /// Until when the server blocks the player's chat (the last block state it sent).
+    /// </summary>
+    public TcpChatPacket.PacketDateTime BlockLimitDate { get; private set; }
 
     /// <summary>
     /// The chat server's address (from the chat server info file).
@@ -123,6 +144,45 @@ public class TcpChatGameServer
         ctcProxy.CtoC_BroadcastItemAcquireMessage(HostID.HostID_Server, RmiContext.ReliableSend, guildSN, MessageTypes.MessageType_Item, packet, PACKET_POSITION.CLIENT_SERVER);
     }
 
+    /// <summary>
+    /// Asks the server to move to another channel.
+    /// </summary>
+    public void MoveChannel(uint channelNumber)
+    {
+        if (!IsLogon)
+            return;
+        chatProxy.RequestMoveChannel(HostID.HostID_Server, RmiContext.ReliableSend, channelNumber);
+    }
+
+    /// <summary>
+    /// Says the message to the player's channel.
+    /// </summary>
+    public void SendChannelChat(string message)
+    {
+        if (!IsLogon)
+            return;
+        ctcProxy.CtoC_BroadcastChannelChatMessage(HostID.HostID_Server, RmiContext.ReliableSend, MessageTypes.MessageType_Chat, NewChatPacket(message), PACKET_POSITION.CLIENT_SERVER);
+    }
+
+    /// <summary>
+    /// Says the message to the player's guild.
+    /// </summary>
+    public void SendGuildChat(string message)
+    {
+        if (!IsLogon || !GameClient.MyGuildManager.IsJoinGuild())
+            return;
+        ctcProxy.CtoC_BroadcastGuildChatMessage(HostID.HostID_Server, RmiContext.ReliableSend, GameClient.MyGuildManager.MyGuildInfo.guildSN, MessageTypes.MessageType_Guild, NewChatPacket(message), PACKET_POSITION.CLIENT_SERVER);
+    }
+
+    TcpChatPacket.PacketChstMassage NewChatPacket(string message)
+    {
+        TcpChatPacket.PacketChstMassage packet = new TcpChatPacket.PacketChstMassage();
+        packet.usn = DummyDataManager.Instance.GameUser.m_GameUsn;
+        packet.nickName = DummyDataManager.Instance.DefalutUserInfo.nickName;
+        packet.message = message;
+        return packet;
+    }
+
     void OnJoinServerComplete(ErrorInfo info)
     {
         if (info.errorType != ErrorType.Ok)
@@ -160,6 +220,42 @@ public class TcpChatGameServer
     bool OnMoveChannelSuccess(HostID remote, RmiContext rmiContext, uint channelNumber)
     {
         ChannelNumber = channelNumber;
+        return true;
+    }
+
+    bool OnMoveChannelFailed(HostID remote, RmiContext rmiContext, Raven.Net.ErrorCode.ChatMoveChannelResult result)
+    {
+        Debug.Log("[TcpChatGameServer] move channel failed : " + result);
+        return true;
+    }
+
+    bool OnNotice(HostID remote, RmiContext rmiContext, MessageTypes type, TcpChatPacket.PacketGameNotice param)
+    {
+        Chat_Funtor.AddSystemChat(param.Notice, Chat_Funtor.ESystemType._Notice);
+        return true;
+    }
+
+    bool OnChatBlockState(HostID remote, RmiContext rmiContext, MessageTypes type, TcpChatPacket.PacketDateTime blockLimitDate)
+    {
+        BlockLimitDate = blockLimitDate;
+        return true;
+    }
+
+    bool OnChannelChat(HostID remote, RmiContext rmiContext, MessageTypes type, TcpChatPacket.PacketChstMassage param, PACKET_POSITION position)
+    {
+        ChannelMessages.Add(param);
+        return true;
+    }
+
+    bool OnItemAcquire(HostID remote, RmiContext rmiContext, long guildSN, MessageTypes type, TcpChatPacket.PacketItemAcquire param, PACKET_POSITION position)
+    {
+        ItemMessages.Add(param);
+        return true;
+    }
+
+    bool OnGuildChat(HostID remote, RmiContext rmiContext, long guildSN, MessageTypes type, TcpChatPacket.PacketChstMassage param, PACKET_POSITION position)
+    {
+        GuildMessages.Add(param);
         return true;
     }
 

@@ -44,6 +44,16 @@ public class UIMainButton : MonoBehaviour
 		UITopBar.Instance.IsBackButton(true);
 	}
 
+	/// <summary>
+	/// The chat button opens the chat over the lobby (the chat is not on the stage stack).
+	/// </summary>
+	public void OnClickChat()
+	{
+		UIManager.Instance.Chat.Show(true);
+		UIBackButton.Instance.isChatActive = true;
+		GameClient.Instance.CurrentStage = UIStats.e_Chat;
+	}
+
 	void Refresh()
 	{
 		if (friendNewIcon != null && DummyDataManager.Instance != null)

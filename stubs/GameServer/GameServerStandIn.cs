@@ -14,7 +14,8 @@ namespace GameServerStandIn
 	/// Listens on 127.0.0.1 (port 0 picks a free port). A request is POST /&lt;protocol&gt; with the
 	/// JSON of the protocol's Req as body and, once a session is open, the header SessionID; the
 	/// answer is the JSON of its Res (resultCode 1 = OK). Unknown protocols answer 404. The
-	/// players' records live in memory, each new player seeded from player.json.
+	/// players' records live in memory, each new player seeded from player.json. The chat server
+	/// stand-in (ChatServer) runs beside it on the next port.
 	/// </summary>
 	public sealed class GameServer : IDisposable
 	{
@@ -57,6 +58,7 @@ namespace GameServerStandIn
 			thread.IsBackground = true;
 			thread.Name = "GameServerStandIn";
 			thread.Start();
+			Chat = ChatServer.Start(this, Port + 1);
 		}
 
 		/// <summary>
@@ -88,6 +90,23 @@ namespace GameServerStandIn
 			}
 		}
 
+		/// <summary>
+		/// The chat server for these sessions, on the next port (null when that port is taken).
+		/// </summary>
+		public ChatServer Chat { get; private set; }
+
+		/// <summary>
+		/// The player of an open session, or null.
+		/// </summary>
+		internal PlayerRecord FindSession(string id)
+		{
+			lock (gate)
+			{
+				PlayerRecord player;
+				return id != null && sessions.TryGetValue(id, out player) ? player : null;
+			}
+		}
+
 		internal string OpenSession(PlayerRecord player)
 		{
 			string id = Guid.NewGuid().ToString("N");
@@ -99,6 +118,8 @@ namespace GameServerStandIn
 		{
 			stopping = true;
 			listener.Stop();
+			if (Chat != null)
+				Chat.Dispose();
 		}
 
 		void AcceptLoop()

@@ -32,9 +32,27 @@ namespace Game.Tests
 			GameObject.Find(path).SendMessage("OnClick");
 		}
 
+		// Runs frames until done, for at most 5 s: the chat server answers on its own threads.
 		static bool Wait(Func<bool> done)
 		{
-			return Engine.RunUntil(done, 300, 1f / 30f);
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			while (clock.ElapsedMilliseconds < 5000)
+			{
+				if (Engine.RunUntil(done, 30, 1f / 30f))
+					return true;
+				System.Threading.Thread.Sleep(5);
+			}
+			return false;
+		}
+
+		// A few frames over a tenth of a second, for answers that must not come.
+		static void Settle()
+		{
+			for (int i = 0; i < 10; ++i)
+			{
+				Engine.RunFrame(1f / 30f);
+				System.Threading.Thread.Sleep(10);
+			}
 		}
 
 		static void Ok()
@@ -192,6 +210,52 @@ namespace Game.Tests
 		public void TheRankSpriteFollowsTheRanksBand(long rank, int sprite)
 		{
 			Assert.Equal(sprite, UIRankPopupItem.GetRankIconNum(rank));
+		}
+
+		[Fact]
+		public void TheChatLogsOnAtTheLobbyAndShowsTheRelayedChatItemsAndNotices()
+		{
+			Lobby();
+			Assert.True(Wait(() => GameClient.TcpChatGameServer.IsLogon));
+			Tap("MainButton/Btn_Chat");
+			Engine.RunFrame(1f / 30f);
+			Assert.Equal("1", GameObject.Find("Chat/Channel").GetComponent<UILabel>().text);
+
+			GameObject.Find("Chat/Input").GetComponent<UIInput>().value = "hello";
+			Tap("Chat/SendChannel_Btn");
+			Assert.True(Wait(() => GameObject.Find("Chat/ChannelChat").GetComponent<UILabel>().text == "Guest: hello"));
+
+			CItem item = new CItem();
+			item.ItemCode = 2030100;
+			GameClient.TcpChatGameServer.ReqItemAcquireMessage(item, Chat_Funtor.EItemFromType._Adventure);
+			Assert.True(Wait(() => GameObject.Find("Chat/Items").GetComponent<UILabel>().text == "Guest: icon_wpn_2030100"));
+
+			server.Chat.Notice("Maintenance at noon");
+			Assert.True(Wait(() => GameObject.Find("Chat/Notices").GetComponent<UILabel>().text.EndsWith("Maintenance at noon")));
+
+			Tap("Chat/NextChannel_Btn");
+			Assert.True(Wait(() => GameObject.Find("Chat/Channel").GetComponent<UILabel>().text == "2"));
+			Tap("Chat/Close_Btn");
+			Assert.False(UIBackButton.Instance.isChatActive);
+		}
+
+		[Fact]
+		public void TheChatRefusesAnUnknownSessionAndRelaysGuildChatToTheGuildOnly()
+		{
+			Lobby();
+			Assert.True(Wait(() => GameClient.TcpChatGameServer.IsLogon));
+
+			// guild chat outside a guild is not said
+			GameClient.TcpChatGameServer.SendGuildChat("anyone?");
+			Settle();
+			Assert.DoesNotContain(server.Chat.Received, r => r.StartsWith("4003 "));
+
+			GameClient.TcpChatGameServer.Disconnect();
+			HttpGameServer.SessionID = "unknown";
+			GameClient.TcpChatGameServer.Connect(NetManager.block_ChannelChat);
+			Assert.True(Wait(() => server.Chat.Received.FindAll(r => r == "2001 ").Count == 2));
+			Settle();
+			Assert.False(GameClient.TcpChatGameServer.IsLogon);
 		}
 
 		public override void Dispose()
