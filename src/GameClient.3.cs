@@ -427,7 +427,11 @@ public partial class GameClient : MonoBehaviour
                 UIManager.Instance.StartScene.Show(false);
                 UIManager.Instance.Main.Show(true);
                 UIManager.Instance.MainButton.Show(true);
-                TcpChatGameServer.Connect(MyGuildManager.IsJoinGuild() ? NetManager.block_GuildChat : NetManager.block_ChannelChat);
+                // The own guild is loaded, then the chat logs on (a member's on his guild's chat).
+                MyGuildManager.GetMyGuildInfo((res) =>
+                {
+                    TcpChatGameServer.Connect(MyGuildManager.IsJoinGuild() ? NetManager.block_GuildChat : NetManager.block_ChannelChat);
+                });
 
                 this.CurrentStage = UIStats.e_MAIN;
                 break;

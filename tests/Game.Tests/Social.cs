@@ -10,7 +10,7 @@ namespace Game.Tests
 	// server stand-in on a free loopback port.
 	public class Social : EngineTest
 	{
-		readonly GameServer server = GameServer.Start(0);
+		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-social-" + Guid.NewGuid().ToString("N"));
 
 		public Social()
@@ -256,6 +256,71 @@ namespace Game.Tests
 			Assert.True(Wait(() => server.Chat.Received.FindAll(r => r == "2001 ").Count == 2));
 			Settle();
 			Assert.False(GameClient.TcpChatGameServer.IsLogon);
+		}
+
+		[Fact]
+		public void APointSentAtTheFriendshipCapIsConfirmedFirstAndAddsNothing()
+		{
+			Lobby();
+			Assert.True(Wait(() => DummyDataManager.Instance.GetBuddy.Count == 2));
+			DummyDataManager.Instance.GameUser.m_nFriendShip = GlobalVar.LimitFriendShop - 1;
+			Tap("MainButton/Btn_Friend");
+			Assert.True(Wait(() => GameObject.Find("Friend/FriendList/FriendList_BG/Grid/2000001") != null));
+
+			Tap("Friend/FriendList/FriendList_BG/Grid/2000001/BuddyGiveFriendship");
+			Assert.DoesNotContain(server.Received, r => r.StartsWith("GiveFriendShipAll "));
+			Ok();
+			Assert.True(Wait(() => server.Received.Exists(r => r.StartsWith("GiveFriendShipAll "))));
+			Assert.True(Wait(() => GameObject.Find("Friend/FriendList/FriendList_BG/Grid/2000001/BuddyGiveFriendship/SendUI") != null));
+			Assert.Equal(GlobalVar.LimitFriendShop - 1, DummyDataManager.Instance.GameUser.m_nFriendShip);
+		}
+
+		[Fact]
+		public void AGuildNameTooShortIsRefusedAtOnceAndATakenOneByTheServer()
+		{
+			Lobby();
+			Tap("Main/Btn_Guild");
+			Assert.True(Wait(() => GameObject.Find("Guild_Search/Contents_SearchGuild/CreateBtn") != null));
+			Tap("Guild_Search/Contents_SearchGuild/CreateBtn");
+			Engine.RunFrame(1f / 30f);
+
+			GameObject.Find("MakeGuild/SelectedCrestText").GetComponent<UILabel>().text = "K";
+			Tap("MakeGuild/OkBtn");
+			Ok();
+			Assert.DoesNotContain(server.Received, r => r.StartsWith("Guild_Create "));
+
+			GameObject.Find("MakeGuild/SelectedCrestText").GetComponent<UILabel>().text = "Knights";
+			Tap("MakeGuild/OkBtn");
+			Assert.True(Wait(() => UnityEngine.Object.FindObjectOfType<MessageBox>() != null));
+			Assert.Contains(server.Received, r => r.StartsWith("Guild_Create "));
+			Assert.False(GameClient.MyGuildManager.IsJoinGuild());
+		}
+
+		[Fact]
+		public void AViceMasterManagesTheGuildButNeitherHandsItOverNorDisbandsIt()
+		{
+			// a player who is the vice master of Knights
+			PlayerRecord seed = PlayerRecord.Load(Path.Combine(AppContext.BaseDirectory, "GameServer", "player.json"));
+			seed.guildSN = 3000001;
+			seed.guilds[0].members.Add(new GuildMemberRecord { usn = seed.usn, nickName = seed.nickName, guildMemberGrade = 2 });
+			string file = Path.Combine(Path.GetTempPath(), "social-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(file, System.Text.Json.JsonSerializer.Serialize(seed, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
+			server.Dispose();
+			server = GameServer.Start(0, file);
+
+			Lobby();
+			Assert.True(Wait(() => GameClient.MyGuildManager.IsJoinGuild()));
+			Tap("Main/Btn_Guild");
+			Assert.True(Wait(() => GameObject.Find("Guild_Info/Members/MemberList/Grid/Guild_Member_Information_Line1") != null));
+			Assert.Equal(Guild.GuildMemberClass.VICE_CHAIRMAN, GameClient.MyGuildManager.MyMemberGrade);
+			Assert.Null(GameObject.Find("Guild_Setting/TapGroup/Tab_Shop"));
+
+			Tap("Guild_Setting/TapGroup/Tab_Management");
+			Assert.True(Wait(() => UIManager.Instance.Guild_Management.obj != null));
+			Engine.RunFrame(1f / 30f);
+			Assert.Null(GameObject.Find("Guild_Management/GuildMasterChange"));
+			Assert.Null(GameObject.Find("Guild_Management/GuildBreakUpBtn"));
+			Assert.NotNull(GameObject.Find("Guild_Management/StateTab1"));
 		}
 
 		public override void Dispose()
