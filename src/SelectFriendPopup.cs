@@ -101,6 +101,8 @@ public class SelectFriendPopup : ISelectFriend
         var game = mRoot.gameObject;
         game.SetActive(true);
 
+        // The rows are the helper pool as it stands now.
+        m_helpers = new List<HelperInfo>(GameClient.HelperManager.SortedHelperInfoList);
         Init();
   
         mCallback = callback;
