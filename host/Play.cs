@@ -6,6 +6,8 @@
 //                                 position (began, ended the next frame) that the game's input reads
 //   hold <object> <frames>        OnPress true and the touch held for that many frames, then released
 //   joystick <dx> <dy> <frames>   a touch on the joystick, moved full over in that direction and held
+//   type <object> <text>          the text typed into the object's input (UIInput), as the keyboard
+//                                 leaves it
 //   back                          the back key (Escape) down for one frame
 //   wait <frames>                 frames run
 //
@@ -65,6 +67,10 @@ public static class Play
 				UIJoystickListener stick = WaitFor("joystick", () => (UIJoystickListener)UnityEngine.Object.FindObjectOfType(typeof(UIJoystickListener)));
 				if (stick != null)
 					Joystick(stick, float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), int.Parse(last));
+				break;
+			case "type":
+				if ((target = WaitFor(words[1])) != null)
+					target.GetComponent<UIInput>().value = Rest(words, 2, words.Length);
 				break;
 			case "back":
 				Back();
