@@ -17,6 +17,7 @@ public class RankListData
 	protected class UIRankRow
 	{
 		public string userId;
+		public long gameUsn;
 		public string nickName;
 		public string imageUrl;
 		public long rank;
@@ -40,7 +41,7 @@ public class RankListData
 			if (cache != null && cache.data != null)
 			{
 				foreach (FenretoRankingFriendScores.Score score in cache.data)
-					m_Rows.Add(NewRow(score.userId, score.nickName, score.imageUrl, score.rank, score.score));
+					m_Rows.Add(NewRow(score.userId, score.nickName, score.imageUrl, score.rank, score.score, score.extraInfo));
 			}
 		}
 		else
@@ -49,7 +50,7 @@ public class RankListData
 			if (cache != null && cache.data != null)
 			{
 				foreach (FenretoRankingGlobalScores.Score score in cache.data)
-					m_Rows.Add(NewRow(score.userId, score.nickName, score.imageUrl, score.rank, score.score));
+					m_Rows.Add(NewRow(score.userId, score.nickName, score.imageUrl, score.rank, score.score, score.extraInfo));
 			}
 		}
 
@@ -58,9 +59,14 @@ public class RankListData
 		m_DraggablePanel.Init<UIRankPopupItem>(m_Rows.Count, SetData);
 	}
 
-	private static UIRankRow NewRow(string userId, string nickName, string imageUrl, long rank, long score)
+	/// <summary>
+	/// The row's game USN is the one its extra info names (-1 without one).
+	/// </summary>
+	private static UIRankRow NewRow(string userId, string nickName, string imageUrl, long rank, long score, string extraInfo)
 	{
 		UIRankRow row = new UIRankRow();
+		FenretoRanking.ExtraInfo info = string.IsNullOrEmpty(extraInfo) ? null : JsonParse.Deserialize<FenretoRanking.ExtraInfo>(extraInfo);
+		row.gameUsn = (info != null && info.user != null) ? info.user.usn : -1;
 		row.userId = userId;
 		row.nickName = nickName;
 		row.imageUrl = imageUrl;
@@ -78,6 +84,7 @@ public class RankListData
 		UIRankPopupItem view = item.Target.GetComponent<UIRankPopupItem>();
 		view.allRank = (m_Mode != RankListMgr.PVP_RANK_MODE.FRIEND);
 		view.userId = row.userId;
+		view.gameUsn = row.gameUsn;
 		view.nickName = row.nickName;
 		view.imageUrl = row.imageUrl;
 		view.rank = row.rank;

@@ -192,6 +192,7 @@ namespace Game.Tests
 			Engine.RunFrame(1f / 30f);
 			Assert.Equal("Rival", GameObject.Find("Ranking/DraggablePanel/Grid/RankRow0/LbName").GetComponent<UILabel>().text);
 			Assert.Equal("1200", GameObject.Find("Ranking/DraggablePanel/Grid/RankRow0/Label").GetComponent<UILabel>().text);
+			Assert.Equal("2000001", GameObject.Find("Ranking/DraggablePanel/Grid/RankRow0/LbNum").GetComponent<UILabel>().text);
 			Assert.Equal("Guest", GameObject.Find("Ranking/DraggablePanel/Grid/RankRow2/LbName").GetComponent<UILabel>().text);
 
 			Tap("Ranking/DraggablePanel/Grid/RankRow1");
