@@ -163,6 +163,27 @@ namespace GameServerStandIn
 					res["resultCode"] = CommonContentError;
 			};
 
+			// A player visited: his hero and weapon (RankDataInfoOutput).
+			h["BuddyVisit"] = (p, req, res) =>
+			{
+				BuddyRecord b = Ranked(p).Find(r => r.usn == Long(req, "usn"));
+				if (b == null)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				JsonObject o = new JsonObject();
+				o["usn"] = b.usn;
+				o["userId"] = UserId(b.usn);
+				o["nickName"] = b.nickName;
+				o["combatPower"] = b.combatPower;
+				o["characterItemCode"] = b.characterItemCode;
+				o["characterLv"] = b.characterLv;
+				o["weaponItemCode"] = b.weaponItemCode;
+				o["weaponLv"] = b.weaponLv;
+				res["userBuddyEquip"] = o;
+			};
+
 			h["BuddyRequest"] = (p, req, res) =>
 			{
 				long usn = Long(req, "usn");
