@@ -63,6 +63,7 @@ namespace GameServerStandIn
 			h["PlayerLoginAll"] = (p, req, res) =>
 			{
 				Total(p, res);
+				res["usn"] = p.usn;
 				res["nickName"] = p.nickName;
 				res["currentCharacter"] = p.currentCharacter;
 				res["storyChapter"] = p.storyChapter;
@@ -162,11 +163,6 @@ namespace GameServerStandIn
 			h["UserAttendanceInfo"] = (p, req, res) =>
 			{
 			};
-			h["BuddyList"] = (p, req, res) =>
-			{
-				res["buddyList"] = new JsonArray();
-				res["waitList"] = new JsonArray();
-			};
 
 			h["ReloadMenu"] = (p, req, res) =>
 			{
@@ -235,11 +231,6 @@ namespace GameServerStandIn
 				step.param2 = Int(req, "param2");
 				step.param3 = Int(req, "param3");
 				p.tutorialProgress.Add(step);
-			};
-
-			h["Guild_RequestConsentList"] = (p, req, res) =>
-			{
-				res["consentList"] = new JsonArray();
 			};
 
 			h["BossRaidList"] = (p, req, res) =>
