@@ -15,8 +15,9 @@
 //   and sets its fields or properties; the part `GameObject` sets the object itself (active,
 //   layer, tag) and adds nothing.
 // - A value is read by the member's type: a number, true/false, an enum member's name, a text
-//   (a bare word or "quoted"), a vector or colour `(x,y,z[,w])`, or a list `[v v ...]` for an
-//   array or List.
+//   (a bare word or "quoted"), a vector or colour `(x,y,z[,w])`, a list `[v v ...]` for an
+//   array or List, `{field=value ...}` for an object of a serializable class (`{}`: its defaults),
+//   or, for an asset such as an AnimationClip, the asset's name (a blank placeholder of that name).
 // - `@path` is an object of the same prefab by its path from the root (`@` alone: the root),
 //   given as the GameObject, its Transform or its component of the member's type.
 // - `@path:Method` in a list of NGUI EventDelegates (a button's onClick, a toggle's onChange...)
@@ -96,23 +97,13 @@ namespace UnityEngine.StandIn
 					foreach (List<string> part in p.Value)
 					{
 						object target = part[0] == "GameObject" ? (object)p.Key : p.Key.GetComponent(TypeOf(part[0], file));
-						for (int i = 1; i < part.Count; i++)
+						for (int i = 1; i < part.Count; )
 						{
 							if (i + 2 > part.Count || part[i + 1] != "=")
 								throw new FormatException(file + ": " + p.Key.name + ": expected field=value at " + part[i]);
 							string member = part[i];
-							int end = i + 2;
-							List<string> value = new List<string>();
-							if (part[end] == "[")
-							{
-								for (end++; end < part.Count && part[end] != "]"; end++)
-									value.Add(part[end]);
-								value.Insert(0, "[");
-							}
-							else
-								value.Add(part[end]);
-							Set(target, member, value, root, file);
-							i = end;
+							i += 2;
+							Set(target, member, Node(part, ref i, file), root, file);
 						}
 					}
 				}
@@ -124,7 +115,7 @@ namespace UnityEngine.StandIn
 			return root;
 		}
 
-		// A line's tokens: words, "quoted texts" (kept with their opening quote), (vectors), and the marks | = [ ].
+		// A line's tokens: words, "quoted texts" (kept with their opening quote), (vectors), and the marks | = [ ] { }.
 		static List<string> Tokens(string line)
 		{
 			List<string> tokens = new List<string>();
@@ -144,7 +135,7 @@ namespace UnityEngine.StandIn
 						sb.Append(line[i]);
 					sb.Append(')');
 				}
-				else if (char.IsWhiteSpace(c) || c == '|' || c == '=' || c == '[' || c == ']')
+				else if (char.IsWhiteSpace(c) || c == '|' || c == '=' || c == '[' || c == ']' || c == '{' || c == '}')
 				{
 					if (sb.Length > 0)
 						tokens.Add(sb.ToString());
@@ -201,11 +192,43 @@ namespace UnityEngine.StandIn
 			return type;
 		}
 
-		static void Set(object target, string member, List<string> value, GameObject root, string file)
+		// A value at tokens[i] (i moves past it): a token, a List<object> for [...], or a
+		// List<KeyValuePair<string, object>> for {...}.
+		static object Node(List<string> tokens, ref int i, string file)
+		{
+			if (i >= tokens.Count)
+				throw new FormatException(file + ": a value is missing");
+			string t = tokens[i++];
+			if (t == "[")
+			{
+				List<object> items = new List<object>();
+				while (i < tokens.Count && tokens[i] != "]")
+					items.Add(Node(tokens, ref i, file));
+				i++;
+				return items;
+			}
+			if (t == "{")
+			{
+				List<KeyValuePair<string, object>> fields = new List<KeyValuePair<string, object>>();
+				while (i < tokens.Count && tokens[i] != "}")
+				{
+					if (i + 2 > tokens.Count || tokens[i + 1] != "=")
+						throw new FormatException(file + ": expected field=value at " + tokens[i]);
+					string member = tokens[i];
+					i += 2;
+					fields.Add(new KeyValuePair<string, object>(member, Node(tokens, ref i, file)));
+				}
+				i++;
+				return fields;
+			}
+			return t;
+		}
+
+		static void Set(object target, string member, object value, GameObject root, string file)
 		{
 			if (target is GameObject && member == "active")
 			{
-				((GameObject)target).SetActive(value[0] == "true");
+				((GameObject)target).SetActive((string)value == "true");
 				return;
 			}
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -226,23 +249,32 @@ namespace UnityEngine.StandIn
 			throw new FormatException(file + ": " + target.GetType().Name + " has no member " + member);
 		}
 
-		static object Value(Type type, List<string> value, GameObject root, string file)
+		static object Value(Type type, object value, GameObject root, string file)
 		{
-			if (value[0] == "[")
+			List<object> list = value as List<object>;
+			if (list != null)
 			{
 				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-				for (int i = 1; i < value.Count; i++)
-					items.Add(One(element, value[i], root, file));
+				foreach (object v in list)
+					items.Add(Value(element, v, root, file));
 				if (!type.IsArray)
 					return items;
 				Array array = Array.CreateInstance(element, items.Count);
 				items.CopyTo(array, 0);
 				return array;
 			}
+			List<KeyValuePair<string, object>> fields = value as List<KeyValuePair<string, object>>;
+			if (fields != null)
+			{
+				object o = Activator.CreateInstance(type, true);
+				foreach (KeyValuePair<string, object> f in fields)
+					Set(o, f.Key, f.Value, root, file);
+				return o;
+			}
 			if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType)
-				return Value(type, new List<string> { "[", value[0] }, root, file);
-			return One(type, value[0], root, file);
+				return Value(type, new List<object> { value }, root, file);
+			return One(type, (string)value, root, file);
 		}
 
 		static object One(Type type, string text, GameObject root, string file)
@@ -278,6 +310,8 @@ namespace UnityEngine.StandIn
 			}
 			if (text.StartsWith("\""))
 				text = text.Substring(1);
+			if (typeof(Object).IsAssignableFrom(type))
+				return Resources.Load(text, type);
 			if (type == typeof(string))
 				return text;
 			if (type.IsEnum)
