@@ -1,7 +1,7 @@
 // The start: a console program doing the engine's part of the game's first scene. It sets the
 // data paths and level names, starts the game server stand-in in-process (or uses one already
 // running), creates the objects the login scene holds that the boot reads (the UI root with
-// UIManager, IndicatorManager and the audio listener, AssetBundleManager, NetConnect, the title
+// UIManager, IndicatorManager, UIShopManager and the audio listener, AssetBundleManager, NetConnect, the title
 // image and GameClient with its DataManager) and the lobby window's labels, then runs frames until
 // Application.Quit or the frame limit. The engine stand-in's Debug prints what the game logs; at
 // the end the host prints what the lobby window shows.
@@ -103,6 +103,7 @@ public static class GameHost
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIManager>();
 		uiRoot.AddComponent<IndicatorManager>();
+		uiRoot.AddComponent<UIShopManager>();
 		Child(uiRoot, StaticHolders.StringLookup.GetString2(64091)).AddComponent<AudioListener>();
 
 		new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
