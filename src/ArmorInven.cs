@@ -529,7 +529,7 @@ public partial class ArmorInven : AbInventory {
             else {
 
                 int onlyCharIdx = ECharacter.GetCharaterIndex((eCharacterCode)InGameData.CharItemInfo.Character.Code);
-                if (onlyCharIdx == userItem.onlyCharIdx) {
+                if (onlyCharIdx != userItem.onlyCharIdx) {
                     m_Popup.ActiveButton(EBtnType.eBtn_Sell | (EBtnType.eBtn_MAMask & EBtnType.eBtn_TopInvenMask));
                 }
                 else {

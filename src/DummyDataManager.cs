@@ -206,7 +206,8 @@ public class DummyDataManager
 
 	/// <summary>
 	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
-	/// items, the heroes, the story progress and the hero in use.
+	/// items, the inventory's capacities, the heroes with the gear they wear, the story progress
+	/// and the hero in use.
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
@@ -215,6 +216,10 @@ public class DummyDataManager
 		GameUser.ReloadData( _res );
 		GameUser.m_nProgressingStoryChapter = _res.storyChapter;
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
+		GameUser.m_nMaxInvenWeapon = _res.maxInvenWeapon;
+		GameUser.m_nMaxInvenArmor = _res.maxInvenArmor;
+		GameUser.m_nMaxInvenAccessory = _res.maxInvenAccessory;
+		GameUser.m_nMaxInvenPet = _res.maxInvenPet;
 
 		GameUser.GetCharacterInven.Clear();
 		if( _res.characterList != null )
@@ -235,6 +240,48 @@ public class DummyDataManager
 			current.m_byEquip = 1;
 			InGameData.CharItemInfo.Character.Level = current.ItemLevel;
 			InGameData.CharItemInfo.Character.Exp = current.m_nCurrentExpPoint;
+		}
+		foreach( CItem item in GameUser.TotalInventory.Values )
+			WearItem( item );
+	}
+
+	/// <summary>
+	/// Puts a worn item (its EquipCharacterCode) in its wearer's slot, and for the hero in use in
+	/// the game's item info too, as the inventory's Equipment does.
+	/// </summary>
+	void WearItem( CItem item )
+	{
+		CCharacter wearer;
+		if( item.EquipCharacterCode <= 0 || !GameUser.GetCharacterInven.TryGetValue( item.EquipCharacterCode, out wearer ) )
+			return;
+		bool inUse = item.EquipCharacterCode == InGameData.CharItemInfo.Character.Code;
+		CharacterItemInfo info = InGameData.CharItemInfo;
+		switch( item.type )
+		{
+		case ItemType.eWeapon:
+			wearer.m_nWeaponISN = item.ISN;
+			if( inUse )
+			{
+				info.Weapon.InputData( item );
+				InGameData.WeaponType = DataManager.Instance.GetWeaponData_Code( item.ItemCode ).Type;
+			}
+			break;
+		case ItemType.eArmor:
+			switch( (eArmorType)DataManager.Instance.GetArmorData_Code( item.ItemCode ).Category1 )
+			{
+			case eArmorType.Helmet:	wearer.m_nHelmetISN = item.ISN;	if( inUse ) info.Helmet.InputData( item ); break;
+			case eArmorType.Body:	wearer.m_nBodyISN = item.ISN;	if( inUse ) info.Body.InputData( item ); break;
+			case eArmorType.Gloves:	wearer.m_nGlovesISN = item.ISN;	if( inUse ) info.Gloves.InputData( item ); break;
+			case eArmorType.Shoes:	wearer.m_nShoesISN = item.ISN;	if( inUse ) info.Shoes.InputData( item ); break;
+			}
+			break;
+		case ItemType.eAccessory:
+			wearer.m_nAccessoryISN = item.ISN;
+			if( inUse ) info.Accessory.InputData( item );
+			break;
+		case ItemType.ePet:
+			if( inUse ) info.Pet.InputData( item );
+			break;
 		}
 	}
 

@@ -188,7 +188,8 @@ public partial class HttpGameServer
 
         /// <summary>
         /// The player's record: the full reload's currencies, items and missions, with the
-        /// nickname, the heroes, the hero in use and the story progress.
+        /// nickname, the heroes, the hero in use, the story progress and the inventory tabs'
+        /// capacities.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
@@ -197,6 +198,10 @@ public partial class HttpGameServer
             public int storyChapter;
             public int storyStage;
             public List<Character> characterList;
+            public int maxInvenWeapon;
+            public int maxInvenArmor;
+            public int maxInvenAccessory;
+            public int maxInvenPet;
         }
 
         public class Character

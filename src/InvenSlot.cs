@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One entry of an inventory tab: the grid object shown for an item, the item's ISN and whether
-/// a character wears it.
+/// a character wears it. The entry shows its object (a copy of the tab's card, which the window
+/// keeps hidden).
 /// </summary>
 public class InvenSlot
 {
@@ -15,6 +16,7 @@ public class InvenSlot
 		isEquip = _isEquip;
 		component = _component;
 		isn = _isn;
+		component.SetActive(true);
 	}
 
 	/// <summary>

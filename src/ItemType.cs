@@ -1,10 +1,11 @@
 /// <summary>
-/// Item kinds, as DataManager.WhatType reports them.
+/// Item kinds, as DataManager.WhatType reports them. The equipment kinds number from 1: they are
+/// also the inventory's tab keys (1 weapon .. 4 pet).
 /// </summary>
 public enum ItemType
 {
 	eNone = -1,
-	eWeapon = 0,
+	eWeapon = 1,
 	eArmor,
 	eAccessory,
 	ePet,

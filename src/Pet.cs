@@ -722,8 +722,8 @@ public class Pet : MonoBehaviour
             m_shop = UIManager.Instance.ItemShop.obj.GetComponent<UIShop>();
         }
 
-        // The inventory is a sibling named "UIInventory" under this window's parent.
-        Inven = root.transform.parent.transform.FindChild("UIInventory").GetComponent<Inventory>();
+        // The inventory is the lobby's inventory window.
+        Inven = UIManager.Instance.Inventory.obj.GetComponent<Inventory>();
 
         indicator.Stop();
     }

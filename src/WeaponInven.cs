@@ -1189,7 +1189,7 @@ public class WeaponInven : AbInventory {
         int selectedCnt = 0;
         for (int i = 0; i < m_Grid.transform.childCount; ++i)
         {
-            if (m_Grid.transform.GetChild(i).FindChild("CheckSlot").gameObject.activeSelf == true)
+            if (m_Grid.transform.GetChild(i).FindChild("SelectMark").gameObject.activeSelf == true)
                 ++selectedCnt;
         }
         return selectedCnt;
@@ -1200,13 +1200,13 @@ public class WeaponInven : AbInventory {
         long[] ISNArray = new long[0];
         int selectedCnt = 0;
 
-        // The array is sized by a first pass over CheckSlot states. The second pass assumes they
+        // The array is sized by a first pass over SelectMark states. The second pass assumes they
         // are unchanged in between.
         ISNArray = new long[GetSelectedItemCount()];
 
         for (int i = 0; i < m_Grid.transform.childCount; ++i)
         {
-            if (m_Grid.transform.GetChild(i).FindChild("CheckSlot").gameObject.activeSelf == true)
+            if (m_Grid.transform.GetChild(i).FindChild("SelectMark").gameObject.activeSelf == true)
             {
                 // Slot names must parse as long. This holds because Add names them by ISN,
                 // including negative tutorial ISNs.
@@ -1219,14 +1219,14 @@ public class WeaponInven : AbInventory {
 
     public override void UnSelectItemISN(long inISN)
     {
-        m_Grid.transform.FindChild(inISN.ToString()).FindChild("CheckSlot").gameObject.SetActive(false);
+        m_Grid.transform.FindChild(inISN.ToString()).FindChild("SelectMark").gameObject.SetActive(false);
     }
 
     public override void ClearSelectedItem()
     {
         for (int i = 0; i < m_Grid.transform.childCount; ++i)
         {
-            m_Grid.transform.GetChild(i).FindChild("CheckSlot").gameObject.SetActive(false);
+            m_Grid.transform.GetChild(i).FindChild("SelectMark").gameObject.SetActive(false);
         }
     }
 

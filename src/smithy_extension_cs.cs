@@ -25,7 +25,7 @@ public partial class Smithy : MonoBehaviour {
 		IIndicator indicator = IndicatorManager.StartIndicatorLifeTime(0.25f, string.Empty, false, true);
 
 		Instance = this;
-		Inven					= GameObject.Find(GlobalRes.strUIMain).transform.FindChild(GlobalRes.strInventory).gameObject;
+		Inven					= UIManager.Instance.Inventory.obj;
 
 		//Inventory Initialize
 		InGameData.InvenState = e_InvenState.e_SMITHY;

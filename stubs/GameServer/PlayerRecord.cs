@@ -68,7 +68,7 @@ namespace GameServerStandIn
 	/// <summary>
 	/// An item of the inventory; equippedBy is the character code wearing it (0: none).
 	/// </summary>
-	public class ItemRecord
+	public partial class ItemRecord
 	{
 		public long isn;
 		public int itemCode;
