@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Transcendence: raises the base item's max level. It takes a base item only.
+/// Transcendence: raises the base item's max level, using up a material of the same code. The
+/// first item registered is the base, the next the material.
 /// </summary>
 public class EntityTranscendenceMachine : EntityMachine
 {
@@ -11,6 +12,7 @@ public class EntityTranscendenceMachine : EntityMachine
 	{
 		HttpGameServer.ProtocolTranscendence.Req req = new HttpGameServer.ProtocolTranscendence.Req();
 		req.baseISN = BaseTable.item.ISN;
+		req.materialISN = MaterialTable.item.ISN;
 
 		HttpGameServer.ProtocolTranscendence.Request(req, delegate(HttpGameServer.ProtocolTranscendence.Res res)
 		{
@@ -26,13 +28,22 @@ public class EntityTranscendenceMachine : EntityMachine
 	}
 
 	/// <summary>
-	/// A new item replaces the base; the old one is released.
+	/// With a base set, the item becomes the material (a former material is released);
+	/// otherwise it becomes the base.
 	/// </summary>
 	public override RegistType Regist(CItem item)
 	{
-		if (BaseTable.item != null && BaseTable.item != item)
+		if (BaseTable.isSet)
 		{
-			BaseTable.item.Regist = RegistType.eNone;
+			if (MaterialTable.item != null && MaterialTable.item != item)
+			{
+				MaterialTable.item.Regist = RegistType.eNone;
+			}
+
+			item.Regist = RegistType.eMaterial;
+			MaterialTable.item = item;
+			MaterialTable.isSet = true;
+			return RegistType.eMaterial;
 		}
 
 		item.Regist = RegistType.eBase;
@@ -48,6 +59,12 @@ public class EntityTranscendenceMachine : EntityMachine
 			BaseTable.Reset();
 			item.Regist = RegistType.eNone;
 			return RegistType.eBase;
+		}
+		if (item.Regist == RegistType.eMaterial)
+		{
+			MaterialTable.Reset();
+			item.Regist = RegistType.eNone;
+			return RegistType.eMaterial;
 		}
 
 		return RegistType.eNone;

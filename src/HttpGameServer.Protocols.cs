@@ -461,6 +461,7 @@ public partial class HttpGameServer
         public class Req
         {
             public long baseISN;
+            public long materialISN;
         }
 
         public class Res

@@ -181,6 +181,7 @@ public class Pet : MonoBehaviour
             CurrentPage = ePetPage.eManagement;
             CombineInfo.SetActive(false);
             Inven.root.SetActive(true);
+            Inven.SetCurrentPage(ItemType.ePet);
             Inven.GetInventory[4].Show(true);
 
             ShowPageInfo.Show(ePetPage.eManagement);

@@ -89,6 +89,209 @@ namespace GameServerStandIn
 				res["resultMessage"] = "";
 				res["soldISNList"] = sold;
 			};
+
+			// Level-up: each material gives the enchant rate's points for the base's and its class,
+			// plus its enchant cost's exp bonus, and costs its enchant cost's gold; the materials
+			// are used up. The base keeps its exp within its level, up to its max level.
+			h["Levelup"] = (p, req, res) =>
+			{
+				ItemRecord item = p.FindItem(Long(req, "baseISN"));
+				List<ItemRecord> materials = Materials(p, Longs(req, "materialISNList"));
+				if (item == null || materials == null)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				int itemClass = ItemClass(item.itemCode);
+				int gold = 0;
+				int exp = item.exp;
+				foreach (ItemRecord material in materials)
+				{
+					int materialClass = ItemClass(material.itemCode);
+					Dictionary<string, string> cost = EnchantCost(materialClass, material.level);
+					gold += cost == null ? 0 : int.Parse(cost["Gold"]);
+					exp += EnchantPoint(itemClass, materialClass) + (cost == null ? 0 : (int)float.Parse(cost["ExpBonus"], System.Globalization.CultureInfo.InvariantCulture));
+				}
+				if (gold > p.gold)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.gold -= gold;
+				foreach (ItemRecord material in materials)
+					p.items.Remove(material);
+				int maxLevel = MaxLevelOf(item);
+				while (item.level < maxLevel)
+				{
+					Dictionary<string, string> cost = EnchantCost(itemClass, item.level);
+					int need = cost == null ? 0 : int.Parse(cost["LevelUpExp"]);
+					if (need <= 0 || exp < need)
+						break;
+					exp -= need;
+					item.level++;
+				}
+				item.exp = item.level < maxLevel ? exp : 0;
+				res["remainGold"] = p.gold;
+				res["level"] = item.level;
+				res["exp"] = item.exp;
+			};
+
+			// Enhance: the material is used up and the base gains a level. Whether an enhance
+			// succeeds is the server's to decide: here it always does.
+			h["Enhance"] = (p, req, res) =>
+			{
+				ItemRecord item = p.FindItem(Long(req, "baseISN"));
+				List<ItemRecord> materials = Materials(p, Longs(req, "materialISNList"));
+				if (item == null || materials == null || item.level >= MaxLevelOf(item))
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				foreach (ItemRecord material in materials)
+					p.items.Remove(material);
+				item.level++;
+				item.exp = 0;
+				res["enhancePoint"] = 0;
+			};
+
+			// Mix of two pieces or two pets: both are used up and one new item is given. What it is
+			// is the server's to decide: here the first item of the base's table one class higher
+			// (of the same type for a weapon), else one of the base's code. A piece's mix costs the
+			// smith table's combine cost.
+			h["Mix"] = (p, req, res) =>
+			{
+				ItemRecord item = p.FindItem(Long(req, "baseISN"));
+				ItemRecord material = p.FindItem(Long(req, "materialISN"));
+				if (item == null || material == null || item == material)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				int itemClass = ItemClass(item.itemCode);
+				Dictionary<string, string> smith = SmithRow(item.itemCode, itemClass);
+				int gold = smith == null ? 0 : int.Parse(smith["CombineCost"]);
+				if (gold > p.gold)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.gold -= gold;
+				Dictionary<string, string> row = ItemRow(item.itemCode);
+				Dictionary<string, string> next = Table(TableOf(item.itemCode)).Find(r => int.Parse(r["Class"]) == itemClass + 1
+					&& (!row.ContainsKey("Type") || r["Type"] == row["Type"]));
+				p.items.Remove(item);
+				p.items.Remove(material);
+				ItemRecord given = new ItemRecord();
+				given.isn = p.nextISN++;
+				given.itemCode = next != null ? int.Parse(next["Code"]) : item.itemCode;
+				given.onlyCharIdx = item.onlyCharIdx;
+				p.items.Add(given);
+				GivenItem(given, res);
+			};
+
+			// Growth: a piece at its max level becomes the piece its table names (UpgradeItemCode),
+			// in place, for the smith table's grade-up cost in gold; the currencies answer as totals.
+			h["Growth"] = (p, req, res) =>
+			{
+				ItemRecord item = p.FindItem(Long(req, "baseISN"));
+				Dictionary<string, string> row = item == null ? null : ItemRow(item.itemCode);
+				int upgrade = row != null && row.ContainsKey("UpgradeItemCode") ? int.Parse(row["UpgradeItemCode"]) : 0;
+				Dictionary<string, string> smith = upgrade == 0 ? null : SmithRow(item.itemCode, ItemClass(item.itemCode));
+				int gold = smith == null ? 0 : int.Parse(smith["GradeUpCost"]);
+				if (upgrade == 0 || item.level < MaxLevelOf(item) || gold > p.gold)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.gold -= gold;
+				item.itemCode = upgrade;
+				item.level = 1;
+				item.exp = 0;
+				item.maxLv = 0;
+				GivenItem(item, res);
+				res["weaponHS"] = p.weaponHeavenStone;
+				res["defenceHS"] = p.defenceHeavenStone;
+				res["accessoryHS"] = p.accessoryHeavenStone;
+				res["costType"] = 1;
+				res["cost"] = p.gold;
+			};
+
+			// Transcendence: a material of the base's code is used up and the base's max level
+			// rises by the smith table's OverLV, up to its MaxOverLV, for its OverLVCost in gold.
+			h["Transcendence"] = (p, req, res) =>
+			{
+				ItemRecord item = p.FindItem(Long(req, "baseISN"));
+				ItemRecord material = p.FindItem(Long(req, "materialISN"));
+				Dictionary<string, string> smith = item == null ? null : SmithRow(item.itemCode, ItemClass(item.itemCode));
+				if (smith == null || material == null || material == item || material.itemCode != item.itemCode)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				int maxLevel = MaxLevelOf(item);
+				int gold = int.Parse(smith["OverLVCost"]);
+				if (maxLevel >= int.Parse(smith["MaxOverLV"]) || gold > p.gold)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.gold -= gold;
+				p.items.Remove(material);
+				item.maxLv = Math.Min(maxLevel + int.Parse(smith["OverLV"]), int.Parse(smith["MaxOverLV"]));
+				GivenItem(item, res);
+				res["giveMaxLv"] = item.maxLv;
+			};
+		}
+
+		/// <summary>
+		/// The record's items of the ISNs, or null when one is not owned.
+		/// </summary>
+		static List<ItemRecord> Materials(PlayerRecord p, List<long> isns)
+		{
+			List<ItemRecord> materials = new List<ItemRecord>();
+			foreach (long isn in isns)
+			{
+				ItemRecord material = p.FindItem(isn);
+				if (material == null)
+					return null;
+				materials.Add(material);
+			}
+			return materials;
+		}
+
+		/// <summary>
+		/// The fields of an item the smithy's answers give.
+		/// </summary>
+		static void GivenItem(ItemRecord item, JsonObject res)
+		{
+			res["giveISN"] = item.isn;
+			res["giveItemCode"] = item.itemCode;
+			res["itemLevel"] = item.level;
+			res["itemMaxLv"] = MaxLevelOf(item);
+			res["itemExp"] = item.exp;
+			res["enhanceLv"] = item.enhanceLv;
+			res["onlyCharIdx"] = item.onlyCharIdx;
+		}
+
+		static int MaxLevelOf(ItemRecord item)
+		{
+			return item.maxLv > 0 ? item.maxLv : MaxLevel(item.itemCode, ItemClass(item.itemCode));
+		}
+
+		static Dictionary<string, string> EnchantCost(int itemClass, int level)
+		{
+			return Table("EnchantCost").Find(r => r["Class"] == itemClass.ToString() && r["Level"] == level.ToString());
+		}
+
+		static int EnchantPoint(int mainClass, int subClass)
+		{
+			Dictionary<string, string> row = Table("EnchantRate").Find(r => r["MainClass"] == mainClass.ToString() && r["SubClass"] == subClass.ToString());
+			return row == null ? 0 : int.Parse(row["Point"]);
+		}
+
+		static Dictionary<string, string> SmithRow(int itemCode, int itemClass)
+		{
+			return Table("Smith").Find(r => r["Type"] == "e" + TableOf(itemCode) && r["Class"] == itemClass.ToString());
 		}
 
 		/// <summary>
@@ -104,7 +307,7 @@ namespace GameServerStandIn
 				ItemRecord item = p.FindItem(row["isn"].GetValue<long>());
 				int itemClass = ItemClass(item.itemCode);
 				row["itemClass"] = itemClass.ToString();
-				row["maxLv"] = item.maxLv > 0 ? item.maxLv : MaxLevel(item.itemCode, itemClass);
+				row["maxLv"] = MaxLevelOf(item);
 				row["exp"] = item.exp;
 				row["enhanceLv"] = item.enhanceLv;
 				row["onlyCharIdx"] = item.onlyCharIdx;

@@ -90,6 +90,30 @@ namespace Game.Tests
 			Console.WriteLine(string.Join("\n", server.Received));
 		}
 
+		[Fact]
+		public void ScratchPet()
+		{
+			Tap("Main/Btn_Pet");
+			Run(30);
+			Dump(UIManager.Instance.transform, "");
+			Tap("Pet/Btn_ManagementPage");
+			Run(10);
+			Tap("Inventory/UIList/ListPanel3/ItemPanel/140");
+			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
+			Run(30);
+			Console.WriteLine("pet " + InGameData.CharItemInfo.Pet.Code);
+			Tap("Pet/Btn_MixPage");
+			Run(10);
+			Tap("Inventory/UIList/ListPanel3/ItemPanel/140");
+			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			Tap("Inventory/UIList/ListPanel3/ItemPanel/141");
+			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			Tap("Pet/CombinePage/Btn_Start");
+			Run(30);
+			Dump(UIManager.Instance.transform, "");
+			Console.WriteLine(string.Join("\n", server.Received));
+		}
+
 		static void Dump(Transform t, string indent)
 		{
 			if (!t.gameObject.activeInHierarchy) return;
