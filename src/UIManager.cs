@@ -5,7 +5,7 @@ using System.Collections;
 /// The registry of the game's UI windows. It sits on the UI root, survives scene loads and keeps one
 /// handle per window: a handle loads its prefab (from Resources, or from an asset bundle when its
 /// bundle id is above zero) and Show(true) creates the window under the UI root, Show(false)
-/// destroys it again, so a null obj means the window is closed.
+/// closes and destroys it again, so a null obj means the window is closed.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -82,6 +82,9 @@ public class UIManager : MonoBehaviour
 			}
 			else if (obj != null)
 			{
+				// The window stops at once (its OnDisable runs now, before the next window shows);
+				// the object goes at the end of the frame.
+				obj.SetActive(false);
 				Destroy(obj);
 				obj = null;
 			}
