@@ -22,6 +22,15 @@ public class EntityLevelUpMachine : EntityMachine
 				return;
 			}
 
+			// The fed materials are used up.
+			if (res.resultCode == 1)
+			{
+				foreach (long isn in req.materialISNList)
+				{
+					Inven.Remove(DummyDataManager.Instance.GameUser.TotalInventory[isn]);
+				}
+			}
+
 			UIShopManager.Instance.CallBackMakeItemLevelUp(res);
 			Smithy.Instance.StartAni();
 		});

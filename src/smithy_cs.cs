@@ -695,6 +695,9 @@ public partial class Smithy : MonoBehaviour {
 			inven.StartMultiSelect();
 			inven.SetMultiSelectMaxType(Inventory.eMULTI_SELECT_MAXTYPE.LEVEL_UP_MAX);
 		}
+		// The slot takes another item from the next frame on, as the pet's slots do.
+		yield return null;
+		mainRegistCoroutine = null;
 	}
 	
 	/// <summary>
@@ -803,6 +806,8 @@ public partial class Smithy : MonoBehaviour {
 		
 		//Refresh Info
 		RefreshInfo();
+		yield return null;
+		subRegistCoroutine = null;
 	}
 
 	// clear smith slot

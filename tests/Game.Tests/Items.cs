@@ -114,6 +114,25 @@ namespace Game.Tests
 			Console.WriteLine(string.Join("\n", server.Received));
 		}
 
+		[Fact]
+		public void ScratchSmithy()
+		{
+			Tap("Main/Btn_Smithy");
+			Run(30);
+			Dump(UIManager.Instance.transform, "");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Dump(UIManager.Instance.transform.Find("Inventory/InvenPopup/Buttons"), "");
+			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			Run(5);
+			foreach (string m in new[] { "113", "114", "115", "116", "117" })
+				Tap("Inventory/UIList/ListPanel0/ItemPanel/" + m);
+			Tap("Smithy/LevelUpPage/ActiveButton");
+			Tap("Smithy/Popups/LevelUpPopup/Btn_Start");
+			Run(200);
+			Dump(UIManager.Instance.transform, "");
+			Console.WriteLine(string.Join("\n", server.Received));
+		}
+
 		static void Dump(Transform t, string indent)
 		{
 			if (!t.gameObject.activeInHierarchy) return;
