@@ -188,8 +188,8 @@ public partial class HttpGameServer
 
         /// <summary>
         /// The player's record: the full reload's currencies, items and missions, with his USN, the
-        /// nickname, the heroes, the hero in use and the story progress; firstLogin is above 0 on
-        /// the first login of the day.
+        /// nickname, the heroes, the hero in use, the story progress and the inventory tabs'
+        /// capacities; firstLogin is above 0 on the first login of the day.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
@@ -200,6 +200,10 @@ public partial class HttpGameServer
             public int storyStage;
             public List<Character> characterList;
             public int firstLogin;
+            public int maxInvenWeapon;
+            public int maxInvenArmor;
+            public int maxInvenAccessory;
+            public int maxInvenPet;
         }
 
         public class Character
@@ -461,6 +465,7 @@ public partial class HttpGameServer
         public class Req
         {
             public long baseISN;
+            public long materialISN;
         }
 
         public class Res
