@@ -16,6 +16,7 @@
 //   --player       the stand-in's seed of a new player (default: its player.json)
 //   --no-server    don't start the stand-in: one runs already on --port
 //   --server-only  run only the game server stand-in until Enter (or until killed)
+//   --example      run only the example of the PlayMaker and uSequencer stand-ins (examples/)
 using System;
 using System.IO;
 using UnityEngine;
@@ -47,6 +48,7 @@ public static class GameHost
 				case "--player": playerFile = args[++i]; break;
 				case "--no-server": startServer = false; break;
 				case "--server-only": serverOnly = true; break;
+				case "--example": return FsmAndSequence.Run();
 				default:
 					Console.Error.WriteLine("unknown option " + args[i]);
 					return 2;

@@ -51,7 +51,7 @@ public class DialoguePlay : FsmStateAction
 		{
 				// The flag is cleared before printing so one press shows exactly one page.
 				if( InGameData.bNextBtn ) {
-						if( FirstChatIdx.Value <= TotalChatCount.Value ) {
+						if( FirstChatIdx.Value < TotalChatCount.Value ) {
 								InGameData.bNextBtn = false;
 
 								PrintDialogue();

@@ -274,17 +274,17 @@ namespace Util
 			if(_onlyCharIdx == 1 )
 			{
 				ArmorData_TorraLor _Data = DataManager.Instance.GetArmorData_Code(_ItemCode);
-				return Resources.Load(string.Format("UI/Common/ArmorImage/{0:" + "Warrior_" + "}", GetArmorType(_Data)), typeof(UIAtlas)) as UIAtlas;
+				return Resources.Load(string.Format("UI/Common/ArmorImage/Warrior_{0}", GetArmorType(_Data)), typeof(UIAtlas)) as UIAtlas;
 			}
 			if(_onlyCharIdx == 2 )
 			{
 				ArmorData_TorraLor _Data = DataManager.Instance.GetArmorData_Code(_ItemCode);
-				return Resources.Load(string.Format("UI/Common/ArmorImage/{0:" + "Hunter_" + "}", GetArmorType(_Data)), typeof(UIAtlas)) as UIAtlas;
+				return Resources.Load(string.Format("UI/Common/ArmorImage/Hunter_{0}", GetArmorType(_Data)), typeof(UIAtlas)) as UIAtlas;
 			}
 			if(_onlyCharIdx == 3 )
 			{
 				ArmorData_TorraLor _Data = DataManager.Instance.GetArmorData_Code(_ItemCode);
-				return Resources.Load(string.Format("UI/Common/ArmorImage/{0:" + "Priest_" + "}", GetArmorType(_Data)), typeof(UIAtlas)) as UIAtlas;
+				return Resources.Load(string.Format("UI/Common/ArmorImage/Priest_{0}", GetArmorType(_Data)), typeof(UIAtlas)) as UIAtlas;
 			}
 
 			return null;

@@ -50,7 +50,8 @@ namespace HutongGames.PlayMaker
 
 	// A minimal state machine: states with actions, transitions (the state's own, then the global
 	// ones) by event name. Entering a state calls OnEnter of its actions in order; each frame the
-	// actions not finished get OnUpdate/OnLateUpdate; once all are finished FINISHED is sent.
+	// actions not finished get OnUpdate/OnLateUpdate; once all are finished FINISHED is sent. As in
+	// the plug-in, an event sent while a state is being left (from OnExit) changes no state.
 	public class Fsm
 	{
 		public string Name = "FSM";
@@ -63,6 +64,8 @@ namespace HutongGames.PlayMaker
 		public FsmState ActiveState { get; private set; }
 		// The last event sent to this FSM, whether or not it led anywhere.
 		public string LastEventName { get; private set; }
+
+		bool exiting;
 
 		public GameObject GameObject
 		{
@@ -130,6 +133,8 @@ namespace HutongGames.PlayMaker
 			if (string.IsNullOrEmpty(eventName))
 				return;
 			LastEventName = eventName;
+			if (exiting)
+				return;
 			FsmTransition t = null;
 			if (ActiveState != null)
 				t = FindTransition(ActiveState.Transitions, eventName);
@@ -160,16 +165,7 @@ namespace HutongGames.PlayMaker
 
 		void EnterState(FsmState state)
 		{
-			FsmState old = ActiveState;
-			if (old != null)
-			{
-				foreach (FsmStateAction action in old.Actions)
-				{
-					if (action.Active)
-						action.OnExit();
-					action.Active = false;
-				}
-			}
+			ExitState();
 			ActiveState = state;
 			foreach (FsmStateAction action in state.Actions)
 			{
@@ -223,15 +219,28 @@ namespace HutongGames.PlayMaker
 
 		public void Stop()
 		{
-			if (ActiveState == null)
-				return;
-			foreach (FsmStateAction action in ActiveState.Actions)
-			{
-				if (action.Active)
-					action.OnExit();
-				action.Active = false;
-			}
+			ExitState();
 			ActiveState = null;
+		}
+
+		void ExitState()
+		{
+			if (ActiveState == null || exiting)
+				return;
+			exiting = true;
+			try
+			{
+				foreach (FsmStateAction action in ActiveState.Actions)
+				{
+					if (action.Active)
+						action.OnExit();
+					action.Active = false;
+				}
+			}
+			finally
+			{
+				exiting = false;
+			}
 		}
 
 		static FsmTransition FindTransition(FsmTransition[] transitions, string eventName)

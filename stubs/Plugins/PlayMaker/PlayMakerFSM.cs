@@ -3,11 +3,15 @@ using System.Collections.Generic;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
-// The component that runs one Fsm on the engine's frames. Its states are set by whoever builds
-// the object (the authored FSM assets are not loaded); with none, events are only recorded.
+// The component that runs one Fsm on the engine's frames. Its states come from the template that
+// fsmTemplate names (FsmTemplate.cs), or are set by whoever builds the object (the authored FSM
+// assets are not loaded); with none, events are only recorded.
 public class PlayMakerFSM : MonoBehaviour
 {
 	public static readonly List<PlayMakerFSM> FsmList = new List<PlayMakerFSM>();
+
+	// The name of the FSM template this component's graph is built from (see FsmTemplate).
+	public string fsmTemplate;
 
 	public readonly Fsm Fsm = new Fsm();
 
@@ -44,6 +48,9 @@ public class PlayMakerFSM : MonoBehaviour
 
 	void Awake()
 	{
+		string file = FsmTemplate.FileOf(fsmTemplate);
+		if (file != null && Fsm.States.Length == 0)
+			FsmTemplate.Load(Fsm, gameObject, System.IO.File.ReadAllLines(file));
 		Fsm.Init(this);
 	}
 

@@ -110,13 +110,20 @@ namespace HutongGames.PlayMaker
 
 		T Get<T>(string name) where T : NamedVariable, new()
 		{
+			return (T)Get(typeof(T), name);
+		}
+
+		// The variable of that name and type, made with the default value when not yet known.
+		public NamedVariable Get(Type type, string name)
+		{
 			NamedVariable v;
-			if (!variables.TryGetValue(name, out v) || !(v is T))
+			if (!variables.TryGetValue(name, out v) || !type.IsInstanceOfType(v))
 			{
-				v = new T { Name = name };
+				v = (NamedVariable)Activator.CreateInstance(type);
+				v.Name = name;
 				variables[name] = v;
 			}
-			return (T)v;
+			return v;
 		}
 	}
 }
