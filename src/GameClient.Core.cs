@@ -486,8 +486,13 @@ public partial class GameClient : MonoBehaviour
         return OutGame_Tutorial;
     }
 
+    /// <summary>
+    /// The out-game tutorial object from the Utility bundle, made once; its own steps ask for it too.
+    /// </summary>
     public void CreateOutGameTutorial()
     {
+        if (OutGame_Tutorial != null)
+            return;
         OutGame_Tutorial = Instantiate(AssetBundleManager.Instance.GetUtility("OutGame_Tutorial")) as GameObject;
         OutGame_Tutorial.name = "OutGame_Tutorial";
     }

@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using UnityEngine.StandIn;
+using GameServerStandIn;
 
 namespace Game.Tests
 {
@@ -10,6 +12,90 @@ namespace Game.Tests
 	public class Misc : EngineTest
 	{
 		const float Dt = 0.25f;
+		GameServer server;
+		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-misc-" + Guid.NewGuid().ToString("N"));
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			if (server != null)
+				server.Dispose();
+		}
+
+		// The boot to the lobby against the server stand-in, as the host runs it.
+		void BootToLobby()
+		{
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+			server = GameServer.Start(0);
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(UIMain)) != null, 900, 1f / 30f));
+		}
+
+		// Taps the tutorial icon once the step has placed it.
+		static void TapTutorialIcon()
+		{
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.OutGameTutorialObj.obj != null && UIManager.Instance.OutGameTutorialObj.obj.activeInHierarchy, 300, 1f / 30f));
+			UIManager.Instance.OutGameTutorialObj.obj.GetComponentInChildren<Raven_ButtonMessage>().SendMessage("OnClick");
+		}
+
+		static PlayMakerFSM TutorialSteps()
+		{
+			GameObject holder = GameObject.Find("EventTutorialObject");
+			return holder == null ? null : holder.GetComponent<PlayMakerFSM>();
+		}
+
+		[Fact]
+		public void TheLobbysTutorialStepsRunOnTheTutorialObjectAndTheLastIsRecordedWithTheServer()
+		{
+			BootToLobby();
+			PlayMakerFSM steps = null;
+			// the seed's story stage 1: the quest track's first step points at the lobby's quest button
+			Assert.True(Engine.RunUntil(() => (steps = TutorialSteps()) != null && UIManager.Instance.OutGameTutorialObj.IsShow(), 300, 1f / 30f));
+			Assert.Equal("Quest", steps.ActiveStateName);
+			Assert.Equal("QuestBtn", UIManager.Instance.OutGameTutorialObj.obj.GetComponentInChildren<Raven_ButtonMessage>().name);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayMakerFSM>(), f => f.name == "EventTutorialObject");
+
+			// the tap goes on to the real button (the quest list opens) and to the next step
+			TapTutorialIcon();
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.TutorialList.IsShow() && steps.ActiveStateName == "QuestDetails", 300, 1f / 30f));
+			TapTutorialIcon();
+			Assert.Equal("QuestClose", steps.ActiveStateName);
+			Assert.True(Engine.RunUntil(() => TutorialManager.Instance.requestCompleteFlag && server.Received.Exists(r => r.StartsWith("AchievementReward ")), 300, 1f / 30f));
+			TapTutorialIcon();
+			Assert.Equal("Idle", steps.ActiveStateName);
+
+			Assert.Contains("AchievementReward {\"achievementCode\":200001}", server.Received);
+			// the compulsory chain moved on to its second step, on the server and in the client
+			Assert.Equal(200002, AchievementManager.Instance.GetAchievementPresent(TutorialManager.COMPULSION_TUTORIAL_CODE).SteppedCode);
+		}
+
+		[Fact]
+		public void PastTheFirstStoryStageTheTutorialIsTheFirstNotReceivedInTheRecord()
+		{
+			BootToLobby();
+			Assert.True(Engine.RunUntil(() => TutorialSteps() != null && TutorialSteps().ActiveStateName == "Quest", 300, 1f / 30f));
+			DummyDataManager.Instance.GameUser.m_nProgressingStoryStage = 2;
+
+			// the compulsory chain at its third step
+			AchievementManager.Instance.UpdateProceedList(new System.Collections.Generic.List<AchievementProceed> { new AchievementProceed { Code = 200001, Step = 3, State = AchievementEnums.eProceedState.Progress } });
+			TutorialManager.Instance.StartProcessTutorial();
+			Engine.RunFrame(1f / 30f);
+			Assert.Equal("TutorialStart200003", TutorialSteps().Fsm.LastEventName);
+
+			// the chain received at its last step: the first condition tutorial not received, adventure
+			AchievementManager.Instance.UpdateProceedList(new System.Collections.Generic.List<AchievementProceed> { new AchievementProceed { Code = 200001, Step = 5, State = AchievementEnums.eProceedState.Receipt } });
+			TutorialManager.Instance.StartProcessTutorial();
+			Engine.RunFrame(1f / 30f);
+			Assert.Equal("TutorialStart200006", TutorialSteps().Fsm.LastEventName);
+
+			AchievementManager.Instance.UpdateProceedList(new System.Collections.Generic.List<AchievementProceed> { new AchievementProceed { Code = 200006, Step = 1, State = AchievementEnums.eProceedState.Receipt } });
+			TutorialManager.Instance.StartProcessTutorial();
+			Engine.RunFrame(1f / 30f);
+			Assert.Equal("TutorialStart200016", TutorialSteps().Fsm.LastEventName);
+		}
 
 		static PlayMakerFSM Fsm(params string[] template)
 		{

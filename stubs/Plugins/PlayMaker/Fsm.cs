@@ -66,6 +66,8 @@ namespace HutongGames.PlayMaker
 		public string LastEventName { get; private set; }
 
 		bool exiting;
+		// FINISHED goes once per entry of a state.
+		bool finishedSent;
 
 		public GameObject GameObject
 		{
@@ -167,6 +169,7 @@ namespace HutongGames.PlayMaker
 		{
 			ExitState();
 			ActiveState = state;
+			finishedSent = false;
 			foreach (FsmStateAction action in state.Actions)
 			{
 				action.Finished = false;
@@ -193,13 +196,14 @@ namespace HutongGames.PlayMaker
 				if (action.Active && !action.Finished)
 					action.OnUpdate();
 			}
-			if (ActiveState != state)
+			if (ActiveState != state || finishedSent)
 				return;
 			foreach (FsmStateAction action in state.Actions)
 			{
 				if (action.Active && !action.Finished)
 					return;
 			}
+			finishedSent = true;
 			Event(FsmEvent.FinishedName);
 		}
 
