@@ -6,5 +6,5 @@ public static class DataTableFSM
 	/// <summary>
 	/// The HP rate under which the low-health sound event starts.
 	/// </summary>
-	public const string StrParam01_float = "Param01";
+	public const string StrParam01_float = "PlayerHealthPointRate";
 }

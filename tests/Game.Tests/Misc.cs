@@ -224,6 +224,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSoundManagersLowHpSoundTakesTheThresholdThePlayerReads()
+		{
+			PlayMakerFSM sound = MiscLevels.SoundManager().GetComponent<PlayMakerFSM>();
+			Engine.RunFrame(Dt);
+			Engine.RunFrame(Dt);
+			Assert.Equal("Idle", sound.ActiveStateName);
+			// PlayEventSound's threshold, under the name PlayerActor reads it by
+			Assert.Equal(0.3f, FsmVariables.GlobalVariables.FindFsmFloat(DataTableFSM.StrParam01_float).Value);
+
+			SoundManager.Instance.OnEventMsg(true);
+			Assert.Equal("Event", sound.ActiveStateName);
+			SoundManager.Instance.OnEventMsg(true);
+			Assert.Equal(1.2f, sound.GetComponent<AudioSource>().pitch);
+		}
+
+		[Fact]
 		public void ArmorAtlasesAreLoadedByClassAndPart()
 		{
 			new GameObject("DataManager").AddComponent<DataManager>();
