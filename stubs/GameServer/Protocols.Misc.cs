@@ -1,65 +1,36 @@
 // Stand-in for the game's HTTP game server (not the server): a handler per protocol the client sends.
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
 	/// <summary>
-	/// The tutorials' protocols: the reward of an achievement step moves its chain on.
+	/// The tutorials: a tutorial step reported done completes its chain's step, to be rewarded
+	/// (AchievementReward) and moved on.
 	/// </summary>
 	static partial class Protocols
 	{
-		// eProceedState
-		const int ProceedProgress = 1;
-		const int ProceedReceipt = 3;
-
-		static partial void AddMisc(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
+		/// <summary>
+		/// The tutorial step whose row in the shipped achievement table has the reported check type
+		/// and parameters turns Complete, when it is the step its chain stands at.
+		/// </summary>
+		static void CompleteTutorialStep(PlayerRecord p, TutorialRecord done)
 		{
-			// The reward of a step (the chain's code plus its step less one, as the client counts):
-			// the chain's record moves to the next step, or is received at its last (the steps of the
-			// shipped achievement table). Answers the step's reward item and amount from the table.
-			h["AchievementReward"] = (p, req, res) =>
+			Dictionary<string, string> row = Table("Achievement").Find(r => r["ViewType"] == "Tutorial" && r["CheckType"] == done.checkType.ToString()
+				&& r["Param1"] == done.param1.ToString() && r["Param2"] == done.param2.ToString() && r["Param3"] == done.param3.ToString());
+			if (row == null)
+				return;
+			int code = int.Parse(row["Code"]);
+			AchievementRecord chain = p.achievements.Find(a => a.Code == code);
+			if (chain == null)
 			{
-				int code = Int(req, "achievementCode");
-				AchievementRecord chain = p.achievements.Find(a => a.Code + Math.Max(a.Step, 1) - 1 == code);
-				if (chain == null)
-				{
-					chain = new AchievementRecord { Code = code, Step = 1 };
-					p.achievements.Add(chain);
-				}
-				string[] row = AchievementStep(chain.Code, Math.Max(chain.Step, 1));
-				if (row == null || chain.State == ProceedReceipt)
-				{
-					res["resultCode"] = CommonContentError;
-					return;
-				}
-				res["itemCode"] = int.Parse(row[4]);
-				res["amount"] = int.Parse(row[5]);
-				chain.Count = 0;
-				if (AchievementStep(chain.Code, chain.Step + 1) != null)
-				{
-					chain.Step++;
-					chain.State = ProceedProgress;
-				}
-				else
-					chain.State = ProceedReceipt;
-			};
-		}
-
-		// The row of the shipped achievement table (Code,Name,Description,Step,CatalogueID,Amount,...)
-		// for the chain's step, or null.
-		static string[] AchievementStep(int code, int step)
-		{
-			string file = Path.Combine(AppContext.BaseDirectory, "Data", "Tables", "Achievement.csv");
-			foreach (string line in File.ReadLines(file))
-			{
-				string[] f = line.Split(',');
-				if (f[0] == code.ToString() && f[3] == step.ToString())
-					return f;
+				chain = new AchievementRecord { Code = code, Step = 1, State = AchievementProgress };
+				p.achievements.Add(chain);
 			}
-			return null;
+			if (chain.Step.ToString() == row["Step"] && chain.State == AchievementProgress)
+			{
+				chain.Count = int.Parse(row["CheckCount"]);
+				chain.State = AchievementComplete;
+			}
 		}
 	}
 }
