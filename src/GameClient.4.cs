@@ -158,7 +158,7 @@ public partial class GameClient : MonoBehaviour {
 
         int _level = startLevel + InGameData.currentStage;
 
-        string mapName = String.Format(strMapName, (InGameData.currentStage + 1));
+        string mapName = String.Format(strMapName, InGameData.currentChapter + 1, InGameData.currentStage + 1);
 
         DontDestroyOnLoad(UIManager.Instance.Loading.obj);
         yield return StartCoroutine(CoLoadLevelByName(mapName));

@@ -683,6 +683,15 @@ public partial class GameClient : MonoBehaviour
         StartCoroutine(CoLoadBossRaidLevels());
     }
 
+    /// <summary>
+    /// The adventure stage picked on the map (InGameData.currentChapter/currentStage).
+    /// </summary>
+    public void GoAdventure()
+    {
+        IngameEnterFunc = CoLoadAdvLevels;
+        StartCoroutine(IngameEnterFunc());
+    }
+
     public void GoScenarioMap(string mapName, Action ret)
     {
         StartCoroutine(CoLoadTutorial(mapName, ret));

@@ -4,13 +4,13 @@ public partial class LocalMapInfo : MonoBehaviour {
 
 	/// <summary>
 	/// Fills the stage popup for the chosen stage: keeps the chapter and stage, and shows them as
-	/// "chapter-stage" (chapter counted from 1, as on the map buttons) in the popup header.
+	/// "chapter-stage" (both counted from 1, as on the map buttons) in the popup header.
 	/// </summary>
 	private void SetStageInfo()
 	{
-		nChapter = InGameData.currentChapter;
+		nChapter = InGameData.currentChapter + 1;
 		nStage = InGameData.currentStage;
-		_stageNumer = string.Format("{0}-{1}", nChapter + 1, nStage);
+		_stageNumer = string.Format("{0}-{1}", nChapter, nStage);
 
 		UILabel header = Util.ObjectFunc.GetComponentInGameObject<UILabel>(Panel, "HeaderPanel_01/Label_MAPNumber");
 		if (header != null)

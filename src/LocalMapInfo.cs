@@ -169,7 +169,7 @@ public partial class LocalMapInfo : MonoBehaviour {
 		}
 	}
 
-	public void ChangeStage()
+	public void SetStageButtonEvent()
 	{
 		SetStageInfo();
 	}

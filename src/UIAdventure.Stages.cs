@@ -6,8 +6,8 @@ public partial class UIAdventure : MonoBehaviour
     /// <summary>
     /// Marks the stages of the loaded chapter: every stage of an earlier chapter is open; in the
     /// chapter in progress the stages up to the progressing stage + 1 are open; later chapters are
-    /// locked. A stage's "Lock" child shows while it is locked. With attachCharacter the character
-    /// model stands on the current stage.
+    /// locked. A stage's "Lock" child shows while it is locked, and its button sends to the stage
+    /// popup (LocalMapInfo). With attachCharacter the character model stands on the current stage.
     /// </summary>
     private void SetupStages(bool attachCharacter)
     {
@@ -20,6 +20,7 @@ public partial class UIAdventure : MonoBehaviour
             Transform lockMark = stage.Value.transform.FindChild("Lock");
             if (lockMark != null)
                 lockMark.gameObject.SetActive(!open);
+            stage.Value.GetComponent<Raven_ButtonMessage>().target = localMapInfo;
         }
 
         GameObject currentStage;

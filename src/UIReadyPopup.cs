@@ -21,6 +21,17 @@ public class UIReadyPopup : MonoBehaviour
 	public int joinedInviteIndex = -1;
 
 	/// <summary>
+	/// The start: enters the adventure stage picked on the map.
+	/// </summary>
+	public void OnClickGameStart()
+	{
+		if (GameStartClicked)
+			return;
+		GameStartClicked = true;
+		GameClient.Instance.GoAdventure();
+	}
+
+	/// <summary>
 	/// Joining a friend's PVP invite makes the next battle a friendly PVP.
 	/// </summary>
 	public void OnJoinPVPFriendInvite(int index)
