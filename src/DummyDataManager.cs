@@ -206,7 +206,7 @@ public class DummyDataManager
 
 	/// <summary>
 	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
-	/// items, the heroes, the story progress and the hero in use.
+	/// items, the heroes, the story and adventure progress and the hero in use.
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
@@ -215,6 +215,8 @@ public class DummyDataManager
 		GameUser.ReloadData( _res );
 		GameUser.m_nProgressingStoryChapter = _res.storyChapter;
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
+		GameUser.m_nProgressingChapter = _res.adventureChapter;
+		GameUser.m_nProgressingStage = _res.adventureStage;
 
 		GameUser.GetCharacterInven.Clear();
 		if( _res.characterList != null )

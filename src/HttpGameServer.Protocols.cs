@@ -188,7 +188,8 @@ public partial class HttpGameServer
 
         /// <summary>
         /// The player's record: the full reload's currencies, items and missions, with the
-        /// nickname, the heroes, the hero in use and the story progress.
+        /// nickname, the heroes, the hero in use, the story progress and the adventure's (the
+        /// chapter in progress and the stages cleared in it).
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
@@ -196,6 +197,8 @@ public partial class HttpGameServer
             public int currentCharacter;
             public int storyChapter;
             public int storyStage;
+            public int adventureChapter;
+            public int adventureStage;
             public List<Character> characterList;
         }
 

@@ -765,6 +765,7 @@ public partial class InGamePause : MonoBehaviour
 
             UIManager.Instance.LoadInGameResult(0);
 
+        StartCoroutine( GameEnd() );
         yield break;
     }
 

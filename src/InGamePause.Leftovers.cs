@@ -33,6 +33,15 @@ public partial class InGamePause : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The game's end once the result popup is up: the clear or fail goes to the server and the
+	/// result window opens (GameEndIterator).
+	/// </summary>
+	IEnumerator GameEnd()
+	{
+		return new GameEndIterator() { owner = this };
+	}
+
+	/// <summary>
 	/// The result can be shown only when the story result window (under which every result popup
 	/// is built) is there.
 	/// </summary>

@@ -6,11 +6,13 @@ public static class PDefine
 	public const string STRING_EMPTY_SPACE = " ";
 
 	public const string ActionButton = "ActionButton";
-	public const string StagePlayer = "StagePlayer";
+	// The player's root in a stage (InGameInitializer names it after its resource).
+	public const string StagePlayer = "[player root resource]";
 	public const string StageBossActor = "StageBossActor";
-	public const string Player = "Player";
+	public const string Player = "[player root resource]";
 	public const string Pause = "Pause";
-	public const string InputSensor = "InputSensor";
+	// The in-game UI's touch sensor (InGameInitializer finds it by this name too).
+	public const string InputSensor = "@UI_IngameClickObject";
 	public const string UICamera = "UICamera";
 	public const string JoypadButton = "JoypadButton";
 	public const string InGamePauseRestartButton = "InGamePauseRestartButton";
