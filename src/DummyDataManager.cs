@@ -217,6 +217,8 @@ public class DummyDataManager
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
 		GameUser.m_nProgressingChapter = _res.adventureChapter;
 		GameUser.m_nProgressingStage = _res.adventureStage;
+		GameUser.m_iFirstLogin = _res.firstLogin;
+		GameUser.m_bAttendanceFirstShow = 0 < _res.firstLogin;
 
 		GameUser.GetCharacterInven.Clear();
 		if( _res.characterList != null )
@@ -290,7 +292,7 @@ public class DummyDataManager
 			foreach( CFriendInfo info in _res.waitList )
 				m_WaitFriend[ info.usn ] = info;
 		}
-		UpdateFriendListTime = DateTime.Now;
+		UpdateFriendListTime = Util.UtilTime.serverTime.Now;
 	}
 	#endregion friends
 
