@@ -15,7 +15,7 @@ public static class StageLevels
 	/// start point, the main camera, the clear condition ("Cinematic"), the enemies' move point, the
 	/// friends' root and the waves' spawn triggers.
 	/// </summary>
-	public static void Stage(string levelName)
+	public static void Stage()
 	{
 		GameObject load = new GameObject("CompulsionLoad");
 		load.AddComponent<CompulsionLoad>().GameMode = GlobalVar.GameMode;
