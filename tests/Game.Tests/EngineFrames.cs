@@ -12,13 +12,20 @@ namespace Game.Tests
 	{
 	}
 
-	// A fresh scene, time and saved state for each test, with the game's shipped data folder.
+	// A fresh scene, time and saved state for each test, with the game's shipped data folder; the
+	// game's statics, which outlive a scene as they outlive a level in the engine, start anew.
 	[Collection("Engine")]
 	public abstract class EngineTest : IDisposable
 	{
 		protected EngineTest()
 		{
 			Engine.Reset();
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+			foreach (Type single in new[] { typeof(AchievementManager), typeof(EventManager), typeof(TutorialManager) })
+				single.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			Engine.SetDataPaths(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), System.IO.Path.Combine(AppContext.BaseDirectory, "Data"));
 		}
 
