@@ -126,6 +126,14 @@ namespace Game.Tests
 			Assert.Equal(4, GameClient.MyGuildManager.MyGuildInfo.guildEmblem);
 			Assert.Equal(Guild.GuildMemberClass.CHAIRMAN, GameClient.MyGuildManager.MyMemberGrade);
 
+			// a guild searched by name
+			Tap("Guild_Setting/TapGroup/Tab_Search");
+			Engine.RunFrame(1f / 30f);
+			GameObject.Find("Guild_Info/Search/InputLabel").GetComponent<UIInput>().value = "Kni";
+			Tap("Guild_Info/Search/SearchBtn");
+			Assert.True(Wait(() => GameObject.Find("Guild_Info/Search/MemberList/Grid/3000001") != null));
+			Assert.Equal("Knights", GameObject.Find("Guild_Info/Search/MemberList/Grid/3000001/Guild_Name").GetComponent<UILabel>().text);
+
 			// management: the request accepted, the note changed, the new member kicked, the guild disbanded
 			Tap("Guild_Setting/TapGroup/Tab_Management");
 			Assert.True(Wait(() => GameObject.Find("Guild_Management/GuildManagementScrollView/Management_List/Grid/Guild_Applicants_Information_Line0") != null));
