@@ -259,6 +259,15 @@ namespace Game.Tests
 			Settle();
 			Assert.DoesNotContain(server.Chat.Received, r => r.StartsWith("4003 "));
 
+			// a member's guild chat comes back to him
+			bool joined = false;
+			GameClient.MyGuildManager.JoinGuild(3000002, res => joined = true);
+			Assert.True(Wait(() => joined && GameClient.MyGuildManager.IsJoinGuild()));
+			GameClient.TcpChatGameServer.SendGuildChat("hi guild");
+			Assert.True(Wait(() => GameClient.TcpChatGameServer.GuildMessages.Count == 1));
+			Assert.Equal("hi guild", GameClient.TcpChatGameServer.GuildMessages[0].message);
+			Assert.Empty(GameClient.TcpChatGameServer.ChannelMessages);
+
 			GameClient.TcpChatGameServer.Disconnect();
 			HttpGameServer.SessionID = "unknown";
 			GameClient.TcpChatGameServer.Connect(NetManager.block_ChannelChat);
