@@ -1,7 +1,6 @@
 // Stand-in for the game's HTTP game server (not the server): friends, the guild and rankings.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -299,7 +298,7 @@ namespace GameServerStandIn
 					res["resultCode"] = GuildNameDuplicate;
 					return;
 				}
-				int price = StoreRowPrice(GuildFoundingStoreCode);
+				int price = int.Parse(Table("Store").Find(r => r["Code"] == GuildFoundingStoreCode.ToString())["Price"]);
 				if (p.crystal < price)
 				{
 					res["resultCode"] = GuildNotEnoughCrystal;
@@ -466,20 +465,6 @@ namespace GameServerStandIn
 				p.guildSN = 0;
 				return 1;
 			});
-		}
-
-		// The Price of a row of the shipped Store.csv (beside the program, under Data/Tables).
-		static int StoreRowPrice(int code)
-		{
-			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", "Store.csv"));
-			int column = Array.IndexOf(lines[0].Split(','), "Price");
-			foreach (string line in lines)
-			{
-				string[] cells = line.Split(',');
-				if (cells[0] == code.ToString())
-					return int.Parse(cells[column]);
-			}
-			throw new KeyNotFoundException("Store.csv has no row " + code);
 		}
 
 		// The ranking's user id of a player.
