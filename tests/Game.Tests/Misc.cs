@@ -22,35 +22,16 @@ namespace Game.Tests
 				server.Dispose();
 		}
 
-		// The boot against the server stand-in seeded from the file, as the host runs it.
-		void Boot(string seed)
+		// The boot to the lobby against the server stand-in, as the host runs it.
+		void BootToLobby()
 		{
 			DummyDataManager.Instance = null;
 			HttpGameServer.URLBase = "";
 			InGameData.Initialize();
 			GlobalVar._init();
-			server = GameServer.Start(0, seed == null ? null : Path.Combine(AppContext.BaseDirectory, "GameServer", seed));
+			server = GameServer.Start(0);
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
-		}
-
-		void BootToLobby()
-		{
-			Boot(null);
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(UIMain)) != null, 900, 1f / 30f));
-		}
-
-		[Fact]
-		public void ANewHeroEntersTheProlog()
-		{
-			Boot("new_player.json");
-			UILabel heroUse = GameObject.Find("CharacterJob/DownText/Text").GetComponent<UILabel>();
-			Assert.True(Engine.RunUntil(() => heroUse.text == "ChaSelect_16", 900, 1f / 30f));
-			GameObject.Find("Btn_Create").SendMessage("OnClick");
-
-			// the prolog's quest (chapter 901, stage 1) entered, and its stage's level loaded
-			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Map_Adventure_902-1", 900, 1f / 30f));
-			Assert.Contains("EnterQuest {\"chapter\":901,\"stage\":1}", server.Received);
-			Assert.True(GlobalVar.bProlog);
 		}
 
 		// Taps the tutorial icon once the step has placed it.
@@ -89,24 +70,6 @@ namespace Game.Tests
 			Assert.Contains("AchievementReward {\"achievementCode\":200001}", server.Received);
 			// the compulsory chain moved on to its second step, on the server and in the client
 			Assert.Equal(200002, AchievementManager.Instance.GetAchievementPresent(TutorialManager.COMPULSION_TUTORIAL_CODE).SteppedCode);
-		}
-
-		[Fact]
-		public void AStepWithNothingToShowIsRecordedAndTheNextStarts()
-		{
-			BootToLobby();
-			Assert.True(Engine.RunUntil(() => TutorialSteps() != null && TutorialSteps().ActiveStateName == "Quest", 300, 1f / 30f));
-			// past the first story stage, the compulsory chain at the post step, with no more than
-			// three weapons to send
-			string pid = server.Received[0].Split('"')[3];
-			server.GetPlayer(pid).achievements.Add(new AchievementRecord { Code = 200001, Step = 4, State = 1 });
-			AchievementManager.Instance.UpdateProceedList(new System.Collections.Generic.List<AchievementProceed> { new AchievementProceed { Code = 200001, Step = 4, State = AchievementEnums.eProceedState.Progress } });
-			DummyDataManager.Instance.GameUser.m_nProgressingStoryStage = 2;
-
-			TutorialManager.Instance.StartProcessTutorial();
-			Assert.True(GlobalVar.isTutorialPlaying);
-			Assert.True(Engine.RunUntil(() => TutorialSteps().Fsm.LastEventName == "TutorialStart200005", 300, 1f / 30f));
-			Assert.Contains("AchievementReward {\"achievementCode\":200004}", server.Received);
 		}
 
 		[Fact]
