@@ -26,7 +26,7 @@ public class DisplayMissionList {
                 prefab.lbMission_Reward.text = DataManager.Instance.GetItemNameFromPostTable(achievementList[index].RewardInfo.ItemCode);   // 이름
                 break;
             case GlobalEnums.eShowItmeLabelType.eItemCount:
-                prefab.lbMission_Reward.text = achievementList[index].RewardInfo.Amount.ToString("\u0020\u0045\u0041");  // 갯수 + EA
+                prefab.lbMission_Reward.text = achievementList[index].RewardInfo.Amount.ToString() + "\u0020\u0045\u0041";  // 갯수 + EA
                 break;
         }
 
