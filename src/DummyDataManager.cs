@@ -206,7 +206,8 @@ public class DummyDataManager
 
 	/// <summary>
 	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
-	/// items, the heroes, the story progress and the hero in use.
+	/// items, the heroes, the story progress, the hero in use, whether it is the day's first login
+	/// (the attendance window's flags) and the package events on offer.
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
@@ -217,6 +218,7 @@ public class DummyDataManager
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
 		GameUser.m_iFirstLogin = _res.firstLogin;
 		GameUser.m_bAttendanceFirstShow = 0 < _res.firstLogin;
+		EventManager.Instance.SetEventData(_res.eventCRM);
 
 		GameUser.GetCharacterInven.Clear();
 		if( _res.characterList != null )

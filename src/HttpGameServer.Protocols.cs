@@ -189,7 +189,7 @@ public partial class HttpGameServer
         /// <summary>
         /// The player's record: the full reload's currencies, items and missions, with the
         /// nickname, the heroes, the hero in use and the story progress; firstLogin is above 0 on
-        /// the first login of the day.
+        /// the first login of the day, and the package events on offer.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
@@ -199,6 +199,7 @@ public partial class HttpGameServer
             public int storyStage;
             public List<Character> characterList;
             public int firstLogin;
+            public EventCRM eventCRM;
         }
 
         public class Character

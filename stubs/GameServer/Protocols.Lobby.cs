@@ -23,7 +23,7 @@ namespace GameServerStandIn
 		static partial void AddLobby(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
 			// Login: the first of the day (UTC) after an earlier day's says so, for the attendance
-			// window. A record with no login day (a seed without one) is not counted, as the
+			// window; and the package events on offer. A record with no login day (a seed without one) is not counted, as the
 			// server's plain choice.
 			Action<PlayerRecord, JsonObject, JsonObject> login = h["PlayerLoginAll"];
 			h["PlayerLoginAll"] = (p, req, res) =>
@@ -33,6 +33,10 @@ namespace GameServerStandIn
 				res["firstLogin"] = p.lastLoginDay.Length > 0 && p.lastLoginDay != today ? 1 : 0;
 				if (p.lastLoginDay.Length > 0)
 					p.lastLoginDay = today;
+				// The package events on offer: the stand-in offers none.
+				JsonObject crm = new JsonObject();
+				crm["list"] = new JsonArray();
+				res["eventCRM"] = crm;
 			};
 
 			// A mission's reward: the step the code names (chain code + step - 1) must be complete.
