@@ -81,6 +81,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BackInTheLobbyAfterAGameTheOfferCheckFindsTheLoginsListWithNothingOnOffer()
+		{
+			// past the tutorials, whose attendance window is closed first
+			UIMain lobby = BootToLobby("returning_player.json");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.Attendance.obj != null, 300, Dt));
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			GameClient.Instance._isGamePlay = true;
+			System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+			Action<string, string> listen = (kind, text) => { if (kind == "Exception") exceptions.Add(text); };
+			Debug.Logged += listen;
+			try
+			{
+				// the lobby window opens again on the way back, and checks the offers once its hero stands
+				Tap(lobby.gameObject, "Btn_Shop");
+				UITopBar.Instance.BackButton.SendMessage("OnClick");
+				Assert.True(Engine.RunUntil(() => UIManager.Instance.Main.obj != null
+					&& UIManager.Instance.Main.obj.transform.FindChild("Char_Root").childCount > 0, 300, Dt));
+				Engine.Run(30, Dt);
+			}
+			finally
+			{
+				Debug.Logged -= listen;
+			}
+			Assert.Empty(exceptions);
+			Assert.Null(UIManager.Instance.BuyEventWindow.obj);
+		}
+
+		[Fact]
 		public void TheFirstLoginOfTheDayOpensTheAttendanceWhichTheBackKeyClosesAndTheNextLoginDoesNot()
 		{
 			BootToLobby("returning_player.json");
