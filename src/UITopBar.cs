@@ -193,14 +193,74 @@ public class UITopBar : MonoBehaviour
 	}
 
 	//********** Options **********
+	/// <summary>
+	/// Opens the option part checked as the options stand; the back key closes it
+	/// (UIBackButton, e_OUTOPTIONPOPUP).
+	/// </summary>
+	public void OpenOptionUI()
+	{
+		OptionManager option = OptionManager.Instance;
+		OptionUI.SetActive(true);
+		OptionCheck("Sound/Area_Bgm/Check").value = option._isEnabledBgm;
+		OptionCheck("Sound/Area_Eff/Check").value = option._isEnabledEffect;
+		OptionCheck("Graphic/Exquisite").value = option.CurrentRes == ResolutionState.Resolution_High;
+		OptionCheck("Graphic/Usually").value = option.CurrentRes == ResolutionState.Resolution_Middle;
+		OptionCheck("Graphic/Low").value = option.CurrentRes == ResolutionState.Resolution_Low;
+		GameClient.Instance.CurrentStage = UIStats.e_OUTOPTIONPOPUP;
+	}
+
+	/// <summary>
+	/// Closes the option part; the options are saved then.
+	/// </summary>
 	public void CloseOptionUI()
 	{
 		if (OptionUI != null)
 		{
 			OptionUI.SetActive(false);
 		}
+		InGameSave.SaveOptionData();
 
 		GameClient.Instance.CurrentStage = UIStats.e_MAIN;
+	}
+
+	// The option toggles' handlers: each applies its toggle's state.
+	public void SetBgmSoundActivate()
+	{
+		OptionManager.Instance.SetBgmEnable(OptionCheck("Sound/Area_Bgm/Check").value);
+	}
+
+	public void SetEffectSoundActivate()
+	{
+		OptionManager.Instance.SetEffectEnable(OptionCheck("Sound/Area_Eff/Check").value);
+	}
+
+	public void SetHighResolution()
+	{
+		if (OptionCheck("Graphic/Exquisite").value)
+		{
+			OptionManager.Instance.SetResolutionState(ResolutionState.Resolution_High);
+		}
+	}
+
+	public void SetMiddleResolution()
+	{
+		if (OptionCheck("Graphic/Usually").value)
+		{
+			OptionManager.Instance.SetResolutionState(ResolutionState.Resolution_Middle);
+		}
+	}
+
+	public void SetLowResolution()
+	{
+		if (OptionCheck("Graphic/Low").value)
+		{
+			OptionManager.Instance.SetResolutionState(ResolutionState.Resolution_Low);
+		}
+	}
+
+	UIToggle OptionCheck(string path)
+	{
+		return OptionUI.transform.FindChild(path).GetComponent<UIToggle>();
 	}
 
 	private static void SetText(UILabel label, string text)

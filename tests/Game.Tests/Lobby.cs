@@ -143,6 +143,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTopBarsOptionsAreSwitchedAndSavedWhenTheBackKeyClosesThem()
+		{
+			BootToLobby("returning_player.json");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.Attendance.obj != null, 300, Dt));
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+
+			GameObject top = UITopBar.Instance.gameObject;
+			Tap(top, "MainPanel/Btn_Option");
+			Assert.Equal(UIStats.e_OUTOPTIONPOPUP, GameClient.Instance.CurrentStage);
+			Tap(top, "OptionUI/Sound/Area_Bgm/Check");
+			Tap(top, "OptionUI/Graphic/Low");
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Engine.Run(3, Dt);
+
+			Assert.False(UITopBar.Instance.OptionUI.activeSelf);
+			Assert.Equal(UIStats.e_MAIN, GameClient.Instance.CurrentStage);
+			Assert.Equal(0, PlayerPrefs.GetInt("Option_Bgm", 1));
+			Assert.Equal((int)ResolutionState.Resolution_Low, PlayerPrefs.GetInt("Option_Resolution", -1));
+		}
+
+		[Fact]
 		public void SavedOptionsAreReadBackAtTheNextStart()
 		{
 			// saved on this device before

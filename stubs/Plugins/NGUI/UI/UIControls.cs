@@ -79,6 +79,12 @@ public class UIToggle : MonoBehaviour
 		list.Remove(this);
 	}
 
+	/// A tap switches it; a checked one of a group stays checked.
+	void OnClick()
+	{
+		if (enabled && (group == 0 || !value)) value = !value;
+	}
+
 	/// The state from the scene is taken quietly; one set by code before Start is applied.
 	void Start()
 	{
