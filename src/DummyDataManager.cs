@@ -205,12 +205,13 @@ public class DummyDataManager
 	}
 
 	/// <summary>
-	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
-	/// items, the heroes, the story progress, the hero in use, whether it is the day's first login
-	/// (the attendance window's flags) and the package events on offer.
+	/// Takes in the player's record of the login: his USN, the nickname, the full reload's currencies and
+	/// items, the heroes, the story progress, the hero in use and whether it is the day's first login
+	/// (the attendance window's flags).
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
+		GameUser.m_GameUsn = _res.usn;
 		DefalutUserInfo.nickName = _res.nickName;
 		GameUser.m_NickName = _res.nickName;
 		GameUser.ReloadData( _res );
@@ -218,7 +219,6 @@ public class DummyDataManager
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
 		GameUser.m_iFirstLogin = _res.firstLogin;
 		GameUser.m_bAttendanceFirstShow = 0 < _res.firstLogin;
-		EventManager.Instance.SetEventData(_res.eventCRM);
 
 		GameUser.GetCharacterInven.Clear();
 		if( _res.characterList != null )

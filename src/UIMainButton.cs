@@ -35,10 +35,37 @@ public class UIMainButton : MonoBehaviour
 			bar.Refresh();
 	}
 
+	/// <summary>
+	/// The friend button opens the friend list.
+	/// </summary>
+	public void OnClickFriend()
+	{
+		GameClient.Instance.PushStage(UIStats.e_KAKAOFRIEND);
+		UITopBar.Instance.IsBackButton(true);
+	}
+
+	/// <summary>
+	/// The chat button opens the chat over the lobby (the chat is not on the stage stack).
+	/// </summary>
+	public void OnClickChat()
+	{
+		UIManager.Instance.Chat.Show(true);
+		UIBackButton.Instance.isChatActive = true;
+		GameClient.Instance.CurrentStage = UIStats.e_Chat;
+	}
+
 	void Refresh()
 	{
 		if (friendNewIcon != null && DummyDataManager.Instance != null)
 			friendNewIcon.SetActive(DummyDataManager.Instance.GetWaitFriend.Count > 0);
+	}
+
+	/// <summary>
+	/// The period package button: opens the period package's offer.
+	/// </summary>
+	public void OnClickPeriodBM()
+	{
+		EventManager.Instance.LoadCurrentPackageEvent(EventManager.EventCRM_Type.e_PeriodBM);
 	}
 
 	/// <summary>

@@ -1,7 +1,6 @@
 // Stand-in for the game's HTTP game server (not the server): the lobby's protocols.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -23,7 +22,7 @@ namespace GameServerStandIn
 		static partial void AddLobby(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
 			// Login: the first of the day (UTC) after an earlier day's says so, for the attendance
-			// window; and the package events on offer. A record with no login day (a seed without one) is not counted, as the
+			// window. A record with no login day (a seed without one) is not counted, as the
 			// server's plain choice.
 			Action<PlayerRecord, JsonObject, JsonObject> login = h["PlayerLoginAll"];
 			h["PlayerLoginAll"] = (p, req, res) =>
@@ -33,10 +32,6 @@ namespace GameServerStandIn
 				res["firstLogin"] = p.lastLoginDay.Length > 0 && p.lastLoginDay != today ? 1 : 0;
 				if (p.lastLoginDay.Length > 0)
 					p.lastLoginDay = today;
-				// The package events on offer: the stand-in offers none.
-				JsonObject crm = new JsonObject();
-				crm["list"] = new JsonArray();
-				res["eventCRM"] = crm;
 			};
 
 			// A mission's reward: the step the code names (chain code + step - 1) must be complete.
@@ -83,28 +78,6 @@ namespace GameServerStandIn
 				case "eCrystal": p.crystal += amount; break;
 				case "eFriendShip": p.friendshipPoint += amount; break;
 			}
-		}
-
-		/// <summary>
-		/// The rows of a table shipped with the game (Data/Tables/<name>.csv beside the program),
-		/// each by its header's field names.
-		/// </summary>
-		static List<Dictionary<string, string>> Table(string name)
-		{
-			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
-			string[] header = lines[0].Split(',');
-			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-			for (int i = 1; i < lines.Length; i++)
-			{
-				if (lines[i].Length == 0)
-					continue;
-				string[] cells = lines[i].Split(',');
-				Dictionary<string, string> row = new Dictionary<string, string>();
-				for (int c = 0; c < header.Length && c < cells.Length; c++)
-					row[header[c]] = cells[c];
-				rows.Add(row);
-			}
-			return rows;
 		}
 	}
 }
