@@ -55,6 +55,8 @@ public class MessageBox : MonoBehaviour
 	public UIButton cancelButton;
 
 	bool closed;
+	// The stage under a box the back key answers, current again once it closes.
+	UIStats stageUnder;
 
 	public static MessageBox Show(string title, string message, bool useBackButton)
 	{
@@ -175,6 +177,14 @@ public class MessageBox : MonoBehaviour
 		// The UI registry's message box handle names the open box; the back button answers it.
 		if (UIManager.Instance != null)
 			UIManager.Instance.Message_Box.obj = go;
+		// A box the back key answers is the current stage while it is open: the back key presses
+		// its OK when it has no Cancel, else its Cancel (UIBackButton, e_MESSAGE_POPUP).
+		if (useBackButton && GameClient.Instance != null)
+		{
+			box.stageUnder = GameClient.Instance.CurrentStage;
+			GameClient.Instance.CurrentStage = UIStats.e_MESSAGE_POPUP;
+			GameClient.Instance.isMsgCurType = !box.cancelButton.gameObject.activeSelf;
+		}
 		return box;
 	}
 
@@ -222,6 +232,8 @@ public class MessageBox : MonoBehaviour
 	void Close()
 	{
 		closed = true;
+		if (useBackButton && GameClient.Instance != null && GameClient.Instance.CurrentStage == UIStats.e_MESSAGE_POPUP)
+			GameClient.Instance.CurrentStage = stageUnder;
 		Forget();
 		Destroy(gameObject);
 	}

@@ -82,6 +82,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyAnswersAMessageBoxAndLeavesTheWindowUnderIt()
+		{
+			UIMain lobby = BootToLobby();
+			Tap(lobby.gameObject, "Btn_Shop");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.ItemShop.obj != null, 60, Dt));
+			bool ok = false;
+			MessageBox box = MessageBox.Show("title", "message", true, true, () => ok = true, MessageBox.PopupDepth.RefPrefab);
+
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Engine.Run(3, Dt);
+			// an OK-only box: the back key is its OK
+			Assert.True(ok);
+			Assert.True(box == null);
+			Assert.NotNull(UIManager.Instance.ItemShop.obj);
+			Assert.Equal(UIStats.e_ITEMSHOP, GameClient.Instance.CurrentStage);
+		}
+
+		[Fact]
 		public void TheFirstLoginOfTheDayOpensTheAttendanceWhichTheBackKeyClosesAndTheNextLoginDoesNot()
 		{
 			BootToLobby("returning_player.json");
