@@ -82,6 +82,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyAnswersAMessageBoxAndLeavesTheWindowUnderIt()
+		{
+			UIMain lobby = BootToLobby();
+			Tap(lobby.gameObject, "Btn_Shop");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.ItemShop.obj != null, 60, Dt));
+			bool ok = false;
+			MessageBox box = MessageBox.Show("title", "message", true, true, () => ok = true, MessageBox.PopupDepth.RefPrefab);
+
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Engine.Run(3, Dt);
+			// an OK-only box: the back key is its OK
+			Assert.True(ok);
+			Assert.True(box == null);
+			Assert.NotNull(UIManager.Instance.ItemShop.obj);
+			Assert.Equal(UIStats.e_ITEMSHOP, GameClient.Instance.CurrentStage);
+		}
+
+		[Fact]
 		public void TheFirstLoginOfTheDayOpensTheAttendanceWhichTheBackKeyClosesAndTheNextLoginDoesNot()
 		{
 			BootToLobby("returning_player.json");
@@ -113,6 +131,27 @@ namespace Game.Tests
 			Assert.Single(server.Received.FindAll(r => r.StartsWith("ReloadAll ")));
 			Engine.Run(80, 1f);
 			Assert.Equal(2, server.Received.FindAll(r => r.StartsWith("ReloadAll ")).Count);
+		}
+
+		[Fact]
+		public void TheTopBarsOptionsAreSwitchedAndSavedWhenTheBackKeyClosesThem()
+		{
+			BootToLobby("returning_player.json");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.Attendance.obj != null, 300, Dt));
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+
+			GameObject top = UITopBar.Instance.gameObject;
+			Tap(top, "MainPanel/Btn_Option");
+			Assert.Equal(UIStats.e_OUTOPTIONPOPUP, GameClient.Instance.CurrentStage);
+			Tap(top, "OptionUI/Sound/Area_Bgm/Check");
+			Tap(top, "OptionUI/Graphic/Low");
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Engine.Run(3, Dt);
+
+			Assert.False(UITopBar.Instance.OptionUI.activeSelf);
+			Assert.Equal(UIStats.e_MAIN, GameClient.Instance.CurrentStage);
+			Assert.Equal(0, PlayerPrefs.GetInt("Option_Bgm", 1));
+			Assert.Equal((int)ResolutionState.Resolution_Low, PlayerPrefs.GetInt("Option_Resolution", -1));
 		}
 
 		[Fact]
