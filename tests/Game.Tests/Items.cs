@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
 using GameServerStandIn;
@@ -21,6 +24,10 @@ namespace Game.Tests
 			HttpGameServer.URLBase = "";
 			InGameData.Initialize();
 			GlobalVar._init();
+		}
+
+		void Lobby()
+		{
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, 1f / 30f));
 			Run(60);
@@ -31,7 +38,7 @@ namespace Game.Tests
 			Engine.Run(frames, 1f / 30f);
 		}
 
-		// What a tap on the active object at path under the UI root sends.
+		// What a tap on the active object at path under the UI root sends, then a few frames.
 		static void Tap(string path)
 		{
 			Transform t = UIManager.Instance.transform.Find(path);
@@ -42,104 +49,227 @@ namespace Game.Tests
 			Run(10);
 		}
 
-		[Fact]
-		public void Scratch()
+		static string Text(string path)
 		{
-			GameClient.Instance.PushStage(UIStats.e_INVENTORY);
-			Run(30);
-			Transform grid = UIManager.Instance.transform.Find("Inventory/UIList/ListPanel0/ItemPanel");
-			for (int i = 0; i < grid.childCount; i++) Console.WriteLine("card " + grid.GetChild(i).name + " " + grid.GetChild(i).gameObject.activeInHierarchy + " " + grid.GetChild(i).gameObject.activeSelf);
+			return UIManager.Instance.transform.Find(path).GetComponent<UILabel>().text;
+		}
+
+		// A request to the server stand-in as the client sends it, in a session of a new player.
+		string session;
+		JsonObject Post(string protocol, string body)
+		{
+			using (HttpClient http = new HttpClient())
+			{
+				if (session == null)
+				{
+					session = "";
+					session = Post("SessionStart", "{\"pid\":\"rules\"}")["sessionID"].GetValue<string>();
+				}
+				HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, server.URLBase + protocol);
+				request.Content = new StringContent(body, Encoding.UTF8, "application/json");
+				if (session.Length > 0)
+					request.Headers.Add("SessionID", session);
+				return (JsonObject)JsonNode.Parse(http.Send(request).Content.ReadAsStringAsync().Result);
+			}
+		}
+
+		JsonObject Item(long isn)
+		{
+			foreach (JsonNode item in (JsonArray)Post("ReloadTotal", "{}")["itemList"])
+			{
+				if (item["isn"].GetValue<long>() == isn)
+					return (JsonObject)item;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void TheInventoryFromThePetWindowEquipsUnequipsAndSells()
+		{
+			Lobby();
+			Tap("Main/Btn_Pet");
+			Tap("Pet/Btn_MoveInven");
+			Run(20);
+			// the weapon tab: the record's weapons but the bare one, and the tab's capacity
+			Assert.Equal("Twin Blades", Text("Inventory/UIList/ListPanel0/ItemPanel/110/ItemName"));
+			Assert.Equal("8", Text("Inventory/ItemAmount/CountLabel"));
+			Assert.Equal("/12", Text("Inventory/ItemAmount/CapacityLabel"));
+
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
-			Dump(UIManager.Instance.transform.Find("Inventory/InvenPopup"), "");
 			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
-			Run(30);
-			Console.WriteLine(string.Join("\n", server.Received));
-			Console.WriteLine("weapon " + InGameData.CharItemInfo.Weapon.Code);
-			Tap("Inventory/Board/BtnList1/Tab_ArmorButton");
-			Run(10);
-			Tap("Inventory/UIList/ListPanel1/ItemPanel/120");
-			Tap("Inventory/InvenPopup/Background/EquipButton");
-			Run(30);
-			Console.WriteLine("body " + InGameData.CharItemInfo.Body.Code);
-			Tap("Inventory/Board/BtnList/Tab_WeaponButton");
+			Run(20);
+			Assert.Equal(2000100, InGameData.CharItemInfo.Weapon.Code);
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
-			Dump(UIManager.Instance.transform.Find("Inventory/InvenPopup/Buttons"), "");
 			Tap("Inventory/InvenPopup/Buttons/BtnClear");
-			Console.WriteLine("weapon " + InGameData.CharItemInfo.Weapon.Code);
-			Tap("Inventory/Board/BtnList284/Tab_AccessoryButton");
-			Tap("Inventory/UIList/ListPanel2/ItemPanel/130");
-			Dump(UIManager.Instance.transform.Find("Inventory/InvenPopup/AccessoryPopup"), "");
-			Tap("Inventory/InvenPopup/AccessoryPopup/EquipButton");
-			Console.WriteLine("acc " + InGameData.CharItemInfo.Accessory.Code);
+			Run(20);
+			// the bare sword goes back on
+			Assert.Equal(2000002, InGameData.CharItemInfo.Weapon.Code);
+
+			// the tabs: armour, then weapons again (the window opened in the pet window's state)
+			Tap("Inventory/Board/BtnList1/Tab_ArmorButton");
+			Assert.Equal("Leather Armor", Text("Inventory/UIList/ListPanel1/ItemPanel/120/Item_Name"));
 			Tap("Inventory/Board/BtnList/Tab_WeaponButton");
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/113");
 			Tap("Inventory/InvenPopup/Buttons/BtnSell");
 			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
-			Run(30);
-			Console.WriteLine("gold " + UITopBar.Instance.GoldLabel.text);
+			Run(20);
 			Tap("Inventory/SellBtn");
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/114");
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/111");
-			Console.WriteLine("count " + UIManager.Instance.transform.Find("Inventory/SellCount").GetComponent<UILabel>().text + " " + UIManager.Instance.transform.Find("Inventory/SellCountAmount").GetComponent<UILabel>().text);
+			Assert.Equal("110", Text("Inventory/SellCountAmount"));
 			Tap("Inventory/SellOkCancelButtons/OkButton");
-			Dump(UIManager.Instance.transform.Find("Inventory/SelectSellWindow"), "");
 			Tap("Inventory/SelectSellWindow/OkButton");
-			Run(30);
-			Console.WriteLine("gold " + UITopBar.Instance.GoldLabel.text);
-			Dump(UIManager.Instance.transform, "");
-			Console.WriteLine(string.Join("\n", server.Received));
+			Run(20);
+
+			// 10 for the training sword, then 10 + 100 for the two
+			Assert.Equal("10,120", UITopBar.Instance.GoldLabel.text);
+			Assert.Equal(10120, server.GetPlayer(NMSession.GetInstance().GetPlayerID()).gold);
+			Assert.Null(UIManager.Instance.transform.Find("Inventory/UIList/ListPanel0/ItemPanel/111"));
 		}
 
 		[Fact]
-		public void ScratchPet()
+		public void TheSmithyLevelsUpAWeaponWithFiveMaterialsAndTranscendsIt()
 		{
+			Lobby();
+			Tap("Main/Btn_Smithy");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			foreach (string material in new[] { "113", "114", "115", "116", "117" })
+				Tap("Inventory/UIList/ListPanel0/ItemPanel/" + material);
+			Tap("Smithy/LevelUpPage/ActiveButton");
+			Tap("Smithy/Popups/LevelUpPopup/Btn_Start");
+			Run(90);
+
+			PlayerRecord record = server.GetPlayer(NMSession.GetInstance().GetPlayerID());
+			// five materials of 10 points and 1 bonus each: 55 exp, 50 of them for level 2
+			Assert.Equal(2, DummyDataManager.Instance.GameUser.TotalInventory[110].ItemLevel);
+			Assert.Equal(2, record.FindItem(110).level);
+			Assert.Null(record.FindItem(113));
+			Assert.False(DummyDataManager.Instance.GameUser.TotalInventory.ContainsKey(113));
+			Assert.Equal("2/20", Text("Smithy/Panel_Effect/ShopPopup(Clone)/Popup/ItemLevel"));
+			Assert.Equal("9,500", UITopBar.Instance.GoldLabel.text);
+
+			Tap("Smithy/Panel_Effect/ShopPopup(Clone)/Popup/Buttons/Btn_OK");
+			Tap("Smithy/Tabs/TranscendenceTab");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/111");
+			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			Tap("Smithy/TranscendencePage/ActiveButton");
+			Tap("Smithy/Popups/TranscendencePopup/Btn_Start");
+			Run(90);
+
+			Assert.Equal(25, DummyDataManager.Instance.GameUser.TotalInventory[110].ItemLevel_Max);
+			Assert.Equal(25, record.FindItem(110).maxLv);
+			Assert.Null(record.FindItem(111));
+			Assert.Equal("8,500", UITopBar.Instance.GoldLabel.text);
+		}
+
+		[Fact]
+		public void ThePetWindowEquipsAPetAndCombinesTwo()
+		{
+			Lobby();
 			Tap("Main/Btn_Pet");
-			Run(30);
-			Dump(UIManager.Instance.transform, "");
 			Tap("Pet/Btn_ManagementPage");
-			Run(10);
 			Tap("Inventory/UIList/ListPanel3/ItemPanel/140");
 			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
-			Run(30);
-			Console.WriteLine("pet " + InGameData.CharItemInfo.Pet.Code);
+			Run(20);
+			Assert.Equal(5000100, InGameData.CharItemInfo.Pet.Code);
+			Assert.Equal("Pup", Text("Pet/ManagementPage/Org_Pet/Label_Name"));
+
 			Tap("Pet/Btn_MixPage");
-			Run(10);
 			Tap("Inventory/UIList/ListPanel3/ItemPanel/140");
 			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
 			Tap("Inventory/UIList/ListPanel3/ItemPanel/141");
 			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
 			Tap("Pet/CombinePage/Btn_Start");
 			Run(30);
-			Dump(UIManager.Instance.transform, "");
-			Console.WriteLine(string.Join("\n", server.Received));
+
+			PlayerRecord record = server.GetPlayer(NMSession.GetInstance().GetPlayerID());
+			Assert.Equal(new[] { 5000200 }, record.items.FindAll(i => i.itemCode / 1000000 == 5).ConvertAll(i => i.itemCode).ToArray());
+			Assert.Single(DummyDataManager.Instance.GameUser.GetPetInven);
+			Assert.Equal("Wolf", Text("Pet/GetItemPopup(Clone)/Card/ItemName"));
+			Assert.Equal("9,500", UITopBar.Instance.GoldLabel.text);
+			Assert.Equal(9500, record.gold);
 		}
 
 		[Fact]
-		public void ScratchSmithy()
+		public void AHeroWearsOnePieceASlotAndTheWornGearComesBackAtLogin()
 		{
-			Tap("Main/Btn_Smithy");
-			Run(30);
-			Dump(UIManager.Instance.transform, "");
-			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
-			Dump(UIManager.Instance.transform.Find("Inventory/InvenPopup/Buttons"), "");
-			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
-			Run(5);
-			foreach (string m in new[] { "113", "114", "115", "116", "117" })
-				Tap("Inventory/UIList/ListPanel0/ItemPanel/" + m);
-			Tap("Smithy/LevelUpPage/ActiveButton");
-			Tap("Smithy/Popups/LevelUpPopup/Btn_Start");
-			Run(200);
-			Dump(UIManager.Instance.transform, "");
-			Console.WriteLine(string.Join("\n", server.Received));
+			Lobby();
+			session = DummyDataManager.Instance.DefalutUserInfo.SessionID;
+			Post("EquipItem", "{\"isn\":110,\"characterCode\":1000100}");
+			Post("EquipItem", "{\"isn\":120,\"characterCode\":1000100}");
+
+			// the bare sword came off for the blades, the bare body for the leather; the helmet stays
+			Assert.Equal(0, Item(100)["equipCharCode"].GetValue<int>());
+			Assert.Equal(0, Item(101)["equipCharCode"].GetValue<int>());
+			Assert.Equal(1000100, Item(102)["equipCharCode"].GetValue<int>());
+			// a hero not owned can't wear it
+			Assert.NotEqual(1, Post("EquipItem", "{\"isn\":111,\"characterCode\":1000300}")["resultCode"].GetValue<int>());
+
+			DummyDataManager.Instance.SetLoginData(LitJson.JsonMapper.ToObject<HttpGameServer.ProtocolPlayerLoginAll.Res>(Post("PlayerLoginAll", "{}").ToJsonString()));
+			Assert.Equal(2000100, InGameData.CharItemInfo.Weapon.Code);
+			Assert.Equal(3000100, InGameData.CharItemInfo.Body.Code);
+			Assert.Equal(3100000, InGameData.CharItemInfo.Helmet.Code);
+			Assert.Equal(110, DummyDataManager.Instance.GetMyCurrentCharater().m_nWeaponISN);
+			Assert.Equal(12, DummyDataManager.Instance.GameUser.m_nMaxInvenWeapon);
 		}
 
-		static void Dump(Transform t, string indent)
+		[Fact]
+		public void ASaleOfSeveralPaysEachItemsTablePrice()
 		{
-			if (!t.gameObject.activeInHierarchy) return;
-			UILabel l = t.GetComponent<UILabel>();
-			Console.WriteLine(indent + t.name + (l != null ? " '" + l.text + "'" : ""));
-			for (int i = 0; i < t.childCount; i++)
-				Dump(t.GetChild(i), indent + "  ");
+			JsonObject res = Post("ShopSellList", "{\"isnList\":[111,113,999]}");
+			Assert.Equal(new long[] { 111, 113 }, Array.ConvertAll(((JsonArray)res["soldISNList"]).ToArray(), n => n.GetValue<long>()));
+			// Twin Blades 100, Training Sword 10
+			Assert.Equal(10110, Post("ReloadGold", "{}")["count"].GetValue<int>());
+		}
+
+		[Fact]
+		public void ALevelUpTakesItsMaterialsExpAndGoldAndStopsAtTheMaxLevel()
+		{
+			JsonObject res = Post("Levelup", "{\"baseISN\":110,\"materialISNList\":[113,114,115,116,117]}");
+			Assert.Equal(2, res["level"].GetValue<int>());
+			Assert.Equal(5, res["exp"].GetValue<int>());
+			Assert.Equal(9500, res["remainGold"].GetValue<int>());
+			Assert.Null(Item(113));
+
+			// a base at its max level gains no level and keeps no exp
+			res = Post("Levelup", "{\"baseISN\":112,\"materialISNList\":[111]}");
+			Assert.Equal(20, res["level"].GetValue<int>());
+			Assert.Equal(0, res["exp"].GetValue<int>());
+			// a material not owned refuses the whole level-up
+			Assert.NotEqual(1, Post("Levelup", "{\"baseISN\":110,\"materialISNList\":[113]}")["resultCode"].GetValue<int>());
+		}
+
+		[Fact]
+		public void EnhanceAndTranscendenceStopAtTheirLimits()
+		{
+			// enhancing a base at its max level is refused
+			Assert.NotEqual(1, Post("Enhance", "{\"baseISN\":112,\"materialISNList\":[113]}")["resultCode"].GetValue<int>());
+			Assert.Equal(1, Post("Enhance", "{\"baseISN\":110,\"materialISNList\":[113]}")["resultCode"].GetValue<int>());
+			Assert.Equal(2, Item(110)["level"].GetValue<int>());
+
+			// class 1: max level 20, +5 a transcendence up to 40; the material must be of the base's code
+			Assert.NotEqual(1, Post("Transcendence", "{\"baseISN\":110,\"materialISN\":114}")["resultCode"].GetValue<int>());
+			Assert.Equal(25, Post("Transcendence", "{\"baseISN\":110,\"materialISN\":111}")["giveMaxLv"].GetValue<int>());
+			PlayerRecord record = server.GetPlayer("rules");
+			record.FindItem(110).maxLv = 40;
+			record.items.Add(new ItemRecord { isn = 500, itemCode = 2000100 });
+			Assert.NotEqual(1, Post("Transcendence", "{\"baseISN\":110,\"materialISN\":500}")["resultCode"].GetValue<int>());
+		}
+
+		[Fact]
+		public void APetCombineGivesAPetOfTheNextClassForTheCombineCost()
+		{
+			JsonObject res = Post("Mix", "{\"baseISN\":140,\"materialISN\":141}");
+			Assert.Equal(5000200, res["giveItemCode"].GetValue<int>());
+			Assert.Null(Item(140));
+			Assert.Null(Item(141));
+			Assert.NotNull(Item(res["giveISN"].GetValue<long>()));
+			Assert.Equal(9500, Post("ReloadGold", "{}")["count"].GetValue<int>());
+			// a pet can't be combined with itself
+			Assert.NotEqual(1, Post("Mix", "{\"baseISN\":" + res["giveISN"] + ",\"materialISN\":" + res["giveISN"] + "}")["resultCode"].GetValue<int>());
 		}
 
 		public override void Dispose()
