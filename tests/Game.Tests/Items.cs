@@ -92,7 +92,7 @@ namespace Game.Tests
 			Run(20);
 			// the weapon tab: the record's weapons but the bare one, and the tab's capacity
 			Assert.Equal("Twin Blades", Text("Inventory/UIList/ListPanel0/ItemPanel/110/ItemName"));
-			Assert.Equal("8", Text("Inventory/ItemAmount/CountLabel"));
+			Assert.Equal("9", Text("Inventory/ItemAmount/CountLabel"));
 			Assert.Equal("/12", Text("Inventory/ItemAmount/CapacityLabel"));
 
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");

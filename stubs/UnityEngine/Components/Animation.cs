@@ -136,7 +136,13 @@ namespace UnityEngine
 		List<AnimationState> m_States = new List<AnimationState>();
 		List<AnimationState> m_Queue = new List<AnimationState>();
 
-		public AnimationClip clip { get; set; }
+		AnimationClip m_Clip;
+		// The default clip is one of the animation's states, as in the engine's inspector list.
+		public AnimationClip clip
+		{
+			get { return m_Clip; }
+			set { m_Clip = value; if (value != null) AddClip(value, value.name); }
+		}
 		public WrapMode wrapMode { get; set; }
 
 		public AnimationState this[string name]
