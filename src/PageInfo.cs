@@ -28,6 +28,8 @@ public class PageInfo : MonoBehaviour
 	{
 		ClearLabel(GoldPrice);
 		ClearLabel(HeavenPrice);
+		// The check popup reads the stone price as a number on every page that has one.
+		if (HeavenPrice != null) HeavenPrice.text = "0";
 		ClearLabel(lItemLevel);
 		ClearLabel(tCurrentLevel);
 		ClearLabel(tCurrentMaxLevel);

@@ -190,7 +190,9 @@ namespace GameServerStandIn
 			};
 
 			// Growth: a piece at its max level becomes the piece its table names (UpgradeItemCode),
-			// in place, for the smith table's grade-up cost in gold; the currencies answer as totals.
+			// in place, for the smith table's grade-up cost in gold and its heaven stones (of the
+			// kind HeavenStoneType names: 1 weapon, 2 armour, 3 accessory); the currencies answer as
+			// totals.
 			h["Growth"] = (p, req, res) =>
 			{
 				ItemRecord item = p.FindItem(Long(req, "baseISN"));
@@ -198,12 +200,21 @@ namespace GameServerStandIn
 				int upgrade = row != null && row.ContainsKey("UpgradeItemCode") ? int.Parse(row["UpgradeItemCode"]) : 0;
 				Dictionary<string, string> smith = upgrade == 0 ? null : SmithRow(item.itemCode, ItemClass(item.itemCode));
 				int gold = smith == null ? 0 : int.Parse(smith["GradeUpCost"]);
-				if (upgrade == 0 || item.level < MaxLevelOf(item) || gold > p.gold)
+				int stones = smith == null ? 0 : int.Parse(smith["HeavenStoneCost"]);
+				string kind = smith == null ? "" : smith["HeavenStoneType"];
+				int owned = kind == "1" ? p.weaponHeavenStone : kind == "2" ? p.defenceHeavenStone : p.accessoryHeavenStone;
+				if (upgrade == 0 || item.level < MaxLevelOf(item) || gold > p.gold || stones > owned)
 				{
 					res["resultCode"] = CommonContentError;
 					return;
 				}
 				p.gold -= gold;
+				if (kind == "1")
+					p.weaponHeavenStone -= stones;
+				else if (kind == "2")
+					p.defenceHeavenStone -= stones;
+				else
+					p.accessoryHeavenStone -= stones;
 				item.itemCode = upgrade;
 				item.level = 1;
 				item.exp = 0;

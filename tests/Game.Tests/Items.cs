@@ -260,6 +260,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGrowthPromotesAPieceAtItsMaxLevelForGoldAndStones()
+		{
+			// Twin Blades at level 1 can't grow; at 20 it needs one weapon stone the seed lacks
+			Assert.NotEqual(1, Post("Growth", "{\"baseISN\":110}")["resultCode"].GetValue<int>());
+			Assert.NotEqual(1, Post("Growth", "{\"baseISN\":112}")["resultCode"].GetValue<int>());
+			server.GetPlayer("rules").weaponHeavenStone = 3;
+			JsonObject res = Post("Growth", "{\"baseISN\":112}");
+			Assert.Equal(112, res["giveISN"].GetValue<long>());
+			Assert.Equal(2030100, res["giveItemCode"].GetValue<int>());
+			Assert.Equal(40, res["itemMaxLv"].GetValue<int>());
+			Assert.Equal(2, res["weaponHS"].GetValue<int>());
+			Assert.Equal(8000, res["cost"].GetValue<int>());
+		}
+
+		[Fact]
 		public void APetCombineGivesAPetOfTheNextClassForTheCombineCost()
 		{
 			JsonObject res = Post("Mix", "{\"baseISN\":140,\"materialISN\":141}");
