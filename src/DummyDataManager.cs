@@ -205,17 +205,20 @@ public class DummyDataManager
 	}
 
 	/// <summary>
-	/// Takes in the player's record of the login: the nickname, the full reload's currencies and
-	/// items, the inventory's capacities, the heroes with the gear they wear, the story progress
-	/// and the hero in use.
+	/// Takes in the player's record of the login: his USN, the nickname, the full reload's currencies
+	/// and items, the inventory's capacities, the heroes with the gear they wear, the story progress,
+	/// the hero in use and whether it is the day's first login.
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
+		GameUser.m_GameUsn = _res.usn;
 		DefalutUserInfo.nickName = _res.nickName;
 		GameUser.m_NickName = _res.nickName;
 		GameUser.ReloadData( _res );
 		GameUser.m_nProgressingStoryChapter = _res.storyChapter;
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
+		GameUser.m_iFirstLogin = _res.firstLogin;
+		GameUser.m_bAttendanceFirstShow = 0 < _res.firstLogin;
 		GameUser.m_nMaxInvenWeapon = _res.maxInvenWeapon;
 		GameUser.m_nMaxInvenArmor = _res.maxInvenArmor;
 		GameUser.m_nMaxInvenAccessory = _res.maxInvenAccessory;
@@ -335,7 +338,7 @@ public class DummyDataManager
 			foreach( CFriendInfo info in _res.waitList )
 				m_WaitFriend[ info.usn ] = info;
 		}
-		UpdateFriendListTime = DateTime.Now;
+		UpdateFriendListTime = Util.UtilTime.serverTime.Now;
 	}
 	#endregion friends
 

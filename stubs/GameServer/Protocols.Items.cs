@@ -32,8 +32,6 @@ namespace GameServerStandIn
 
 	static partial class Protocols
 	{
-		static readonly Dictionary<string, List<Dictionary<string, string>>> tables = new Dictionary<string, List<Dictionary<string, string>>>();
-
 		static partial void AddItems(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
 			// The login and the full reload: each item's row gets its class, max level, exp,
@@ -380,35 +378,6 @@ namespace GameServerStandIn
 			Dictionary<string, string> row = ItemRow(itemCode);
 			string table = TableOf(itemCode);
 			return table == "Armor" && row != null ? table + row["Category1"] : table;
-		}
-
-		/// <summary>
-		/// A table the game ships (Data/Tables/&lt;name&gt;.csv beside the program), its rows by
-		/// field name.
-		/// </summary>
-		static List<Dictionary<string, string>> Table(string name)
-		{
-			lock (tables)
-			{
-				List<Dictionary<string, string>> rows;
-				if (tables.TryGetValue(name, out rows))
-					return rows;
-				rows = new List<Dictionary<string, string>>();
-				string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
-				string[] fields = lines[0].Split(',');
-				for (int i = 1; i < lines.Length; i++)
-				{
-					if (lines[i].Trim().Length == 0)
-						continue;
-					string[] values = lines[i].Split(',');
-					Dictionary<string, string> row = new Dictionary<string, string>();
-					for (int f = 0; f < fields.Length && f < values.Length; f++)
-						row[fields[f]] = values[f];
-					rows.Add(row);
-				}
-				tables[name] = rows;
-				return rows;
-			}
 		}
 	}
 }
