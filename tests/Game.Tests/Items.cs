@@ -191,6 +191,15 @@ namespace Game.Tests
 			Assert.Equal("Wolf", Text("Pet/GetItemPopup(Clone)/Card/ItemName"));
 			Assert.Equal("9,500", UITopBar.Instance.GoldLabel.text);
 			Assert.Equal(9500, record.gold);
+
+			// a pet bought with crystals
+			Tap("Pet/Btn_BuyPage");
+			Tap("Pet/BuyPage/Tab_Ruby/Btn_BuyPet");
+			Tap("Pet/PopupWindows/BuyItem/BuyItem/Btn_OK");
+			Run(30);
+			Assert.Equal(2, record.items.FindAll(i => i.itemCode / 1000000 == 5).Count);
+			Assert.Equal(2, DummyDataManager.Instance.GameUser.GetPetInven.Count);
+			Assert.Equal(record.crystal.ToString(), UITopBar.Instance.CrystalLabel.text);
 		}
 
 		[Fact]
