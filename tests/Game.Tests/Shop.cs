@@ -20,6 +20,15 @@ namespace Game.Tests
 			HttpGameServer.URLBase = "";
 			InGameData.Initialize();
 			GlobalVar._init();
+			ForgetPlayer();
+		}
+
+		// The player's achievements, tutorials and offers, kept by the game's singletons, go with
+		// the test.
+		internal static void ForgetPlayer()
+		{
+			foreach (Type singleton in new[] { typeof(AchievementManager), typeof(TutorialManager), typeof(EventManager) })
+				singleton.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
 		// Boots to the lobby and taps its shop button.
@@ -120,7 +129,7 @@ namespace Game.Tests
 			server = GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "GameServer", "tutorials_done_player.json"));
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => server.Received.Contains("BuddyList {}"), 900, Dt));
-			GameObject period = UIManager.Instance.MainButton.obj.transform.FindChild("PeriodBMButton").gameObject;
+			GameObject period = UIManager.Instance.MainButton.obj.transform.FindChild("Btn_PeriodBM").gameObject;
 			Assert.True(period.activeSelf);
 
 			Tap(period);
@@ -192,9 +201,31 @@ namespace Game.Tests
 			Assert.Equal("70", UITopBar.Instance.CrystalLabel.text);
 		}
 
+		[Fact]
+		public void TheLinkOfferGoesToTheSignInStandInWhichAnswersAsForALocalGuest()
+		{
+			server.Dispose();
+			server = GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "GameServer", "link_offer_player.json"));
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.SocialLoginPopup.IsShow(), 900, Dt));
+			Assert.Equal(UIStats.e_SOCIALLOGINPOPUP, GameClient.Instance.CurrentStage);
+
+			Tap(UIManager.Instance.SocialLoginPopup.obj.transform.FindChild("Btn_Facebook").gameObject);
+			Engine.RunFrame(Dt);
+			// cancelled: the popup stays, the player is still a guest
+			Assert.True(UIManager.Instance.SocialLoginPopup.IsShow());
+			Assert.True(IxvaVelDraveLioHandler.Instance.IsGuest());
+
+			Tap(UITopBar.Instance.BackButton);
+			Engine.RunFrame(Dt);
+			Assert.False(UIManager.Instance.SocialLoginPopup.IsShow());
+			Assert.Equal(UIStats.e_MAIN, GameClient.Instance.CurrentStage);
+		}
+
 		public override void Dispose()
 		{
 			server.Dispose();
+			ForgetPlayer();
 			base.Dispose();
 		}
 	}
