@@ -77,20 +77,8 @@ public class UIShop : MonoBehaviour
 			return;
 		}
 
-		HttpGameServer.RequestShopBuy(storeItem.Code, delegate(HttpGameServer.ProtocolShopBuy.Res res)
+		Buy(storeItem, delegate(HttpGameServer.ProtocolShopBuy.Res res)
 		{
-			if (res == null)
-			{
-				return;
-			}
-
-			if (res.resultCode != 1)
-			{
-				MessageBox.Show(string.Empty, res.resultMessage, true, () => { }, MessageBox.PopupDepth.RefPrefab);
-				return;
-			}
-
-			Pay(storeItem);
 			CGamer user = DummyDataManager.Instance.GameUser;
 			if (type == StoreItemData.ItemType.Gold)
 			{
@@ -109,6 +97,32 @@ public class UIShop : MonoBehaviour
 				GameClient.Instance.OneGachaPopup = UIManager.Instance.StoreBox.obj;
 				UIManager.Instance.StoreBox.obj.GetComponent<GoldBoxScene>().SetItem(item);
 			}
+		});
+	}
+
+	/// <summary>
+	/// Sends the purchase; once the server has charged it, the price is taken from the player's
+	/// currency here too and bought runs with the answer. A chest's purchase is over either way.
+	/// </summary>
+	void Buy(StoreItemData storeItem, System.Action<HttpGameServer.ProtocolShopBuy.Res> bought)
+	{
+		HttpGameServer.RequestShopBuy(storeItem.Code, delegate(HttpGameServer.ProtocolShopBuy.Res res)
+		{
+			preventRetryBuyDequpleItemDuplicateClick = false;
+
+			if (res == null)
+			{
+				return;
+			}
+
+			if (res.resultCode != 1)
+			{
+				MessageBox.Show(string.Empty, res.resultMessage, true, () => { }, MessageBox.PopupDepth.RefPrefab);
+				return;
+			}
+
+			Pay(storeItem);
+			bought(res);
 		});
 	}
 
@@ -215,23 +229,8 @@ public class UIShop : MonoBehaviour
 	/// </summary>
 	public void RequestBuyItemChest_Dequple(StoreItemData storeItem)
 	{
-		HttpGameServer.RequestShopBuy(storeItem.Code, delegate(HttpGameServer.ProtocolShopBuy.Res res)
+		Buy(storeItem, delegate(HttpGameServer.ProtocolShopBuy.Res res)
 		{
-			preventRetryBuyDequpleItemDuplicateClick = false;
-
-			if (res == null)
-			{
-				return;
-			}
-
-			if (res.resultCode != 1)
-			{
-				MessageBox.Show(string.Empty, res.resultMessage, true, () => { }, MessageBox.PopupDepth.RefPrefab);
-				return;
-			}
-
-			Pay(storeItem);
-
 			List<CItem> received = new List<CItem>();
 			foreach (CRewardInfo reward in res.giveItemList)
 			{
@@ -269,21 +268,8 @@ public class UIShop : MonoBehaviour
 			return;
 		}
 
-		HttpGameServer.RequestShopBuy(storeItem.Code, delegate(HttpGameServer.ProtocolShopBuy.Res res)
+		Buy(storeItem, delegate(HttpGameServer.ProtocolShopBuy.Res res)
 		{
-			if (res == null)
-			{
-				return;
-			}
-
-			if (res.resultCode != 1)
-			{
-				MessageBox.Show(string.Empty, res.resultMessage, true, () => { }, MessageBox.PopupDepth.RefPrefab);
-				return;
-			}
-
-			Pay(storeItem);
-
 			PetData petData = DataManager.Instance.GetPetDataByCode(res.giveItemCode);
 			CPetItem pet = new CPetItem(res.giveISN, res.giveItemCode, petData.Class, 1);
 			DummyDataManager.Instance.GameUser.AddPet(res.giveISN, pet);

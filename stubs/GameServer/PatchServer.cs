@@ -1,7 +1,6 @@
 // Stand-in for the game's patch server (a CDN; not the server): plain files over HTTP GET.
 using System;
 using System.IO;
-using System.Text;
 
 namespace GameServerStandIn
 {
@@ -18,19 +17,15 @@ namespace GameServerStandIn
 
 		public static string Folder = Path.Combine(AppContext.BaseDirectory, "GameServer", "Patch");
 
-		internal static void Serve(Stream stream, string path)
+		/// <summary>
+		/// The file's bytes and the HTTP status of a GET.
+		/// </summary>
+		internal static byte[] Answer(string path, out int status)
 		{
 			string file = FileOf(path);
-			byte[] data = file != null ? File.ReadAllBytes(file) : new byte[0];
 			Console.WriteLine("[patch] GET " + path + (file != null ? "" : " 404"));
-			string head = "HTTP/1.1 " + (file != null ? "200 OK" : "404 Not Found") + "\r\n"
-				+ "Content-Type: application/octet-stream\r\n"
-				+ "Content-Length: " + data.Length + "\r\n"
-				+ "Connection: close\r\n\r\n";
-			byte[] headData = Encoding.ASCII.GetBytes(head);
-			stream.Write(headData, 0, headData.Length);
-			stream.Write(data, 0, data.Length);
-			stream.Flush();
+			status = file != null ? 200 : 404;
+			return file != null ? File.ReadAllBytes(file) : new byte[0];
 		}
 
 		static string FileOf(string path)

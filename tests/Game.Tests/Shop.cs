@@ -7,7 +7,8 @@ using GameServerStandIn;
 
 namespace Game.Tests
 {
-	// The item shop and its gacha from the lobby, against the game server stand-in on a free port.
+	// The shop and gacha, the paid packages, the account link and the boot's patch, against the game
+	// server stand-in (and its patch files) on a free port.
 	public class Shop : EngineTest
 	{
 		const float Dt = 1f / 30f;
@@ -222,29 +223,6 @@ namespace Game.Tests
 			Assert.Equal(UIStats.e_MAIN, GameClient.Instance.CurrentStage);
 		}
 
-		public override void Dispose()
-		{
-			server.Dispose();
-			ForgetPlayer();
-			base.Dispose();
-		}
-	}
-
-	// The boot's patch against the patch server stand-in (the game server's /patch/ files).
-	public class Patch : EngineTest
-	{
-		const float Dt = 1f / 30f;
-		GameServer server = GameServer.Start(0);
-		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-patch-" + Guid.NewGuid().ToString("N"));
-
-		public Patch()
-		{
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-		}
-
 		[Fact]
 		public void TheBootPatchesTheNewerBundlesWhoseLoadsThenCallBack()
 		{
@@ -288,6 +266,7 @@ namespace Game.Tests
 		public override void Dispose()
 		{
 			server.Dispose();
+			ForgetPlayer();
 			base.Dispose();
 		}
 	}
