@@ -229,7 +229,7 @@ namespace Game.Tests
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => UIManager.Instance.Patch.IsShow(), 300, Dt));
 			UIPatch patch = UIManager.Instance.Patch.obj.GetComponent<UIPatch>();
-			Assert.True(Engine.RunUntil(() => patch.fileCountText.text == "7 / 7", 900, Dt));
+			Assert.True(Engine.RunUntil(() => patch.fileCountText.text == "16 / 16", 900, Dt));
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
 
 			// unpacked, the compressed file gone, its version kept
