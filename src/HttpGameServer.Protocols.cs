@@ -187,16 +187,23 @@ public partial class HttpGameServer
         }
 
         /// <summary>
-        /// The player's record: the full reload's currencies, items and missions, with the
-        /// nickname, the heroes, the hero in use and the story progress.
+        /// The player's record: the full reload's currencies, items and missions, with his USN, the
+        /// nickname, the heroes, the hero in use, the story progress and the inventory tabs'
+        /// capacities; firstLogin is above 0 on the first login of the day.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
+            public long usn;
             public string nickName;
             public int currentCharacter;
             public int storyChapter;
             public int storyStage;
             public List<Character> characterList;
+            public int firstLogin;
+            public int maxInvenWeapon;
+            public int maxInvenArmor;
+            public int maxInvenAccessory;
+            public int maxInvenPet;
         }
 
         public class Character
@@ -458,6 +465,7 @@ public partial class HttpGameServer
         public class Req
         {
             public long baseISN;
+            public long materialISN;
         }
 
         public class Res
@@ -1292,6 +1300,15 @@ public partial class HttpGameServer
         {
             RequestBase<Req, Res>(URLBase + "CheckUserTutorialProgress", req, ret);
         }
+    }
+
+    /// <summary>
+    /// Posts req to the page through RequestBase (the session, the queue and the error handlers),
+    /// for the guild and ranking pages that have no Protocol class of their own.
+    /// </summary>
+    public static void Post<Req, Res>(string page, Req req, Action<Res> ret) where Res : class
+    {
+        RequestBase<Req, Res>(URLBase + page, req, ret);
     }
 
     public class ProtocolGuild_RequestConsentList

@@ -35,6 +35,25 @@ public class UIMainButton : MonoBehaviour
 			bar.Refresh();
 	}
 
+	/// <summary>
+	/// The friend button opens the friend list.
+	/// </summary>
+	public void OnClickFriend()
+	{
+		GameClient.Instance.PushStage(UIStats.e_KAKAOFRIEND);
+		UITopBar.Instance.IsBackButton(true);
+	}
+
+	/// <summary>
+	/// The chat button opens the chat over the lobby (the chat is not on the stage stack).
+	/// </summary>
+	public void OnClickChat()
+	{
+		UIManager.Instance.Chat.Show(true);
+		UIBackButton.Instance.isChatActive = true;
+		GameClient.Instance.CurrentStage = UIStats.e_Chat;
+	}
+
 	void Refresh()
 	{
 		if (friendNewIcon != null && DummyDataManager.Instance != null)

@@ -150,26 +150,5 @@ namespace GameServerStandIn
 			o["level"] = item.level;
 			return o;
 		}
-
-		/// <summary>
-		/// The rows of a shipped table (Data/Tables/&lt;name&gt;.csv beside the program), by field name.
-		/// </summary>
-		static List<Dictionary<string, string>> Table(string name)
-		{
-			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
-			string[] fields = lines[0].Split(',');
-			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-			for (int i = 1; i < lines.Length; i++)
-			{
-				if (lines[i].Length == 0)
-					continue;
-				string[] values = lines[i].Split(',');
-				Dictionary<string, string> row = new Dictionary<string, string>();
-				for (int f = 0; f < fields.Length && f < values.Length; f++)
-					row[fields[f]] = values[f];
-				rows.Add(row);
-			}
-			return rows;
-		}
 	}
 }

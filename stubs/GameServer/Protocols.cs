@@ -1,6 +1,7 @@
 // Stand-in for the game's HTTP game server (not the server): a handler per protocol the client sends.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -62,6 +63,7 @@ namespace GameServerStandIn
 			h["PlayerLoginAll"] = (p, req, res) =>
 			{
 				Total(p, res);
+				res["usn"] = p.usn;
 				res["nickName"] = p.nickName;
 				res["currentCharacter"] = p.currentCharacter;
 				res["storyChapter"] = p.storyChapter;
@@ -161,11 +163,6 @@ namespace GameServerStandIn
 			h["UserAttendanceInfo"] = (p, req, res) =>
 			{
 			};
-			h["BuddyList"] = (p, req, res) =>
-			{
-				res["buddyList"] = new JsonArray();
-				res["waitList"] = new JsonArray();
-			};
 
 			h["ReloadMenu"] = (p, req, res) =>
 			{
@@ -234,11 +231,6 @@ namespace GameServerStandIn
 				step.param2 = Int(req, "param2");
 				step.param3 = Int(req, "param3");
 				p.tutorialProgress.Add(step);
-			};
-
-			h["Guild_RequestConsentList"] = (p, req, res) =>
-			{
-				res["consentList"] = new JsonArray();
 			};
 
 			h["BossRaidList"] = (p, req, res) =>
@@ -313,6 +305,28 @@ namespace GameServerStandIn
 				return false;
 			item.equippedBy = characterCode;
 			return true;
+		}
+
+		/// <summary>
+		/// The rows of a table shipped with the game (Data/Tables/<name>.csv beside the program),
+		/// each by its header's field names.
+		/// </summary>
+		static List<Dictionary<string, string>> Table(string name)
+		{
+			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
+			string[] header = lines[0].Split(',');
+			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+			for (int i = 1; i < lines.Length; i++)
+			{
+				if (lines[i].Length == 0)
+					continue;
+				string[] cells = lines[i].Split(',');
+				Dictionary<string, string> row = new Dictionary<string, string>();
+				for (int c = 0; c < header.Length && c < cells.Length; c++)
+					row[header[c]] = cells[c];
+				rows.Add(row);
+			}
+			return rows;
 		}
 
 		static string Str(JsonObject o, string name)

@@ -73,14 +73,15 @@ namespace Game.Tests
 			Tap(shop, "Shop/TabMenu/Bg_BL/Tab00");
 			Assert.True(shop.transform.FindChild("Shop/Page_Item").gameObject.activeSelf);
 			Assert.False(GameClient.Instance.isShopGoldTab);
+			int weapons = user.GetWeaponInven.Count;
 			Tap(shop, "Shop/Page_Item/WeaponBox");
-			Assert.True(Engine.RunUntil(() => user.GetWeaponInven.Count > 0, 300, Dt));
+			Assert.True(Engine.RunUntil(() => user.GetWeaponInven.Count > weapons, 300, Dt));
 			Assert.Equal(11000 - 1000, user.m_nGold);
-			Assert.Single(user.GetWeaponInven);
+			Assert.Equal(weapons + 1, user.GetWeaponInven.Count);
 			Assert.Equal("10,000", UITopBar.Instance.GoldLabel.text);
 			// the store box shows it
 			GoldBoxScene box = UIManager.Instance.StoreBox.obj.GetComponent<GoldBoxScene>();
-			Assert.Equal(DataManager.Instance.GetData(user.GetWeaponInven.Values.First().ItemCode).Name, box.Card.ItemName.text);
+			Assert.Equal(DataManager.Instance.GetData(user.GetWeaponInven.Values.Last().ItemCode).Name, box.Card.ItemName.text);
 			Assert.Same(box.gameObject, GameClient.Instance.OneGachaPopup);
 		}
 		[Fact]
@@ -88,7 +89,8 @@ namespace Game.Tests
 		{
 			UIShop shop = OpenShop();
 			CGamer user = DummyDataManager.Instance.GameUser;
-			user.m_nMaxInvenWeapon = 30;
+			int weapons = user.GetWeaponInven.Count;
+			user.m_nMaxInvenWeapon = weapons + 30;
 
 			Tap(shop, "Shop/TabMenu/Bg_BL/Tab00");
 			Tap(shop, "Shop/Page_Item/WeaponChest");
@@ -96,7 +98,7 @@ namespace Game.Tests
 			Engine.RunFrame(Dt);
 			UIDequpleGacha gacha = UIManager.Instance.DequpleGacha_Ef.obj.GetComponent<UIDequpleGacha>();
 			// ten items and the bonus, typed, in the weapon inventory; the price charged
-			Assert.Equal(11, user.GetWeaponInven.Count);
+			Assert.Equal(weapons + 11, user.GetWeaponInven.Count);
 			Assert.Equal(100 - 30, user.m_nCrystal);
 			Assert.Equal("70", UITopBar.Instance.CrystalLabel.text);
 
@@ -115,7 +117,7 @@ namespace Game.Tests
 			Tap(gacha.reBuyButton);
 			MessageBox box = UnityEngine.Object.FindObjectOfType<MessageBox>();
 			box.OnOK();
-			Assert.True(Engine.RunUntil(() => user.GetWeaponInven.Count == 22, 300, Dt));
+			Assert.True(Engine.RunUntil(() => user.GetWeaponInven.Count == weapons + 22, 300, Dt));
 			Engine.RunFrame(Dt);
 			UIDequpleGacha again = UIManager.Instance.DequpleGacha_Ef.obj.GetComponent<UIDequpleGacha>();
 			Assert.NotSame(gacha, again);
@@ -130,7 +132,7 @@ namespace Game.Tests
 			server = GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "GameServer", "tutorials_done_player.json"));
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => server.Received.Contains("BuddyList {}"), 900, Dt));
-			GameObject period = UIManager.Instance.MainButton.obj.transform.FindChild("Btn_PeriodBM").gameObject;
+			GameObject period = UIManager.Instance.MainButton.obj.transform.FindChild("PeriodBMButton").gameObject;
 			Assert.True(period.activeSelf);
 
 			Tap(period);
@@ -195,9 +197,10 @@ namespace Game.Tests
 			UIShop shop = OpenShop();
 			CGamer user = DummyDataManager.Instance.GameUser;
 
+			int pets = user.GetPetInven.Count;
 			shop.first_RouletteItemSet("Tab_Ruby");
-			Assert.True(Engine.RunUntil(() => user.GetPetInven.Count > 0, 300, Dt));
-			Assert.NotNull(DataManager.Instance.GetPetDataByCode(user.GetPetInven.Values.First().ItemCode));
+			Assert.True(Engine.RunUntil(() => user.GetPetInven.Count > pets, 300, Dt));
+			Assert.NotNull(DataManager.Instance.GetPetDataByCode(user.GetPetInven.Values.Last().ItemCode));
 			Assert.Equal(100 - 30, user.m_nCrystal);
 			Assert.Equal("70", UITopBar.Instance.CrystalLabel.text);
 		}
