@@ -7,7 +7,8 @@ using GameServerStandIn;
 
 namespace Game.Tests
 {
-	// The item shop and its gacha from the lobby, against the game server stand-in on a free port.
+	// The shop and gacha, the paid packages, the account link and the boot's patch, against the game
+	// server stand-in (and its patch files) on a free port.
 	public class Shop : EngineTest
 	{
 		const float Dt = 1f / 30f;
@@ -20,6 +21,15 @@ namespace Game.Tests
 			HttpGameServer.URLBase = "";
 			InGameData.Initialize();
 			GlobalVar._init();
+			ForgetPlayer();
+		}
+
+		// The player's achievements, tutorials and offers, kept by the game's singletons, go with
+		// the test.
+		internal static void ForgetPlayer()
+		{
+			foreach (Type singleton in new[] { typeof(AchievementManager), typeof(TutorialManager), typeof(EventManager) })
+				singleton.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
 		// Boots to the lobby and taps its shop button.
@@ -195,26 +205,25 @@ namespace Game.Tests
 			Assert.Equal("70", UITopBar.Instance.CrystalLabel.text);
 		}
 
-		public override void Dispose()
+		[Fact]
+		public void TheLinkOfferGoesToTheSignInStandInWhichAnswersAsForALocalGuest()
 		{
 			server.Dispose();
-			base.Dispose();
-		}
-	}
+			server = GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "GameServer", "link_offer_player.json"));
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.SocialLoginPopup.IsShow(), 900, Dt));
+			Assert.Equal(UIStats.e_SOCIALLOGINPOPUP, GameClient.Instance.CurrentStage);
 
-	// The boot's patch against the patch server stand-in (the game server's /patch/ files).
-	public class Patch : EngineTest
-	{
-		const float Dt = 1f / 30f;
-		GameServer server = GameServer.Start(0);
-		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-patch-" + Guid.NewGuid().ToString("N"));
+			Tap(UIManager.Instance.SocialLoginPopup.obj.transform.FindChild("Btn_Facebook").gameObject);
+			Engine.RunFrame(Dt);
+			// cancelled: the popup stays, the player is still a guest
+			Assert.True(UIManager.Instance.SocialLoginPopup.IsShow());
+			Assert.True(IxvaVelDraveLioHandler.Instance.IsGuest());
 
-		public Patch()
-		{
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
+			Tap(UITopBar.Instance.BackButton);
+			Engine.RunFrame(Dt);
+			Assert.False(UIManager.Instance.SocialLoginPopup.IsShow());
+			Assert.Equal(UIStats.e_MAIN, GameClient.Instance.CurrentStage);
 		}
 
 		[Fact]
@@ -223,7 +232,7 @@ namespace Game.Tests
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => UIManager.Instance.Patch.IsShow(), 300, Dt));
 			UIPatch patch = UIManager.Instance.Patch.obj.GetComponent<UIPatch>();
-			Assert.True(Engine.RunUntil(() => patch.fileCountText.text == "7 / 7", 900, Dt));
+			Assert.True(Engine.RunUntil(() => patch.fileCountText.text == "16 / 16", 900, Dt));
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
 
 			// unpacked, the compressed file gone, its version kept
@@ -260,6 +269,7 @@ namespace Game.Tests
 		public override void Dispose()
 		{
 			server.Dispose();
+			ForgetPlayer();
 			base.Dispose();
 		}
 	}
