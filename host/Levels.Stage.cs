@@ -36,6 +36,8 @@ public static class StageLevels
 		fsm.Fsm.StartState = "Clear";
 		cinematic.SetActive(true);
 
+		MiscLevels.SoundManager();
+
 		new GameObject("EnemyMovePoint");
 		new GameObject("FriendRoot");
 

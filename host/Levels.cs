@@ -12,6 +12,8 @@ public static class Levels
 		{ "00_LoginScene", GameHost.LoginScene },
 		{ "01_VideoLogo", Lobby },
 		// the stages (host/Levels.Stage.cs): chapter 1 of the adventure and the daily dungeons
+		// the prolog's stage (chapter 901, GameClient.StartPrologProc)
+		{ "Map_Adventure_902-1", StageLevels.Stage },
 		{ "Map_Adventure_1-1", StageLevels.Stage },
 		{ "Map_Adventure_1-2", StageLevels.Stage },
 		{ "Map_Adventure_1-3", StageLevels.Stage },

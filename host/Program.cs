@@ -173,6 +173,9 @@ public static class GameHost
 		}
 		foreach (string gauge in new[] { "HpGuage", "AttackGuage", "DfenceGuage", "CriticalGuage" })
 			AtPath<UISprite>(window, "Stats_NonHave_Create/" + gauge);
+		Raven_ButtonMessage create = AtPath<Raven_ButtonMessage>(window, "Btn_Create");
+		create.target = window;
+		create.functionName = "CreateCharacter";
 		window.AddComponent<CreateCharacter_UI>();
 		window.SetActive(true);
 

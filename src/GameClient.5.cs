@@ -52,7 +52,9 @@ public partial class GameClient : MonoBehaviour {
         UIManager.Instance.Loading.Show(true);
 
         //스테이지맵 로직
-        yield return StartCoroutine(UIMainManager.Instance.CoLoadLevelByName(StageManager.GetMapNameByChapter(InGameData.currentChapter), 81));
+        // The old lobby manager's load (UIMainManager, which nothing makes) is GameClient's own.
+        InGameData.MapIndex = 81;
+        yield return StartCoroutine(CoLoadLevelByName(StageManager.GetMapNameByChapter(InGameData.currentChapter)));
 
         // Waits one frame after the level load before the camera is switched on.
         yield return 0;

@@ -22,16 +22,35 @@ namespace Game.Tests
 				server.Dispose();
 		}
 
-		// The boot to the lobby against the server stand-in, as the host runs it.
-		void BootToLobby()
+		// The boot against the server stand-in seeded from the file, as the host runs it.
+		void Boot(string seed)
 		{
 			DummyDataManager.Instance = null;
 			HttpGameServer.URLBase = "";
 			InGameData.Initialize();
 			GlobalVar._init();
-			server = GameServer.Start(0);
+			server = GameServer.Start(0, seed == null ? null : Path.Combine(AppContext.BaseDirectory, "GameServer", seed));
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+		}
+
+		void BootToLobby()
+		{
+			Boot(null);
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(UIMain)) != null, 900, 1f / 30f));
+		}
+
+		[Fact]
+		public void ANewHeroEntersTheProlog()
+		{
+			Boot("new_player.json");
+			UILabel heroUse = GameObject.Find("CharacterJob/DownText/Text").GetComponent<UILabel>();
+			Assert.True(Engine.RunUntil(() => heroUse.text == "ChaSelect_16", 900, 1f / 30f));
+			GameObject.Find("Btn_Create").SendMessage("OnClick");
+
+			// the prolog's quest (chapter 901, stage 1) entered, and its stage's level loaded
+			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Map_Adventure_902-1", 900, 1f / 30f));
+			Assert.Contains("EnterQuest {\"chapter\":901,\"stage\":1}", server.Received);
+			Assert.True(GlobalVar.bProlog);
 		}
 
 		// Taps the tutorial icon once the step has placed it.
