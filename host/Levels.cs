@@ -40,10 +40,14 @@ public static class Levels
 
 	/// <summary>
 	/// The lobby (SCENE.VideoLogo, loaded by GameClient.goOutGameCoroutine): the 3D camera the
-	/// adventure map finds by name (UIAdventure.cs:1419).
+	/// adventure map finds by name (UIAdventure.cs:1419), and the UI camera whose event layers the
+	/// tutorial's end sets (TutorialManager.cs:534).
 	/// </summary>
 	static void Lobby()
 	{
 		new GameObject("Camera3D").AddComponent<Camera>();
+		GameObject ui = new GameObject("Camera_UI_Name");
+		ui.AddComponent<Camera>();
+		ui.AddComponent<UICamera>();
 	}
 }

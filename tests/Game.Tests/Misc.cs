@@ -92,6 +92,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStepWithNothingToShowIsRecordedAndTheNextStarts()
+		{
+			BootToLobby();
+			Assert.True(Engine.RunUntil(() => TutorialSteps() != null && TutorialSteps().ActiveStateName == "Quest", 300, 1f / 30f));
+			// past the first story stage, the compulsory chain at the post step, with no more than
+			// three weapons to send
+			string pid = server.Received[0].Split('"')[3];
+			server.GetPlayer(pid).achievements.Add(new AchievementRecord { Code = 200001, Step = 4, State = 1 });
+			AchievementManager.Instance.UpdateProceedList(new System.Collections.Generic.List<AchievementProceed> { new AchievementProceed { Code = 200001, Step = 4, State = AchievementEnums.eProceedState.Progress } });
+			DummyDataManager.Instance.GameUser.m_nProgressingStoryStage = 2;
+
+			TutorialManager.Instance.StartProcessTutorial();
+			Assert.True(GlobalVar.isTutorialPlaying);
+			Assert.True(Engine.RunUntil(() => TutorialSteps().Fsm.LastEventName == "TutorialStart200005", 300, 1f / 30f));
+			Assert.Contains("AchievementReward {\"achievementCode\":200004}", server.Received);
+		}
+
+		[Fact]
 		public void PastTheFirstStoryStageTheTutorialIsTheFirstNotReceivedInTheRecord()
 		{
 			BootToLobby();
