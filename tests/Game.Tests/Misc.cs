@@ -29,6 +29,9 @@ namespace Game.Tests
 			HttpGameServer.URLBase = "";
 			InGameData.Initialize();
 			GlobalVar._init();
+			// the tutorial's and the achievements' managers keep their records for the program's run
+			foreach (Type manager in new[] { typeof(AchievementManager), typeof(TutorialManager) })
+				manager.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			server = GameServer.Start(0, seed == null ? null : Path.Combine(AppContext.BaseDirectory, "GameServer", seed));
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 		}
