@@ -102,6 +102,7 @@ namespace Game.Tests
 			server.GetPlayer(pid).achievements.Add(new AchievementRecord { Code = 200001, Step = 4, State = 1 });
 			AchievementManager.Instance.UpdateProceedList(new System.Collections.Generic.List<AchievementProceed> { new AchievementProceed { Code = 200001, Step = 4, State = AchievementEnums.eProceedState.Progress } });
 			DummyDataManager.Instance.GameUser.m_nProgressingStoryStage = 2;
+			DummyDataManager.Instance.GameUser.GetWeaponInven.Clear();
 
 			TutorialManager.Instance.StartProcessTutorial();
 			Assert.True(GlobalVar.isTutorialPlaying);
