@@ -12,6 +12,8 @@ public static class Levels
 		{ "00_LoginScene", GameHost.LoginScene },
 		{ "01_VideoLogo", Lobby },
 		// the stages (host/Levels.Stage.cs): chapter 1 of the adventure and the daily dungeons
+		// the prolog's stage (chapter 901, GameClient.StartPrologProc)
+		{ "Map_Adventure_902-1", StageLevels.Stage },
 		{ "Map_Adventure_1-1", StageLevels.Stage },
 		{ "Map_Adventure_1-2", StageLevels.Stage },
 		{ "Map_Adventure_1-3", StageLevels.Stage },
@@ -38,10 +40,14 @@ public static class Levels
 
 	/// <summary>
 	/// The lobby (SCENE.VideoLogo, loaded by GameClient.goOutGameCoroutine): the 3D camera the
-	/// adventure map finds by name (UIAdventure.cs:1419).
+	/// adventure map finds by name (UIAdventure.cs:1419), and the UI camera whose event layers the
+	/// tutorial's end sets (TutorialManager.cs:534).
 	/// </summary>
 	static void Lobby()
 	{
 		new GameObject("Camera3D").AddComponent<Camera>();
+		GameObject ui = new GameObject("Camera_UI_Name");
+		ui.AddComponent<Camera>();
+		ui.AddComponent<UICamera>();
 	}
 }
