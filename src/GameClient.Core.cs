@@ -253,7 +253,6 @@ public partial class GameClient : MonoBehaviour
         URLSetting.GameServerURL = root.Attributes.GetNamedItem("game_server").Value;
         URLSetting.SessionServerURL = root.Attributes.GetNamedItem("session_server").Value;
         URLSetting.ConfigURL = root.Attributes.GetNamedItem("config").Value;
-        AssetBundleManager.Instance.DownloadURL = root.Attributes.GetNamedItem("patch_server").Value;
     }
 
     /// <summary>

@@ -13,8 +13,7 @@ namespace GameServerStandIn
 	/// <summary>
 	/// Listens on 127.0.0.1 (port 0 picks a free port). A request is POST /&lt;protocol&gt; with the
 	/// JSON of the protocol's Req as body and, once a session is open, the header SessionID; the
-	/// answer is the JSON of its Res (resultCode 1 = OK). Unknown protocols answer 404. A GET is
-	/// the patch server stand-in's (PatchServer). The players' records live in memory, each new
+	/// answer is the JSON of its Res (resultCode 1 = OK). Unknown protocols answer 404. The players' records live in memory, each new
 	/// player seeded from player.json. The chat server stand-in (ChatServer) runs beside it on the
 	/// next port.
 	/// </summary>
@@ -157,10 +156,9 @@ namespace GameServerStandIn
 						return;
 
 					int status;
-					bool file = method == "GET";
-					byte[] data = file ? PatchServer.Answer(path, out status) : Encoding.UTF8.GetBytes(Answer(method, path, headers, body, out status));
+					byte[] data = Encoding.UTF8.GetBytes(Answer(method, path, headers, body, out status));
 					string head = "HTTP/1.1 " + status + (status == 200 ? " OK" : status == 404 ? " Not Found" : " Bad Request") + "\r\n"
-						+ "Content-Type: " + (file ? "application/octet-stream" : "application/json; charset=utf-8") + "\r\n"
+						+ "Content-Type: application/json; charset=utf-8\r\n"
 						+ "Content-Length: " + data.Length + "\r\n"
 						+ "Connection: close\r\n\r\n";
 					byte[] headData = Encoding.ASCII.GetBytes(head);

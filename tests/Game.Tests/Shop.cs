@@ -226,46 +226,6 @@ namespace Game.Tests
 			Assert.Equal(UIStats.e_MAIN, GameClient.Instance.CurrentStage);
 		}
 
-		[Fact]
-		public void TheBootPatchesTheNewerBundlesWhoseLoadsThenCallBack()
-		{
-			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
-			Assert.True(Engine.RunUntil(() => UIManager.Instance.Patch.IsShow(), 300, Dt));
-			UIPatch patch = UIManager.Instance.Patch.obj.GetComponent<UIPatch>();
-			Assert.True(Engine.RunUntil(() => patch.fileCountText.text == "16 / 16", 900, Dt));
-			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
-
-			// unpacked, the compressed file gone, its version kept
-			string armor = Path.Combine(persistent, "Resources", "Armor", "E_LUKE");
-			Assert.StartsWith("bundle /Resources/Armor/E_LUKE", File.ReadAllText(armor + ".unity3d"));
-			Assert.False(File.Exists(armor + ".lzma"));
-			Assert.Equal(2, PlayerPrefs.GetInt("/Resources/Armor/E_LUKE"));
-			bool armorLoaded = false;
-			AssetBundleManager.Instance.StartCoroutine(AssetBundleManager.Instance.LoadArmorBundleProc(eCharacterCode.E_LUKE, () => armorLoaded = true));
-			Assert.True(Engine.RunUntil(() => armorLoaded, 30, Dt));
-			// with no enemy bundle loaded an enemy comes from Resources
-			GameObject enemy = null;
-			AssetBundleManager.Instance.StartCoroutine(AssetBundleManager.Instance.GetEnemyAsync("Prefabs/Enemy/Mob01", e => enemy = e));
-			Assert.NotNull(enemy);
-		}
-
-		[Fact]
-		public void ABundleTheBuildHasAtThePatchsVersionIsNotFetchedAgain()
-		{
-			string data = GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent);
-			string list = Path.Combine(data, "Raw", "PatchInfo.json");
-			File.WriteAllText(list, File.ReadAllText(list).Replace("\"assetBundleName\": \"/Resources/Enemy/Basic\",\n\t\t\t\"version\": \"1\"", "\"assetBundleName\": \"/Resources/Enemy/Basic\",\n\t\t\t\"version\": \"2\""));
-			string enemy = Path.Combine(persistent, "Resources", "Enemy", "Basic.unity3d");
-			Directory.CreateDirectory(Path.GetDirectoryName(enemy));
-			File.WriteAllText(enemy, "the build's own copy of the enemies' bundle, as long as the size its list names or longer: nothing to unpack again");
-			GameHost.Boot(persistent, data);
-			PlayerPrefs.SetInt("/Resources/Enemy/Basic", 2);
-
-			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 1200, Dt));
-			Assert.Equal("the build's own copy of the enemies' bundle, as long as the size its list names or longer: nothing to unpack again", File.ReadAllText(enemy));
-			Assert.StartsWith("bundle /Resources/Armor/E_LUKE", File.ReadAllText(Path.Combine(persistent, "Resources", "Armor", "E_LUKE.unity3d")));
-		}
-
 		public override void Dispose()
 		{
 			server.Dispose();
