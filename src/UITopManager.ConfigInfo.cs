@@ -4,15 +4,17 @@ public partial class UITopManager : MonoBehaviour
 {
 	/// <summary>
 	/// Fills the config popup's pages from the options: graphic, sound and the information page
-	/// (game version, user id).
+	/// (game version, user id); the toggle handlers find the graphic and sound pages kept here.
 	/// </summary>
 	private void SetInfomations()
 	{
 		GameObject graphic = Util.ObjectFunc.GetGameObjectInGameObject(ConfigPopup, "Graphic");
+		_graphic_Area = graphic;
 		if (graphic != null)
 			setGraphicDetailData(graphic);
 
 		GameObject sound = Util.ObjectFunc.GetGameObjectInGameObject(ConfigPopup, "Sound");
+		_sound_Area = sound;
 		if (sound != null)
 			setSoundDetailData(sound);
 
