@@ -231,6 +231,7 @@ namespace GameServerStandIn
 				step.param2 = Int(req, "param2");
 				step.param3 = Int(req, "param3");
 				p.tutorialProgress.Add(step);
+				CompleteTutorialStep(p, step);
 			};
 
 			h["BossRaidList"] = (p, req, res) =>
