@@ -207,7 +207,8 @@ public class DummyDataManager
 	/// <summary>
 	/// Takes in the player's record of the login: his USN, the nickname, the full reload's currencies
 	/// and items, the inventory's capacities, the heroes with the gear they wear, the story and
-	/// adventure progress, the hero in use and whether it is the day's first login.
+	/// adventure progress, the hero in use, whether it is the day's first login and the battle
+	/// tickets (the lobby recharges them).
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
@@ -221,6 +222,9 @@ public class DummyDataManager
 		GameUser.m_nProgressingStage = _res.adventureStage;
 		GameUser.m_iFirstLogin = _res.firstLogin;
 		GameUser.m_bAttendanceFirstShow = 0 < _res.firstLogin;
+		GameUser.BattleNormalLife = _res.life1vs1;
+		GameUser.BattleNormalLifeMax = _res.lifeMax;
+		GameUser.UseBattleNormalLifeTime = Util.UtilTime.ConvertLocalTime(_res.lifeTime);
 		GameUser.m_nMaxInvenWeapon = _res.maxInvenWeapon;
 		GameUser.m_nMaxInvenArmor = _res.maxInvenArmor;
 		GameUser.m_nMaxInvenAccessory = _res.maxInvenAccessory;

@@ -206,6 +206,9 @@ public partial class HttpGameServer
             public int maxInvenArmor;
             public int maxInvenAccessory;
             public int maxInvenPet;
+            public int life1vs1;           // the battle tickets, their most and their last use (ms, UTC)
+            public int lifeMax;
+            public long lifeTime;
         }
 
         public class Character

@@ -11,6 +11,11 @@ namespace GameServerStandIn
 		/// The day (UTC, yyyy-MM-dd) of the last login.
 		/// </summary>
 		public string lastLoginDay = "";
+
+		/// <summary>
+		/// When a battle ticket was last used (ms since the epoch, UTC).
+		/// </summary>
+		public long lifeTime;
 	}
 
 	static partial class Protocols
@@ -22,7 +27,7 @@ namespace GameServerStandIn
 		static partial void AddLobby(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
 			// Login: the first of the day (UTC) after an earlier day's says so, for the attendance
-			// window. A record with no login day (a seed without one) is not counted, as the
+			// window; the battle tickets. A record with no login day (a seed without one) is not counted, as the
 			// server's plain choice.
 			Action<PlayerRecord, JsonObject, JsonObject> login = h["PlayerLoginAll"];
 			h["PlayerLoginAll"] = (p, req, res) =>
@@ -32,6 +37,9 @@ namespace GameServerStandIn
 				res["firstLogin"] = p.lastLoginDay.Length > 0 && p.lastLoginDay != today ? 1 : 0;
 				if (p.lastLoginDay.Length > 0)
 					p.lastLoginDay = today;
+				res["life1vs1"] = p.life1vs1;
+				res["lifeMax"] = p.lifeMax;
+				res["lifeTime"] = p.lifeTime;
 			};
 
 			// A mission's reward: the step the code names (chain code + step - 1) must be complete.

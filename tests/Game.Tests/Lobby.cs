@@ -134,6 +134,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABattleTicketUsedIsRechargedHalfAnHourLater()
+		{
+			server = GameServer.Start(0);
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			PlayerRecord player = server.GetPlayer(NMSession.GetInstance().GetPlayerID());
+			player.life1vs1 = player.lifeMax - 1;
+			// used now, by the game's clock
+			player.lifeTime = (long)(Util.UtilTime.serverTime.Now - new DateTime(1970, 1, 1)).TotalMilliseconds;
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
+			Assert.Equal(player.lifeMax - 1, DummyDataManager.Instance.GameUser.BattleNormalLife);
+
+			Engine.Run(28 * 60, 1f);
+			Assert.DoesNotContain(server.Received, r => r.StartsWith("RechargeBattle1vs1 "));
+			Engine.Run(3 * 60, 1f);
+			Assert.Contains(server.Received, r => r.StartsWith("RechargeBattle1vs1 "));
+			Assert.Equal(player.lifeMax, DummyDataManager.Instance.GameUser.BattleNormalLife);
+		}
+
+		[Fact]
 		public void TheTopBarsOptionsAreSwitchedAndSavedWhenTheBackKeyClosesThem()
 		{
 			BootToLobby("returning_player.json");
