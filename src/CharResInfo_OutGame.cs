@@ -16,7 +16,9 @@ public class CharResInfo_OutGame
 	public int ArmorShoes_Code;
 
 	/// <summary>
-	/// Puts weapon _weaponCode in the model's hands when it holds another one.
+	/// Puts weapon _weaponCode in the model's hands when it holds another one, with the basic
+	/// animations of its weapon type (with no weapon, DualSword's, as the lobby plays them), which
+	/// the screens play on the model from then on.
 	/// </summary>
 	public void Change_Weapon(int _weaponCode)
 	{
@@ -24,7 +26,11 @@ public class CharResInfo_OutGame
 			return;
 
 		Weapon_Code = _weaponCode;
-		CharModel.GetComponent<PlayerTotalSet>().Model.GetComponent<EquipmentInfo>().EquipUpdateAll(false, -1, _weaponCode);
+		PlayerTotalSet set = CharModel.GetComponent<PlayerTotalSet>();
+		set.Model.GetComponent<EquipmentInfo>().EquipUpdateAll(false, -1, _weaponCode);
+		eWeaponType type = (_weaponCode > 0) ? DataManager.Instance.GetWeaponData_Code(_weaponCode).Type : eWeaponType.DualSword;
+		if (set.SetDatas[(int)type].BasicAnimation == null)
+			set.SetDatas[(int)type].Set_BasicAnimation((eCharacterCode)Character_Code, EWeapon.ConvertWType_ToRootWT(type));
 	}
 
 	/// <summary>

@@ -619,7 +619,11 @@ public class UIBackButton : MonoBehaviour {
                 }
                 break;
             case UIStats.e_CHARACTER_INVEN:
+                if (!b && null != UIManager.Instance.CharacterChange.obj)
+                    UIManager.Instance.CharacterChange.obj.GetComponent<CharacterSelect>().Dispose();
                 UIManager.Instance.CharacterChange.Show(b);
+                if (b)
+                    UIManager.Instance.CharacterChange.obj.GetComponent<CharacterSelect>().StartCharacterSelectScene(CharacterSelectMode.Buying);
                 break;
 
             case UIStats.e_READYPOPUP:

@@ -140,7 +140,7 @@ public class UIManager : MonoBehaviour
 	public Panel BossRaidPopup = new Panel("Prefabs/UI/BossRaidPopup", typeof(global::UIBossRaidReadyPopup));
 	public Panel BossRaidResult = new Panel("Prefabs/UI/BossRaidResult");
 	public Panel BuyEventWindow = new Panel("Prefabs/UI/BuyEventWindow", typeof(global::BuyEventWindow));
-	public Panel CharacterChange = new Panel("Prefabs/UI/CharacterChange");
+	public Panel CharacterChange = new Panel("Prefabs/UI/CharacterChange", typeof(global::CharacterSelect));
 	public Panel Chat = new Panel("Prefabs/UI/Chat", typeof(global::UI_Chat));
 	public Panel ChatAlarm = new Panel("Prefabs/UI/ChatAlarm");
 	public Panel Complete_BG = new Panel("Prefabs/UI/Complete_BG");
