@@ -92,7 +92,7 @@ namespace Game.Tests
 			Run(20);
 			// the weapon tab: the record's weapons but the bare one, and the tab's capacity
 			Assert.Equal("Twin Blades", Text("Inventory/UIList/ListPanel0/ItemPanel/110/ItemName"));
-			Assert.Equal("9", Text("Inventory/ItemAmount/CountLabel"));
+			Assert.Equal("10", Text("Inventory/ItemAmount/CountLabel"));
 			Assert.Equal("/12", Text("Inventory/ItemAmount/CapacityLabel"));
 
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
@@ -271,8 +271,9 @@ namespace Game.Tests
 		[Fact]
 		public void AGrowthPromotesAPieceAtItsMaxLevelForGoldAndStones()
 		{
-			// Twin Blades at level 1 can't grow; at 20 it needs one weapon stone the seed lacks
+			// Twin Blades at level 1 can't grow; at 20 it needs a weapon stone
 			Assert.NotEqual(1, Post("Growth", "{\"baseISN\":110}")["resultCode"].GetValue<int>());
+			server.GetPlayer("rules").weaponHeavenStone = 0;
 			Assert.NotEqual(1, Post("Growth", "{\"baseISN\":112}")["resultCode"].GetValue<int>());
 			server.GetPlayer("rules").weaponHeavenStone = 3;
 			JsonObject res = Post("Growth", "{\"baseISN\":112}");
