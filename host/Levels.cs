@@ -11,6 +11,19 @@ public static class Levels
 	{
 		{ "00_LoginScene", GameHost.LoginScene },
 		{ "01_VideoLogo", Lobby },
+		// the stages (host/Levels.Stage.cs): chapter 1 of the adventure and the daily dungeons
+		{ "Map_Adventure_1-1", StageLevels.Stage },
+		{ "Map_Adventure_1-2", StageLevels.Stage },
+		{ "Map_Adventure_1-3", StageLevels.Stage },
+		{ "Map_Adventure_1-4", StageLevels.Stage },
+		{ "Map_Adventure_1-5", StageLevels.Stage },
+		{ "MAP_DailyAdv_Monday", StageLevels.Stage },
+		{ "MAP_DailyAdv_Tuesday", StageLevels.Stage },
+		{ "MAP_DailyAdv_Wednesday", StageLevels.Stage },
+		{ "MAP_DailyAdv_Thursday", StageLevels.Stage },
+		{ "MAP_DailyAdv_Friday", StageLevels.Stage },
+		{ "MAP_DailyAdv_Saturday", StageLevels.Stage },
+		{ "MAP_DailyAdv_Sunday", StageLevels.Stage },
 	};
 
 	/// <summary>

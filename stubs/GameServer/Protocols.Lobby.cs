@@ -1,7 +1,6 @@
 // Stand-in for the game's HTTP game server (not the server): the lobby's protocols.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
