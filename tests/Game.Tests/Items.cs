@@ -99,6 +99,8 @@ namespace Game.Tests
 			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
 			Run(20);
 			Assert.Equal(2000100, InGameData.CharItemInfo.Weapon.Code);
+			// the hero of the inventory's window holds it
+			Assert.Equal(2000100, UIManager.Instance.transform.Find("Inventory/CharacterWindow").GetComponentInChildren<EquipmentInfo>().WeaponCode);
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
 			Tap("Inventory/InvenPopup/Buttons/BtnClear");
 			Run(20);
