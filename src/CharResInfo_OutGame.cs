@@ -16,7 +16,8 @@ public class CharResInfo_OutGame
 	public int ArmorShoes_Code;
 
 	/// <summary>
-	/// Puts weapon _weaponCode in the model's hands when it holds another one.
+	/// Puts weapon _weaponCode in the model's hands when it holds another one, with the basic
+	/// animations of its weapon type (as the lobby's model has them).
 	/// </summary>
 	public void Change_Weapon(int _weaponCode)
 	{
@@ -24,7 +25,7 @@ public class CharResInfo_OutGame
 			return;
 
 		Weapon_Code = _weaponCode;
-		CharModel.GetComponent<PlayerTotalSet>().Model.GetComponent<EquipmentInfo>().EquipUpdateAll(false, -1, _weaponCode);
+		UIShopManager.Instance.EquipUpdate((eCharacterCode)Character_Code, CharModel, -1, _weaponCode);
 	}
 
 	/// <summary>
