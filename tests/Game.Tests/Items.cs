@@ -139,7 +139,7 @@ namespace Game.Tests
 			foreach (string material in new[] { "113", "114", "115", "116", "117" })
 				Tap("Inventory/UIList/ListPanel0/ItemPanel/" + material);
 			Tap("Smithy/LevelUpPage/ActiveButton");
-			Tap("Smithy/Popups/LevelUpPopup/Btn_Start");
+			Tap("Smithy/BlackSmithGroup/LevelUpPopup/Btn_Start");
 			Run(90);
 
 			PlayerRecord record = server.GetPlayer(NMSession.GetInstance().GetPlayerID());
@@ -158,7 +158,7 @@ namespace Game.Tests
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/111");
 			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
 			Tap("Smithy/TranscendencePage/ActiveButton");
-			Tap("Smithy/Popups/TranscendencePopup/Btn_Start");
+			Tap("Smithy/BlackSmithGroup/TranscendencePopup/Btn_Start");
 			Run(90);
 
 			Assert.Equal(25, DummyDataManager.Instance.GameUser.TotalInventory[110].ItemLevel_Max);
