@@ -256,7 +256,6 @@ public partial class AssetBundleManager : MonoBehaviour
                     yield return StartCoroutine(decompressor.DecompressFileLZMA(compressionFileName, fileName));
                     // Removes the compressed file only after decompression has finished.
                     File.Delete(compressionFileName);
-                    PlayerPrefs.SetInt(assetBundleInfo.assetBundleName, int.Parse(assetBundleInfo.version));
                 }
                 else
                 {

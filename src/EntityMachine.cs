@@ -89,9 +89,7 @@ public class EntityMixMachine : EntityMachine
 			GameCenterController.Instance.SubmitScoreItem_Equip(1);//장비 조합 업적 카운트전송
 			
 			UIShopManager.Instance.CallBackMakeItemMix( res );
-			// The pet window combines with this machine too, with no smithy open.
-			if (UIManager.Instance.Smithy.obj != null)
-				Smithy.Instance.StartAni();
+			Smithy.Instance.StartAni();
 		});
 #endregion
 	}

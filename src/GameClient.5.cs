@@ -52,7 +52,8 @@ public partial class GameClient : MonoBehaviour {
         UIManager.Instance.Loading.Show(true);
 
         //스테이지맵 로직
-        // The old lobby manager's load (UIMainManager, which nothing makes) is GameClient's own.
+        // The map's load by name: UIMainManager (the old lobby, which nothing makes) and GameClient
+        // each hold this loader; the new lobby has GameClient's.
         InGameData.MapIndex = 81;
         yield return StartCoroutine(CoLoadLevelByName(StageManager.GetMapNameByChapter(InGameData.currentChapter)));
 
