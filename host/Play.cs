@@ -192,7 +192,7 @@ public static class Play
 
 	/// <summary>
 	/// Prints the open windows of UIManager (its panels) with their active labels' texts, and in a
-	/// stage the player's and the monsters' HP.
+	/// stage the in-game UI's labels and the player's and the monsters' HP.
 	/// </summary>
 	public static void Show()
 	{
@@ -212,6 +212,8 @@ public static class Play
 		}
 		if (InGameInitializer.Instance == null)
 			return;
+		if (InGameInitializer.Instance.UIInGame != null)
+			ShowLabels("UI_InGame", InGameInitializer.Instance.UIInGame);
 		PlayerActor player = InGameInitializer.Instance.PlayerActorInst;
 		if (player != null)
 			Console.WriteLine("[play] player HP " + player.HP + "/" + player.OriginHP);
@@ -226,10 +228,14 @@ public static class Play
 
 	static void ShowWindow(string name, UIManager.Panel panel)
 	{
-		if (panel == null || !panel.IsShow())
-			return;
+		if (panel != null && panel.IsShow())
+			ShowLabels(name, panel.obj);
+	}
+
+	static void ShowLabels(string name, GameObject window)
+	{
 		List<string> texts = new List<string>();
-		foreach (UILabel label in panel.obj.GetComponentsInChildren<UILabel>())
+		foreach (UILabel label in window.GetComponentsInChildren<UILabel>())
 		{
 			if (label.enabled && !string.IsNullOrEmpty(label.text))
 				texts.Add(label.name + " \"" + label.text + "\"");

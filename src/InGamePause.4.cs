@@ -392,7 +392,7 @@ public partial class InGamePause : MonoBehaviour
         ((TweenPosition)Panel_Fail.GetComponent<TweenPosition>()).onFinished.Add(delegateMove);
     }
 
-    void ActiveButtons()
+    void MoveClearWindow()
     {
         Transform panLight = ((this.InGameStoryResult.transform.parent).FindChild("Image_Light"));
         if(panLight == null){
