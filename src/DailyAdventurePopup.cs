@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The daily dungeon screen (window UIManager.DailyAdventure) with its help popup and its retry
+/// The daily dungeon screen (window UIManager.DailyAdventure): the day's dungeon at a difficulty
+/// (buttons named after eDailyDifficulty's members) and its start, its help popup and its retry
 /// popup ("cloneOK" / "cloneCancel" buttons).
 /// </summary>
 public class DailyAdventurePopup : MonoBehaviour
@@ -46,6 +47,30 @@ public class DailyAdventurePopup : MonoBehaviour
 			}
 			return dailyHelpPopup;
 		}
+	}
+
+	/// <summary>
+	/// A difficulty's button: the day's dungeon is played at it.
+	/// </summary>
+	public void OnClickDifficulty(MessageArg _arg)
+	{
+		InGameData.m_eDailyAdventureDifficulty = (eDailyDifficulty)System.Enum.Parse(typeof(eDailyDifficulty), _arg.gameObject.name);
+	}
+
+	/// <summary>
+	/// The start: the server lets the player into the day's dungeon (a ticket), with the buffs
+	/// bought, and the dungeon's map loads.
+	/// </summary>
+	public void OnClickStart()
+	{
+		HttpGameServer.RequestEnterWeeklyDungeon((int)InGameData.m_eDailyAdventure, (int)InGameData.m_eDailyAdventureDifficulty,
+			InGameData.Buff_TypeCode[0].get(), InGameData.Buff_TypeCode[1].get(), InGameData.Buff_TypeCode[2].get(), InGameData.Buff_TypeCode[3].get(), InGameData.Buff_TypeCode[4].get(),
+			(res) =>
+			{
+				if (res == null)
+					return;
+				GameClient.Instance.GoDailyAdventure();
+			});
 	}
 
 	/// <summary>

@@ -695,6 +695,15 @@ public partial class GameClient : MonoBehaviour
         StartCoroutine(IngameEnterFunc());
     }
 
+    /// <summary>
+    /// The day's dungeon (InGameData.m_eDailyAdventure) once the server let the player in.
+    /// </summary>
+    public void GoDailyAdventure()
+    {
+        IngameEnterFunc = CoLoadDailyAdventure;
+        StartCoroutine(IngameEnterFunc());
+    }
+
     public void GoScenarioMap(string mapName, Action ret)
     {
         StartCoroutine(CoLoadTutorial(mapName, ret));

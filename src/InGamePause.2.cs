@@ -94,17 +94,14 @@ public partial class InGamePause : MonoBehaviour
                     case EGameMode.E_GM_DAILY_ADVENTURE:
                         {
                             bool bClear = false;
-                            // The week date is converted to local time before taking its weekday.
-                            // DayOfWeek sends Sunday as 0 through Saturday as 6.
-                            DateTime dt = Util.UtilTime.ConvertLocalTime(DummyDailyAdventure.m_cWeeklyDungeoninfo.weekDate);
                             
                             HttpGameServer.GameEndResult eResult = HttpGameServer.GameEndResult.Fail;
                             if (bClear)
                                 eResult = HttpGameServer.GameEndResult.Success;
                             
-                            // The difficulty enum and weekday are sent as ints, along with the
-                            // truncated play time.
-                            HttpGameServer.RequestProtocolClearWeeklyDungeon((int)InGameData.m_eDailyAdventureDifficulty, bClear, (int)dt.DayOfWeek, (int)InGameData.fGamePlaytime,
+                            // The difficulty and the day (counted from Monday, as on entering) are
+                            // sent as ints, along with the truncated play time.
+                            HttpGameServer.RequestProtocolClearWeeklyDungeon((int)InGameData.m_eDailyAdventureDifficulty, bClear, (int)InGameData.m_eDailyAdventure, (int)InGameData.fGamePlaytime,
                                                 InGameData.nPotionUseCnt, eResult,
                                 (HttpGameServer.ProtocolClearWeeklyDungeon.Res cRes) =>
                                 {

@@ -233,17 +233,13 @@ public partial class InGamePause : MonoBehaviour
 	{
 		bDailyAdventureClear = true;
 		
-		// weekDate is converted to local time first, so the day sent is the local weekday (Sunday
-		// 0 to Saturday 6).
-		System.DateTime curTime = Util.UtilTime.ConvertLocalTime(DummyDailyAdventure.m_cWeeklyDungeoninfo.weekDate);
-		
 		// bDailyAdventureClear was just set to true, so this always sends Success.
 		HttpGameServer.GameEndResult clearResult = HttpGameServer.GameEndResult.Fail;
 		if(bDailyAdventureClear == true)
 			clearResult = HttpGameServer.GameEndResult.Success;
 		// Play time and potion count are truncated to int; a play time of 12.9 seconds is sent as
 		// 12.
-		HttpGameServer.RequestProtocolClearWeeklyDungeon((int)InGameData.m_eDailyAdventureDifficulty, bDailyAdventureClear, (int)curTime.DayOfWeek, 
+		HttpGameServer.RequestProtocolClearWeeklyDungeon((int)InGameData.m_eDailyAdventureDifficulty, bDailyAdventureClear, (int)InGameData.m_eDailyAdventure, 
 		                                                                (int)(InGameData.fGamePlaytime), (int)(InGameData.nPotionUseCnt), clearResult, OnClearWeeklyDungeonResponse);
 	}
 	
@@ -251,13 +247,11 @@ public partial class InGamePause : MonoBehaviour
 	{
 		bDailyAdventureClear = false;
 		
-		System.DateTime curTime = Util.UtilTime.ConvertLocalTime(DummyDailyAdventure.m_cWeeklyDungeoninfo.weekDate);
-		
 		// bDailyAdventureClear was just set to false, so this always sends Fail.
 		HttpGameServer.GameEndResult clearResult = HttpGameServer.GameEndResult.Fail;
 		if(bDailyAdventureClear == true)
 			clearResult = HttpGameServer.GameEndResult.Success;
-		HttpGameServer.RequestProtocolClearWeeklyDungeon((int)InGameData.m_eDailyAdventureDifficulty, bDailyAdventureClear, (int)curTime.DayOfWeek, 
+		HttpGameServer.RequestProtocolClearWeeklyDungeon((int)InGameData.m_eDailyAdventureDifficulty, bDailyAdventureClear, (int)InGameData.m_eDailyAdventure, 
 		                                                                (int)(InGameData.fGamePlaytime), (int)(InGameData.nPotionUseCnt), clearResult, OnClearWeeklyDungeonReply);
 	}
 	

@@ -227,7 +227,7 @@ public partial class InGamePause : MonoBehaviour
 		}
 
 		UILabel ExpLabel = inResultPopup.transform.FindChild("Visual/Visual/ResultInfo/PlayerInfo/LabelAchievementALL").GetComponent<UILabel>();
-		ExpAmount.fillAmount = ExpAmount.fillAmount;
+		ExpAmount.fillAmount = beforeAmount;
 
 		// Truncates, so a fill of 0.999 shows "99 %".
 		ExpLabel.text = ((int)(ExpAmount.fillAmount * 100)).ToString() + " %";
