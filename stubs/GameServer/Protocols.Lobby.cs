@@ -80,27 +80,5 @@ namespace GameServerStandIn
 				case "eFriendShip": p.friendshipPoint += amount; break;
 			}
 		}
-
-		/// <summary>
-		/// The rows of a table shipped with the game (Data/Tables/<name>.csv beside the program),
-		/// each by its header's field names.
-		/// </summary>
-		static List<Dictionary<string, string>> Table(string name)
-		{
-			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
-			string[] header = lines[0].Split(',');
-			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-			for (int i = 1; i < lines.Length; i++)
-			{
-				if (lines[i].Length == 0)
-					continue;
-				string[] cells = lines[i].Split(',');
-				Dictionary<string, string> row = new Dictionary<string, string>();
-				for (int c = 0; c < header.Length && c < cells.Length; c++)
-					row[header[c]] = cells[c];
-				rows.Add(row);
-			}
-			return rows;
-		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game's HTTP game server (not the server): a handler per protocol the client sends.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -62,6 +63,7 @@ namespace GameServerStandIn
 			h["PlayerLoginAll"] = (p, req, res) =>
 			{
 				Total(p, res);
+				res["usn"] = p.usn;
 				res["nickName"] = p.nickName;
 				res["currentCharacter"] = p.currentCharacter;
 				res["storyChapter"] = p.storyChapter;
@@ -88,33 +90,6 @@ namespace GameServerStandIn
 					return;
 				}
 				p.currentCharacter = code;
-			};
-
-			// A hero's code buys the hero, any other code an item.
-			h["ShopBuy"] = (p, req, res) =>
-			{
-				int code = Int(req, "itemCode");
-				long isn;
-				int level;
-				if (Array.IndexOf(HeroCodes, code) >= 0)
-				{
-					CharacterRecord hero = AddHero(p, code);
-					isn = hero.isn;
-					level = hero.level;
-				}
-				else
-				{
-					ItemRecord item = new ItemRecord();
-					item.isn = p.nextISN++;
-					item.itemCode = code;
-					p.items.Add(item);
-					isn = item.isn;
-					level = item.level;
-				}
-				res["resultMessage"] = "";
-				res["giveISN"] = isn;
-				res["giveItemCode"] = code;
-				res["level"] = level;
 			};
 
 			h["ShopSell"] = (p, req, res) =>
@@ -179,6 +154,7 @@ namespace GameServerStandIn
 			// Lobby: the reloads answer the record.
 			h["ReloadAll"] = (p, req, res) =>
 			{
+				res["eventCRM"] = Offers();
 			};
 			h["ReloadTotal"] = (p, req, res) => Total(p, res);
 			h["ContentsOnOff"] = (p, req, res) =>
@@ -186,11 +162,6 @@ namespace GameServerStandIn
 			};
 			h["UserAttendanceInfo"] = (p, req, res) =>
 			{
-			};
-			h["BuddyList"] = (p, req, res) =>
-			{
-				res["buddyList"] = new JsonArray();
-				res["waitList"] = new JsonArray();
 			};
 
 			h["ReloadMenu"] = (p, req, res) =>
@@ -260,11 +231,6 @@ namespace GameServerStandIn
 				step.param2 = Int(req, "param2");
 				step.param3 = Int(req, "param3");
 				p.tutorialProgress.Add(step);
-			};
-
-			h["Guild_RequestConsentList"] = (p, req, res) =>
-			{
-				res["consentList"] = new JsonArray();
 			};
 
 			h["BossRaidList"] = (p, req, res) =>
@@ -339,6 +305,28 @@ namespace GameServerStandIn
 				return false;
 			item.equippedBy = characterCode;
 			return true;
+		}
+
+		/// <summary>
+		/// The rows of a table shipped with the game (Data/Tables/<name>.csv beside the program),
+		/// each by its header's field names.
+		/// </summary>
+		static List<Dictionary<string, string>> Table(string name)
+		{
+			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", name + ".csv"));
+			string[] header = lines[0].Split(',');
+			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+			for (int i = 1; i < lines.Length; i++)
+			{
+				if (lines[i].Length == 0)
+					continue;
+				string[] cells = lines[i].Split(',');
+				Dictionary<string, string> row = new Dictionary<string, string>();
+				for (int c = 0; c < header.Length && c < cells.Length; c++)
+					row[header[c]] = cells[c];
+				rows.Add(row);
+			}
+			return rows;
 		}
 
 		static string Str(JsonObject o, string name)

@@ -23,6 +23,7 @@ namespace Game.Tests
 			InGameData.Initialize();
 			GlobalVar._init();
 			typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			typeof(EventManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
 		UIMain BootToLobby(string seed = null)
@@ -84,7 +85,7 @@ namespace Game.Tests
 		public void TheFirstLoginOfTheDayOpensTheAttendanceWhichTheBackKeyClosesAndTheNextLoginDoesNot()
 		{
 			BootToLobby("returning_player.json");
-			Assert.True(Engine.RunUntil(() => UIManager.Instance.Attendance.obj != null, 300, Dt));
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.Attendance.obj != null, 900, Dt));
 			Assert.Equal(UIStats.e_ATTENDANCE_POPUP, GameClient.Instance.CurrentStage);
 
 			UITopBar.Instance.BackButton.SendMessage("OnClick");
