@@ -974,12 +974,12 @@ public partial class InGameInitializer : MonoBehaviour
 
 		if (InGameData.AutoPlay)
 		{
-			GameObject goSEC = GameObject.Find("UI3D");
+			GameObject goSEC = uiingame;
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(true);
 		}
 		else
 		{
-			GameObject goSEC = GameObject.Find("UI3D");
+			GameObject goSEC = uiingame;
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(false);
 		}
 
@@ -998,12 +998,12 @@ public partial class InGameInitializer : MonoBehaviour
         bCurrentAutoFlag = InGameData.AutoPlay;
         if (InGameData.AutoPlay)
 		{
-			GameObject goSEC = GameObject.Find("UI3D");
+			GameObject goSEC = uiingame;
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(true);
 		}
 		else
 		{
-			GameObject goSEC = GameObject.Find("UI3D");
+			GameObject goSEC = uiingame;
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(false);
 		}
 
@@ -1314,7 +1314,7 @@ public partial class InGameInitializer : MonoBehaviour
         if (goLoadingEffectCam)
         {
             // This waits a single frame when enemies are not loaded, not until they are. The
-            // loading camera is then removed and the UI3D camera turned on.
+            // loading camera is then removed and the in-game UI's camera turned on.
             if (!isLoadEnemy)
             {
                 yield return 0;
@@ -1322,7 +1322,7 @@ public partial class InGameInitializer : MonoBehaviour
 
             Destroy(goLoadingEffectCam);
 
-            GameObject go_UI3D = GameObject.Find("UI3D");
+            GameObject go_UI3D = uiingame;
 
             if(null != go_UI3D )
             {
@@ -1413,7 +1413,7 @@ public partial class InGameInitializer : MonoBehaviour
 
     void setFriendInfo(bool bFlag)
     {
-        GameObject goSEC = GameObject.Find("UI3D");
+        GameObject goSEC = uiingame;
         
         Transform tCenter   = goSEC.transform.FindChild("@UI_InGame");
         Transform tLeft     = tCenter.transform.FindChild("@FriendPanel");
@@ -1753,7 +1753,7 @@ public partial class InGameInitializer : MonoBehaviour
 			if (null != LoadCam)
 			{
 				// The loading camera stays on and the in-game UI camera off until
-				// CoActiveLoadCamera enables the camera under "UI3D".
+				// CoActiveLoadCamera enables the in-game UI's camera again.
 				LoadCam.enabled = true;
 
 				if (null != uiingame)

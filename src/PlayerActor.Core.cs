@@ -132,7 +132,7 @@ public partial class PlayerActor : Actor
 	Comparison<SphereCollider> colliderSortLeft;
 	Comparison<SphereCollider> colliderSortRight;
 
-	// HUD (set in the scene; the labels are shared by every player)
+	// HUD (the user's, from the in-game UI: _InitHUD; the labels are shared by every player)
 	public UISprite HpSlider;
 	public UISprite ExperienceSlider;
 	public UISprite PlayerImg;
@@ -316,12 +316,37 @@ public partial class PlayerActor : Actor
 		equipment.EquipUpdateAll(false, -1, InGameData.CharItemInfo.Weapon.Code);
 		SetWeaponDummy(InGameData.WeaponType);
 
+		if (IsUserPlayer)
+			_InitHUD();
+
 		OnReLoad();
 
 		DidStartProc = true;
 	}
 
 	#region - set-up steps -
+	/// <summary>
+	/// The user's gauges, combo count and HP and exp labels, from the stage's in-game UI.
+	/// </summary>
+	void _InitHUD()
+	{
+		Transform gauge = CompulsionLoad.Instance.GetInGameUI().transform.FindChild("@UI_InGame/BasePanel/@Gauge");
+		HpSlider = gauge.FindChild("HpField").GetComponent<UISprite>();
+		ExperienceSlider = gauge.FindChild("ExpField").GetComponent<UISprite>();
+		PlayerImg = gauge.FindChild("PlayerImg").GetComponent<UISprite>();
+		HpWarning = gauge.FindChild("HpWarning").gameObject;
+		HPWarningEffect = gauge.FindChild("HPWarningEffect").gameObject;
+		ExperienceEffect = gauge.FindChild("ExperienceEffect").gameObject;
+		goCombo = gauge.FindChild("Combo").gameObject;
+		ComboImg = goCombo.transform.FindChild("ComboImg").GetComponent<UISprite>();
+		lbCombo = goCombo.transform.FindChild("Label_Combo").GetComponent<UILabel>();
+		goComboBonus = gauge.FindChild("ComboBonus").gameObject;
+		lbComboBonus = goComboBonus.transform.FindChild("Label_ComboBonus").GetComponent<UILabel>();
+		lbCurrentHP = gauge.FindChild("Label_CurrentHP").GetComponent<UILabel>();
+		lbMaxHP = gauge.FindChild("Label_MaxHP").GetComponent<UILabel>();
+		currentExp = gauge.FindChild("Label_Exp").GetComponent<UILabel>();
+	}
+
 	/// <summary>
 	/// Finds the pelvis of the model (a transform named "pelvis" in any case, else the last
 	/// skinned mesh transform that has children) and the root the root motion is measured from.

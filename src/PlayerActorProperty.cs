@@ -68,7 +68,7 @@ namespace NS_PlayerActor
 		public SkillEffectInfo PassiveEffectInfo;
 		public SkillControlMapper skillControl;
 		public List<SkillControlData.SkillControllType> skillControlSeq = new List<SkillControlData.SkillControllType>();
-		public Node_BaseData Node;
+		public Node_BaseData Node = new Node_BaseData();
 
 		// basic animation clips (slots of PlayerBasicAnimationSetData.Type)
 		public AnimationClip animIdle;

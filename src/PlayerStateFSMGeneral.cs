@@ -267,6 +267,8 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 
     protected void _InitNavAgent()
     {
+        // The stage adds the agent after this object woke (InGameInitializer.CreatePlayer).
+        navMeshAgent = GetComponent<NavMeshAgent>();
         this.owner.autoTargetRange = 6f;
         this.owner.dashRange = 30.0f;
 

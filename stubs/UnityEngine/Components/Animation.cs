@@ -138,6 +138,15 @@ namespace UnityEngine
 
 		public AnimationClip clip { get; set; }
 		public WrapMode wrapMode { get; set; }
+		// The clips a prefab's Animation lists (set by a view): each gets its state under its name.
+		internal AnimationClip[] animations
+		{
+			set
+			{
+				foreach (AnimationClip c in value)
+					AddClip(c, c.name);
+			}
+		}
 
 		public AnimationState this[string name]
 		{

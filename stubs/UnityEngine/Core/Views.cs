@@ -15,8 +15,9 @@
 //   and sets its fields or properties; the part `GameObject` sets the object itself (active,
 //   layer, tag) and adds nothing.
 // - A value is read by the member's type: a number, true/false, an enum member's name, a text
-//   (a bare word or "quoted"), a vector or colour `(x,y,z[,w])`, or a list `[v v ...]` for an
-//   array or List.
+//   (a bare word or "quoted"), a vector or colour `(x,y,z[,w])`, a list `[v v ...]` for an
+//   array or List, an object of a serializable class `{field=value ...}`, or an animation clip
+//   `Name:length` (a clip with no curves, its length in seconds).
 // - `@path` is an object of the same prefab by its path from the root (`@` alone: the root),
 //   given as the GameObject, its Transform or its component of the member's type.
 // - `@path:Method` in a list of NGUI EventDelegates (a button's onClick, a toggle's onChange...)
@@ -85,7 +86,7 @@ namespace UnityEngine.StandIn
 					foreach (List<string> part in parts)
 					{
 						if (part[0] != "GameObject")
-							go.AddComponent(TypeOf(part[0], file));
+							Serialized(go.AddComponent(TypeOf(part[0], file)), 0);
 					}
 					pending.Add(new KeyValuePair<GameObject, List<string>[]>(go, parts.ToArray()));
 				}
@@ -101,17 +102,8 @@ namespace UnityEngine.StandIn
 							if (i + 2 > part.Count || part[i + 1] != "=")
 								throw new FormatException(file + ": " + p.Key.name + ": expected field=value at " + part[i]);
 							string member = part[i];
-							int end = i + 2;
-							List<string> value = new List<string>();
-							if (part[end] == "[")
-							{
-								for (end++; end < part.Count && part[end] != "]"; end++)
-									value.Add(part[end]);
-								value.Insert(0, "[");
-							}
-							else
-								value.Add(part[end]);
-							Set(target, member, value, root, file);
+							int end = ValueEnd(part, i + 2);
+							Set(target, member, part.GetRange(i + 2, end - i - 1), root, file);
 							i = end;
 						}
 					}
@@ -124,7 +116,46 @@ namespace UnityEngine.StandIn
 			return root;
 		}
 
-		// A line's tokens: words, "quoted texts" (kept with their opening quote), (vectors), and the marks | = [ ].
+		// As the engine's serializer gives them: a serialized field of an array, List or serializable
+		// class is never null (an empty array or list, a new object with the same rule).
+		static object Serialized(object o, int depth)
+		{
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+					if (!serialized || f.IsInitOnly || f.GetValue(o) != null)
+						continue;
+					if (ft.IsArray && ft.GetArrayRank() == 1)
+						f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(o, Activator.CreateInstance(ft));
+					else if (depth < 4 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+						f.SetValue(o, Serialized(Activator.CreateInstance(ft), depth + 1));
+				}
+			}
+			return o;
+		}
+
+		// The index of a value's last token: the value starting at `start`, a list or object to its closing mark.
+		static int ValueEnd(List<string> tokens, int start)
+		{
+			int depth = 0;
+			for (int i = start; i < tokens.Count; i++)
+			{
+				if (tokens[i] == "[" || tokens[i] == "{")
+					depth++;
+				else if (tokens[i] == "]" || tokens[i] == "}")
+					depth--;
+				if (depth == 0)
+					return i;
+			}
+			return tokens.Count - 1;
+		}
+
+		// A line's tokens: words, "quoted texts" (kept with their opening quote), (vectors), and the marks | = [ ] { }.
 		static List<string> Tokens(string line)
 		{
 			List<string> tokens = new List<string>();
@@ -144,7 +175,7 @@ namespace UnityEngine.StandIn
 						sb.Append(line[i]);
 					sb.Append(')');
 				}
-				else if (char.IsWhiteSpace(c) || c == '|' || c == '=' || c == '[' || c == ']')
+				else if (char.IsWhiteSpace(c) || c == '|' || c == '=' || c == '[' || c == ']' || c == '{' || c == '}')
 				{
 					if (sb.Length > 0)
 						tokens.Add(sb.ToString());
@@ -228,12 +259,29 @@ namespace UnityEngine.StandIn
 
 		static object Value(Type type, List<string> value, GameObject root, string file)
 		{
+			if (value[0] == "{")
+			{
+				object o = Serialized(Activator.CreateInstance(type), 0);
+				for (int i = 1; i < value.Count - 1; i++)
+				{
+					if (i + 2 >= value.Count || value[i + 1] != "=")
+						throw new FormatException(file + ": " + type.Name + ": expected field=value at " + value[i]);
+					int end = ValueEnd(value, i + 2);
+					Set(o, value[i], value.GetRange(i + 2, end - i - 1), root, file);
+					i = end;
+				}
+				return o;
+			}
 			if (value[0] == "[")
 			{
 				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-				for (int i = 1; i < value.Count; i++)
-					items.Add(One(element, value[i], root, file));
+				for (int i = 1; i < value.Count - 1; i++)
+				{
+					int end = ValueEnd(value, i);
+					items.Add(Value(element, value.GetRange(i, end - i + 1), root, file));
+					i = end;
+				}
 				if (!type.IsArray)
 					return items;
 				Array array = Array.CreateInstance(element, items.Count);
@@ -241,7 +289,7 @@ namespace UnityEngine.StandIn
 				return array;
 			}
 			if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType)
-				return Value(type, new List<string> { "[", value[0] }, root, file);
+				return Value(type, new List<string> { "[", value[0], "]" }, root, file);
 			return One(type, value[0], root, file);
 		}
 
@@ -280,6 +328,12 @@ namespace UnityEngine.StandIn
 				text = text.Substring(1);
 			if (type == typeof(string))
 				return text;
+			if (type == typeof(AnimationClip))
+			{
+				// a clip with no curves: its name and length in seconds, Name:length
+				string[] clip = text.Split(':');
+				return new AnimationClip { name = clip[0], length = clip.Length > 1 ? float.Parse(clip[1], CultureInfo.InvariantCulture) : 1f };
+			}
 			if (type.IsEnum)
 				return Enum.Parse(type, text);
 			if (text.StartsWith("("))
