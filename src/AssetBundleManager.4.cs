@@ -27,7 +27,8 @@ public partial class AssetBundleManager : MonoBehaviour
 
 		if( bundle == null )
 		{
-			// With no bundle the callback is never invoked, so callers must not rely on it firing.
+			// With no enemy bundle the prefab comes from Resources, as LoadAsset does.
+			inComplete( Resources.Load( name, typeof( GameObject ) ) as GameObject );
 			yield break;
 		}
 

@@ -752,6 +752,9 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         if (IsValidSkillData(enemyActor.MineProperty.CurSkillID) == false)
             return;
 
+        // The skill itself: its clip, hit colliders, effects and what follows it.
+        StartCoroutine("Attacking");
+
         EnemySkillInfoSData skill = enemyActor.MineProperty.SkillInfoSet.SkillInfoData[enemyActor.MineProperty.CurSkillID];
 
         if (skill.ATKType == EAttackType.Range)
@@ -1059,6 +1062,10 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
     {
         while (true)
         {
+            // A frame passes before each check: Attacking with no skill to use comes straight back
+            // here, and the two would otherwise call each other without end.
+            yield return 1;
+
             if (Terminated(playerActor, playerRigidbody, enemyActor, thisRigidbody) == true
             || (playerActor.IsInvincibility() == true &&
             enemyActor.MineProperty.AISet.AutoTakeAggroOnDmg == false))
@@ -1072,8 +1079,10 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                 navMeshAgent.Stop();
                 ChangeState(FSMState.Attacking);
             }
-
-            yield return 1;
+            else
+            {
+                navMeshAgent.destination = playerActor.transform.position;
+            }
         }
     }
     #endregion // #states

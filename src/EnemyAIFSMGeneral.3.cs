@@ -160,7 +160,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
                     // Pinning normalizedTime to 0 every frame holds the current wandering clip on
                     // its first frame while the countdown runs.
-                    animation[currWanderingType].normalizedTime = 0.0f;
+                    anim[currWanderingType].normalizedTime = 0.0f;
                     yield return null;
                 }
 
@@ -986,7 +986,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
                     // 페이드 아웃 코루틴.
                     OnEnemyDeathing onEnemyDestroyEvent = DestroyOwner;
-                    FadeOutRecursive.StartFading(thisObj, animation[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])], animation, kDeathFadingTime, onEnemyDestroyEvent);
+                    FadeOutRecursive.StartFading(thisObj, anim[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])], anim, kDeathFadingTime, onEnemyDestroyEvent);
 
                     isDeathingFade = true;
                 }
@@ -998,7 +998,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             {
                 // The fade starts after a third-and-a-half of the death clip's current play time
                 // has elapsed. For example, a state time of 1.4 s gives 0.4 s.
-                if ((Time.time - deathingStartTime) > ((animation[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])].time) / 3.5f))
+                if ((Time.time - deathingStartTime) > ((anim[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])].time) / 3.5f))
                 {
                     if (!isDeathingFade)
                     {
@@ -1009,12 +1009,12 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             }
             else
             {
-                if ((Time.time - deathingStartTime) > ((animation[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])].time) / 3.5f))
+                if ((Time.time - deathingStartTime) > ((anim[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])].time) / 3.5f))
                 {
                     if (!isDeathingFade)
                     {
                         OnEnemyDeathing onEnemyDestroyEvent = DestroyOwner;
-                        FadeOutRecursive.StartFading(thisObj, animation[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])], animation, kDeathFadingTime, onEnemyDestroyEvent);
+                        FadeOutRecursive.StartFading(thisObj, anim[KnightGlobal.GetAnimationName(enemyActor.MineProperty.AnimSet.AnimSetData[(int)EnemyBasicAnimationSetData.Type.Death].animation[deathAnimationIdx])], anim, kDeathFadingTime, onEnemyDestroyEvent);
                         isDeathingFade = true;
                     }
                 }

@@ -123,6 +123,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                 break;
             case FSMState.Attacking:
                 AttackingEnd();
+                StopCoroutine("Attacking");
                 StopCoroutine("AttackingProc");
                 break;
             case FSMState.Fleeing:

@@ -40,9 +40,28 @@ namespace Game.Tests
 			GameObject camera = new GameObject("Main Camera");
 			camera.AddComponent<Camera>();
 			camera.tag = "MainCamera";
+			new GameObject("PathObjectManager").AddComponent<PathObjectManager>();
+			Wave(1, new Vector3(0f, 0f, 5f), "Mob_Goblin", false);
 			new GameObject("Level").AddComponent<CompulsionLoad>();
 			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 300, 1f / 30f));
 			return InGameInitializer.Instance.PlayerActorInst;
+		}
+
+		// A wave's spawn trigger with one zone (the zone's path is cut at the loader's hidden separator).
+		static EnemyZone Wave(int number, Vector3 at, string enemy, bool boss)
+		{
+			GameObject wave = new GameObject("ZST_Wave" + number);
+			GameObject point = new GameObject("Zone");
+			point.transform.parent = wave.transform;
+			point.transform.position = at;
+			EnemyZone zone = point.AddComponent<EnemyZone>();
+			zone.EnemyPath = enemy + "S2_17772prefab";
+			zone.isEnemy = true;
+			zone.IsBoss = boss;
+			zone.WayPoints = new WayPointMoveZone[0];
+			EnemySpawnTrigger trigger = wave.AddComponent<EnemySpawnTrigger>();
+			trigger.EnemyZonePoints = new[] { zone };
+			return zone;
 		}
 
 		[Fact]
@@ -52,12 +71,14 @@ namespace Game.Tests
 			PlayerStateFSMGeneral fsm = player.GetComponent<PlayerStateFSMGeneral>();
 			Engine.Run(120, 1f / 30f);
 			Console.WriteLine("state " + fsm.GetCurrentState());
-			for (int i = 0; i < 60; i++)
+			for (int i = 0; i < 200; i++)
 			{
-				if (i % 5 == 0)
+				if (i > 120 && i % 5 == 0)
 					InGameInitializer.Instance.BtnHandlers[0].SendMessage("OnAction");
 				Engine.RunFrame(1f / 30f);
-				Console.WriteLine(i + " state " + fsm.GetCurrentState() + " combo " + player.CurComboID + " pos " + player.transform.position);
+				EnemyActor goblin = UnityEngine.Object.FindObjectOfType<EnemyActor>();
+				if (i % 3 == 0)
+				Console.WriteLine(i + " state " + fsm.GetCurrentState() + " combo " + player.CurComboID + " HP " + player.HP + " pos " + player.transform.position + " goblin " + (goblin == null ? "-" : goblin.HP + " " + ((EnemyAIFSMGeneral)goblin.GetComponent<EnemyAIFSM>()).GetCurrentState() + " " + goblin.transform.position) + " gold " + InGameData.StageGetGold + " exp " + InGameData.addExp);
 			}
 			Console.WriteLine("HP " + player.HP);
 		}
