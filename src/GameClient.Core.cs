@@ -55,6 +55,7 @@ public partial class GameClient : MonoBehaviour
         TcpChatGameServer = new TcpChatGameServer();
 
         MyGuildManager = new GuildManager();
+        GuildWar_OutGameManager = new GuildWar.GuildWar_OutGameMan();
         MyFriendManager = new FriendManager();
         MyEventItemMnger = new EventItemMnger();
         MyForbiddenWordManger = new ForbiddenWordManger();
@@ -252,6 +253,7 @@ public partial class GameClient : MonoBehaviour
         URLSetting.GameServerURL = root.Attributes.GetNamedItem("game_server").Value;
         URLSetting.SessionServerURL = root.Attributes.GetNamedItem("session_server").Value;
         URLSetting.ConfigURL = root.Attributes.GetNamedItem("config").Value;
+        AssetBundleManager.Instance.DownloadURL = root.Attributes.GetNamedItem("patch_server").Value;
     }
 
     /// <summary>
@@ -488,6 +490,9 @@ public partial class GameClient : MonoBehaviour
 
     public void CreateOutGameTutorial()
     {
+        if (OutGame_Tutorial != null)
+            return;
+
         OutGame_Tutorial = Instantiate(AssetBundleManager.Instance.GetUtility("OutGame_Tutorial")) as GameObject;
         OutGame_Tutorial.name = "OutGame_Tutorial";
     }

@@ -181,6 +181,7 @@ public class Pet : MonoBehaviour
             CurrentPage = ePetPage.eManagement;
             CombineInfo.SetActive(false);
             Inven.root.SetActive(true);
+            Inven.SetCurrentPage(ItemType.ePet);
             Inven.GetInventory[4].Show(true);
 
             ShowPageInfo.Show(ePetPage.eManagement);
@@ -722,8 +723,8 @@ public class Pet : MonoBehaviour
             m_shop = UIManager.Instance.ItemShop.obj.GetComponent<UIShop>();
         }
 
-        // The inventory is a sibling named "UIInventory" under this window's parent.
-        Inven = root.transform.parent.transform.FindChild("UIInventory").GetComponent<Inventory>();
+        // The inventory is the lobby's inventory window.
+        Inven = UIManager.Instance.Inventory.obj.GetComponent<Inventory>();
 
         indicator.Stop();
     }

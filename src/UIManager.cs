@@ -5,7 +5,7 @@ using System.Collections;
 /// The registry of the game's UI windows. It sits on the UI root, survives scene loads and keeps one
 /// handle per window: a handle loads its prefab (from Resources, or from an asset bundle when its
 /// bundle id is above zero) and Show(true) creates the window under the UI root, Show(false)
-/// destroys it again, so a null obj means the window is closed.
+/// closes and destroys it again, so a null obj means the window is closed.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -82,6 +82,9 @@ public class UIManager : MonoBehaviour
 			}
 			else if (obj != null)
 			{
+				// The window stops at once (its OnDisable runs now, before the next window shows);
+				// the object goes at the end of the frame.
+				obj.SetActive(false);
 				Destroy(obj);
 				obj = null;
 			}
@@ -178,7 +181,7 @@ public class UIManager : MonoBehaviour
 	public Panel OutGame_Tutorial_Quest = new Panel("Prefabs/UI/OutGame_Tutorial_Quest");
 	public Panel OutgameTutorial = new Panel("Prefabs/UI/OutgameTutorial");
 	public Panel OutGameTutorialObj = new Panel("Prefabs/UI/OutGameTutorialObj");
-	public Panel Patch = new Panel("Prefabs/UI/Patch");
+	public Panel Patch = new Panel("Prefabs/UI/Patch", typeof(global::UIPatch));
 	public Panel Pet = new Panel("Prefabs/UI/Pet", typeof(global::Pet));
 	public Panel PlayerVisit = new Panel("Prefabs/UI/PlayerVisit", typeof(global::PlayerVisit));
 	public Panel Post = new Panel("Prefabs/UI/Post");
@@ -202,7 +205,7 @@ public class UIManager : MonoBehaviour
 	public Panel StageStart_Story = new Panel("Prefabs/UI/StageStart_Story");
 	public Panel StageStart_Title = new Panel("Prefabs/UI/StageStart_Title");
 	public Panel StartScene = new Panel("Prefabs/UI/StartScene");
-	public Panel StoreBox = new Panel("Prefabs/UI/StoreBox");
+	public Panel StoreBox = new Panel("Prefabs/UI/StoreBox", typeof(global::GoldBoxScene));
 	public Panel Story_Fail = new Panel("Prefabs/UI/Story_Fail");
 	public Panel TextNoticeUI = new Panel("Prefabs/UI/TextNoticeUI");
 	public Panel TextureTutorial = new Panel("Prefabs/UI/TextureTutorial");

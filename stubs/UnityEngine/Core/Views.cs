@@ -16,8 +16,11 @@
 //   layer, tag) and adds nothing.
 // - A value is read by the member's type: a number, true/false, an enum member's name, a text
 //   (a bare word or "quoted"), a vector or colour `(x,y,z[,w])`, a list `[v v ...]` for an
-//   array or List, an object of a serializable class `{field=value ...}`, or an animation clip
-//   `Name:length` (a clip with no curves, its length in seconds).
+//   array or List, `{field=value ...}` for an object of a serializable class (`{}`: its defaults),
+//   or, for an asset such as an AnimationClip, the asset's name (a blank placeholder of that name;
+//   `Name:length` makes a clip of that length in seconds, with no curves). As the engine's serializer
+//   gives them, a component's or object's serialized arrays, lists and serializable objects are
+//   never null.
 // - `@path` is an object of the same prefab by its path from the root (`@` alone: the root),
 //   given as the GameObject, its Transform or its component of the member's type.
 // - `@path:Method` in a list of NGUI EventDelegates (a button's onClick, a toggle's onChange...)
@@ -97,14 +100,13 @@ namespace UnityEngine.StandIn
 					foreach (List<string> part in p.Value)
 					{
 						object target = part[0] == "GameObject" ? (object)p.Key : p.Key.GetComponent(TypeOf(part[0], file));
-						for (int i = 1; i < part.Count; i++)
+						for (int i = 1; i < part.Count; )
 						{
 							if (i + 2 > part.Count || part[i + 1] != "=")
 								throw new FormatException(file + ": " + p.Key.name + ": expected field=value at " + part[i]);
 							string member = part[i];
-							int end = ValueEnd(part, i + 2);
-							Set(target, member, part.GetRange(i + 2, end - i - 1), root, file);
-							i = end;
+							i += 2;
+							Set(target, member, Node(part, ref i, file), root, file);
 						}
 					}
 				}
@@ -114,45 +116,6 @@ namespace UnityEngine.StandIn
 				Scene.CreatingAsset = was;
 			}
 			return root;
-		}
-
-		// As the engine's serializer gives them: a serialized field of an array, List or serializable
-		// class is never null (an empty array or list, a new object with the same rule).
-		static object Serialized(object o, int depth)
-		{
-			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-			{
-				foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
-				{
-					Type ft = f.FieldType;
-					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
-					if (!serialized || f.IsInitOnly || f.GetValue(o) != null)
-						continue;
-					if (ft.IsArray && ft.GetArrayRank() == 1)
-						f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
-						f.SetValue(o, Activator.CreateInstance(ft));
-					else if (depth < 4 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-						f.SetValue(o, Serialized(Activator.CreateInstance(ft), depth + 1));
-				}
-			}
-			return o;
-		}
-
-		// The index of a value's last token: the value starting at `start`, a list or object to its closing mark.
-		static int ValueEnd(List<string> tokens, int start)
-		{
-			int depth = 0;
-			for (int i = start; i < tokens.Count; i++)
-			{
-				if (tokens[i] == "[" || tokens[i] == "{")
-					depth++;
-				else if (tokens[i] == "]" || tokens[i] == "}")
-					depth--;
-				if (depth == 0)
-					return i;
-			}
-			return tokens.Count - 1;
 		}
 
 		// A line's tokens: words, "quoted texts" (kept with their opening quote), (vectors), and the marks | = [ ] { }.
@@ -232,11 +195,66 @@ namespace UnityEngine.StandIn
 			return type;
 		}
 
-		static void Set(object target, string member, List<string> value, GameObject root, string file)
+		// A value at tokens[i] (i moves past it): a token, a List<object> for [...], or a
+		// List<KeyValuePair<string, object>> for {...}.
+		static object Node(List<string> tokens, ref int i, string file)
+		{
+			if (i >= tokens.Count)
+				throw new FormatException(file + ": a value is missing");
+			string t = tokens[i++];
+			if (t == "[")
+			{
+				List<object> items = new List<object>();
+				while (i < tokens.Count && tokens[i] != "]")
+					items.Add(Node(tokens, ref i, file));
+				i++;
+				return items;
+			}
+			if (t == "{")
+			{
+				List<KeyValuePair<string, object>> fields = new List<KeyValuePair<string, object>>();
+				while (i < tokens.Count && tokens[i] != "}")
+				{
+					if (i + 2 > tokens.Count || tokens[i + 1] != "=")
+						throw new FormatException(file + ": expected field=value at " + tokens[i]);
+					string member = tokens[i];
+					i += 2;
+					fields.Add(new KeyValuePair<string, object>(member, Node(tokens, ref i, file)));
+				}
+				i++;
+				return fields;
+			}
+			return t;
+		}
+
+		// As the engine's serializer gives them: a serialized field of an array, List or serializable
+		// class is never null (an empty array or list, a new object with the same rule).
+		static object Serialized(object o, int depth)
+		{
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+					if (!serialized || f.IsInitOnly || f.GetValue(o) != null)
+						continue;
+					if (ft.IsArray && ft.GetArrayRank() == 1)
+						f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(o, Activator.CreateInstance(ft));
+					else if (depth < 4 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+						f.SetValue(o, Serialized(Activator.CreateInstance(ft), depth + 1));
+				}
+			}
+			return o;
+		}
+
+		static void Set(object target, string member, object value, GameObject root, string file)
 		{
 			if (target is GameObject && member == "active")
 			{
-				((GameObject)target).SetActive(value[0] == "true");
+				((GameObject)target).SetActive((string)value == "true");
 				return;
 			}
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -257,40 +275,32 @@ namespace UnityEngine.StandIn
 			throw new FormatException(file + ": " + target.GetType().Name + " has no member " + member);
 		}
 
-		static object Value(Type type, List<string> value, GameObject root, string file)
+		static object Value(Type type, object value, GameObject root, string file)
 		{
-			if (value[0] == "{")
-			{
-				object o = Serialized(Activator.CreateInstance(type), 0);
-				for (int i = 1; i < value.Count - 1; i++)
-				{
-					if (i + 2 >= value.Count || value[i + 1] != "=")
-						throw new FormatException(file + ": " + type.Name + ": expected field=value at " + value[i]);
-					int end = ValueEnd(value, i + 2);
-					Set(o, value[i], value.GetRange(i + 2, end - i - 1), root, file);
-					i = end;
-				}
-				return o;
-			}
-			if (value[0] == "[")
+			List<object> list = value as List<object>;
+			if (list != null)
 			{
 				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-				for (int i = 1; i < value.Count - 1; i++)
-				{
-					int end = ValueEnd(value, i);
-					items.Add(Value(element, value.GetRange(i, end - i + 1), root, file));
-					i = end;
-				}
+				foreach (object v in list)
+					items.Add(Value(element, v, root, file));
 				if (!type.IsArray)
 					return items;
 				Array array = Array.CreateInstance(element, items.Count);
 				items.CopyTo(array, 0);
 				return array;
 			}
+			List<KeyValuePair<string, object>> fields = value as List<KeyValuePair<string, object>>;
+			if (fields != null)
+			{
+				object o = Serialized(Activator.CreateInstance(type, true), 0);
+				foreach (KeyValuePair<string, object> f in fields)
+					Set(o, f.Key, f.Value, root, file);
+				return o;
+			}
 			if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType)
-				return Value(type, new List<string> { "[", value[0], "]" }, root, file);
-			return One(type, value[0], root, file);
+				return Value(type, new List<object> { value }, root, file);
+			return One(type, (string)value, root, file);
 		}
 
 		static object One(Type type, string text, GameObject root, string file)
@@ -326,14 +336,15 @@ namespace UnityEngine.StandIn
 			}
 			if (text.StartsWith("\""))
 				text = text.Substring(1);
+			if (type == typeof(AnimationClip) && text.Contains(":"))
+			{
+				string[] clip = text.Split(':');
+				return new AnimationClip { name = clip[0], length = float.Parse(clip[1], CultureInfo.InvariantCulture) };
+			}
+			if (typeof(Object).IsAssignableFrom(type))
+				return Resources.Load(text, type);
 			if (type == typeof(string))
 				return text;
-			if (type == typeof(AnimationClip))
-			{
-				// a clip with no curves: its name and length in seconds, Name:length
-				string[] clip = text.Split(':');
-				return new AnimationClip { name = clip[0], length = clip.Length > 1 ? float.Parse(clip[1], CultureInfo.InvariantCulture) : 1f };
-			}
 			if (type.IsEnum)
 				return Enum.Parse(type, text);
 			if (text.StartsWith("("))
