@@ -1,7 +1,6 @@
 // The stage levels' objects (engine scenes are not written): what an adventure or daily dungeon
 // map holds that the game's code finds, made when the level loads. A stage's contents follow its
-// own data: the monsters of the stage's level from the Monster table, a wave of the normal ones
-// and a last wave of the boss.
+// own data: from the Monster table, a wave of its first normal monster and a last wave of its boss.
 using System.Collections.Generic;
 using System.IO;
 using HutongGames.PlayMaker;
@@ -44,7 +43,7 @@ public static class StageLevels
 
 	/// <summary>
 	/// The waves under a WaveSpawnTrigger that the player stands in at the start: "ZST_Wave1" with
-	/// the normal monsters, then "ZST_Wave2" with the boss, each zone a little ahead of the start.
+	/// the normal monster, then "ZST_Wave2" with the boss, each zone a little ahead of the start.
 	/// </summary>
 	static void Waves()
 	{
@@ -57,14 +56,17 @@ public static class StageLevels
 		// actor's collider reacts to.
 		waves.AddComponent<TriggerPlayerCollider>().TypeID = COLLIDERTYPE.COLL_PVPBODY;
 
-		List<string> normal = new List<string>();
-		List<string> boss = new List<string>();
+		List<string> normal = new List<string>(1);
+		List<string> boss = new List<string>(1);
 		string[] rows = File.ReadAllLines(Path.Combine(Application.dataPath, DataManager.TABLE_FOLDER, "Monster.csv"));
 		List<string> header = new List<string>(rows[0].Split(','));
 		for (int i = 1; i < rows.Length; i++)
 		{
 			string[] row = rows[i].Split(',');
-			(row[header.IndexOf("Type")] == "Boss" ? boss : normal).Add(row[header.IndexOf("ModelPrefName")]);
+			string type = row[header.IndexOf("Type")];
+			List<string> wave = type == "Boss" ? boss : type == "Normal" ? normal : null;
+			if (wave != null && wave.Count == 0)
+				wave.Add(row[header.IndexOf("ModelPrefName")]);
 		}
 
 		Wave(waves, 1, normal, false);
@@ -86,8 +88,7 @@ public static class StageLevels
 			at.transform.parent = wave.transform;
 			at.transform.localPosition = new Vector3(zones.Count * 2f, 0f, 6f);
 			EnemyZone zone = at.AddComponent<EnemyZone>();
-			// The path's extension is a hidden string: the path names it by its token.
-			zone.EnemyPath = path + StaticHolders.StringLookup.GetString2(17772);
+			zone.EnemyPath = path;
 			zone.IsBoss = isBoss;
 			zone.isEnemy = true;
 			zone.WayPoints = new WayPointMoveZone[0];

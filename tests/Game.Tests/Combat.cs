@@ -26,7 +26,7 @@ namespace Game.Tests
 			server.Dispose();
 		}
 
-		// Boots to the lobby, then loads a story level holding what a stage level holds for the fight.
+		// Boots to the lobby, then loads a story level (its objects made by the host's level table).
 		PlayerActor EnterStage()
 		{
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
@@ -36,13 +36,6 @@ namespace Game.Tests
 			InGameData.CharItemInfo.Weapon.Code = 2000002;
 			Application.LoadLevel("Map_Adventure_1-1");
 			Engine.RunFrame(1f / 30f);
-			new GameObject("[player start point]");
-			GameObject camera = new GameObject("Main Camera");
-			camera.AddComponent<Camera>();
-			camera.tag = "MainCamera";
-			new GameObject("PathObjectManager").AddComponent<PathObjectManager>();
-			Wave(1, new Vector3(0f, 0f, 5f), "Mob_Goblin", false);
-			new GameObject("Level").AddComponent<CompulsionLoad>();
 			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 300, 1f / 30f));
 			return InGameInitializer.Instance.PlayerActorInst;
 		}
