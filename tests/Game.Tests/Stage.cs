@@ -84,5 +84,44 @@ namespace Game.Tests
 			Assert.Equal(1, record.adventureStage);
 			Assert.Equal(1, DummyDataManager.Instance.GameUser.m_nProgressingStage);
 		}
+
+		[Fact]
+		public void AContinueCostsTheStagesRetryCrystalsAndDoublesAfterEachPaidOne()
+		{
+			EnterStage1_1();
+			RevivabilityPopup revive = InGamePause.Instance.revivabilityPopup;
+
+			InGamePause.Instance.StartCoroutine(revive.Show());
+			Engine.Run(3, Dt);
+			// stage 1-1's retry row (AdventureReward 1,0,0) asks 10 of the 100 crystals
+			Assert.Equal("10", revive.neededCrystalCount.text);
+			Play.Act("tap Btn_Continue");
+			Assert.True(Engine.RunUntil(() => revive.result == RevivabilityPopup.Result.OK, 300, Dt));
+			Assert.Equal(90, server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).crystal);
+
+			InGamePause.Instance.StartCoroutine(revive.Show());
+			Engine.Run(3, Dt);
+			Assert.Equal("20", revive.neededCrystalCount.text);
+			Assert.Equal("90", revive.possessedCrystalCount.text);
+		}
+
+		[Fact]
+		public void TheDaysDungeonIsEnteredAtItsDifficultyAndItsEndNamesTheSameDay()
+		{
+			BootToLobby();
+			Play.Act("tap Btn_DailyAdventure");
+			Play.Act("tap eHard");
+			Play.Act("tap Btn_DailyStart");
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && Application.loadedLevelName.StartsWith("MAP_DailyAdv_"), 300, Dt));
+
+			int week = (int)InGameData.m_eDailyAdventure + 1;
+			Assert.Contains("EnterWeeklyDungeon {\"gameMode\":9,\"week\":" + week + ",\"difficultyLv\":2,", server.Received.Find(r => r.StartsWith("EnterWeeklyDungeon ")));
+			Assert.Equal(4, server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).weeklyTicket);
+
+			// the player gave up in the dungeon: its end names the day it was entered on
+			InGamePause.Instance.OnFailDailyAdventure();
+			Assert.True(Engine.RunUntil(() => server.Received.Exists(r => r.StartsWith("ClearWeeklyDungeon ")), 300, Dt));
+			Assert.Contains("\"week\":" + week + ",", server.Received.Find(r => r.StartsWith("ClearWeeklyDungeon ")));
+		}
 	}
 }
