@@ -211,7 +211,7 @@ public class UIManager : MonoBehaviour
 	public Panel TextureTutorial = new Panel("Prefabs/UI/TextureTutorial");
 	public Panel ToolTip_Sliding = new Panel("Prefabs/UI/ToolTip_Sliding", typeof(global::ToolTip_Sliding));
 	public Panel Top = new Panel("Prefabs/UI/Top", typeof(global::UITopBar));
-	public Panel Training = new Panel("Prefabs/UI/Training");
+	public Panel Training = new Panel("Prefabs/UI/Training", typeof(global::Training));
 	public Panel TutorialIcon = new Panel("Prefabs/UI/TutorialIcon");
 	public Panel TutorialList = new Panel("Prefabs/UI/TutorialList");
 	public Panel TutorialPopup = new Panel("Prefabs/UI/TutorialPopup", typeof(global::CDlgPopup));
