@@ -2,7 +2,6 @@
 // quest clears, continues, the weekly dungeon, the training centre).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -37,6 +36,8 @@ namespace GameServerStandIn
 		const int NotEnoughTicket = -53;
 		// The stages of a chapter, as the client's map has them (GlobalVar.GetStageCount).
 		const int StagesPerChapter = 5;
+		// The adventure's star mission (Achievement table), counting the best stars of every stage.
+		const int AdventureStarAchievement = 9001;
 		// The crystals a weekly dungeon's ticket recharge costs (the server's price).
 		const int WeeklyTicketChargeCrystal = 10;
 
@@ -90,6 +91,7 @@ namespace GameServerStandIn
 					p.stageStars.Add(best);
 				}
 				best.stars = Math.Max(best.stars, Int(req, "starCount"));
+				CountStars(p);
 
 				if (chapter - 1 == p.adventureChapter && stage > p.adventureStage)
 				{
@@ -165,7 +167,7 @@ namespace GameServerStandIn
 			// exp for the hero.
 			h["Trainingcenter"] = (p, req, res) =>
 			{
-				Dictionary<string, string> row = Row("Training.csv", "Index", Int(req, "trainingIndex").ToString());
+				Dictionary<string, string> row = Table("Training").Find(r => r["Index"] == Int(req, "trainingIndex").ToString());
 				CharacterRecord hero = p.FindCharacter(Int(req, "characterCode"));
 				if (row == null || hero == null)
 				{
@@ -188,13 +190,35 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
+		/// The star mission's count: the best stars of all stages, complete once its step's
+		/// CheckCount is reached.
+		/// </summary>
+		static void CountStars(PlayerRecord p)
+		{
+			AchievementRecord record = p.achievements.Find(a => a.Code == AdventureStarAchievement);
+			if (record == null)
+			{
+				record = new AchievementRecord();
+				record.Code = AdventureStarAchievement;
+				record.Step = 1;
+				p.achievements.Add(record);
+			}
+			record.Count = 0;
+			foreach (StageStarRecord stage in p.stageStars)
+				record.Count += stage.stars;
+			Dictionary<string, string> row = Table("Achievement").Find(r => r["Code"] == record.Code.ToString() && r["Step"] == record.Step.ToString());
+			if (record.State != AchievementReceipt)
+				record.State = record.Count >= int.Parse(row["CheckCount"]) ? AchievementComplete : AchievementProgress;
+		}
+
+		/// <summary>
 		/// Exp for a hero; his level is the highest whose LevelUpExpPoint (Character table, the total
 		/// exp of that level) he has reached.
 		/// </summary>
 		static void AddExp(CharacterRecord hero, int exp)
 		{
 			hero.exp += exp;
-			foreach (Dictionary<string, string> row in Rows("Character.csv"))
+			foreach (Dictionary<string, string> row in Table("Character"))
 			{
 				if (row["ItemCode"] == hero.characterCode.ToString() && hero.exp >= int.Parse(row["LevelUpExpPoint"]))
 					hero.level = Math.Max(hero.level, int.Parse(row["Level"]));
@@ -203,30 +227,8 @@ namespace GameServerStandIn
 
 		static int WeeklyRetryCost(int index)
 		{
-			Dictionary<string, string> row = Row("DailyAdventure.csv", "Index", index.ToString());
+			Dictionary<string, string> row = Table("DailyAdventure").Find(r => r["Index"] == index.ToString());
 			return row == null ? 0 : int.Parse(row["RetryCost"]);
-		}
-
-		// The shipped tables (Data/Tables beside the program), a row a dictionary by the header's names.
-		static List<Dictionary<string, string>> Rows(string table)
-		{
-			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Data", "Tables", table));
-			string[] header = lines[0].Split(',');
-			for (int i = 1; i < lines.Length; i++)
-			{
-				string[] cells = lines[i].Split(',');
-				Dictionary<string, string> row = new Dictionary<string, string>();
-				for (int c = 0; c < header.Length && c < cells.Length; c++)
-					row[header[c]] = cells[c];
-				rows.Add(row);
-			}
-			return rows;
-		}
-
-		static Dictionary<string, string> Row(string table, string key, string value)
-		{
-			return Rows(table).Find(r => r[key] == value);
 		}
 
 		static bool Bool(JsonObject o, string name)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
 using GameServerStandIn;
@@ -33,9 +34,9 @@ namespace Game.Tests
 				server.Dispose();
 		}
 
-		void BootToLobby()
+		void BootToLobby(string seed = null)
 		{
-			server = GameServer.Start(0);
+			server = GameServer.Start(0, seed);
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
 			Engine.Run(30, Dt);
@@ -49,6 +50,27 @@ namespace Game.Tests
 			Play.Act("tap Btn_Start");
 			Play.Act("tap Btn_GameStart");
 			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && InGameInitializer.Instance != null && InGameInitializer.Instance.isLoadActorInScene, 300, Dt));
+		}
+
+		[Fact]
+		public void TheMapsLocksAndStarsFollowTheRecord()
+		{
+			// a player who cleared stages 1-1 and 1-2 with five stars in all
+			JsonObject seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "player.json"))).AsObject();
+			seed["adventureStage"] = 2;
+			seed["achievements"] = JsonNode.Parse("[{\"Code\":9001,\"Step\":1,\"State\":1,\"Count\":5}]");
+			string file = Path.Combine(persistent, "stage_player.json");
+			Directory.CreateDirectory(persistent);
+			File.WriteAllText(file, seed.ToJsonString());
+			BootToLobby(file);
+
+			Play.Act("tap Btn_Adventure");
+			Transform map = UIManager.Instance.Adventure.obj.transform;
+			Assert.True(Engine.RunUntil(() => map.FindChild("adventureStarReward/Text").GetComponent<UILabel>().text == "5/9", 300, Dt));
+			// stages 1-1 to 1-3 open (the next to play included), 1-4 and 1-5 locked
+			Transform chapter = map.FindChild("AdventureChapterRoot").GetChild(0);
+			Assert.False(chapter.FindChild("Stage_1_3/Lock").gameObject.activeSelf);
+			Assert.True(chapter.FindChild("Stage_1_4/Lock").gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -82,6 +104,7 @@ namespace Game.Tests
 			Assert.Contains("\"starCount\":3", clear);
 			PlayerRecord record = server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID);
 			Assert.Equal(1, record.adventureStage);
+			Assert.Equal(3, record.achievements.Find(a => a.Code == 9001).Count);
 			Assert.Equal(1, DummyDataManager.Instance.GameUser.m_nProgressingStage);
 		}
 
