@@ -144,6 +144,15 @@ namespace UnityEngine
 			set { m_Clip = value; if (value != null) AddClip(value, value.name); }
 		}
 		public WrapMode wrapMode { get; set; }
+		// The clips a prefab's Animation lists (set by a view): each gets its state under its name.
+		internal AnimationClip[] animations
+		{
+			set
+			{
+				foreach (AnimationClip c in value)
+					AddClip(c, c.name);
+			}
+		}
 
 		public AnimationState this[string name]
 		{

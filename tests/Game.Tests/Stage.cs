@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using GameServerStandIn;
+
+namespace Game.Tests
+{
+	// A stage from the lobby and back: the adventure map, the stage's set-up, its end, the daily
+	// dungeon and the training centre, from the boot as the host runs it, against the game server
+	// stand-in on a free loopback port.
+	public class Stage : EngineTest
+	{
+		const float Dt = 1f / 30f;
+		GameServer server;
+		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-stage-" + Guid.NewGuid().ToString("N"));
+
+		public Stage()
+		{
+			// The game's statics outlive a scene, as they outlive a level in the engine.
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+			typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			if (server != null)
+				server.Dispose();
+		}
+
+		void BootToLobby(string seed = null)
+		{
+			server = GameServer.Start(0, seed);
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
+			Engine.Run(30, Dt);
+		}
+
+		void EnterStage1_1()
+		{
+			BootToLobby();
+			Play.Act("tap Btn_Adventure");
+			Play.Act("tap Stage_1_1");
+			Play.Act("tap Btn_Start");
+			Play.Act("tap Btn_GameStart");
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && InGameInitializer.Instance != null && InGameInitializer.Instance.isLoadActorInScene, 300, Dt));
+		}
+
+		[Fact]
+		public void TheMapsLocksAndStarsFollowTheRecord()
+		{
+			// a player who cleared stages 1-1 and 1-2 with five stars in all
+			JsonObject seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "player.json"))).AsObject();
+			seed["adventureStage"] = 2;
+			seed["achievements"] = JsonNode.Parse("[{\"Code\":9001,\"Step\":1,\"State\":1,\"Count\":5}]");
+			string file = Path.Combine(persistent, "stage_player.json");
+			Directory.CreateDirectory(persistent);
+			File.WriteAllText(file, seed.ToJsonString());
+			BootToLobby(file);
+
+			Play.Act("tap Btn_Adventure");
+			Transform map = UIManager.Instance.Adventure.obj.transform;
+			Assert.True(Engine.RunUntil(() => map.FindChild("adventureStarReward/Text").GetComponent<UILabel>().text == "5/9", 300, Dt));
+			// stages 1-1 to 1-3 open (the next to play included), 1-4 and 1-5 locked
+			Transform chapter = map.FindChild("AdventureChapterRoot").GetChild(0);
+			Assert.False(chapter.FindChild("Stage_1_3/Lock").gameObject.activeSelf);
+			Assert.True(chapter.FindChild("Stage_1_4/Lock").gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TheMapsStageAndTheReadyWindowsStartEnterTheStageWithThePlayerAndItsWaves()
+		{
+			EnterStage1_1();
+
+			Assert.Equal("Map_Adventure_1-1", Application.loadedLevelName);
+			Assert.Equal(0, InGameData.currentChapter);
+			Assert.Equal(0, InGameData.currentStage);
+			Assert.NotNull(InGameInitializer.Instance.PlayerActorInst);
+			Assert.Equal(ClearStage.eClearCondition.E_MONSTER_CLEAR, InGameInitializer.Instance.eClearCondition);
+			Assert.NotNull(GameObject.Find("ZST_Wave1").GetComponent<EnemySpawnTrigger>());
+			Assert.Equal(2, GameObject.Find("ZST_Wave2").GetComponent<EnemySpawnTrigger>().WaveNumber);
+		}
+
+		[Fact]
+		public void AClearedStageIsReportedAndItsResultShowsTheStarsAndTheServerKeepsTheProgress()
+		{
+			EnterStage1_1();
+
+			// the last wave's boss died
+			EnemyManager.Instance.OnStageClear();
+			Assert.True(Engine.RunUntil(() => server.Received.Exists(r => r.StartsWith("ClearAdventure ")), 600, Dt));
+			Engine.Run(120, Dt);
+
+			Transform result = InGamePause.Instance.InGameStoryResult.transform.parent.FindChild("Image_Light");
+			Assert.True(result.FindChild("Image_ExpBar/Img_MissionClear_B").gameObject.activeSelf);
+			string clear = server.Received.Find(r => r.StartsWith("ClearAdventure "));
+			Assert.Contains("\"mainStage\":1,\"troubleSeq\":1,\"cleared\":true", clear);
+			Assert.Contains("\"starCount\":3", clear);
+			PlayerRecord record = server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID);
+			Assert.Equal(1, record.adventureStage);
+			Assert.Equal(3, record.achievements.Find(a => a.Code == 9001).Count);
+			Assert.Equal(1, DummyDataManager.Instance.GameUser.m_nProgressingStage);
+		}
+
+		[Fact]
+		public void AContinueCostsTheStagesRetryCrystalsAndDoublesAfterEachPaidOne()
+		{
+			EnterStage1_1();
+			RevivabilityPopup revive = InGamePause.Instance.revivabilityPopup;
+
+			InGamePause.Instance.StartCoroutine(revive.Show());
+			Engine.Run(3, Dt);
+			// stage 1-1's retry row (AdventureReward 1,0,0) asks 10 of the 100 crystals
+			Assert.Equal("10", revive.neededCrystalCount.text);
+			Play.Act("tap Btn_Continue");
+			Assert.True(Engine.RunUntil(() => revive.result == RevivabilityPopup.Result.OK, 300, Dt));
+			Assert.Equal(90, server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).crystal);
+
+			InGamePause.Instance.StartCoroutine(revive.Show());
+			Engine.Run(3, Dt);
+			Assert.Equal("20", revive.neededCrystalCount.text);
+			Assert.Equal("90", revive.possessedCrystalCount.text);
+		}
+
+		[Fact]
+		public void TheDaysDungeonIsEnteredAtItsDifficultyAndItsEndNamesTheSameDay()
+		{
+			BootToLobby();
+			Play.Act("tap Btn_DailyAdventure");
+			Play.Act("tap eHard");
+			Play.Act("tap Btn_DailyStart");
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && Application.loadedLevelName.StartsWith("MAP_DailyAdv_"), 300, Dt));
+
+			int week = (int)InGameData.m_eDailyAdventure + 1;
+			Assert.Contains("EnterWeeklyDungeon {\"gameMode\":9,\"week\":" + week + ",\"difficultyLv\":2,", server.Received.Find(r => r.StartsWith("EnterWeeklyDungeon ")));
+			Assert.Equal(4, server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).weeklyTicket);
+
+			// the player gave up in the dungeon: its end names the day it was entered on
+			InGamePause.Instance.OnFailDailyAdventure();
+			Assert.True(Engine.RunUntil(() => server.Received.Exists(r => r.StartsWith("ClearWeeklyDungeon ")), 300, Dt));
+			Assert.Contains("\"week\":" + week + ",", server.Received.Find(r => r.StartsWith("ClearWeeklyDungeon ")));
+		}
+	}
+}
