@@ -25,8 +25,6 @@ public class CompulsionLoad : MonoBehaviour {
 			InGameUI = Instantiate(UIManager.Instance.PVP_UI_InGame.Load()) as GameObject;
 		else
 			InGameUI = Instantiate(UIManager.Instance.UI_InGame.Load()) as GameObject;
-		// The stage's code finds the in-game UI by this name.
-		InGameUI.name = "UI3D";
 		
 		// Awake on the in-game UI runs during Instantiate, before Instance is set to this object.
 		Instance = this;
