@@ -1,7 +1,7 @@
 // The start: a console program doing the engine's part of the game's first scene. It sets the
 // data paths and level names, starts the game server stand-in in-process (or uses one already
 // running), makes the first level's objects through the level table (host/Levels.cs: the login
-// scene's UI root with UIManager, IndicatorManager and the audio listener, AssetBundleManager,
+// scene's UI root with UIManager, IndicatorManager, UIShopManager and the audio listener, AssetBundleManager,
 // NetConnect, the title image and GameClient with its DataManager; then each level's own as it
 // loads) and the lobby window's labels, then runs frames until Application.Quit or the frame limit,
 // or does the player's actions of a script (host/Play.cs). The engine stand-in's Debug prints what
@@ -129,6 +129,7 @@ public static class GameHost
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIManager>();
 		uiRoot.AddComponent<IndicatorManager>();
+		uiRoot.AddComponent<UIShopManager>();
 		Child(uiRoot, StaticHolders.StringLookup.GetString2(64091)).AddComponent<AudioListener>();
 
 		new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
