@@ -11,6 +11,7 @@ public static class Levels
 	{
 		{ "00_LoginScene", GameHost.LoginScene },
 		{ "01_VideoLogo", Lobby },
+		{ "Map_PvP_IceAge", PvpLevels.Map },
 	};
 
 	/// <summary>
@@ -24,14 +25,11 @@ public static class Levels
 	}
 
 	/// <summary>
-	/// The lobby (SCENE.VideoLogo, loaded by GameClient.goOutGameCoroutine): the shop manager whose
-	/// Instance the lobby's model dressing and windows read (UIMain.cs:983, UIAdventure.cs:1087,
-	/// CharResInfo_OutGame.cs:42), and the 3D camera the adventure map finds by name
-	/// (UIAdventure.cs:1419).
+	/// The lobby (SCENE.VideoLogo, loaded by GameClient.goOutGameCoroutine): the 3D camera the
+	/// adventure map finds by name (UIAdventure.cs:1419).
 	/// </summary>
 	static void Lobby()
 	{
-		new GameObject("UIShopManager").AddComponent<UIShopManager>();
 		new GameObject("Camera3D").AddComponent<Camera>();
 	}
 }

@@ -125,7 +125,7 @@ public class BattleSystem
 	{
 		FenretoRanking.ExtraInfo.WeaponSet weaponSet = new FenretoRanking.ExtraInfo.WeaponSet();
 		CCharacter myCurrentCharater = DummyDataManager.Instance.GetMyCurrentCharater();
-		weaponSet.usn = DummyDataManager.Instance.GameUser.m_GameUsn;
+		weaponSet.usn = userInfo.usn;
 		weaponSet.n = userInfo.nickName;
 		weaponSet.bp = userInfo.combatPower;
 		weaponSet.cI = userInfo.characterItemCode;
@@ -211,6 +211,8 @@ public class BattleSystem
 				}, MessageBox.PopupDepth.RefPrefab);
 				return;
 			}
+			UIManager.Instance.Loading.Show(false);
+			return;
 		}
 		GameCenterController.Instance.SubmitScoreAdventure(1);
 		// The enemy usn goes in as text through MatchKakaoUSN.

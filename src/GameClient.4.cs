@@ -363,12 +363,10 @@ public partial class GameClient : MonoBehaviour {
                 (eCharacterCode)pvpGameModeInfo.MyInfo.cI, weap.Type,
                 (eCharacterCode)pvpGameModeInfo.EnemyInfo1.cI, weap2.Type));
     
-            // listPVPEquip always starts with three null slots.
+            // The spawn triggers append each side's equipment in zone order.
             List<InGameFriendData> listEquip = new List<InGameFriendData>();
-            listEquip.Add(null);
-            listEquip.Add(null);
-            listEquip.Add(null);
             InGameData.listPVPEquip = listEquip;
+            InGameData.listFriendsEquip = new List<InGameFriendData>();
     
             UIPVP_Loading script = UIManager.Instance.PVP_Loading.obj.GetComponent<UIPVP_Loading>();
             

@@ -20,6 +20,8 @@ public class PVP1vs1GameMode : PVPGameMode
 	{
 		this.game = game;
 		MyInfo = GameClient.GetMyWeaponSet();
+		// The player's side is his own snapshot, as a friend is in 3vs3.
+		FriendInfo1 = MyInfo;
 	}
 
 	public override FenretoRanking.ExtraInfo.WeaponSet[] GetEnemys_InfoSet()

@@ -51,8 +51,12 @@ public class PVPGameMode
     public FenretoRanking.ExtraInfo.WeaponSet EnemyInfo2;
     public FenretoRanking.ExtraInfo.WeaponSet EnemyInfo3;
 
+    /// <summary>
+    /// The match made last is the one PVPGameMode.Instance gives (the spawn triggers read it).
+    /// </summary>
     public PVPGameMode()
     {
+        _Instance = this;
     }
 
     public GameObject GetATeamClosestTarget(Vector3 pos)

@@ -144,12 +144,6 @@ public class PVPSpawnTrigger : UserTrigger
     /// </summary>
     public void PreLoadEnemy()
     {
-        Coroutine lSpawnEnemiesCoroutine = StartCoroutine(CoPreLoadEnemy());
-
-        // The avatar is loaded once for all zones; each pass re-parents it, so with three zones it
-        // ends under the third spawn clone.
-        GameObject PrePlayer = GlobalVar.AVATAR_LOAD_(InGameInitializer.Instance.UserInfo.avatar, false, false);
-
         int FriendCount = 0;
         int pvpEnemyCount = 0;
         int pvpLoadCount = PVPZonePoints.Length;
@@ -174,8 +168,11 @@ public class PVPSpawnTrigger : UserTrigger
             spawnZone.transform.position = _zone.transform.position;
             NavMeshAgent spawnZoneNav = spawnZone.AddComponent<NavMeshAgent>();
 
-            eActorType actorType = eActorType.MAX_;
+            // Side A is the player's team (friends), side B the rival's.
+            eActorType actorType = _zone.team == PVPzone.Team.SideB ? eActorType.ePVP : eActorType.eFRIEND;
 
+            // Each zone gets its own avatar.
+            GameObject PrePlayer = GlobalVar.AVATAR_LOAD_(InGameInitializer.Instance.UserInfo.avatar, true, false);
             PrePlayer.transform.parent = spawnZone.transform;
             PrePlayer.transform.localPosition = Vector3.zero;
 
@@ -191,6 +188,8 @@ public class PVPSpawnTrigger : UserTrigger
 
                     FriendActor fa = spawnZone.AddComponent<FriendActor>();
                     friendActor = spawnZone.GetComponent<FriendActor>();
+                    friendActor.playerFSM = friendActor.friendFSM = spawnZone.AddComponent<FriendAIFSMGeneral>();
+                    friendActor.playerFSM.owner = friendActor;
 
                     GameObject skill_friend = Instantiate(Resources.Load("CFX_weapon_common") as GameObject) as GameObject;
                     skill_friend.transform.parent = PrePlayer.transform;
@@ -205,10 +204,11 @@ public class PVPSpawnTrigger : UserTrigger
                     if (GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly)
                         friendActor.transform.rotation = _zone.transform.rotation;
 
-                    // listFriendsEquip must already hold an entry at FriendCount; FriendEquipInfo
-                    // is what appends those entries.
+                    // FriendEquipInfo appends the entry at FriendCount.
+                    FriendEquipInfo(FriendCount);
                     friendActor.EquipData = InGameData.listFriendsEquip[FriendCount];
                     EnemyManager.Instance.InsertPvpActor(friendActor);
+                    PVPGameMode.Instance.ATeamActors.Add(friendActor);
                     // Boss raid reads the USN from the equip entry. Otherwise zone index 0 uses
                     // FriendInfo1 and 1 uses FriendInfo2, and any other index leaves USN
                     // unchanged.
@@ -228,7 +228,7 @@ public class PVPSpawnTrigger : UserTrigger
                             break;
                         }
                     }
-                        
+                    FriendCount++;
                 break;
                 case eActorType.ePVP:
                     PVPEnemyActor pe = spawnZone.AddComponent<PVPEnemyActor>();
@@ -239,15 +239,18 @@ public class PVPSpawnTrigger : UserTrigger
                     skill_pvp.transform.localRotation = Quaternion.identity;
 
                     pvpEnemyActor = spawnZone.GetComponent<PVPEnemyActor>();
+                    pvpEnemyActor.playerFSM = pvpEnemyActor.PVPFSM = spawnZone.AddComponent<PVPEnemyAIFSMGeneralNet>();
+                    pvpEnemyActor.playerFSM.owner = pvpEnemyActor;
                     pvpEnemyActor.ModelPref = PrePlayer.GetComponent<PlayerTotalSet>().Model;
 
                     if (GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly)
                         pvpEnemyActor.transform.rotation = _zone.transform.rotation;
 
-                    // listPVPEquip must already hold an entry at pvpEnemyCount; EnemyEquipInfo
-                    // appends those entries.
+                    // EnemyEquipInfo appends the entry at pvpEnemyCount.
+                    EnemyEquipInfo(pvpEnemyCount);
                     pvpEnemyActor.EquipData = InGameData.listPVPEquip[pvpEnemyCount];
                     EnemyManager.Instance.InsertPvpActor(pvpEnemyActor);
+                    PVPGameMode.Instance.BTeamActors.Add(pvpEnemyActor);
 
                     // Zone index 0, 1 and 2 map to EnemyInfo1, EnemyInfo2 and EnemyInfo3; any
                     // other index leaves USN unchanged.
@@ -263,6 +266,7 @@ public class PVPSpawnTrigger : UserTrigger
                             pvpEnemyActor.USN = (int)PVPGameMode.Instance.EnemyInfo3.usn;
                             break;
                     }
+                    pvpEnemyCount++;
                     break;
             }
             FadingEnemyRecur fe_ = spawnZone.AddComponent<FadingEnemyRecur>();
@@ -303,7 +307,7 @@ public class PVPSpawnTrigger : UserTrigger
     /// <summary>
     /// Appends one new entry to listFriendsEquip, so the entry's position follows call order, not
     /// _idx. In boss raid it copies listFriendsEquip[_idx], so a list of two grows to three after a
-    /// call with 0. In 3vs3, _idx 0 and 1 read FriendInfo1 and FriendInfo2. Any other mode or index
+    /// call with 0. In PVP, _idx 0 and 1 read FriendInfo1 and FriendInfo2. Any other mode or index
     /// appends a default entry.
     /// </summary>
     void FriendEquipInfo(int _idx)
@@ -331,7 +335,7 @@ public class PVPSpawnTrigger : UserTrigger
 
             DataManager.Instance.SetNudeItemCode_CharacterItemInfo(ref FriendData.CharItemInfo);
         } 
-        else if(GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3)
+        else if(GlobalVar.IsPVPGameMode())
         {
             if(_idx == 0)
             {

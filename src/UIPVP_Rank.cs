@@ -8,6 +8,14 @@ public class UIPVP_Rank : MonoBehaviour
 	public GameObject rewardList;
 	public GameObject leagueQualification;
 
+	/// <summary>
+	/// The ranked match's start (the screen's BattleStart_Button): asks the server for a rival.
+	/// </summary>
+	public void OnClickBattleStart()
+	{
+		GameClient.BattleSystem.BattleStart();
+	}
+
 	public void CloseRewardList()
 	{
 		if (null != rewardList)

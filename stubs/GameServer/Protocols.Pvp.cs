@@ -1,0 +1,109 @@
+// Stand-in for the game's HTTP game server (not the server): the PVP and boss raid protocols.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+	public partial class PlayerRecord
+	{
+		/// <summary>
+		/// The ranked battle's score and its current win streak.
+		/// </summary>
+		public int battleScore;
+		public int winStreak;
+
+		/// <summary>
+		/// The battle the server started last (its gsn, 0: none).
+		/// </summary>
+		public long battleGsn;
+
+		/// <summary>
+		/// The rival the server matches: his equipment as the client reads it (RankDataInfoOutput).
+		/// </summary>
+		public RivalRecord rival = new RivalRecord();
+	}
+
+	public class RivalRecord
+	{
+		public long usn = 900001;
+		public string nickName = "Rival";
+		public int combatPower = 120;
+		public int score = 1000;
+		public int characterItemCode = 1000100;
+		public int characterLv = 1;
+		public int weaponItemCode = 2000002;
+		public int weaponLv = 1;
+	}
+
+	static partial class Protocols
+	{
+		// The battle's result as the client reports it (battleResult).
+		const int BattleWin = 1;
+
+		// Points of a win and a loss, and the bonus a win streak adds from its second win: the
+		// stand-in's plain choice.
+		const int WinScore = 20;
+		const int LossScore = -10;
+		const int StreakBonus = 5;
+
+		static partial void AddPvp(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
+		{
+			// A ranked 1vs1 battle: uses a life and matches the record's rival (the server's plain
+			// choice of a rival: always the one of the seed).
+			h["BattleStart"] = (p, req, res) =>
+			{
+				if (p.life1vs1 > 0)
+					p.life1vs1--;
+				p.battleGsn = p.nextISN++;
+				RivalRecord r = p.rival;
+				JsonObject user = new JsonObject();
+				user["usn"] = r.usn;
+				user["nickName"] = r.nickName;
+				user["combatPower"] = r.combatPower;
+				user["score"] = r.score;
+				user["characterItemCode"] = r.characterItemCode;
+				user["characterLv"] = r.characterLv;
+				user["weaponItemCode"] = r.weaponItemCode;
+				user["weaponLv"] = r.weaponLv;
+				res["gsn"] = p.battleGsn;
+				res["matchUser"] = user;
+				res["matchScore"] = r.score;
+				res["hpPotion"] = 0;
+			};
+
+			// The battle's end: a win adds its points and a streak bonus from the second win in a
+			// row, a loss takes points (not below 0) and ends the streak.
+			h["BattleEnd"] = (p, req, res) =>
+			{
+				if (Long(req, "gsn") != p.battleGsn || p.battleGsn == 0)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.battleGsn = 0;
+				int before = p.battleScore;
+				int give;
+				int streakScore = 0;
+				if (Int(req, "battleResult") == BattleWin)
+				{
+					p.winStreak++;
+					give = WinScore;
+					if (p.winStreak > 1)
+						streakScore = StreakBonus * (p.winStreak - 1);
+				}
+				else
+				{
+					p.winStreak = 0;
+					give = Math.Max(LossScore, -before);
+				}
+				p.battleScore = before + give + streakScore;
+				res["befScore"] = before;
+				res["giveScore"] = give;
+				res["totalScore"] = p.battleScore;
+				res["winStreakScore"] = streakScore;
+				res["winStreakCount"] = p.winStreak;
+			};
+		}
+	}
+}
