@@ -187,18 +187,23 @@ public partial class HttpGameServer
         }
 
         /// <summary>
-        /// The player's record: the full reload's currencies, items and missions, with the
-        /// nickname, the heroes, the hero in use and the story progress; firstLogin is above 0 on
-        /// the first login of the day.
+        /// The player's record: the full reload's currencies, items and missions, with his USN, the
+        /// nickname, the heroes, the hero in use, the story progress and the inventory tabs'
+        /// capacities; firstLogin is above 0 on the first login of the day.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
+            public long usn;
             public string nickName;
             public int currentCharacter;
             public int storyChapter;
             public int storyStage;
             public List<Character> characterList;
             public int firstLogin;
+            public int maxInvenWeapon;
+            public int maxInvenArmor;
+            public int maxInvenAccessory;
+            public int maxInvenPet;
         }
 
         public class Character
@@ -247,6 +252,8 @@ public partial class HttpGameServer
             public long giveISN;
             public int giveItemCode;
             public int level;
+            public List<CRewardInfo> giveItemList;     // a ten-item chest's items
+            public CRewardInfo bonusItem;              // and its bonus
         }
 
         public static void Request(Req req, Action<Res> ret, bool enableIndicator)
@@ -458,6 +465,7 @@ public partial class HttpGameServer
         public class Req
         {
             public long baseISN;
+            public long materialISN;
         }
 
         public class Res
@@ -508,6 +516,7 @@ public partial class HttpGameServer
         public class Res
         {
             public int resultCode;
+            public EventCRM eventCRM;      // the package offers
         }
 
         public static void Request(Req req, Action<Res> ret)
@@ -1293,6 +1302,15 @@ public partial class HttpGameServer
         }
     }
 
+    /// <summary>
+    /// Posts req to the page through RequestBase (the session, the queue and the error handlers),
+    /// for the guild and ranking pages that have no Protocol class of their own.
+    /// </summary>
+    public static void Post<Req, Res>(string page, Req req, Action<Res> ret) where Res : class
+    {
+        RequestBase<Req, Res>(URLBase + page, req, ret);
+    }
+
     public class ProtocolGuild_RequestConsentList
     {
         /// <summary>
@@ -1514,9 +1532,24 @@ public partial class HttpGameServer
         ProtocolTrainingcenter.Request(info, ret);
     }
 
+    /// <summary>
+    /// The package offers of the answer go to EventManager (and the lobby's period package button)
+    /// before the caller's callback.
+    /// </summary>
     public static void RequestReloadAll(Action<ProtocolReloadAll.Res> ret)
     {
-        ProtocolReloadAll.Request(new ProtocolReloadAll.Req(), ret);
+        ProtocolReloadAll.Request(new ProtocolReloadAll.Req(), (res) =>
+        {
+            if (res != null)
+            {
+                EventManager.Instance.SetEventData(res.eventCRM);
+                if (UIManager.Instance.MainButton.obj != null)
+                {
+                    UIManager.Instance.MainButton.obj.GetComponent<UIMainButton>().UpdateEventPeriodBM();
+                }
+            }
+            ret(res);
+        });
     }
 
     public static void RequestReloadTotal(Action<ProtocolReloadTotal.Res> ret)
