@@ -17,7 +17,10 @@
 // - A value is read by the member's type: a number, true/false, an enum member's name, a text
 //   (a bare word or "quoted"), a vector or colour `(x,y,z[,w])`, a list `[v v ...]` for an
 //   array or List, `{field=value ...}` for an object of a serializable class (`{}`: its defaults),
-//   or, for an asset such as an AnimationClip, the asset's name (a blank placeholder of that name).
+//   or, for an asset such as an AnimationClip, the asset's name (a blank placeholder of that name;
+//   `Name:length` makes a clip of that length in seconds, with no curves). As the engine's serializer
+//   gives them, a component's or object's serialized arrays, lists and serializable objects are
+//   never null.
 // - `@path` is an object of the same prefab by its path from the root (`@` alone: the root),
 //   given as the GameObject, its Transform or its component of the member's type.
 // - `@path:Method` in a list of NGUI EventDelegates (a button's onClick, a toggle's onChange...)
@@ -86,7 +89,7 @@ namespace UnityEngine.StandIn
 					foreach (List<string> part in parts)
 					{
 						if (part[0] != "GameObject")
-							go.AddComponent(TypeOf(part[0], file));
+							Serialized(go.AddComponent(TypeOf(part[0], file)), 0);
 					}
 					pending.Add(new KeyValuePair<GameObject, List<string>[]>(go, parts.ToArray()));
 				}
@@ -224,6 +227,29 @@ namespace UnityEngine.StandIn
 			return t;
 		}
 
+		// As the engine's serializer gives them: a serialized field of an array, List or serializable
+		// class is never null (an empty array or list, a new object with the same rule).
+		static object Serialized(object o, int depth)
+		{
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+					if (!serialized || f.IsInitOnly || f.GetValue(o) != null)
+						continue;
+					if (ft.IsArray && ft.GetArrayRank() == 1)
+						f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(o, Activator.CreateInstance(ft));
+					else if (depth < 4 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+						f.SetValue(o, Serialized(Activator.CreateInstance(ft), depth + 1));
+				}
+			}
+			return o;
+		}
+
 		static void Set(object target, string member, object value, GameObject root, string file)
 		{
 			if (target is GameObject && member == "active")
@@ -267,7 +293,7 @@ namespace UnityEngine.StandIn
 			List<KeyValuePair<string, object>> fields = value as List<KeyValuePair<string, object>>;
 			if (fields != null)
 			{
-				object o = Activator.CreateInstance(type, true);
+				object o = Serialized(Activator.CreateInstance(type, true), 0);
 				foreach (KeyValuePair<string, object> f in fields)
 					Set(o, f.Key, f.Value, root, file);
 				return o;
@@ -310,6 +336,11 @@ namespace UnityEngine.StandIn
 			}
 			if (text.StartsWith("\""))
 				text = text.Substring(1);
+			if (type == typeof(AnimationClip) && text.Contains(":"))
+			{
+				string[] clip = text.Split(':');
+				return new AnimationClip { name = clip[0], length = float.Parse(clip[1], CultureInfo.InvariantCulture) };
+			}
 			if (typeof(Object).IsAssignableFrom(type))
 				return Resources.Load(text, type);
 			if (type == typeof(string))
