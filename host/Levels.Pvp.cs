@@ -7,8 +7,9 @@ public static class PvpLevels
 	/// <summary>
 	/// A PVP map ("Map_PvP_IceAge" for 1vs1, GameClient.CoStartPVP): its CompulsionLoad (the PVP
 	/// in-game UI and the utility prefabs), the main camera, the spawn table CoStartPVP holds back
-	/// until the title is shown, and the spawn trigger with a zone a fighter, side A (the player's)
-	/// facing side B (the rival's).
+	/// until the title is shown, the "Utility" object whose presence lets it start the match, and the
+	/// spawn trigger with a zone a fighter, side A (the player's)
+	/// facing side B (the rival's), and the battle AI's seeds.
 	/// </summary>
 	public static void Map()
 	{
@@ -20,6 +21,7 @@ public static class PvpLevels
 		camera.AddComponent<Camera>();
 
 		new GameObject("SpawnTable");
+		new GameObject("Utility");
 
 		int perSide = GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 ? 3 : 1;
 		GameObject spawn = new GameObject("PVPSpawnTrigger");
@@ -40,5 +42,25 @@ public static class PvpLevels
 		}
 		trigger.PVPZonePoints = zones;
 		spawn.SetActive(true);
+
+		AISeeds(BattleGameAIFolderName.PVP, BattleGameAIFolderName.Player, BattleGameAIFolderName.Enemy, BattleGameAIFolderName.Friend);
+	}
+
+	/// <summary>
+	/// The BattleGameManager and its AI sets, a child a mode and side ("PVPEnemy"...) holding one
+	/// seed with its default values.
+	/// </summary>
+	static void AISeeds(string mode, params string[] sides)
+	{
+		GameObject manager = new GameObject("BattleGameManager");
+		manager.AddComponent<BattleGameManager>();
+		foreach (string side in sides)
+		{
+			GameObject set = new GameObject(mode + side);
+			set.transform.parent = manager.transform;
+			GameObject seed = new GameObject("Seed");
+			seed.transform.parent = set.transform;
+			seed.AddComponent<BattleGameAISeed>();
+		}
 	}
 }

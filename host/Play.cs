@@ -198,7 +198,7 @@ public static class Play
 
 	/// <summary>
 	/// Prints the open windows of UIManager (its panels) with their active labels' texts, and in a
-	/// stage the in-game UI's labels and the player's and the monsters' HP.
+	/// stage the in-game UI's labels and the player's, the monsters' and the PVP or raid fighters' HP.
 	/// </summary>
 	public static void Show()
 	{
@@ -230,6 +230,15 @@ public static class Play
 				monsters.Add(enemy.name + " " + enemy.HP + "/" + enemy.OriginHP);
 		}
 		Console.WriteLine("[play] monsters: " + (monsters.Count > 0 ? string.Join(", ", monsters) : "none"));
+		// PVP and raid fighters (each side's heroes and helpers)
+		List<string> fighters = new List<string>();
+		foreach (PlayerActor fighter in EnemyManager.Instance.dicPvpList.Values)
+		{
+			if (fighter != null)
+				fighters.Add(fighter.GetType().Name + " " + fighter.HP + "/" + fighter.OriginHP);
+		}
+		if (fighters.Count > 0)
+			Console.WriteLine("[play] fighters: " + string.Join(", ", fighters));
 	}
 
 	static void ShowWindow(string name, UIManager.Panel panel)

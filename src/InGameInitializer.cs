@@ -1122,12 +1122,13 @@ public partial class InGameInitializer : MonoBehaviour
         }
 
         // This uses the same minus-one-frame start. The loop waits startCamDelay seconds before
-        // marking the intro finished.
+        // marking the intro finished; in 1vs1 PVP there is no player of the user's (CreatePlayer)
+        // and no camera delay to wait for.
         float total = -Time.deltaTime;
         while (true)
         {
             total += Time.deltaTime;
-            if (PlayerActorInst.MineProperty.moveCtrl.startCamDelay < total)
+            if (PlayerActorInst == null || PlayerActorInst.MineProperty.moveCtrl.startCamDelay < total)
             {
                 // Once bInGameEffect is true, a later run of this coroutine skips the achievement
                 // update, the start effect and the reverse animation. Clearing bChangeZone stops

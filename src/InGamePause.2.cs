@@ -681,8 +681,10 @@ public partial class InGamePause : MonoBehaviour
                 break;
             case EGameMode.E_GM_PVP_1vs1:
                 {
-                    // PVP waits 2 s before playing the win or loss motion.
+                    // PVP waits 2 s before playing the win or loss motion. In 1vs1 the player's
+                    // fighter is his team's first (no local player is built).
                     yield return new WaitForSeconds(2.0f);
+                    playerActor = GameClient.Instance.pvpGameModeInfo.ATeamActors[0];
 
                     if (true == GameClient.Instance.pvpGameModeInfo.PlayResultSucces())
                     {

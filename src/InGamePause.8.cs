@@ -324,9 +324,7 @@ public partial class InGamePause : MonoBehaviour
 			if (matchInfo.Result >= 1)
 				GameResult = HttpGameServer.GameEndResult.Win;
 
-			var callback = new System.Action<HttpGameServer.ProtocolBattleEnd.Res>(res =>
-			{
-			});
+			var callback = new System.Action<HttpGameServer.ProtocolBattleEnd.Res>(OnBattleEndResponse);
 
 			HttpGameServer.RequestBattleEnd(lGSNTemp, lUSNTemp, InGameData.nPotionUseCnt, nHoleResult, nHoleTime, GameResult, callback);
 		}
