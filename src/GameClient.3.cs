@@ -200,7 +200,7 @@ public partial class GameClient : MonoBehaviour
                         {
                             PushStage(UIStats.e_PVP_RANK);
                         }
-                        else if (pvpResult == InGamePause.PVPResult.Exit)
+                        else if (pvpResult == InGamePause.PVPResult.OK)
                         {
                             PushStage(UIStats.e_PVP_RANK);
                         }

@@ -292,7 +292,7 @@ public partial class InGamePause : MonoBehaviour
 		matchInfo.Result = battleResult ? 1 : 2;
 
 		// 내 정보 셋팅.
-		matchInfo.MyInfo = new FenretoRanking.ExtraInfo.WeaponSet();
+		matchInfo.SetPVPMyInfo();
 
 		// 승수 변경
 		int winCount = matchInfo.WinCount;

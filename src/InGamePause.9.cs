@@ -15,8 +15,13 @@ public partial class InGamePause : MonoBehaviour
             m_bPostFlag_PVP = true;
 
         // The PVP result is shown whatever the result code; only SUCCESS sets the post flag. A
-        // null response shows nothing.
-        StartCoroutine( ShowPVPResult(false, res.befScore, res.giveScore, res.totalScore, res.winStreakScore, res.winStreakCount, res.winStreakRewardItem, false) );
+        // null response shows nothing. The window opens with the match's win or loss mark and
+        // its button.
+        bool win = GameClient.Instance.pvpGameModeInfo.Result == 1;
+        InGamePVPResult.SetActive( true );
+        ( win ? PvpWinObj : PvpLoseObj ).SetActive( true );
+        StartCoroutine( ShowPVPResult(win, res.befScore, res.giveScore, res.totalScore, res.winStreakScore, res.winStreakCount, res.winStreakRewardItem, false) );
+        ButtonDisplay();
     }
 
     private void            CancelInvokeAndOpenShop()
