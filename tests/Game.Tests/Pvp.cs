@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using GameServerStandIn;
+
+namespace Game.Tests
+{
+	// A ranked PVP match from the lobby's battle button to its result and back to the rank screen,
+	// from the boot as the host runs it, against the game server stand-in on a free loopback port.
+	public class Pvp : EngineTest
+	{
+		const float Dt = 1f / 30f;
+		GameServer server;
+		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-pvp-" + Guid.NewGuid().ToString("N"));
+
+		public Pvp()
+		{
+			// The game's statics outlive a scene, as they outlive a level in the engine.
+			DummyDataManager.Instance = null;
+			HttpGameServer.URLBase = "";
+			InGameData.Initialize();
+			GlobalVar._init();
+			typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			if (server != null)
+				server.Dispose();
+		}
+
+		PlayerRecord BootToLobby()
+		{
+			server = GameServer.Start(0);
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
+			Engine.Run(30, Dt);
+			return server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID);
+		}
+
+		// The rank screen's start: the match, its map and both fighters.
+		void StartMatch()
+		{
+			Play.Act("tap Btn_Battle");
+			Play.Act("tap BattleStart_Button");
+			Assert.True(Engine.RunUntil(() => GameClient.Instance.pvpGameModeInfo != null && GameClient.Instance.pvpGameModeInfo.Start, 900, Dt));
+		}
+
+		[Fact]
+		public void ARankedDuelIsMatchedFoughtToItsTimeLimitScoredAndEndsOnTheRankScreen()
+		{
+			PlayerRecord record = BootToLobby();
+			int lives = record.life1vs1;
+			StartMatch();
+
+			PVPGameMode match = GameClient.Instance.pvpGameModeInfo;
+			Assert.Same(match, PVPGameMode.Instance);
+			Assert.Equal("Map_PvP_IceAge", Application.loadedLevelName);
+			Assert.Equal(record.rival.usn.ToString(), match.MatchKakaoUSN);
+			Assert.Equal(record.rival.usn, match.EnemyInfo1.usn);
+			Assert.IsType<FriendActor>(match.ATeamActors[0]);
+			Assert.IsType<PVPEnemyAIFSMGeneralNet>(((PVPEnemyActor)match.BTeamActors[0]).PVPFSM);
+			Assert.Equal(lives - 1, record.life1vs1);
+
+			// two minutes, then the result: both sides whole, so the player's ratio holds (a win)
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance.InGamePVPResult.activeSelf, 300, 0.5f));
+			Assert.True(InGamePause.Instance.InGamePVPResult.transform.Find("Base/img_win").gameObject.activeSelf);
+			Assert.Equal(20, record.battleScore);
+			Assert.Equal(1, record.winStreak);
+			Assert.Equal("20", InGamePause.Instance.InGamePVPResult.transform.Find("InGamePVPResult/Visual_P/ClearUI/Score_Table/bg/Result_Score").GetComponent<UILabel>().text);
+
+			Play.Act("tap OkButton");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.PVP_Rank.IsShow(), 300, Dt));
+		}
+
+		[Fact]
+		public void TheDuelGoesToTheHigherHealthRatioAndATieToThePlayer()
+		{
+			BootToLobby();
+			StartMatch();
+			PVPGameMode match = GameClient.Instance.pvpGameModeInfo;
+			PlayerActor mine = match.ATeamActors[0];
+			PlayerActor rival = match.BTeamActors[0];
+
+			Assert.True(match.PlayResultSucces());
+			rival.HP = rival.OriginHP / 2;
+			mine.HP = mine.OriginHP / 2 - 1;
+			Assert.False(match.PlayResultSucces());
+			mine.HP = mine.OriginHP / 2 + 1;
+			Assert.True(match.PlayResultSucces());
+		}
+
+		[Fact]
+		public void AWinStreakAddsItsBonusFromTheSecondWinAndALossEndsIt()
+		{
+			PlayerRecord record = BootToLobby();
+			HttpGameServer.ProtocolBattleEnd.Res last = null;
+			Func<int, HttpGameServer.ProtocolBattleEnd.Res> fight = result =>
+			{
+				HttpGameServer.ProtocolBattleStart.Res start = null;
+				HttpGameServer.RequestBattleStart(2, 0, 0, 0, 0, -1, res => start = res);
+				Assert.True(Engine.RunUntil(() => start != null, 300, Dt));
+				last = null;
+				HttpGameServer.RequestBattleEnd(start.gsn, start.matchUser.usn, 0, result, 60, HttpGameServer.GameEndResult.Win, res => last = res);
+				Assert.True(Engine.RunUntil(() => last != null, 300, Dt));
+				return last;
+			};
+
+			Assert.Equal(20, fight(1).totalScore);
+			HttpGameServer.ProtocolBattleEnd.Res second = fight(1);
+			Assert.Equal(5, second.winStreakScore);
+			Assert.Equal(2, second.winStreakCount);
+			Assert.Equal(45, second.totalScore);
+			HttpGameServer.ProtocolBattleEnd.Res loss = fight(2);
+			Assert.Equal(-10, loss.giveScore);
+			Assert.Equal(0, loss.winStreakCount);
+			Assert.Equal(35, record.battleScore);
+		}
+	}
+}
