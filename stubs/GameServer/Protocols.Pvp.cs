@@ -22,6 +22,23 @@ namespace GameServerStandIn
 		/// The rival the server matches: his equipment as the client reads it (RankDataInfoOutput).
 		/// </summary>
 		public RivalRecord rival = new RivalRecord();
+
+		/// <summary>
+		/// The boss raids found and not yet cleared (the client's BossRaidInfo), the raid entered
+		/// (its gsn, 0: none), the raids cleared and the raid score.
+		/// </summary>
+		public List<RaidRecord> bossRaids = new List<RaidRecord> { new RaidRecord() };
+		public long raidGsn;
+		public int raidCount;
+		public int raidScore;
+	}
+
+	public class RaidRecord
+	{
+		public long gsn = 800001;
+		public int bossCode = 1;
+		public int difficulty = 1;
+		public int level = 10;
 	}
 
 	public class RivalRecord
@@ -46,6 +63,9 @@ namespace GameServerStandIn
 		const int WinScore = 20;
 		const int LossScore = -10;
 		const int StreakBonus = 5;
+
+		// A cleared raid's score: the stand-in's plain choice, a point a second left of its 600.
+		const int RaidTimeLimit = 600;
 
 		static partial void AddPvp(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
@@ -103,6 +123,65 @@ namespace GameServerStandIn
 				res["totalScore"] = p.battleScore;
 				res["winStreakScore"] = streakScore;
 				res["winStreakCount"] = p.winStreak;
+			};
+
+			h["BossRaidList"] = (p, req, res) =>
+			{
+				JsonArray list = new JsonArray();
+				foreach (RaidRecord r in p.bossRaids)
+				{
+					JsonObject o = new JsonObject();
+					o["gsn"] = r.gsn;
+					o["bossCode"] = r.bossCode;
+					o["difficulty"] = r.difficulty;
+					o["level"] = r.level;
+					list.Add(o);
+				}
+				res["bossRaidList"] = list;
+			};
+
+			// Helpers offered for a raid: none (the server's plain choice).
+			h["BossRaidVolunteer"] = (p, req, res) =>
+			{
+				res["volunteer"] = new JsonArray();
+			};
+			h["BossRaidTutorialVolunteer"] = h["BossRaidVolunteer"];
+
+			h["BossRaidEnter"] = (p, req, res) =>
+			{
+				long gsn = Long(req, "gsn");
+				if (p.bossRaids.Find(r => r.gsn == gsn) == null)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.raidGsn = gsn;
+				res["hpPotion"] = 0;
+			};
+
+			// The raid's end: a clear removes the raid and scores the time left; a time-out or a
+			// give-up scores nothing and keeps the raid.
+			h["BossRaidClear"] = (p, req, res) =>
+			{
+				long gsn = Long(req, "gsn");
+				if (gsn == 0 || gsn != p.raidGsn)
+				{
+					res["resultCode"] = CommonContentError;
+					return;
+				}
+				p.raidGsn = 0;
+				int score = 0;
+				JsonNode cleared = req["cleared"];
+				if (cleared != null && cleared.GetValue<bool>())
+				{
+					p.bossRaids.RemoveAll(r => r.gsn == gsn);
+					p.raidCount++;
+					score = Math.Max(0, RaidTimeLimit - Int(req, "clearTotalTime"));
+				}
+				p.raidScore += score;
+				res["raidCnt"] = p.raidCount;
+				res["clearScore"] = score;
+				res["totalScore"] = p.raidScore;
 			};
 		}
 	}
