@@ -52,7 +52,10 @@ public partial class GameClient : MonoBehaviour {
         UIManager.Instance.Loading.Show(true);
 
         //스테이지맵 로직
-        yield return StartCoroutine(UIMainManager.Instance.CoLoadLevelByName(StageManager.GetMapNameByChapter(InGameData.currentChapter), 81));
+        // The map's load by name: UIMainManager (the old lobby, which nothing makes) and GameClient
+        // each hold this loader; the new lobby has GameClient's.
+        InGameData.MapIndex = 81;
+        yield return StartCoroutine(CoLoadLevelByName(StageManager.GetMapNameByChapter(InGameData.currentChapter)));
 
         // Waits one frame after the level load before the camera is switched on.
         yield return 0;

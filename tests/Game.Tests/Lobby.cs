@@ -82,6 +82,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyAnswersAMessageBoxAndLeavesTheWindowUnderIt()
+		{
+			UIMain lobby = BootToLobby();
+			Tap(lobby.gameObject, "Btn_Shop");
+			Assert.True(Engine.RunUntil(() => UIManager.Instance.ItemShop.obj != null, 60, Dt));
+			bool ok = false;
+			MessageBox box = MessageBox.Show("title", "message", true, true, () => ok = true, MessageBox.PopupDepth.RefPrefab);
+
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Engine.Run(3, Dt);
+			// an OK-only box: the back key is its OK
+			Assert.True(ok);
+			Assert.True(box == null);
+			Assert.NotNull(UIManager.Instance.ItemShop.obj);
+			Assert.Equal(UIStats.e_ITEMSHOP, GameClient.Instance.CurrentStage);
+		}
+
+		[Fact]
 		public void TheFirstLoginOfTheDayOpensTheAttendanceWhichTheBackKeyClosesAndTheNextLoginDoesNot()
 		{
 			BootToLobby("returning_player.json");
@@ -113,6 +131,25 @@ namespace Game.Tests
 			Assert.Single(server.Received.FindAll(r => r.StartsWith("ReloadAll ")));
 			Engine.Run(80, 1f);
 			Assert.Equal(2, server.Received.FindAll(r => r.StartsWith("ReloadAll ")).Count);
+		}
+
+		[Fact]
+		public void ABattleTicketUsedIsRechargedHalfAnHourLater()
+		{
+			server = GameServer.Start(0);
+			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
+			PlayerRecord player = server.GetPlayer(NMSession.GetInstance().GetPlayerID());
+			player.life1vs1 = player.lifeMax - 1;
+			// used now, by the game's clock
+			player.lifeTime = (long)(Util.UtilTime.serverTime.Now - new DateTime(1970, 1, 1)).TotalMilliseconds;
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
+			Assert.Equal(player.lifeMax - 1, DummyDataManager.Instance.GameUser.BattleNormalLife);
+
+			Engine.Run(28 * 60, 1f);
+			Assert.DoesNotContain(server.Received, r => r.StartsWith("RechargeBattle1vs1 "));
+			Engine.Run(3 * 60, 1f);
+			Assert.Contains(server.Received, r => r.StartsWith("RechargeBattle1vs1 "));
+			Assert.Equal(player.lifeMax, DummyDataManager.Instance.GameUser.BattleNormalLife);
 		}
 
 		[Fact]

@@ -126,6 +126,14 @@ namespace Game.Tests
 			Assert.Equal(4, GameClient.MyGuildManager.MyGuildInfo.guildEmblem);
 			Assert.Equal(Guild.GuildMemberClass.CHAIRMAN, GameClient.MyGuildManager.MyMemberGrade);
 
+			// a guild searched by name
+			Tap("Guild_Setting/TapGroup/Tab_Search");
+			Engine.RunFrame(1f / 30f);
+			GameObject.Find("Guild_Info/Search/InputLabel").GetComponent<UIInput>().value = "Kni";
+			Tap("Guild_Info/Search/SearchBtn");
+			Assert.True(Wait(() => GameObject.Find("Guild_Info/Search/MemberList/Grid/3000001") != null));
+			Assert.Equal("Knights", GameObject.Find("Guild_Info/Search/MemberList/Grid/3000001/Guild_Name").GetComponent<UILabel>().text);
+
 			// management: the request accepted, the note changed, the new member kicked, the guild disbanded
 			Tap("Guild_Setting/TapGroup/Tab_Management");
 			Assert.True(Wait(() => GameObject.Find("Guild_Management/GuildManagementScrollView/Management_List/Grid/Guild_Applicants_Information_Line0") != null));
@@ -250,6 +258,15 @@ namespace Game.Tests
 			GameClient.TcpChatGameServer.SendGuildChat("anyone?");
 			Settle();
 			Assert.DoesNotContain(server.Chat.Received, r => r.StartsWith("4003 "));
+
+			// a member's guild chat comes back to him
+			bool joined = false;
+			GameClient.MyGuildManager.JoinGuild(3000002, res => joined = true);
+			Assert.True(Wait(() => joined && GameClient.MyGuildManager.IsJoinGuild()));
+			GameClient.TcpChatGameServer.SendGuildChat("hi guild");
+			Assert.True(Wait(() => GameClient.TcpChatGameServer.GuildMessages.Count == 1));
+			Assert.Equal("hi guild", GameClient.TcpChatGameServer.GuildMessages[0].message);
+			Assert.Empty(GameClient.TcpChatGameServer.ChannelMessages);
 
 			GameClient.TcpChatGameServer.Disconnect();
 			HttpGameServer.SessionID = "unknown";

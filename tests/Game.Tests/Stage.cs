@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
 using GameServerStandIn;
@@ -33,9 +34,9 @@ namespace Game.Tests
 				server.Dispose();
 		}
 
-		void BootToLobby()
+		void BootToLobby(string seed = null)
 		{
-			server = GameServer.Start(0);
+			server = GameServer.Start(0, seed);
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
 			Engine.Run(30, Dt);
@@ -49,6 +50,27 @@ namespace Game.Tests
 			Play.Act("tap Btn_Start");
 			Play.Act("tap Btn_GameStart");
 			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && InGameInitializer.Instance != null && InGameInitializer.Instance.isLoadActorInScene, 300, Dt));
+		}
+
+		[Fact]
+		public void TheMapsLocksAndStarsFollowTheRecord()
+		{
+			// a player who cleared stages 1-1 and 1-2 with five stars in all
+			JsonObject seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "player.json"))).AsObject();
+			seed["adventureStage"] = 2;
+			seed["achievements"] = JsonNode.Parse("[{\"Code\":9001,\"Step\":1,\"State\":1,\"Count\":5}]");
+			string file = Path.Combine(persistent, "stage_player.json");
+			Directory.CreateDirectory(persistent);
+			File.WriteAllText(file, seed.ToJsonString());
+			BootToLobby(file);
+
+			Play.Act("tap Btn_Adventure");
+			Transform map = UIManager.Instance.Adventure.obj.transform;
+			Assert.True(Engine.RunUntil(() => map.FindChild("adventureStarReward/Text").GetComponent<UILabel>().text == "5/9", 300, Dt));
+			// stages 1-1 to 1-3 open (the next to play included), 1-4 and 1-5 locked
+			Transform chapter = map.FindChild("AdventureChapterRoot").GetChild(0);
+			Assert.False(chapter.FindChild("Stage_1_3/Lock").gameObject.activeSelf);
+			Assert.True(chapter.FindChild("Stage_1_4/Lock").gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -82,7 +104,47 @@ namespace Game.Tests
 			Assert.Contains("\"starCount\":3", clear);
 			PlayerRecord record = server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID);
 			Assert.Equal(1, record.adventureStage);
+			Assert.Equal(3, record.achievements.Find(a => a.Code == 9001).Count);
 			Assert.Equal(1, DummyDataManager.Instance.GameUser.m_nProgressingStage);
+		}
+
+		[Fact]
+		public void AContinueCostsTheStagesRetryCrystalsAndDoublesAfterEachPaidOne()
+		{
+			EnterStage1_1();
+			RevivabilityPopup revive = InGamePause.Instance.revivabilityPopup;
+
+			InGamePause.Instance.StartCoroutine(revive.Show());
+			Engine.Run(3, Dt);
+			// stage 1-1's retry row (AdventureReward 1,0,0) asks 10 of the 100 crystals
+			Assert.Equal("10", revive.neededCrystalCount.text);
+			Play.Act("tap Btn_Continue");
+			Assert.True(Engine.RunUntil(() => revive.result == RevivabilityPopup.Result.OK, 300, Dt));
+			Assert.Equal(90, server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).crystal);
+
+			InGamePause.Instance.StartCoroutine(revive.Show());
+			Engine.Run(3, Dt);
+			Assert.Equal("20", revive.neededCrystalCount.text);
+			Assert.Equal("90", revive.possessedCrystalCount.text);
+		}
+
+		[Fact]
+		public void TheDaysDungeonIsEnteredAtItsDifficultyAndItsEndNamesTheSameDay()
+		{
+			BootToLobby();
+			Play.Act("tap Btn_DailyAdventure");
+			Play.Act("tap eHard");
+			Play.Act("tap Btn_DailyStart");
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && Application.loadedLevelName.StartsWith("MAP_DailyAdv_"), 300, Dt));
+
+			int week = (int)InGameData.m_eDailyAdventure + 1;
+			Assert.Contains("EnterWeeklyDungeon {\"gameMode\":9,\"week\":" + week + ",\"difficultyLv\":2,", server.Received.Find(r => r.StartsWith("EnterWeeklyDungeon ")));
+			Assert.Equal(4, server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).weeklyTicket);
+
+			// the player gave up in the dungeon: its end names the day it was entered on
+			InGamePause.Instance.OnFailDailyAdventure();
+			Assert.True(Engine.RunUntil(() => server.Received.Exists(r => r.StartsWith("ClearWeeklyDungeon ")), 300, Dt));
+			Assert.Contains("\"week\":" + week + ",", server.Received.Find(r => r.StartsWith("ClearWeeklyDungeon ")));
 		}
 	}
 }
