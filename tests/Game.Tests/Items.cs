@@ -92,13 +92,15 @@ namespace Game.Tests
 			Run(20);
 			// the weapon tab: the record's weapons but the bare one, and the tab's capacity
 			Assert.Equal("Twin Blades", Text("Inventory/UIList/ListPanel0/ItemPanel/110/ItemName"));
-			Assert.Equal("9", Text("Inventory/ItemAmount/CountLabel"));
+			Assert.Equal("10", Text("Inventory/ItemAmount/CountLabel"));
 			Assert.Equal("/12", Text("Inventory/ItemAmount/CapacityLabel"));
 
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
 			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
 			Run(20);
 			Assert.Equal(2000100, InGameData.CharItemInfo.Weapon.Code);
+			// the hero of the inventory's window holds it
+			Assert.Equal(2000100, UIManager.Instance.transform.Find("Inventory/CharacterWindow").GetComponentInChildren<EquipmentInfo>().WeaponCode);
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
 			Tap("Inventory/InvenPopup/Buttons/BtnClear");
 			Run(20);
@@ -137,7 +139,7 @@ namespace Game.Tests
 			foreach (string material in new[] { "113", "114", "115", "116", "117" })
 				Tap("Inventory/UIList/ListPanel0/ItemPanel/" + material);
 			Tap("Smithy/LevelUpPage/ActiveButton");
-			Tap("Smithy/Popups/LevelUpPopup/Btn_Start");
+			Tap("Smithy/BlackSmithGroup/LevelUpPopup/Btn_Start");
 			Run(90);
 
 			PlayerRecord record = server.GetPlayer(NMSession.GetInstance().GetPlayerID());
@@ -156,7 +158,7 @@ namespace Game.Tests
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/111");
 			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
 			Tap("Smithy/TranscendencePage/ActiveButton");
-			Tap("Smithy/Popups/TranscendencePopup/Btn_Start");
+			Tap("Smithy/BlackSmithGroup/TranscendencePopup/Btn_Start");
 			Run(90);
 
 			Assert.Equal(25, DummyDataManager.Instance.GameUser.TotalInventory[110].ItemLevel_Max);
@@ -271,8 +273,9 @@ namespace Game.Tests
 		[Fact]
 		public void AGrowthPromotesAPieceAtItsMaxLevelForGoldAndStones()
 		{
-			// Twin Blades at level 1 can't grow; at 20 it needs one weapon stone the seed lacks
+			// Twin Blades at level 1 can't grow; at 20 it needs a weapon stone
 			Assert.NotEqual(1, Post("Growth", "{\"baseISN\":110}")["resultCode"].GetValue<int>());
+			server.GetPlayer("rules").weaponHeavenStone = 0;
 			Assert.NotEqual(1, Post("Growth", "{\"baseISN\":112}")["resultCode"].GetValue<int>());
 			server.GetPlayer("rules").weaponHeavenStone = 3;
 			JsonObject res = Post("Growth", "{\"baseISN\":112}");
