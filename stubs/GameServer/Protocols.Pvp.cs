@@ -69,12 +69,15 @@ namespace GameServerStandIn
 
 		static partial void AddPvp(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
-			// A ranked 1vs1 battle: uses a life and matches the record's rival (the server's plain
+			// A ranked 1vs1 battle: uses a life (stamping its use for the recharge) and matches the record's rival (the server's plain
 			// choice of a rival: always the one of the seed).
 			h["BattleStart"] = (p, req, res) =>
 			{
 				if (p.life1vs1 > 0)
+				{
 					p.life1vs1--;
+					p.lifeTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+				}
 				p.battleGsn = p.nextISN++;
 				RivalRecord r = p.rival;
 				JsonObject user = new JsonObject();
