@@ -239,6 +239,9 @@ public static class Play
 		}
 		if (fighters.Count > 0)
 			Console.WriteLine("[play] fighters: " + string.Join(", ", fighters));
+		PVPGameMode match = GameClient.Instance.pvpGameModeInfo;
+		if (match != null && match.EnemyInfo1 != null && fighters.Count > 0)
+			Console.WriteLine("[play] rival: " + match.EnemyInfo1.n + ", power " + match.EnemyInfo1.bp);
 	}
 
 	static void ShowWindow(string name, UIManager.Panel panel)
