@@ -81,7 +81,10 @@ namespace Game.Tests
 			Assert.Equal("Map_Adventure_1-1", Application.loadedLevelName);
 			Assert.Equal(0, InGameData.currentChapter);
 			Assert.Equal(0, InGameData.currentStage);
-			Assert.NotNull(InGameInitializer.Instance.PlayerActorInst);
+			// the hero with the weapon the record has him wear
+			Assert.Equal(1000100, InGameData.CharItemInfo.Character.Code);
+			Assert.Equal(2000002, InGameData.CharItemInfo.Weapon.Code);
+			Assert.NotNull(InGameInitializer.Instance.PlayerActorInst.ModelPref.GetComponent<PlayerModelInfo>());
 			Assert.Equal(ClearStage.eClearCondition.E_MONSTER_CLEAR, InGameInitializer.Instance.eClearCondition);
 			Assert.NotNull(GameObject.Find("ZST_Wave1").GetComponent<EnemySpawnTrigger>());
 			Assert.Equal(2, GameObject.Find("ZST_Wave2").GetComponent<EnemySpawnTrigger>().WaveNumber);
