@@ -26,6 +26,7 @@ public static class Levels
 		{ "MAP_DailyAdv_Friday", StageLevels.Stage },
 		{ "MAP_DailyAdv_Saturday", StageLevels.Stage },
 		{ "MAP_DailyAdv_Sunday", StageLevels.Stage },
+		{ "Map_PvP_IceAge", PvpLevels.Map },
 	};
 
 	/// <summary>

@@ -292,7 +292,7 @@ public partial class InGamePause : MonoBehaviour
 		matchInfo.Result = battleResult ? 1 : 2;
 
 		// 내 정보 셋팅.
-		matchInfo.MyInfo = new FenretoRanking.ExtraInfo.WeaponSet();
+		matchInfo.SetPVPMyInfo();
 
 		// 승수 변경
 		int winCount = matchInfo.WinCount;
@@ -324,9 +324,7 @@ public partial class InGamePause : MonoBehaviour
 			if (matchInfo.Result >= 1)
 				GameResult = HttpGameServer.GameEndResult.Win;
 
-			var callback = new System.Action<HttpGameServer.ProtocolBattleEnd.Res>(res =>
-			{
-			});
+			var callback = new System.Action<HttpGameServer.ProtocolBattleEnd.Res>(OnBattleEndResponse);
 
 			HttpGameServer.RequestBattleEnd(lGSNTemp, lUSNTemp, InGameData.nPotionUseCnt, nHoleResult, nHoleTime, GameResult, callback);
 		}
