@@ -12,15 +12,6 @@ namespace Game.Tests
 		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-boot-" + Guid.NewGuid().ToString("N"));
 
-		public Boot()
-		{
-			// The game's statics outlive a scene, as they outlive a level in the engine.
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-		}
-
 		string Data()
 		{
 			return GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent);

@@ -14,14 +14,6 @@ namespace Game.Tests
 		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-heroselect-" + Guid.NewGuid().ToString("N"));
 
-		public HeroSelect()
-		{
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-		}
-
 		// The lobby, the inventory from the pet window, and its hero change button.
 		void HeroWindow()
 		{

@@ -18,14 +18,6 @@ namespace Game.Tests
 		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-items-" + Guid.NewGuid().ToString("N"));
 
-		public Items()
-		{
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-		}
-
 		void Lobby()
 		{
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));

@@ -15,17 +15,6 @@ namespace Game.Tests
 		GameServer server;
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-lobby-" + Guid.NewGuid().ToString("N"));
 
-		public Lobby()
-		{
-			// The game's statics outlive a scene, as they outlive a level in the engine.
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-			typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			typeof(EventManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
 		UIMain BootToLobby(string seed = null)
 		{
 			server = GameServer.Start(0, seed == null ? null : Path.Combine(AppContext.BaseDirectory, "GameServer", seed));

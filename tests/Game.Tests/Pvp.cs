@@ -15,16 +15,6 @@ namespace Game.Tests
 		GameServer server;
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-pvp-" + Guid.NewGuid().ToString("N"));
 
-		public Pvp()
-		{
-			// The game's statics outlive a scene, as they outlive a level in the engine.
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-			typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
 		public override void Dispose()
 		{
 			base.Dispose();

@@ -15,23 +15,6 @@ namespace Game.Tests
 		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-shop-" + Guid.NewGuid().ToString("N"));
 
-		public Shop()
-		{
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-			ForgetPlayer();
-		}
-
-		// The player's achievements, tutorials and offers, kept by the game's singletons, go with
-		// the test.
-		internal static void ForgetPlayer()
-		{
-			foreach (Type singleton in new[] { typeof(AchievementManager), typeof(TutorialManager), typeof(EventManager) })
-				singleton.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		}
-
 		// Boots to the lobby and taps its shop button.
 		UIShop OpenShop()
 		{
@@ -229,7 +212,6 @@ namespace Game.Tests
 		public override void Dispose()
 		{
 			server.Dispose();
-			ForgetPlayer();
 			base.Dispose();
 		}
 	}

@@ -17,16 +17,6 @@ namespace Game.Tests
 		GameServer server;
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-stage-" + Guid.NewGuid().ToString("N"));
 
-		public Stage()
-		{
-			// The game's statics outlive a scene, as they outlive a level in the engine.
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
-			typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
 		public override void Dispose()
 		{
 			base.Dispose();
