@@ -779,16 +779,11 @@ public partial class AssetBundleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// An enemy prefab from the current enemy bundles (EnemyPrefabLoader), else from Resources as
-    /// LoadAsset does.
+    /// An enemy prefab from the current enemy bundles, else from Resources as LoadAsset does
+    /// (EnemyPrefabLoader, which cuts the zone's path to the prefab's name first).
     /// </summary>
     public IEnumerator GetEnemyAsync(string name, Action<GameObject> inComplete)
     {
-        if (GetCurrentLoadEnemyBasicAssetBundle() == null && GetCurrentLoadEnemyChapterAssetBundle() == null)
-        {
-            inComplete(Resources.Load(name, typeof(GameObject)) as GameObject);
-            return EmptyRoutine();
-        }
         return EnemyPrefabLoader(name, inComplete);
     }
 

@@ -206,8 +206,8 @@ public class DummyDataManager
 
 	/// <summary>
 	/// Takes in the player's record of the login: his USN, the nickname, the full reload's currencies
-	/// and items, the inventory's capacities, the heroes with the gear they wear, the story progress,
-	/// the hero in use and whether it is the day's first login.
+	/// and items, the inventory's capacities, the heroes with the gear they wear, the story and
+	/// adventure progress, the hero in use and whether it is the day's first login.
 	/// </summary>
 	public void SetLoginData( HttpGameServer.ProtocolPlayerLoginAll.Res _res )
 	{
@@ -217,6 +217,8 @@ public class DummyDataManager
 		GameUser.ReloadData( _res );
 		GameUser.m_nProgressingStoryChapter = _res.storyChapter;
 		GameUser.m_nProgressingStoryStage = _res.storyStage;
+		GameUser.m_nProgressingChapter = _res.adventureChapter;
+		GameUser.m_nProgressingStage = _res.adventureStage;
 		GameUser.m_iFirstLogin = _res.firstLogin;
 		GameUser.m_bAttendanceFirstShow = 0 < _res.firstLogin;
 		GameUser.m_nMaxInvenWeapon = _res.maxInvenWeapon;

@@ -188,8 +188,9 @@ public partial class HttpGameServer
 
         /// <summary>
         /// The player's record: the full reload's currencies, items and missions, with his USN, the
-        /// nickname, the heroes, the hero in use, the story progress and the inventory tabs'
-        /// capacities; firstLogin is above 0 on the first login of the day.
+        /// nickname, the heroes, the hero in use, the story progress, the adventure's (the chapter
+        /// in progress and the stages cleared in it) and the inventory tabs' capacities; firstLogin
+        /// is above 0 on the first login of the day.
         /// </summary>
         public class Res : ProtocolReloadTotal.Res
         {
@@ -198,6 +199,8 @@ public partial class HttpGameServer
             public int currentCharacter;
             public int storyChapter;
             public int storyStage;
+            public int adventureChapter;
+            public int adventureStage;
             public List<Character> characterList;
             public int firstLogin;
             public int maxInvenWeapon;

@@ -484,8 +484,9 @@ public partial class PlayerActor : Actor
             }
         }
 
+        // The user's hero dies into the fail flow (the revive popup); others wait to come back.
         if(0 >= HP)
-            StartCoroutine(WaitForRevive());
+            StartCoroutine(IsUserPlayer ? WaitForFail() : WaitForRevive());
         else
             StartCoroutine(CrtHitShading(fPlayerShaderDurationFrame));
 
@@ -567,7 +568,7 @@ public partial class PlayerActor : Actor
         // Death returns before conditions and the hit effect, so a killing trap hit shows neither.
         if (0 >= this.HP)
         {
-            StartCoroutine(WaitForRevive());
+            StartCoroutine(IsUserPlayer ? WaitForFail() : WaitForRevive());
             return;
         }
 

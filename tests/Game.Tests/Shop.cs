@@ -234,9 +234,9 @@ namespace Game.Tests
 			bool armorLoaded = false;
 			AssetBundleManager.Instance.StartCoroutine(AssetBundleManager.Instance.LoadArmorBundleProc(eCharacterCode.E_LUKE, () => armorLoaded = true));
 			Assert.True(Engine.RunUntil(() => armorLoaded, 30, Dt));
-			// with no enemy bundle loaded an enemy comes from Resources
+			// with no enemy bundle loaded an enemy comes from Resources, by the name cut from the zone's path (its extension a hidden string)
 			GameObject enemy = null;
-			AssetBundleManager.Instance.StartCoroutine(AssetBundleManager.Instance.GetEnemyAsync("Prefabs/Enemy/Mob01", e => enemy = e));
+			AssetBundleManager.Instance.StartCoroutine(AssetBundleManager.Instance.GetEnemyAsync("Prefabs/Enemy/Mob01" + StaticHolders.StringLookup.GetString2(17772), e => enemy = e));
 			Assert.NotNull(enemy);
 		}
 
