@@ -90,7 +90,8 @@ public static class StageLevels
 			at.transform.parent = wave.transform;
 			at.transform.localPosition = new Vector3(zones.Count * 2f, 0f, 6f);
 			EnemyZone zone = at.AddComponent<EnemyZone>();
-			zone.EnemyPath = path;
+			// The path's extension is a hidden string: the path names it by its token.
+			zone.EnemyPath = path + StaticHolders.StringLookup.GetString2(17772);
 			zone.IsBoss = isBoss;
 			zone.isEnemy = true;
 			zone.WayPoints = new WayPointMoveZone[0];

@@ -974,12 +974,12 @@ public partial class InGameInitializer : MonoBehaviour
 
 		if (InGameData.AutoPlay)
 		{
-			GameObject goSEC = uiingame;
+			GameObject goSEC = GameObject.Find("UI3D");
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(true);
 		}
 		else
 		{
-			GameObject goSEC = uiingame;
+			GameObject goSEC = GameObject.Find("UI3D");
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(false);
 		}
 
@@ -998,12 +998,12 @@ public partial class InGameInitializer : MonoBehaviour
         bCurrentAutoFlag = InGameData.AutoPlay;
         if (InGameData.AutoPlay)
 		{
-			GameObject goSEC = uiingame;
+			GameObject goSEC = GameObject.Find("UI3D");
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(true);
 		}
 		else
 		{
-			GameObject goSEC = uiingame;
+			GameObject goSEC = GameObject.Find("UI3D");
 			goSEC.transform.FindChild("@UI_InGame").FindChild("BasePanel").FindChild("@Gauge").FindChild("@AutoButton").FindChild("@AutoButtonActive").gameObject.SetActive(false);
 		}
 
@@ -1315,7 +1315,7 @@ public partial class InGameInitializer : MonoBehaviour
         if (goLoadingEffectCam)
         {
             // This waits a single frame when enemies are not loaded, not until they are. The
-            // loading camera is then removed and the in-game UI's camera turned on.
+            // loading camera is then removed and the UI3D camera turned on.
             if (!isLoadEnemy)
             {
                 yield return 0;
@@ -1323,7 +1323,7 @@ public partial class InGameInitializer : MonoBehaviour
 
             Destroy(goLoadingEffectCam);
 
-            GameObject go_UI3D = uiingame;
+            GameObject go_UI3D = GameObject.Find("UI3D");
 
             if(null != go_UI3D )
             {
@@ -1414,7 +1414,7 @@ public partial class InGameInitializer : MonoBehaviour
 
     void setFriendInfo(bool bFlag)
     {
-        GameObject goSEC = uiingame;
+        GameObject goSEC = GameObject.Find("UI3D");
         
         Transform tCenter   = goSEC.transform.FindChild("@UI_InGame");
         Transform tLeft     = tCenter.transform.FindChild("@FriendPanel");
@@ -1754,7 +1754,7 @@ public partial class InGameInitializer : MonoBehaviour
 			if (null != LoadCam)
 			{
 				// The loading camera stays on and the in-game UI camera off until
-				// CoActiveLoadCamera enables the in-game UI's camera again.
+				// CoActiveLoadCamera enables the camera under "UI3D".
 				LoadCam.enabled = true;
 
 				if (null != uiingame)

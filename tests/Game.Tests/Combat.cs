@@ -6,18 +6,17 @@ using GameServerStandIn;
 
 namespace Game.Tests
 {
-	// A story stage fought from the lobby: the hero, the HUD and a monster, through the game's own code.
+	// The fight in a story stage entered from the lobby (stage 1-1 of the host's level table): the hero's
+	// moves, combo, skills and death, the monsters' AI, through the game's own code and the player's actions.
 	public class Combat : EngineTest
 	{
+		const float Dt = 1f / 30f;
 		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-combat-" + Guid.NewGuid().ToString("N"));
 
 		public Combat()
 		{
-			DummyDataManager.Instance = null;
-			HttpGameServer.URLBase = "";
-			InGameData.Initialize();
-			GlobalVar._init();
+			InGameData.AutoPlay = false;
 		}
 
 		public override void Dispose()
@@ -26,54 +25,74 @@ namespace Game.Tests
 			server.Dispose();
 		}
 
-		// Boots to the lobby, then loads a story level (its objects made by the host's level table).
+		// The lobby, the map's stage 1-1 and its start; runs until the hero stands ready in the stage.
 		PlayerActor EnterStage()
 		{
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
-			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(UIMain)) != null, 900, 1f / 30f));
-			GlobalVar.GameMode = EGameMode.E_GM_STORY;
-			// the hero's weapon as the stage entry takes it from the record (the stage area's part)
-			InGameData.CharItemInfo.Weapon.Code = 2000002;
-			Application.LoadLevel("Map_Adventure_1-1");
-			Engine.RunFrame(1f / 30f);
-			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 300, 1f / 30f));
-			return InGameInitializer.Instance.PlayerActorInst;
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
+			Engine.Run(30, Dt);
+			Play.Act("tap Btn_Adventure");
+			Play.Act("tap Stage_1_1");
+			Play.Act("tap Btn_Start");
+			Play.Act("tap Btn_GameStart");
+			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 300, Dt));
+			PlayerActor player = InGameInitializer.Instance.PlayerActorInst;
+			PlayerStateFSMGeneral fsm = player.GetComponent<PlayerStateFSMGeneral>();
+			// the stage's title is over: the touches and the stick are on
+			InputSensor touches = UnityEngine.Object.FindObjectOfType<InputSensor>();
+			Assert.True(Engine.RunUntil(() => touches.enabled && !player.GetComponent<PlayerMoveController>().IsLockMovement(), 300, Dt));
+			return player;
 		}
 
-		// A wave's spawn trigger with one zone (the zone's path is cut at the loader's hidden separator).
-		static EnemyZone Wave(int number, Vector3 at, string enemy, bool boss)
+		static EnemyActor Monster(string name)
 		{
-			GameObject wave = new GameObject("ZST_Wave" + number);
-			GameObject point = new GameObject("Zone");
-			point.transform.parent = wave.transform;
-			point.transform.position = at;
-			EnemyZone zone = point.AddComponent<EnemyZone>();
-			zone.EnemyPath = enemy + "S2_17772prefab";
-			zone.isEnemy = true;
-			zone.IsBoss = boss;
-			zone.WayPoints = new WayPointMoveZone[0];
-			EnemySpawnTrigger trigger = wave.AddComponent<EnemySpawnTrigger>();
-			trigger.EnemyZonePoints = new[] { zone };
-			return zone;
+			foreach (EnemyActor enemy in UnityEngine.Object.FindObjectsOfType<EnemyActor>())
+			{
+				if (enemy.ModelPref.transform.parent.name.StartsWith(name))
+					return enemy;
+			}
+			return null;
 		}
 
 		[Fact]
-		public void Probe()
+		public void TheStickMovesTheHeroAndTheAttackButtonsComboKillsAGoblinWhoPaysGoldAndExp()
 		{
 			PlayerActor player = EnterStage();
-			PlayerStateFSMGeneral fsm = player.GetComponent<PlayerStateFSMGeneral>();
-			Engine.Run(120, 1f / 30f);
-			Console.WriteLine("state " + fsm.GetCurrentState());
-			for (int i = 0; i < 200; i++)
+			// a step to the right, then a turn up the stick to face the wave ahead
+			Vector3 start = player.transform.position;
+			Play.Act("joystick 1 0 6");
+			Assert.True(player.transform.position.x > start.x + 0.3f);
+			Play.Act("joystick 0 1 1");
+			// the wave's goblin runs at the hero
+			EnemyActor goblin = Monster("Mob_Goblin");
+			Assert.True(Engine.RunUntil(() => (goblin.transform.position - player.transform.position).magnitude < 2.5f, 300, Dt));
+			int comboHits = 0;
+			for (int i = 0; i < 40 && !goblin.IsDead; i++)
 			{
-				if (i > 120 && i % 5 == 0)
-					InGameInitializer.Instance.BtnHandlers[0].SendMessage("OnAction");
-				Engine.RunFrame(1f / 30f);
-				EnemyActor goblin = UnityEngine.Object.FindObjectOfType<EnemyActor>();
-				if (i % 3 == 0)
-				Console.WriteLine(i + " state " + fsm.GetCurrentState() + " combo " + player.CurComboID + " HP " + player.HP + " pos " + player.transform.position + " goblin " + (goblin == null ? "-" : goblin.HP + " " + ((EnemyAIFSMGeneral)goblin.GetComponent<EnemyAIFSM>()).GetCurrentState() + " " + goblin.transform.position) + " gold " + InGameData.StageGetGold + " exp " + InGameData.addExp);
+				Play.Act("tap @Button_Attack");
+				Play.Act("wait 4");
+				comboHits = Math.Max(comboHits, player.CurComboID + 1);
 			}
-			Console.WriteLine("HP " + player.HP);
+
+			Assert.True(goblin.IsDead);
+			// the three hits chained, the HUD counts them
+			Assert.Equal(3, comboHits);
+			Assert.True(int.Parse(GameObject.Find("Label_Combo").GetComponent<UILabel>().text) >= 3);
+			Assert.True(Engine.RunUntil(() => InGameData.StageGetGold > 0, 300, Dt));
+			Assert.True(InGameData.addExp >= 10);
+		}
+
+		[Fact]
+		public void ASkillButtonCastsItsSkillWhichEndsBackInTheCombo()
+		{
+			PlayerActor player = EnterStage();
+
+			Play.Act("tap @Button_Skill1");
+			// action 2 is the first of the weapon's skills (101, Skill_101)
+			Assert.Equal(0, player.CurSkillID);
+			Assert.True(Engine.RunUntil(() => player.CurSkillID == -1, 90, Dt));
+			Play.Act("tap @Button_Attack");
+			Assert.Equal(0, player.CurComboID);
 		}
 	}
 }

@@ -26,6 +26,11 @@ namespace Game.Tests
 			GlobalVar._init();
 			foreach (Type single in new[] { typeof(AchievementManager), typeof(EventManager), typeof(TutorialManager) })
 				single.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			// the message boxes and touch handlers that a scene left on the game's statics
+			((System.Collections.IList)typeof(MessageBox).GetField("openBoxes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+			foreach (System.Reflection.FieldInfo handler in typeof(InputSensor).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
+				if (typeof(Delegate).IsAssignableFrom(handler.FieldType))
+					handler.SetValue(null, null);
 			Engine.SetDataPaths(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), System.IO.Path.Combine(AppContext.BaseDirectory, "Data"));
 		}
 
