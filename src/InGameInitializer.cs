@@ -296,6 +296,9 @@ public partial class InGameInitializer : MonoBehaviour
             // In story mode the title waits a quarter second after the actors are loaded.
             yield return new WaitForSeconds(0.25f);
         }
+		// The hero made above starts (its state machine) on the next frame; the title's start motion needs it.
+		while (null != PlayerActorInst && !PlayerActorInst.DidStartProc)
+			yield return null;
 
 		Coroutine coTitle = StartCoroutine(CoStartTitle());
 		
