@@ -454,9 +454,22 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
     {
         StartCoroutine(HealthPotionProxyProc());
     }
+    /// <summary>
+    /// As the helper's potion (FriendAIFSMGeneral.UpdateEnemyHP): Health_Potion_Value is healed a
+    /// second at a time over the potion button's cool-down, never above OriginHP.
+    /// </summary>
     IEnumerator HealthPotionProxyProc()
     {
         yield return new WaitForEndOfFrame();
+        HealthPotion potion = InGameInitializer.Instance.BtnHandlers[6].GetComponent<HealthPotion>();
+        float coolTime = Mathf.Max(potion.coolTimeMax, 1.0f);
+        int getHPValue = (int)(GlobalVar.Health_Potion_Value / coolTime);
+        for (float elapsed = 0.0f; elapsed < coolTime && !owner.IsDead; elapsed += 1.0f)
+        {
+            yield return new WaitForSeconds(1.0f);
+            owner.HP = Mathf.Min(owner.HP + getHPValue, owner.OriginHP);
+            owner.UpdateHPGauge();
+        }
     }
 
     protected bool IsBattleGameMode()

@@ -421,7 +421,14 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 		case (int)EOurHeroActionID.SKILL1:
 		case (int)EOurHeroActionID.SKILL2:
 		case (int)EOurHeroActionID.SKILL3:
-			OnActionSkill(aActionID, false);
+			// As UseSkill does for auto play: the slot's skill casts only off its cool-down, which
+			// the cast starts (the skill button shows it by the skill's ID).
+			PlayerSkillInfoSData skillData = Property.getCurrentSkillInfo(aActionID - 2, 0);
+			if (null != skillData && actorCoolTimes.GetLeftTime(skillData.ID) <= 0.0f)
+			{
+				actorCoolTimes.SetTime(CombatFormula.GetTotalSkillCoolTimeDecreases(owner, skillData.SkillCooltime), skillData.ID);
+				OnActionSkill(aActionID, false);
+			}
 			break;
 
 		case (int)EOurHeroActionID.HEALTH:
