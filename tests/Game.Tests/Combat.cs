@@ -94,5 +94,36 @@ namespace Game.Tests
 			Play.Act("tap @Button_Attack");
 			Assert.Equal(0, player.CurComboID);
 		}
+
+		[Fact]
+		public void ASkillIsRefusedWhileItsCoolDownRunsAndCastsAgainOnceItIsOver()
+		{
+			PlayerActor player = EnterStage();
+			PlayerStateFSMGeneral fsm = player.GetComponent<PlayerStateFSMGeneral>();
+
+			Play.Act("tap @Button_Skill1");
+			// skill 101's row: 5000 ms
+			Assert.Equal(5f, fsm.CoolTimes.GetDuringTime(1), 3);
+			Assert.True(Engine.RunUntil(() => player.CurSkillID == -1, 90, Dt));
+			Play.Act("tap @Button_Skill1");
+			Assert.Equal(-1, player.CurSkillID);
+			Assert.True(Engine.RunUntil(() => fsm.CoolTimes.GetLeftTime(1) <= 0f, 200, Dt));
+			Engine.Run(2, Dt);
+			Play.Act("tap @Button_Skill1");
+			Assert.Equal(0, player.CurSkillID);
+		}
+
+		[Fact]
+		public void ThePotionHealsTheHeroUpToHisFullHP()
+		{
+			PlayerActor player = EnterStage();
+			player.HP = player.OriginHP - 80;
+
+			Play.Act("tap @Button_Potion");
+			Engine.Run(45, Dt);
+			Assert.True(player.HP > player.OriginHP - 80);
+			Engine.Run(300, Dt);
+			Assert.Equal(player.OriginHP, player.HP);
+		}
 	}
 }
