@@ -1504,7 +1504,8 @@ public partial class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 			if (GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1)
 			{
 				TargetAgent = GameClient.Instance.pvpGameModeInfo.GetBTeamClosestTarget(owner.transform.position);
-				_SetTargetType(TargetAgent.tag);
+				if (null != TargetAgent)
+					_SetTargetType(TargetAgent.tag);
 			}
 			else if (GlobalVar.GameMode == EGameMode.E_GM_GUILD_WAR)
 			{

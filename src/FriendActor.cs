@@ -87,6 +87,7 @@ public class FriendActor : PlayerActor
 		MineProperty.AudSource	= GetComponentInChildren<AudioSource>();
 		
 		MineProperty.anim	= MineProperty.totalSet.Model.GetComponentInChildren<Animation>();
+		InitShaderController();
 		
 		SetWeaponDummy( EquipData.WeaponType );
 		

@@ -78,6 +78,7 @@ public class PVPEnemyActor : PlayerActor
 		MineProperty.AudSource = GetComponentInChildren<AudioSource>();
 
 		MineProperty.anim = MineProperty.totalSet.Model.GetComponentInChildren<Animation>();
+		InitShaderController();
 
 		// Change EquipInfoData By Defalt
 		MineProperty.totalSet.Model.GetComponent<EquipmentInfo>().EquipUpdateAll(false, -1, EquipData.CharItemInfo.Weapon.Code);

@@ -97,6 +97,16 @@ public partial class PlayerActor : Actor
 	// The model's emission colour, which the stage end holds at black.
 	public ShaderController BlackSkillEffect { get { return _ShaderController; } }
 
+	/// <summary>
+	/// The model's shader controller (added when the model has none), which the hit shading uses.
+	/// </summary>
+	protected void InitShaderController()
+	{
+		_ShaderController = MineProperty.totalSet.Model.GetComponent<ShaderController>();
+		if (null == _ShaderController)
+			_ShaderController = MineProperty.totalSet.Model.AddComponent<ShaderController>();
+	}
+
 	// passive values
 	[HideInInspector]
 	public float fTotal_Atk_DmgRate;
@@ -301,9 +311,7 @@ public partial class PlayerActor : Actor
 		if (null != aiSetObject)
 			MineProperty.AISet = aiSetObject.GetComponent<PlayerAISet>();
 
-		_ShaderController = MineProperty.totalSet.Model.GetComponent<ShaderController>();
-		if (null == _ShaderController)
-			_ShaderController = MineProperty.totalSet.Model.AddComponent<ShaderController>();
+		InitShaderController();
 
 		if (null != MineProperty.movement)
 			fOriginWalkingSpeed = MineProperty.movement.walkingSpeed;

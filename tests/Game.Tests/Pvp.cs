@@ -40,7 +40,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ARankedDuelIsMatchedFoughtToItsTimeLimitScoredAndEndsOnTheRankScreen()
+		public void ARankedDuelIsMatchedFoughtToAKnockOutScoredAndEndsOnTheRankScreen()
 		{
 			PlayerRecord record = BootToLobby();
 			int lives = record.life1vs1;
@@ -55,8 +55,11 @@ namespace Game.Tests
 			Assert.IsType<PVPEnemyAIFSMGeneralNet>(((PVPEnemyActor)match.BTeamActors[0]).PVPFSM);
 			Assert.Equal(lives - 1, record.life1vs1);
 
-			// two minutes, then the result: both sides whole, so the player's ratio holds (a win)
-			Assert.True(Engine.RunUntil(() => InGamePause.Instance.InGamePVPResult.activeSelf, 300, 0.5f));
+			// the player's fighter (its friend AI) strikes the rival down before the time limit: a win
+			PlayerActor rival = match.BTeamActors[0];
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance.InGamePVPResult.activeSelf, 3600, Dt));
+			Assert.True(rival.IsDead);
+			Assert.True(InGameData.fGamePlaytime < 120f);
 			Assert.True(InGamePause.Instance.InGamePVPResult.transform.Find("Base/img_win").gameObject.activeSelf);
 			Assert.Equal(20, record.battleScore);
 			Assert.Equal(1, record.winStreak);
