@@ -87,6 +87,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADuelTimedOutWithTheLowerHealthRatioIsReportedAndShownAsALoss()
+		{
+			BootToLobby();
+			StartMatch();
+			GameClient.Instance.pvpGameModeInfo.ATeamActors[0].HP = 1;
+			InGameData.fGamePlaytime = 120f;
+
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance.InGamePVPResult.activeSelf, 300, Dt));
+			Assert.True(InGamePause.Instance.InGamePVPResult.transform.Find("Base/img_lose").gameObject.activeSelf);
+			Assert.False(InGamePause.Instance.InGamePVPResult.transform.Find("Base/img_win").gameObject.activeSelf);
+			Assert.Equal(2, GameClient.Instance.pvpGameModeInfo.Result);
+		}
+
+		[Fact]
 		public void AWinStreakAddsItsBonusFromTheSecondWinAndALossEndsIt()
 		{
 			PlayerRecord record = BootToLobby();
