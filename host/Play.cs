@@ -230,6 +230,10 @@ public static class Play
 				monsters.Add(enemy.name + " " + enemy.HP + "/" + enemy.OriginHP);
 		}
 		Console.WriteLine("[play] monsters: " + (monsters.Count > 0 ? string.Join(", ", monsters) : "none"));
+		// the boss's gauge on the in-game UI (EnemyActor fills it as the boss is hit)
+		GameObject bossGauge = GameObject.Find("UIInGame/Panel_InGame/Root_BossGuage/Window_BossGuage/Transform_BossGauge");
+		if (bossGauge != null && EnemyManager.Instance.bossEnemy != null)
+			Console.WriteLine("[play] boss gauge " + bossGauge.GetComponent<UISprite>().fillAmount.ToString("0.00"));
 		// PVP and raid fighters (each side's heroes and helpers)
 		List<string> fighters = new List<string>();
 		foreach (PlayerActor fighter in EnemyManager.Instance.dicPvpList.Values)

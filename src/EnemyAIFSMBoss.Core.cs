@@ -137,6 +137,7 @@ public partial class EnemyAIFSMBoss
 		{
 			case FSMState.Idle: IdleEnd(); break;
 			case FSMState.Wandering: WanderingEnd(); break;
+			case FSMState.Chasing: ChasingEnd(); break;
 			case FSMState.Fleeing: FleeingEnd(); break;
 			case FSMState.Deathing: DeathingEnd(); break;
 			case FSMState.Condition: ConditionEnd(); break;
@@ -159,6 +160,7 @@ public partial class EnemyAIFSMBoss
 		{
 			case FSMState.Idle: IdleBegin(); break;
 			case FSMState.Wandering: WanderingBegin(); break;
+			case FSMState.Chasing: ChasingBegin(); break;
 			case FSMState.Attacking: AttackingBegin(); break;
 			case FSMState.Fleeing: FleeingBegin(); break;
 			case FSMState.Deathing: DeathingBegin(); break;
@@ -202,6 +204,20 @@ public partial class EnemyAIFSMBoss
 			case FSMState.Rotate: return "RotateProc";
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// The boss runs after its target at its run speed; it stops where the chase ends.
+	/// </summary>
+	private void ChasingBegin()
+	{
+		navMeshAgent.speed = aiSet.SpeedRun;
+		navMeshAgent.Resume();
+	}
+
+	private void ChasingEnd()
+	{
+		navMeshAgent.Stop(true);
 	}
 
 	private void AttackingBegin()

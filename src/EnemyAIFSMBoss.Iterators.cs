@@ -74,10 +74,21 @@ public partial class EnemyAIFSMBoss
 		protected override IEnumerator Create() { return null != Owner ? Owner.FleeingRoutine() : null; }
 	}
 
+	/// <summary>
+	/// IdleRoutine ends once the boss has found its target; then it chases it.
+	/// </summary>
 	private sealed class IdleIterator : StateRoutineIterator
 	{
 		internal EnemyAIFSMBoss Owner;
-		protected override IEnumerator Create() { return Owner.IdleRoutine(); }
+		protected override IEnumerator Create() { return Owner.IdleThenChase(); }
+	}
+
+	private IEnumerator IdleThenChase()
+	{
+		IEnumerator idle = IdleRoutine();
+		while (idle.MoveNext())
+			yield return idle.Current;
+		ChangeState(FSMState.Chasing);
 	}
 
 	private sealed class MoveDestinationIterator : StateRoutineIterator

@@ -207,6 +207,9 @@ public partial class EnemyActor : Actor
 		this.goHud =
 			GameObject.Find(CommonString._UIRoot).transform.FindChild("Panel_InGame").transform.FindChild("Huds").
 				gameObject;
+		// A boss shows its HP on the in-game UI's boss gauge.
+		if (IsBossAI || IsBossRaidAI)
+			BossGauge = GameObject.Find(CommonString._UIRoot).transform.FindChild("Panel_InGame").FindChild("Root_BossGuage").FindChild("Window_BossGuage").FindChild("Transform_BossGauge").GetComponent<UISprite>();
 
 		// 몬스터 생성 시에 메모리 풀 딕셔너리 클리어(몬스터 전멸 시에 배틀 종료하고 씬 전환되는 게 아니라서...)
 		EnemyProjectileHitTime_Dic.Clear();
