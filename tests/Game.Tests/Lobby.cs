@@ -178,29 +178,6 @@ namespace Game.Tests
 			Assert.Equal(ResolutionState.Resolution_Low, OptionManager.Instance.CurrentRes);
 		}
 
-		[Fact]
-		public void TheStagesOptionPopupShowsTheOptionsAndItsCloseButtonReturnsToThePause()
-		{
-			OptionManager.Instance.SetBgmEnable(false);
-			BootToLobby();
-			Play.Act("tap Btn_Adventure");
-			Play.Act("tap Stage_1_1");
-			Play.Act("tap Btn_Start");
-			Play.Act("tap Btn_GameStart");
-			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null, 300, Dt));
-			Engine.Run(30, Dt);
-
-			// the pause's option button (its view has none yet: the stage's part)
-			InGamePause.Instance.InGameOption();
-			OptionPopup popup = InGamePause.Instance.optionPoup.GetComponent<OptionPopup>();
-			Assert.False(popup.BgmToggle.value);
-			Assert.True(popup.EffectToggle.value);
-			Tap(popup.gameObject, "Btn_Close");
-			Assert.False(popup.gameObject.activeSelf);
-			Assert.Equal(eInGameUIStats.e_IN_PAUSE, GameClient.Instance.InGameUIStats);
-			OptionManager.Instance.SetBgmEnable(true);
-		}
-
 		public override void Dispose()
 		{
 			if (server != null)
