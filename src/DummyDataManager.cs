@@ -247,6 +247,8 @@ public class DummyDataManager
 		if( current != null )
 		{
 			current.m_byEquip = 1;
+			InGameData.mainCharacterCode = current.ItemCode;
+			InGameData.mainCharacterLev = current.ItemLevel;
 			InGameData.CharItemInfo.Character.Level = current.ItemLevel;
 			InGameData.CharItemInfo.Character.Exp = current.m_nCurrentExpPoint;
 		}
