@@ -51,6 +51,11 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Map_Adventure_902-1", 900, 1f / 30f));
 			Assert.Contains("EnterQuest {\"chapter\":901,\"stage\":1}", server.Received);
 			Assert.True(GlobalVar.bProlog);
+
+			// the hero made is the main hero, dressed in its bare items on the prolog's stage
+			Assert.Equal(1000100, InGameData.mainCharacterCode);
+			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 300, 1f / 30f));
+			Assert.Equal(2000002, InGameData.CharItemInfo.Weapon.Code);
 		}
 
 		// Taps the tutorial icon once the step has placed it.
