@@ -257,6 +257,7 @@ public partial class Smithy : MonoBehaviour {
 		}
 
 		LevelUpPage.SetActive(false);
+		EnhancePage.SetActive(false);
 		MixPage.SetActive(false);
 		UpgradePage.SetActive(false);
 		TranscendencePage.SetActive(false);

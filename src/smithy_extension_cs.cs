@@ -38,11 +38,13 @@ public partial class Smithy : MonoBehaviour {
 		Machine				= LevelUpMachine;
 		
 		LevelUpPageInfo				= LevelUpPage.GetComponent<PageInfo>();
+		EnhancePageInfo				= EnhancePage.GetComponent<PageInfo>();
 		MixPageInfo					= MixPage.GetComponent<PageInfo>();
 		TranscendencePageInfo		= TranscendencePage.GetComponent<PageInfo>();
 		UpgradePageInfo				= UpgradePage.GetComponent<PageInfo>();
 		
 		LevelUpPopupInfo			= LevelUpPopup.GetComponent<PopupInfo>();
+		EnhancePopupInfo			= EnhancePopup.GetComponent<PopupInfo>();
 		MixPopupInfo				= MixPopup.GetComponent<PopupInfo>();
 		TranscendencePopupInfo		= TranscendencePopup.GetComponent<PopupInfo>();
 		UpgradePopupInfo			= UpgradePopup.GetComponent<PopupInfo>();
