@@ -157,6 +157,11 @@ namespace Game.Tests
 			Assert.Equal(25, record.FindItem(110).maxLv);
 			Assert.Null(record.FindItem(111));
 			Assert.Equal("8,500", UITopBar.Instance.GoldLabel.text);
+
+			// the enhance tab opens its page in the others' place
+			Tap("Smithy/Tabs/EnhanceTab");
+			Assert.True(UIManager.Instance.transform.Find("Smithy/EnhancePage").gameObject.activeSelf);
+			Assert.False(UIManager.Instance.transform.Find("Smithy/TranscendencePage").gameObject.activeSelf);
 		}
 
 		[Fact]
