@@ -903,6 +903,10 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
     IEnumerator AttackingProc()
     {
+        // The skill delay counts here: SkillStartTime is the skill's start stamp (Time.time),
+        // which Attacking and the body colliders read.
+        float skillDelayAccTime = 0f;
+
         while (true)
         {
             EnemySkillInfoSData skill = enemyActor.MineProperty.SkillInfoSet.SkillInfoData[enemyActor.MineProperty.CurSkillID];
@@ -927,14 +931,14 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             }
 
             // 스킬관련 설정
-            enemyActor.MineProperty.SkillStartTime += Time.deltaTime;
+            skillDelayAccTime += Time.deltaTime;
 
-            // ElapsedSkillTime gains one frame's deltaTime each time SkillStartTime reaches
+            // ElapsedSkillTime gains one frame's deltaTime each time the delay reaches
             // SkillDelayTime. The skill is dropped once that total reaches ActiveTime.
-            if (enemyActor.MineProperty.SkillStartTime >= skill.SkillDelayTime)
+            if (skillDelayAccTime >= skill.SkillDelayTime)
             {
                 enemyActor.MineProperty.ElapsedSkillTime += Time.deltaTime;
-                enemyActor.MineProperty.SkillStartTime = 0f;
+                skillDelayAccTime = 0f;
 
                 if (enemyActor.MineProperty.ElapsedSkillTime >= skill.ActiveTime)
                 {
