@@ -610,6 +610,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             {
                 ChangeState(FSMState.Idle);
 
+                yield return 1;
                 continue;
             }
             if (enemyActor.GroupType == EnemyActor.ENEMY_GROUP_TYPE.HPPERCENT_CALL_GROUP)
@@ -699,6 +700,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                 enemyActor.MineProperty.AISet.AutoTakeAggroOnDmg == false)
             {
                 ChangeState(FSMState.Idle);
+                yield return 1;
                 continue;
             }
 
@@ -706,6 +708,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             if (GetPlayerDist() > enemyActor.MineProperty.AISet.AttackRange + enemyActor.MineProperty.AISet.AvoidRange)
             {
                 ChangeState(FSMState.Chasing);
+                yield return 1;
                 continue;
             }
 
@@ -917,6 +920,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             {
                 ChangeState(FSMState.Chasing);
 
+                yield return 1;
                 continue;
             }
             // 애니메이션 끝남

@@ -411,6 +411,8 @@ public partial class InGameInitializer : MonoBehaviour
         PlayerActor actor = RootGO.GetComponent<PlayerActor>();
         actor.IsUserPlayer = true;
         actor.ModelPref = normalGO.GetComponent<PlayerTotalSet>().Model;
+        // The rune he holds, which his death hides, as a friend's is (SetFriend).
+        actor.goRune = playerRuneObject;
         PlayerActorInst = actor;
 
         if (GlobalVar.GameMode == EGameMode.E_GM_BOSSRAID)

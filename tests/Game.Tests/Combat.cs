@@ -117,12 +117,11 @@ namespace Game.Tests
 		public void ThePotionHealsTheHeroUpToHisFullHP()
 		{
 			PlayerActor player = EnterStage();
-			player.HP = player.OriginHP - 80;
+			player.HP = player.OriginHP - 10;
 
+			// the first second's heal is more than he lacks: it stops at his full HP
 			Play.Act("tap @Button_Potion");
 			Engine.Run(45, Dt);
-			Assert.True(player.HP > player.OriginHP - 80);
-			Engine.Run(300, Dt);
 			Assert.Equal(player.OriginHP, player.HP);
 		}
 	}

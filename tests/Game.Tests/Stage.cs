@@ -102,21 +102,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AContinueCostsTheStagesRetryCrystalsAndDoublesAfterEachPaidOne()
+		public void TheHeroKilledByTheGoblinIsOfferedAContinueWhichCostsTheRetryCrystalsAndDoublesAfterEachPaidOne()
 		{
 			EnterStage1_1();
 			RevivabilityPopup revive = InGamePause.Instance.revivabilityPopup;
 
-			InGamePause.Instance.StartCoroutine(revive.Show());
-			Engine.Run(3, Dt);
+			// the hero stands: the goblin's blows kill him and the revive popup opens
+			Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
+			Assert.True(InGameInitializer.Instance.PlayerActorInst.HP <= 0);
 			// stage 1-1's retry row (AdventureReward 1,0,0) asks 10 of the 100 crystals
 			Assert.Equal("10", revive.neededCrystalCount.text);
 			Play.Act("tap Btn_Continue");
 			Assert.True(Engine.RunUntil(() => revive.result == RevivabilityPopup.Result.OK, 300, Dt));
 			Assert.Equal(90, server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).crystal);
 
-			InGamePause.Instance.StartCoroutine(revive.Show());
-			Engine.Run(3, Dt);
+			Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
 			Assert.Equal("20", revive.neededCrystalCount.text);
 			Assert.Equal("90", revive.possessedCrystalCount.text);
 		}
