@@ -89,7 +89,10 @@ public class EntityMixMachine : EntityMachine
 			GameCenterController.Instance.SubmitScoreItem_Equip(1);//장비 조합 업적 카운트전송
 			
 			UIShopManager.Instance.CallBackMakeItemMix( res );
-			Smithy.Instance.StartAni();
+			// The pet nest combines with this machine too and shows its own result: the smithy's
+			// scene is the smithy's only, as the inventory tabs reach the smithy only in its state.
+			if (InGameData.InvenState == e_InvenState.e_SMITHY)
+				Smithy.Instance.StartAni();
 		});
 #endregion
 	}

@@ -331,6 +331,44 @@ public partial class Smithy : MonoBehaviour {
 			}
 		}
 		else if (CurrentPage == eSmithyPage.eEnhance) {
+			if(Machine.BaseEntity != null) {
+				// The enchant cost of the base's class and level: its gold and weapon stones, which
+				// the reply takes off as shown here.
+				string enchantGold = "0";
+				string enchantHeavenStone = "0";
+				int heavenStoneType = 0;
+				DataManager.Instance.GetEnchantCost(ref enchantGold, ref enchantHeavenStone, ref heavenStoneType, Machine.BaseEntity.ItemClass, Machine.BaseEntity.ItemLevel);
+				currentPageInfo.lItemLevel.text = Machine.BaseEntity.ItemLevel.ToString();
+				currentPageInfo.GoldPrice.text = enchantGold;
+				currentPageInfo.HeavenPrice.text = enchantHeavenStone;
+				if (false == UIShopManager.Instance.IsEnoughGold(int.Parse(currentPageInfo.GoldPrice.text))) {
+					currentPageInfo.GoldPrice.color = new Color(1.0f, 0, 0);
+				}
+				if (false == UIShopManager.Instance.IsEnoughWpnHeavenStone(int.Parse(currentPageInfo.HeavenPrice.text))) {
+					currentPageInfo.HeavenPrice.color = new Color(1.0f, 0, 0);
+				}
+
+				inven.ItemDisplay(CurrentPage, true, Machine.BaseEntity);
+				inven.UpdateItemCount();
+
+				// The start button takes a press once the material is in too.
+				currentPageInfo.ActiveButton.transform.FindChild ( "Label" ).gameObject.SetActive ( !Machine.IsComplete() );
+				currentPageInfo.ActiveButton.GetComponent<BoxCollider> ().enabled = Machine.IsComplete();
+
+				UpdateCurrentItemStat(Machine.BaseEntity);
+				DisplayCompareItemStat(true, true);
+			} else {
+				currentPageInfo.ClearPage();
+
+				inven.ItemDisplay(CurrentPage, false, null);
+				inven.UpdateItemCount();
+
+				DisplayCompareItemStat(true, false);
+
+				//Select Btn
+				currentPageInfo.ActiveButton.transform.FindChild ( "Label" ).gameObject.SetActive ( true );
+				currentPageInfo.ActiveButton.GetComponent<BoxCollider> ().enabled = false;
+			}
 		}
 		else if (CurrentPage == eSmithyPage.eMix) {
 			if(Machine.BaseEntity != null) {

@@ -716,12 +716,21 @@ public partial class Smithy : MonoBehaviour {
 
 	private void OpenEnhancePopup() {
 		currentPopupInfo = EnhancePopupInfo;
+		currentPopupInfo.HeavenCost.text = currentPageInfo.HeavenPrice.text;
+		OpenBaseAndMaterialPopup();
 	}
 	
 	
 	private void OpenMixPopup() {
 		currentPopupInfo = MixPopupInfo;
+		OpenBaseAndMaterialPopup();
+	}
 
+	/// <summary>
+	/// Fills the current popup with the base's and the material's cards and the page's gold price,
+	/// then shows it; with a slot empty it closes instead.
+	/// </summary>
+	private void OpenBaseAndMaterialPopup() {
 		Inventory inven = Inven.GetComponent<Inventory>();
 		if(null == inven) return;
 		if(Machine.BaseEntity == null || Machine.MaterialEntity == null) {

@@ -134,17 +134,24 @@ namespace GameServerStandIn
 				res["exp"] = item.exp;
 			};
 
-			// Enhance: the material is used up and the base gains a level. Whether an enhance
-			// succeeds is the server's to decide: here it always does.
+			// Enhance: the base's enchant cost for its class and level is paid (its gold and heaven
+			// stones of the kind it names), the material is used up and the base gains a level.
+			// Whether an enhance succeeds is the server's to decide: here it always does.
 			h["Enhance"] = (p, req, res) =>
 			{
 				ItemRecord item = p.FindItem(Long(req, "baseISN"));
 				List<ItemRecord> materials = Materials(p, Longs(req, "materialISNList"));
-				if (item == null || materials == null || item.level >= MaxLevelOf(item))
+				Dictionary<string, string> cost = item == null ? null : EnchantCost(ItemClass(item.itemCode), item.level);
+				int gold = cost == null ? 0 : int.Parse(cost["Gold"]);
+				int stones = cost == null ? 0 : int.Parse(cost["HeavenStone"]);
+				string kind = cost == null ? "" : cost["HeavenStoneType"];
+				if (item == null || materials == null || item.level >= MaxLevelOf(item) || gold > p.gold || stones > HeavenStones(p, kind))
 				{
 					res["resultCode"] = CommonContentError;
 					return;
 				}
+				p.gold -= gold;
+				HeavenStones(p, kind) -= stones;
 				foreach (ItemRecord material in materials)
 					p.items.Remove(material);
 				item.level++;
@@ -200,19 +207,13 @@ namespace GameServerStandIn
 				int gold = smith == null ? 0 : int.Parse(smith["GradeUpCost"]);
 				int stones = smith == null ? 0 : int.Parse(smith["HeavenStoneCost"]);
 				string kind = smith == null ? "" : smith["HeavenStoneType"];
-				int owned = kind == "1" ? p.weaponHeavenStone : kind == "2" ? p.defenceHeavenStone : p.accessoryHeavenStone;
-				if (upgrade == 0 || item.level < MaxLevelOf(item) || gold > p.gold || stones > owned)
+				if (upgrade == 0 || item.level < MaxLevelOf(item) || gold > p.gold || stones > HeavenStones(p, kind))
 				{
 					res["resultCode"] = CommonContentError;
 					return;
 				}
 				p.gold -= gold;
-				if (kind == "1")
-					p.weaponHeavenStone -= stones;
-				else if (kind == "2")
-					p.defenceHeavenStone -= stones;
-				else
-					p.accessoryHeavenStone -= stones;
+				HeavenStones(p, kind) -= stones;
 				item.itemCode = upgrade;
 				item.level = 1;
 				item.exp = 0;
@@ -280,6 +281,18 @@ namespace GameServerStandIn
 			res["itemExp"] = item.exp;
 			res["enhanceLv"] = item.enhanceLv;
 			res["onlyCharIdx"] = item.onlyCharIdx;
+		}
+
+		/// <summary>
+		/// The record's heaven stones of a kind as the tables name it: 1 weapon, 2 armour, 3 accessory.
+		/// </summary>
+		static ref int HeavenStones(PlayerRecord p, string kind)
+		{
+			if (kind == "1")
+				return ref p.weaponHeavenStone;
+			if (kind == "2")
+				return ref p.defenceHeavenStone;
+			return ref p.accessoryHeavenStone;
 		}
 
 		static int MaxLevelOf(ItemRecord item)

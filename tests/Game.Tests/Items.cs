@@ -18,8 +18,17 @@ namespace Game.Tests
 		GameServer server = GameServer.Start(0);
 		readonly string persistent = Path.Combine(Path.GetTempPath(), "game-items-" + Guid.NewGuid().ToString("N"));
 
+		// The exceptions the game logs once the lobby is reached.
+		readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+		void OnLogged(string kind, string text)
+		{
+			if (kind == "Exception")
+				exceptions.Add(text);
+		}
+
 		void Lobby()
 		{
+			Debug.Logged += OnLogged;
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, 1f / 30f));
 			Run(60);
@@ -39,6 +48,19 @@ namespace Game.Tests
 			t.gameObject.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			t.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			Run(10);
+		}
+
+		// A smithy page from its tab: the weapons registered in turn, then its check popup's start.
+		static void Smith(string page, params string[] isns)
+		{
+			Tap("Smithy/Tabs/" + page + "Tab");
+			foreach (string isn in isns)
+			{
+				Tap("Inventory/UIList/ListPanel0/ItemPanel/" + isn);
+				Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			}
+			Tap("Smithy/" + page + "Page/ActiveButton");
+			Tap("Smithy/BlackSmithGroup/" + page + "Popup/Btn_Start");
 		}
 
 		static string Text(string path)
@@ -84,7 +106,7 @@ namespace Game.Tests
 			Run(20);
 			// the weapon tab: the record's weapons but the bare one, and the tab's capacity
 			Assert.Equal("Twin Blades", Text("Inventory/UIList/ListPanel0/ItemPanel/110/ItemName"));
-			Assert.Equal("10", Text("Inventory/ItemAmount/CountLabel"));
+			Assert.Equal("11", Text("Inventory/ItemAmount/CountLabel"));
 			Assert.Equal("/12", Text("Inventory/ItemAmount/CapacityLabel"));
 
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
@@ -122,7 +144,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSmithyLevelsUpAWeaponWithFiveMaterialsAndTranscendsIt()
+		public void TheSmithyLevelsUpAWeaponWithFiveMaterialsTranscendsAndEnhancesIt()
 		{
 			Lobby();
 			Tap("Main/Btn_Smithy");
@@ -144,13 +166,7 @@ namespace Game.Tests
 			Assert.Equal("9,500", UITopBar.Instance.GoldLabel.text);
 
 			Tap("Smithy/Panel_Effect/ShopPopup(Clone)/Popup/Buttons/Btn_OK");
-			Tap("Smithy/Tabs/TranscendenceTab");
-			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
-			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
-			Tap("Inventory/UIList/ListPanel0/ItemPanel/111");
-			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
-			Tap("Smithy/TranscendencePage/ActiveButton");
-			Tap("Smithy/BlackSmithGroup/TranscendencePopup/Btn_Start");
+			Smith("Transcendence", "110", "111");
 			Run(90);
 
 			Assert.Equal(25, DummyDataManager.Instance.GameUser.TotalInventory[110].ItemLevel_Max);
@@ -158,10 +174,19 @@ namespace Game.Tests
 			Assert.Null(record.FindItem(111));
 			Assert.Equal("8,500", UITopBar.Instance.GoldLabel.text);
 
-			// the enhance tab opens its page in the others' place
-			Tap("Smithy/Tabs/EnhanceTab");
-			Assert.True(UIManager.Instance.transform.Find("Smithy/EnhancePage").gameObject.activeSelf);
-			Assert.False(UIManager.Instance.transform.Find("Smithy/TranscendencePage").gameObject.activeSelf);
+			// enhance: the page asks the enchant cost of the base's class and level; a material of
+			// its class at its max level is used up and the base gains a level
+			Smith("Enhance", "110", "109");
+			Run(150);
+
+			Assert.Equal(3, DummyDataManager.Instance.GameUser.TotalInventory[110].ItemLevel);
+			Assert.Equal(3, record.FindItem(110).level);
+			Assert.Null(record.FindItem(109));
+			Assert.Equal("3/25", Text("BlackSmith/EffectRoot/ShopPopup(Clone)/Popup/ItemLevel"));
+			Assert.Equal("8,300", UITopBar.Instance.GoldLabel.text);
+			Assert.Equal(8300, record.gold);
+			Assert.Equal(4, record.weaponHeavenStone);
+			Assert.Empty(exceptions);
 		}
 
 		[Fact]
@@ -190,6 +215,8 @@ namespace Game.Tests
 			Assert.Equal("Wolf", Text("Pet/GetItemPopup(Clone)/Card/ItemName"));
 			Assert.Equal("9,500", UITopBar.Instance.GoldLabel.text);
 			Assert.Equal(9500, record.gold);
+			// the pet window shows its own result: no smithy scene is asked for
+			Assert.Empty(exceptions);
 
 			// a pet bought with crystals
 			Tap("Pet/Btn_BuyPage");
@@ -257,6 +284,9 @@ namespace Game.Tests
 			Assert.NotEqual(1, Post("Enhance", "{\"baseISN\":112,\"materialISNList\":[113]}")["resultCode"].GetValue<int>());
 			Assert.Equal(1, Post("Enhance", "{\"baseISN\":110,\"materialISNList\":[113]}")["resultCode"].GetValue<int>());
 			Assert.Equal(2, Item(110)["level"].GetValue<int>());
+			// its enchant cost at level 1: 100 gold and a weapon stone
+			Assert.Equal(9900, Post("ReloadGold", "{}")["count"].GetValue<int>());
+			Assert.Equal(4, server.GetPlayer("rules").weaponHeavenStone);
 
 			// class 1: max level 20, +5 a transcendence up to 40; the material must be of the base's code
 			Assert.NotEqual(1, Post("Transcendence", "{\"baseISN\":110,\"materialISN\":114}")["resultCode"].GetValue<int>());
@@ -298,6 +328,7 @@ namespace Game.Tests
 
 		public override void Dispose()
 		{
+			Debug.Logged -= OnLogged;
 			server.Dispose();
 			base.Dispose();
 		}
