@@ -121,14 +121,19 @@ namespace Game.Tests
 			Assert.Equal("90", revive.possessedCrystalCount.text);
 		}
 
-		[Fact]
-		public void TheDaysDungeonIsEnteredAtItsDifficultyAndItsEndNamesTheSameDay()
+		void EnterDaysDungeon()
 		{
 			BootToLobby();
 			Play.Act("tap Btn_DailyAdventure");
 			Play.Act("tap eHard");
 			Play.Act("tap Btn_DailyStart");
 			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && Application.loadedLevelName.StartsWith("MAP_DailyAdv_"), 300, Dt));
+		}
+
+		[Fact]
+		public void TheDaysDungeonIsEnteredAtItsDifficultyAndItsEndNamesTheSameDay()
+		{
+			EnterDaysDungeon();
 
 			int week = (int)InGameData.m_eDailyAdventure + 1;
 			Assert.Contains("EnterWeeklyDungeon {\"gameMode\":9,\"week\":" + week + ",\"difficultyLv\":2,", server.Received.Find(r => r.StartsWith("EnterWeeklyDungeon ")));
@@ -138,6 +143,34 @@ namespace Game.Tests
 			InGamePause.Instance.OnFailDailyAdventure();
 			Assert.True(Engine.RunUntil(() => server.Received.Exists(r => r.StartsWith("ClearWeeklyDungeon ")), 300, Dt));
 			Assert.Contains("\"week\":" + week + ",", server.Received.Find(r => r.StartsWith("ClearWeeklyDungeon ")));
+		}
+
+		[Fact]
+		public void TheHeroKilledInTheDaysDungeonIsRevivedForTheDaysRetryCostAndHisGiveUpEndsTheRunWithTheDailyResult()
+		{
+			EnterDaysDungeon();
+			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance.isLoadActorInScene, 300, Dt));
+			RevivabilityPopup revive = InGamePause.Instance.revivabilityPopup;
+			PlayerRecord record = server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID);
+
+			// the goblin's blows kill the hero; the day's row (DailyAdventure RetryCost 100) asks all
+			// 100 crystals, the next revive twice that
+			Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
+			Assert.Equal("100", revive.neededCrystalCount.text);
+			Play.Act("tap Btn_Continue");
+			Assert.True(Engine.RunUntil(() => revive.result == RevivabilityPopup.Result.OK, 300, Dt));
+			Assert.True(server.Received.Exists(r => r.StartsWith("ReviveWeeklyDungeon ")));
+			Assert.Equal(0, record.crystal);
+			Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
+			Assert.Equal("200", revive.neededCrystalCount.text);
+
+			// the give-up reports the run unfinished and opens the daily result with the hero's name
+			Play.Act("tap Btn_GiveUp");
+			Assert.True(Engine.RunUntil(() => server.Received.Exists(r => r.StartsWith("ClearWeeklyDungeon ")), 300, Dt));
+			Assert.Contains("\"cleared\":false", server.Received.Find(r => r.StartsWith("ClearWeeklyDungeon ")));
+			Transform result = InGamePause.Instance.InGameStoryResult.transform.parent.FindChild("AdventureResult(Clone)");
+			Assert.Equal("Guest", result.FindChild(GlobalVar.CharacterNamePath).GetComponent<UILabel>().text);
+			Assert.Equal(4, record.weeklyTicket);
 		}
 
 		// Taps the attack button until the monster is dead.
