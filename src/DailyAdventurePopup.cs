@@ -59,11 +59,13 @@ public class DailyAdventurePopup : MonoBehaviour
 
 	/// <summary>
 	/// The start: the server lets the player into the day's dungeon (a ticket), with the buffs
-	/// bought, and the dungeon's map loads at its first floor (zone).
+	/// bought, and the dungeon's map loads at its first floor (zone), with no revival bought yet in
+	/// the run (the revive's price doubles with each).
 	/// </summary>
 	public void OnClickStart()
 	{
 		InGameData.m_iDailyAdventureZone = 1;
+		DummyDailyAdventure.m_iRetryCount = 0;
 		HttpGameServer.RequestEnterWeeklyDungeon((int)InGameData.m_eDailyAdventure, (int)InGameData.m_eDailyAdventureDifficulty,
 			InGameData.Buff_TypeCode[0].get(), InGameData.Buff_TypeCode[1].get(), InGameData.Buff_TypeCode[2].get(), InGameData.Buff_TypeCode[3].get(), InGameData.Buff_TypeCode[4].get(),
 			(res) =>
