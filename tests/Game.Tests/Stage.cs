@@ -168,8 +168,9 @@ namespace Game.Tests
 			Play.Act("tap Btn_GiveUp");
 			Assert.True(Engine.RunUntil(() => server.Received.Exists(r => r.StartsWith("ClearWeeklyDungeon ")), 300, Dt));
 			Assert.Contains("\"cleared\":false", server.Received.Find(r => r.StartsWith("ClearWeeklyDungeon ")));
-			Transform result = InGamePause.Instance.InGameStoryResult.transform.parent.FindChild("AdventureResult(Clone)");
-			Assert.Equal("Guest", result.FindChild(GlobalVar.CharacterNamePath).GetComponent<UILabel>().text);
+			Transform results = InGamePause.Instance.InGameStoryResult.transform.parent;
+			Assert.True(Engine.RunUntil(() => results.FindChild("AdventureResult(Clone)") != null, 300, Dt));
+			Assert.Equal("Guest", results.FindChild("AdventureResult(Clone)/" + GlobalVar.CharacterNamePath).GetComponent<UILabel>().text);
 			Assert.Equal(4, record.weeklyTicket);
 		}
 
