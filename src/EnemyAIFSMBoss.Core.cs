@@ -188,7 +188,7 @@ public partial class EnemyAIFSMBoss
 		{
 			case FSMState.Idle: return "IdleProc";
 			case FSMState.Wandering: return "WanderingProc";
-			case FSMState.Chasing: return "ChaseRoutine";
+			case FSMState.Chasing: return "ChasePlayer";
 			case FSMState.Attacking: return "SkillAttackRoutine";
 			case FSMState.AttackIdle: return "Skill_Routine";
 			case FSMState.Fleeing: return "FleeingProc";
@@ -222,9 +222,20 @@ public partial class EnemyAIFSMBoss
 
 	private void AttackingBegin()
 	{
+		attackRateAccTime = 0f;
 		enemyActor.MineProperty.CurSkillID = skillDecisionIdx;
 		attackingState = AttackingState.LookAt;
 		navMeshAgent.Stop(true);
+	}
+
+	/// <summary>
+	/// Counts the attack delay while the AI runs and the boss lives; ChasePlayer attacks once it
+	/// passes AISet.AttackDelay, and each attack starts it over.
+	/// </summary>
+	private void Update()
+	{
+		if (isStartAI && !enemyActor.IsDead)
+			attackRateAccTime += Time.deltaTime;
 	}
 
 	public override void StartAI()
@@ -504,7 +515,6 @@ public partial class EnemyAIFSMBoss
 		skillCoolTimeStart[skillID] = Time.time;
 		enemyActor.MineProperty.SkillStartTime = Time.time;
 		enemyActor.MineProperty.ElapsedSkillTime = 0f;
-		enemyActor.LastEnemySkillTime = Time.time;
 
 		if (null != skill.AnimClip)
 		{

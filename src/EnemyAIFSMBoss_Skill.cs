@@ -21,8 +21,8 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
             playeratkapgilityAni.beginFrame[1] * 0.033333f 
         };
 
-        // Nothing in this loop advances idleAccTime. With Casting 1.5 and an animation length of
-        // 2, it exits once idleAccTime exceeds 3.5.
+        // idleAccTime starts at IdleTime and counts up each frame. With Casting 1.5 and an
+        // animation length of 2, it exits once idleAccTime exceeds 3.5.
         idleAccTime = aiProbSet.IdleTime;// 생성값으로 나오게
 
         AnimationState atkapgilityanistate = anim[enemyActor.MineProperty.AnimSet.AnimSetData[4].animation[chaseAnimationIdx].name];
@@ -75,6 +75,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 
             enemyActor.FireEffSyncAnim(ref playeratkapgilityAni, ref atkapgilityanistate, ref chaseEffElapsed, ref chaseEffFired, ref eveladtime);
             
+            idleAccTime += Time.deltaTime;
 
             yield return null;
         }
