@@ -124,5 +124,93 @@ namespace Game.Tests
 			Engine.Run(45, Dt);
 			Assert.Equal(player.OriginHP, player.HP);
 		}
+
+		[Fact]
+		public void AComboHitDealsTheAttackLessTheDefenceShareAndACriticalOneMoreByTheCriticalDamageRate()
+		{
+			PlayerActor player = EnterStage();
+			EnemyActor goblin = Monster("Mob_Goblin");
+			Assert.True(Engine.RunUntil(() => (goblin.transform.position - player.transform.position).magnitude < 2.5f, 300, Dt));
+			object property = typeof(PlayerActor).GetField("MineProperty", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(player);
+			CombatPowerFullData_TorraLor stats = ((NS_PlayerActor.PlayerActorProperty)property)._combatPowerFullData;
+			int defence = goblin.Get_Total_Defence();
+			Assert.True(defence > 0);
+			float hit = player.Get_Total_AttackDamage() * (1 - defence / (float)(defence + player.My_Level * 80 + 400));
+
+			// no critical: the attack less the goblin's defence share
+			stats.InGame_CriticalRate = 0f;
+			int before = goblin.HP;
+			Assert.True(RunUntilHit(goblin));
+			Assert.Equal((int)hit, before - goblin.HP);
+
+			// a sure critical: that hit times 1 + the critical damage rate
+			stats.InGame_CriticalRate = 1f;
+			stats.InGame_Cri_Damage = 0.5f;
+			before = goblin.HP;
+			Assert.True(RunUntilHit(goblin));
+			Assert.Equal((int)(hit * 1.5f), before - goblin.HP);
+		}
+
+		// Taps the attack button until the monster's HP falls.
+		static bool RunUntilHit(EnemyActor enemy)
+		{
+			int hp = enemy.HP;
+			for (int i = 0; i < 20; i++)
+			{
+				Play.Act("tap @Button_Attack");
+				for (int f = 0; f < 5; f++)
+				{
+					Engine.Run(1, Dt);
+					if (enemy.HP != hp)
+						return true;
+				}
+			}
+			return false;
+		}
+
+		[Fact]
+		public void APressInTheComboWindowChainsTheNextHitAndOneTooEarlyOrAfterTheEndDoesNot()
+		{
+			PlayerActor player = EnterStage();
+
+			// a second press a frame after the first, before the window (frame 6 of 18): dropped
+			Play.Act("tap @Button_Attack");
+			Assert.Equal(0, player.CurComboID);
+			Engine.Run(1, Dt);
+			Play.Act("tap @Button_Attack");
+			Assert.True(Engine.RunUntil(() => player.CurComboID != 0, 60, Dt));
+			Assert.Equal(-1, player.CurComboID);
+
+			// after the end a press starts over at the first hit
+			Play.Act("tap @Button_Attack");
+			Assert.Equal(0, player.CurComboID);
+
+			// a press inside the window chains the second hit
+			Engine.Run(8, Dt);
+			Play.Act("tap @Button_Attack");
+			Assert.True(Engine.RunUntil(() => player.CurComboID != 0, 60, Dt));
+			Assert.Equal(1, player.CurComboID);
+		}
+
+		[Fact]
+		public void TheBossRunsAtTheHeroAndItsSkillsBlowsLowerHisHP()
+		{
+			PlayerActor player = EnterStage();
+			EnemyActor goblin = Monster("Mob_Goblin");
+			for (int i = 0; i < 80 && !goblin.IsDead; i++)
+			{
+				Play.Act("tap @Button_Attack");
+				Play.Act("wait 5");
+			}
+			Assert.True(goblin.IsDead);
+
+			GameObject boss = EnemyManager.Instance.GetBossGameObject();
+			Assert.True(Engine.RunUntil(() => boss.activeSelf, 300, Dt));
+			EnemyAIFSMBoss ai = boss.GetComponent<EnemyAIFSMBoss>();
+			int hp = player.HP;
+			Assert.True(Engine.RunUntil(() => ai.GetCurrentState() == EnemyAIFSMBoss.FSMState.Attacking, 300, Dt));
+			Assert.True(Engine.RunUntil(() => player.HP < hp, 60, Dt));
+			Assert.False(boss.GetComponent<EnemyActor>().IsDead);
+		}
 	}
 }
