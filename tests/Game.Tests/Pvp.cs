@@ -101,6 +101,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALostLifeIsRechargedByTheLobbyOnlyHalfAnHourAfterItWasSpent()
+		{
+			PlayerRecord record = BootToLobby();
+			CGamer gamer = DummyDataManager.Instance.GameUser;
+			gamer.BattleNormalLife = record.life1vs1 = gamer.BattleNormalLifeMax - 1;
+			gamer.UseBattleNormalLifeTime = Util.UtilTime.serverTime.Now.AddMinutes(-29);
+			Engine.Run(1900, Dt);
+			Assert.Equal(gamer.BattleNormalLifeMax - 1, gamer.BattleNormalLife);
+
+			gamer.UseBattleNormalLifeTime = Util.UtilTime.serverTime.Now.AddMinutes(-31);
+			Assert.True(Engine.RunUntil(() => gamer.BattleNormalLife == gamer.BattleNormalLifeMax, 1900, Dt));
+			Assert.Equal(record.lifeMax, record.life1vs1);
+		}
+
+		[Fact]
 		public void AWinStreakAddsItsBonusFromTheSecondWinAndALossEndsIt()
 		{
 			PlayerRecord record = BootToLobby();
