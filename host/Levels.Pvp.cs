@@ -50,7 +50,7 @@ public static class PvpLevels
 	/// The BattleGameManager and its AI sets, a child a mode and side ("PVPEnemy"...) holding one
 	/// seed with its default values.
 	/// </summary>
-	static void AISeeds(string mode, params string[] sides)
+	internal static void AISeeds(string mode, params string[] sides)
 	{
 		GameObject manager = new GameObject("BattleGameManager");
 		manager.AddComponent<BattleGameManager>();

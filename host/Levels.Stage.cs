@@ -16,6 +16,15 @@ public static class StageLevels
 	/// </summary>
 	public static void Stage()
 	{
+		Common();
+		Waves();
+	}
+
+	/// <summary>
+	/// What every stage and raid map holds: all of the above but the waves.
+	/// </summary>
+	internal static void Common()
+	{
 		GameObject load = new GameObject("CompulsionLoad");
 		load.AddComponent<CompulsionLoad>().GameMode = GlobalVar.GameMode;
 
@@ -39,8 +48,6 @@ public static class StageLevels
 
 		new GameObject("EnemyMovePoint");
 		new GameObject("FriendRoot");
-
-		Waves();
 	}
 
 	/// <summary>
@@ -76,7 +83,7 @@ public static class StageLevels
 		waves.SetActive(true);
 	}
 
-	static void Wave(GameObject waves, int number, List<string> enemies, bool isBoss)
+	internal static void Wave(GameObject waves, int number, List<string> enemies, bool isBoss)
 	{
 		GameObject wave = new GameObject("ZST_Wave" + number);
 		wave.SetActive(false);

@@ -27,6 +27,9 @@ public static class Levels
 		{ "MAP_DailyAdv_Saturday", StageLevels.Stage },
 		{ "MAP_DailyAdv_Sunday", StageLevels.Stage },
 		{ "Map_PvP_IceAge", PvpLevels.Map },
+		{ "BossRaid_Ground", RaidLevels.Map },
+		{ "BossRaid_Bomb", RaidLevels.Map },
+		{ "BossRaid_Boom", RaidLevels.Map },
 	};
 
 	/// <summary>

@@ -62,7 +62,8 @@ public partial class GameClient : MonoBehaviour {
 
         string bossRaidMapName = String.Empty;
 
-        switch(InGameData.currentStage)
+        // The map follows the picked raid's difficulty (1 to 3).
+        switch(BossRaidManager.GetSelectBossRaidDifficulty())
 		{
 		case 1:
 			bossRaidMapName = "BossRaid_Ground";

@@ -135,6 +135,7 @@ public partial class InGameInitializer : MonoBehaviour
                 break;
             case EGameMode.E_GM_BOSSRAID:
                 ActiveUIPool.Instance.PreLoadPool(0, 5, 2, 1, 10);
+                StartBossRaid();
                 break;
             default:
                 ActiveUIPool.Instance.PreLoadPool(10, 10, 4, 1, 5);

@@ -136,7 +136,7 @@ public class UIManager : MonoBehaviour
 	public Panel Attendance = new Panel("Prefabs/UI/Attendance", typeof(global::Attendance));
 	public Panel BlackSmith = new Panel("Prefabs/UI/BlackSmith");
 	public Panel BossRaidDiscovery = new Panel("Prefabs/UI/BossRaidDiscovery", typeof(global::BossRaidDiscoveryPopup));
-	public Panel BossRaidList = new Panel("Prefabs/UI/BossRaidList");
+	public Panel BossRaidList = new Panel("Prefabs/UI/BossRaidList", typeof(global::BossRaidList));
 	public Panel BossRaidPopup = new Panel("Prefabs/UI/BossRaidPopup", typeof(global::UIBossRaidReadyPopup));
 	public Panel BossRaidResult = new Panel("Prefabs/UI/BossRaidResult");
 	public Panel BuyEventWindow = new Panel("Prefabs/UI/BuyEventWindow", typeof(global::BuyEventWindow));
