@@ -198,7 +198,8 @@ public static class Play
 
 	/// <summary>
 	/// Prints the open windows of UIManager (its panels) with their active labels' texts, and in a
-	/// stage the in-game UI's labels and the player's, the monsters' and the PVP or raid fighters' HP.
+	/// stage the in-game UI's labels and the player's, the monsters' and the PVP or raid fighters' HP,
+	/// and in a raid the boss's HP and the raid's timer.
 	/// </summary>
 	public static void Show()
 	{
@@ -246,6 +247,13 @@ public static class Play
 		PVPGameMode match = GameClient.Instance.pvpGameModeInfo;
 		if (match != null && match.EnemyInfo1 != null && fighters.Count > 0)
 			Console.WriteLine("[play] rival: " + match.EnemyInfo1.n + ", power " + match.EnemyInfo1.bp);
+		// the boss raid's boss HP and its timer's text (InGamePause counts it down from 10:00)
+		if (GlobalVar.GameMode == EGameMode.E_GM_BOSSRAID)
+		{
+			GameObject ui = Util.UtilUI.GetInGameUI();
+			UILabel timer = ui != null ? Util.UtilUI.FindComponent<UILabel>(ui, "LayOut/BossRaid_TimerBar/Root_TimerInfo/BossRaid_Count/Object001/Event_playTimeSet/BossRaid_TimerText") : null;
+			Console.WriteLine("[play] raid: boss HP " + GameClient.BossRaidManager.BossHP + ", timer " + (timer != null ? timer.text : "none"));
+		}
 	}
 
 	static void ShowWindow(string name, UIManager.Panel panel)

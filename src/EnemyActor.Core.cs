@@ -99,9 +99,11 @@ public partial class EnemyActor
 		}
 		Set_Monster_Stat(mobLevel, true);
 
+		// The raid's boss: its HP is the raid's (the damage shares and the report read it).
 		if (MineProperty.AISet.AIFSMType == EnemyAISet.AIType.BossRaid)
 		{
 			SetBossRaidMonsterStat();
+			GameClient.BossRaidManager.BossHP = OriginHP;
 		}
 
 		if (0 < MineProperty.AISet.CallEnemyDamageHpPercent)

@@ -266,8 +266,8 @@ public partial class InGamePause : MonoBehaviour
 				break;
 
 			case EGameMode.E_GM_BOSSRAID:
-				// The clear flag and the timer are turned off as soon as the clear is seen, so
-				// this block runs once per clear.
+				// The boss's death stops the timer and ends the raid; the clear flag stays set for
+				// the raid's report (GameEndIterator).
 				if (InGameInitializer.Instance.eClearCondition == ClearStage.eClearCondition.E_MONSTER_CLEAR) {
 					if(GameClient.BossRaidManager.IsBossRaidClear == true) {
 
@@ -276,9 +276,12 @@ public partial class InGamePause : MonoBehaviour
 
                         #region OccurEvent
 						NoticeManager.instance.enWatchStatus = NoticeManager.WatchStatus.Clear;
-						GameClient.BossRaidManager.IsBossRaidClear = false;
                         GameClient.BossRaidManager.EnableTimer     = false;
                         #endregion
+
+						StageEnd = bStageEnd = true;
+						StartCoroutine (OpenResultPopUp ());
+						break;
 					}
 				}
 				
