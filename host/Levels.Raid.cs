@@ -10,7 +10,7 @@ public static class RaidLevels
 	/// A boss raid map ("BossRaid_Ground", "BossRaid_Bomb", "BossRaid_Boom";
 	/// GameClient.CoLoadBossRaidLevels): what a stage holds (StageLevels.Common), the raid's title
 	/// animation that InGameInitializer.StartBossRaid shows, one wave holding the raid's boss, and the
-	/// battle AI's seeds of the player and the helpers.
+	/// battle AI's seeds of the player (no roll or move of its own) and the helpers.
 	/// </summary>
 	public static void Map()
 	{
@@ -33,5 +33,9 @@ public static class RaidLevels
 		waves.SetActive(true);
 
 		PvpLevels.AISeeds(BattleGameAIFolderName.BossRaid, BattleGameAIFolderName.Player, BattleGameAIFolderName.Friend);
+		// The player steers his hero with the stick and the buttons: his seed neither rolls nor moves him.
+		BattleGameAISeed player = GameObject.Find("BattleGameManager/" + BattleGameAIFolderName.BossRaid + BattleGameAIFolderName.Player + "/Seed").GetComponent<BattleGameAISeed>();
+		player.useRollProbability = 0f;
+		player.useMoveProbability = 0f;
 	}
 }

@@ -49,7 +49,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ARaidPickedFromTheListIsEnteredAndItsBossDeathClearsItWithTheTimeLeftAsItsScore()
+		public void ARaidPickedFromTheListIsFoughtToTheBossDeathAndClearedWithTheTimeLeftAsItsScore()
 		{
 			PlayerRecord record = BootToLobby();
 			long gsn = record.bossRaids[0].gsn;
@@ -57,10 +57,15 @@ namespace Game.Tests
 
 			Assert.Equal(gsn, GameClient.BossRaidManager.SelectBossRaidInfo.gsn);
 			Assert.Equal("BossRaid_Ground", Application.loadedLevelName);
-			Assert.Equal(EnemyManager.Instance.bossEnemy.GetComponent<EnemyActor>().OriginHP, GameClient.BossRaidManager.BossHP);
+			EnemyActor boss = EnemyManager.Instance.bossEnemy.GetComponent<EnemyActor>();
+			Assert.Equal(boss.OriginHP, GameClient.BossRaidManager.BossHP);
 
-			// the boss's death as EnemyActor's reports it (the blows that bring it are the combat's)
-			EnemyManager.Instance.OnStageClear();
+			for (int i = 0; i < 300 && !boss.IsDead; i++)
+			{
+				Play.Act("tap @Button_Attack");
+				Engine.Run(5, Dt);
+			}
+			Assert.True(boss.IsDead);
 			Assert.True(Engine.RunUntil(() => ResultPopup().activeSelf, 900, Dt));
 
 			Assert.True(GameClient.BossRaidManager.IsBossRaidClear);
