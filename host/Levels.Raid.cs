@@ -21,13 +21,7 @@ public static class RaidLevels
 		panel.transform.parent = anim.transform;
 		panel.SetActive(false);
 
-		GameObject waves = new GameObject("WaveSpawnTrigger");
-		waves.SetActive(false);
-		waves.AddComponent<WaveSpawnTrigger>();
-		waves.AddComponent<BoxCollider>().isTrigger = true;
-		waves.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
-		// As in the stages: a type no actor's collider reacts to.
-		waves.AddComponent<TriggerPlayerCollider>().TypeID = COLLIDERTYPE.COLL_PVPBODY;
+		GameObject waves = StageLevels.WaveTrigger();
 		RaidBossData boss = GameClient.BossRaidManager.GetSelectRaidBossData();
 		StageLevels.Wave(waves, 1, new List<string> { boss.Model_Name }, true);
 		waves.SetActive(true);

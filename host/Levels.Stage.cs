@@ -56,14 +56,7 @@ public static class StageLevels
 	/// </summary>
 	static void Waves()
 	{
-		GameObject waves = new GameObject("WaveSpawnTrigger");
-		waves.SetActive(false);
-		waves.AddComponent<WaveSpawnTrigger>();
-		waves.AddComponent<BoxCollider>().isTrigger = true;
-		waves.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
-		// Any type but the player's own (a trigger of the player's type never meets him), one no
-		// actor's collider reacts to.
-		waves.AddComponent<TriggerPlayerCollider>().TypeID = COLLIDERTYPE.COLL_PVPBODY;
+		GameObject waves = WaveTrigger();
 
 		List<string> normal = new List<string>(1);
 		List<string> boss = new List<string>(1);
@@ -81,6 +74,22 @@ public static class StageLevels
 		Wave(waves, 1, normal, false);
 		Wave(waves, 2, boss, true);
 		waves.SetActive(true);
+	}
+
+	/// <summary>
+	/// The WaveSpawnTrigger the player stands in at the start (inactive until its waves are added).
+	/// </summary>
+	internal static GameObject WaveTrigger()
+	{
+		GameObject waves = new GameObject("WaveSpawnTrigger");
+		waves.SetActive(false);
+		waves.AddComponent<WaveSpawnTrigger>();
+		waves.AddComponent<BoxCollider>().isTrigger = true;
+		waves.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
+		// Any type but the player's own (a trigger of the player's type never meets him), one no
+		// actor's collider reacts to.
+		waves.AddComponent<TriggerPlayerCollider>().TypeID = COLLIDERTYPE.COLL_PVPBODY;
+		return waves;
 	}
 
 	internal static void Wave(GameObject waves, int number, List<string> enemies, bool isBoss)
