@@ -16,6 +16,15 @@ public static class StageLevels
 	/// </summary>
 	public static void Stage()
 	{
+		Common();
+		Waves();
+	}
+
+	/// <summary>
+	/// What every stage and raid map holds: all of the above but the waves.
+	/// </summary>
+	internal static void Common()
+	{
 		GameObject load = new GameObject("CompulsionLoad");
 		load.AddComponent<CompulsionLoad>().GameMode = GlobalVar.GameMode;
 
@@ -39,8 +48,6 @@ public static class StageLevels
 
 		new GameObject("EnemyMovePoint");
 		new GameObject("FriendRoot");
-
-		Waves();
 	}
 
 	/// <summary>
@@ -49,14 +56,7 @@ public static class StageLevels
 	/// </summary>
 	static void Waves()
 	{
-		GameObject waves = new GameObject("WaveSpawnTrigger");
-		waves.SetActive(false);
-		waves.AddComponent<WaveSpawnTrigger>();
-		waves.AddComponent<BoxCollider>().isTrigger = true;
-		waves.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
-		// Any type but the player's own (a trigger of the player's type never meets him), one no
-		// actor's collider reacts to.
-		waves.AddComponent<TriggerPlayerCollider>().TypeID = COLLIDERTYPE.COLL_PVPBODY;
+		GameObject waves = WaveTrigger();
 
 		List<string> normal = new List<string>(1);
 		List<string> boss = new List<string>(1);
@@ -76,7 +76,23 @@ public static class StageLevels
 		waves.SetActive(true);
 	}
 
-	static void Wave(GameObject waves, int number, List<string> enemies, bool isBoss)
+	/// <summary>
+	/// The WaveSpawnTrigger the player stands in at the start (inactive until its waves are added).
+	/// </summary>
+	internal static GameObject WaveTrigger()
+	{
+		GameObject waves = new GameObject("WaveSpawnTrigger");
+		waves.SetActive(false);
+		waves.AddComponent<WaveSpawnTrigger>();
+		waves.AddComponent<BoxCollider>().isTrigger = true;
+		waves.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
+		// Any type but the player's own (a trigger of the player's type never meets him), one no
+		// actor's collider reacts to.
+		waves.AddComponent<TriggerPlayerCollider>().TypeID = COLLIDERTYPE.COLL_PVPBODY;
+		return waves;
+	}
+
+	internal static void Wave(GameObject waves, int number, List<string> enemies, bool isBoss)
 	{
 		GameObject wave = new GameObject("ZST_Wave" + number);
 		wave.SetActive(false);
