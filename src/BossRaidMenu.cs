@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The boss raid's menu on the ranking window (Menu), shown when the window is opened for the
-/// boss raid; its Join opens the raid list.
+/// boss raid; its Select_boss (the button the raid tutorial points at, OutGameEventTutorial.cs:1080)
+/// opens the raid list.
 /// </summary>
 public class BossRaidMenu : MonoBehaviour
 {
@@ -11,7 +12,7 @@ public class BossRaidMenu : MonoBehaviour
 		transform.FindChild("Menu").gameObject.SetActive(GlobalVar.GameMode == EGameMode.E_GM_BOSSRAID);
 	}
 
-	void OnClickJoin()
+	void OnClickSelectBoss()
 	{
 		GameClient.Instance.PushStage(UIStats.e_BOSSRAIDLIST);
 	}

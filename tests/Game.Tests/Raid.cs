@@ -36,7 +36,7 @@ namespace Game.Tests
 		void EnterRaid()
 		{
 			Play.Act("tap Btn_BossRaid");
-			Play.Act("tap Join");
+			Play.Act("tap Select_boss");
 			Play.Act("tap Btn_start");
 			Play.Act("tap Btn_GameStart");
 			Play.Act("tap MessageBox/OK");
