@@ -11,13 +11,14 @@ public static class StageLevels
 	/// <summary>
 	/// An adventure map ("Map_Adventure_<chapter>-<stage>") or a daily dungeon map
 	/// ("MAP_DailyAdv_<day>"): its CompulsionLoad (the in-game UI and utility prefabs), the player's
-	/// start point, the main camera, the clear condition ("Cinematic"), the enemies' move point, the
+	/// start point, the main camera, the clear condition, a cinematic trigger ("Cinematic"), the enemies' move point, the
 	/// friends' root and the waves' spawn triggers.
 	/// </summary>
 	public static void Stage()
 	{
 		Common();
 		Waves();
+		MiscLevels.CinematicTrigger();
 	}
 
 	/// <summary>
@@ -33,6 +34,8 @@ public static class StageLevels
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
+		// its listener is the player's while no cut-scene plays (CinematicTrigger)
+		camera.AddComponent<AudioListener>().enabled = false;
 
 		// The stage ends when its monsters are all dead.
 		GameObject cinematic = new GameObject("Cinematic");

@@ -223,7 +223,7 @@ public static class Play
 			ShowLabels("UI_InGame", InGameInitializer.Instance.UIInGame);
 		PlayerActor player = InGameInitializer.Instance.PlayerActorInst;
 		if (player != null)
-			Console.WriteLine("[play] player HP " + player.HP + "/" + player.OriginHP);
+			Console.WriteLine("[play] player HP " + player.HP + "/" + player.OriginHP + " at (" + player.transform.position.x.ToString("0.0") + ", " + player.transform.position.z.ToString("0.0") + "), weapon " + InGameData.CharItemInfo.Weapon.Code + (player.IsCinematic ? ", in a cut-scene (no control)" : ""));
 		List<string> monsters = new List<string>();
 		foreach (EnemyActor enemy in EnemyManager.Instance.dicEnemyList.Values)
 		{

@@ -373,14 +373,70 @@ public class CinematicTrigger : UserTrigger
         enterd = true;
     }
 
+    /// <summary>
+    /// Counts the cut-scene's time once it has been entered; at EndFrame (frames at 30 a second)
+    /// it ends.
+    /// </summary>
+    void Update()
+    {
+        if (!enterd)
+            return;
+
+        elapsedTime += Time.deltaTime;
+
+        if (elapsedTime * 30f >= EndFrame)
+            OnExit();
+    }
+
     public override void OnStay()
     {
         return;
     }
 
+    /// <summary>
+    /// Ends a cut-scene that has been entered: gives back what OnEnter took (the frame rate, the
+    /// materials, input and movement, the player's AI and the audio listener) and leaves the
+    /// player at EndPoint. Leaving the trigger afterwards does nothing.
+    /// </summary>
     public override void OnExit()
     {
-        return;
+        if (!enterd)
+            return;
+
+        enterd = false;
+        elapsedTime = 0f;
+
+        if (LockFPS > 0)
+            Application.targetFrameRate = oriLockFPS;
+
+        foreach (SkinnedMeshRenderer renderer in meshRenderers)
+        {
+            Material origin;
+            if (materialOrginDict.TryGetValue(renderer.material.name.Replace("(Instance)", string.Empty), out origin))
+                renderer.material = origin;
+        }
+        materialOrginDict.Clear();
+
+        InputSensor.Instance.gameObject.SetActive(true);
+
+        playerActor.gameObject.GetComponent<PlayerMoveController>().enabled = true;
+        playerActor.gameObject.GetComponent<MovementFree>().enabled = true;
+
+        playerActor.transform.rotation = this.EndPoint.rotation;
+        playerActor.transform.position = this.EndPoint.position;
+
+        playerActor.IsCinematic = false;
+        playerActor.SetCinematicAI(false);
+
+        Camera.mainCamera.GetComponent<AudioListener>().enabled = false;
+        playerActor.GetComponentInChildren<AudioListener>().enabled = true;
+
+        CameraDistanceFov fovLimit = GameObject.FindObjectOfType(typeof(CameraDistanceFov)) as CameraDistanceFov;
+
+        if (fovLimit != null)
+        {
+            fovLimit.enabled = true;
+        }
     }
 }
 

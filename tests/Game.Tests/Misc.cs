@@ -58,6 +58,35 @@ namespace Game.Tests
 			Assert.Equal(2000002, InGameData.CharItemInfo.Weapon.Code);
 		}
 
+		[Fact]
+		public void TheStagesCinematicTriggerTakesThePlayersControlAndGivesItBackAtItsEnd()
+		{
+			BootToLobby();
+			Play.Act("tap Btn_Adventure");
+			Play.Act("tap Stage_1_1");
+			Play.Act("tap Btn_Start");
+			Play.Act("tap Btn_GameStart");
+			Play.Act("wait 150");
+			PlayerActor player = InGameInitializer.Instance.PlayerActorInst;
+			CinematicTrigger trigger = (CinematicTrigger)UnityEngine.Object.FindObjectOfType(typeof(CinematicTrigger));
+
+			// walked into it: placed at its begin point, input and movement taken
+			Play.Act("joystick 0 -1 60");
+			Assert.True(player.IsCinematic);
+			Assert.Equal(trigger.BeginPoint.position, player.transform.position);
+			Assert.False(InputSensor.Instance.gameObject.activeSelf);
+			Assert.False(player.GetComponent<MovementFree>().enabled);
+			Assert.False(player.GetComponentInChildren<AudioListener>().enabled);
+
+			// at its end frame: given back at its end point, where the stick moves him again
+			Assert.True(Engine.RunUntil(() => !player.IsCinematic, 90, 1f / 30f));
+			Assert.Equal(trigger.EndPoint.position, player.transform.position);
+			Assert.True(InputSensor.Instance.gameObject.activeSelf);
+			Assert.True(player.GetComponentInChildren<AudioListener>().enabled);
+			Play.Act("joystick 0 -1 10");
+			Assert.True(player.transform.position.z < trigger.EndPoint.position.z - 0.5f);
+		}
+
 		// Taps the tutorial icon once the step has placed it.
 		static void TapTutorialIcon()
 		{
