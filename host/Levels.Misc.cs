@@ -21,13 +21,13 @@ public static class MiscLevels
 	}
 
 	/// <summary>
-	/// A cinematic trigger of a stage, behind the start (the waves are ahead): walking into it starts its cut-scene
-	/// (the player placed at its begin point, his control taken) and after its end frame he is given
-	/// back his control at its end point, outside it. It looks the player up a frame after it starts
-	/// (CinematicTrigger.Start), so it is shown by the zone the player stands in once he is built (an
-	/// ObjectHideTrigger). Its clips, actors and effects are designer data not in src/: it holds none.
-	/// Its scene parts: the camera point (with its animation) and the UI camera it looks up
-	/// (CinematicTrigger.cs:199).
+	/// A cinematic trigger of a stage, behind the start (the waves are ahead): walking into it starts
+	/// its cut-scene (the player placed at its begin point, his control taken) and after its end frame
+	/// he is given back his control at its end point, outside it. It looks the player up a frame
+	/// after it starts (CinematicTrigger.Start), so it is shown by the zone the player stands in once
+	/// he is built (an ObjectHideTrigger). Its clips, actors and effects are designer data not in
+	/// src/: it holds none. Its scene parts: the camera point (with its animation) and the UI camera
+	/// it looks up (CinematicTrigger.cs:199).
 	/// </summary>
 	public static void CinematicTrigger()
 	{

@@ -11,8 +11,8 @@ public static class StageLevels
 	/// <summary>
 	/// An adventure map ("Map_Adventure_<chapter>-<stage>") or a daily dungeon map
 	/// ("MAP_DailyAdv_<day>"): its CompulsionLoad (the in-game UI and utility prefabs), the player's
-	/// start point, the main camera, the clear condition, a cinematic trigger ("Cinematic"), the enemies' move point, the
-	/// friends' root and the waves' spawn triggers.
+	/// start point, the main camera, the clear condition ("Cinematic"), the enemies' move point, the
+	/// friends' root, the waves' spawn triggers and a cinematic trigger.
 	/// </summary>
 	public static void Stage()
 	{
