@@ -66,9 +66,9 @@ public static class MiscLevels
 		reveal.SetActive(true);
 	}
 
-	// A trigger's box that the player's collider meets; as the waves' trigger, of a type no actor's
-	// collider reacts to.
-	static void Zone(GameObject trigger, Vector3 size)
+	// A trigger's box that the player's collider meets: any type but the player's own (a trigger of
+	// the player's type never meets him), one no actor's collider reacts to.
+	internal static void Zone(GameObject trigger, Vector3 size)
 	{
 		BoxCollider box = trigger.AddComponent<BoxCollider>();
 		box.isTrigger = true;

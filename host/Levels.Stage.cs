@@ -87,11 +87,7 @@ public static class StageLevels
 		GameObject waves = new GameObject("WaveSpawnTrigger");
 		waves.SetActive(false);
 		waves.AddComponent<WaveSpawnTrigger>();
-		waves.AddComponent<BoxCollider>().isTrigger = true;
-		waves.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
-		// Any type but the player's own (a trigger of the player's type never meets him), one no
-		// actor's collider reacts to.
-		waves.AddComponent<TriggerPlayerCollider>().TypeID = COLLIDERTYPE.COLL_PVPBODY;
+		MiscLevels.Zone(waves, new Vector3(4f, 4f, 4f));
 		return waves;
 	}
 
