@@ -12,7 +12,9 @@
 //   wait <frames>                 frames run
 //
 // An object is named as GameObject.Find takes it (a name, or a path ending in it); the action waits
-// until it is active, at most Timeout frames, else says so and goes on. After each action it prints
+// until it is active, at most Timeout frames, else says so and goes on. As in NGUI, a tap or hold
+// reaches no object whose collider or button is disabled, nor one outside an open message box: it
+// says that the object can't be touched and goes on. After each action it prints
 // what the player sees: the windows open under the UI root with their labels, and in a stage the
 // player's and the monsters' HP.
 using System;
@@ -92,6 +94,8 @@ public static class Play
 	/// </summary>
 	public static void Tap(GameObject target)
 	{
+		if (!Touchable(target))
+			return;
 		Vector2 at = ScreenPoint(target);
 		Device.SetTouch(0, at, TouchPhase.Began);
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -108,6 +112,8 @@ public static class Play
 	/// </summary>
 	public static void Hold(GameObject target, int frames)
 	{
+		if (!Touchable(target))
+			return;
 		Vector2 at = ScreenPoint(target);
 		Device.SetTouch(0, at, TouchPhase.Began);
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -115,6 +121,19 @@ public static class Play
 		Device.SetTouch(0, at, TouchPhase.Ended);
 		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		Frames(1);
+	}
+
+	// NGUI's rule: a touch reaches no object whose collider or button is disabled, nor, while a
+	// message box is up, one outside the box.
+	static bool Touchable(GameObject target)
+	{
+		Collider collider = target.GetComponent<Collider>();
+		UIButton button = target.GetComponent<UIButton>();
+		MessageBox[] boxes = UnityEngine.Object.FindObjectsOfType<MessageBox>();
+		if ((collider == null || collider.enabled) && (button == null || button.enabled) && (boxes.Length == 0 || target.transform.IsChildOf(boxes[boxes.Length - 1].transform)))
+			return true;
+		Console.WriteLine("[play] " + target.name + " can't be touched");
+		return false;
 	}
 
 	/// <summary>
@@ -197,7 +216,8 @@ public static class Play
 	}
 
 	/// <summary>
-	/// Prints the open windows of UIManager (its panels) with their active labels' texts, and in a
+	/// Prints the open windows of UIManager (its panels) and the boxes the game opens beside them
+	/// (NotEnoughBox) with their active labels' texts, and in a
 	/// stage the in-game UI's labels and the player's, the monsters' and the PVP or raid fighters' HP,
 	/// and in a raid the boss's HP and the raid's timer.
 	/// </summary>
@@ -217,6 +237,8 @@ public static class Play
 				}
 			}
 		}
+		foreach (NotEnoughBox box in UnityEngine.Object.FindObjectsOfType<NotEnoughBox>())
+			ShowLabels(box.GetType().Name, box.gameObject);
 		if (InGameInitializer.Instance == null)
 			return;
 		if (InGameInitializer.Instance.UIInGame != null)
@@ -252,7 +274,8 @@ public static class Play
 		{
 			GameObject ui = Util.UtilUI.GetInGameUI();
 			UILabel timer = ui != null ? Util.UtilUI.FindComponent<UILabel>(ui, "LayOut/BossRaid_TimerBar/Root_TimerInfo/BossRaid_Count/Object001/Event_playTimeSet/BossRaid_TimerText") : null;
-			Console.WriteLine("[play] raid: boss HP " + GameClient.BossRaidManager.BossHP + ", timer " + (timer != null ? timer.text : "none"));
+			EnemyActor boss = EnemyManager.Instance.bossEnemy != null ? EnemyManager.Instance.bossEnemy.GetComponent<EnemyActor>() : null;
+			Console.WriteLine("[play] raid: boss HP " + (boss != null ? boss.HP + "/" + boss.OriginHP : "none") + ", timer " + (timer != null ? timer.text : "none"));
 		}
 	}
 

@@ -166,7 +166,9 @@ public partial class AssetBundleManager : MonoBehaviour
 
         yield return StartCoroutine(ServerListDownloader());
         yield return StartCoroutine(PatchInfoDownloader());
-        yield return StartCoroutine(FileDownloader());
+        // Like the two downloaders before it, the file list has nothing to fetch with no patch address.
+        if (!string.IsNullOrEmpty(DownloadURL))
+            yield return StartCoroutine(FileDownloader());
 
         string patchInfoPath = MakeFilePath(StaticHolders.StringLookup.GetString2(186718), StaticHolders.StringLookup.GetString2(214386));
         if (File.Exists(patchInfoPath))

@@ -39,5 +39,25 @@ namespace Game.Tests
 			Assert.Equal(1, receiver.escapeDownFrames);
 			Assert.False(Input.GetKey(KeyCode.Escape));
 		}
+
+		[Fact]
+		public void ATapReachesNoDisabledColliderNorAButtonUnderAnOpenMessageBox()
+		{
+			GameObject button = new GameObject("Btn_Ok");
+			Receiver receiver = button.AddComponent<Receiver>();
+			button.AddComponent<UIButton>().onClick.Add(new EventDelegate(receiver, "Clicked"));
+			BoxCollider collider = button.AddComponent<BoxCollider>();
+			collider.enabled = false;
+
+			Play.Act("tap Btn_Ok");
+			collider.enabled = true;
+			MessageBox.Show("", "", true);
+			Play.Act("tap Btn_Ok");
+			Assert.Equal(0, receiver.clicks);
+
+			Play.Act("tap MessageBox/OK");
+			Play.Act("tap Btn_Ok");
+			Assert.Equal(1, receiver.clicks);
+		}
 	}
 }
