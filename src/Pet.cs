@@ -405,6 +405,9 @@ public class Pet : MonoBehaviour
     }
     public void MoveToInven()
     {
+        // The inventory opens on its weapon tab, out of the pet nest's page and state.
+        Inven.SetCurrentPage(ItemType.eWeapon);
+        InGameData.InvenState = e_InvenState.e_WEAPON_INVEN;
         GameClient.Instance.PushStage(UIStats.e_INVENTORY);
     }
     void StartBtn()

@@ -108,6 +108,11 @@ namespace Game.Tests
 			Assert.Equal("Twin Blades", Text("Inventory/UIList/ListPanel0/ItemPanel/110/ItemName"));
 			Assert.Equal("11", Text("Inventory/ItemAmount/CountLabel"));
 			Assert.Equal("/12", Text("Inventory/ItemAmount/CapacityLabel"));
+			// a weapon of the tab shown sold at once
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/113");
+			Tap("Inventory/InvenPopup/Buttons/BtnSell");
+			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
+			Run(20);
 
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
 			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
@@ -121,14 +126,10 @@ namespace Game.Tests
 			// the bare sword goes back on
 			Assert.Equal(2000002, InGameData.CharItemInfo.Weapon.Code);
 
-			// the tabs: armour, then weapons again (the window opened in the pet window's state)
+			// the tabs: armour, then weapons again
 			Tap("Inventory/Board/BtnList1/Tab_ArmorButton");
 			Assert.Equal("Leather Armor", Text("Inventory/UIList/ListPanel1/ItemPanel/120/Item_Name"));
 			Tap("Inventory/Board/BtnList/Tab_WeaponButton");
-			Tap("Inventory/UIList/ListPanel0/ItemPanel/113");
-			Tap("Inventory/InvenPopup/Buttons/BtnSell");
-			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
-			Run(20);
 			Tap("Inventory/SellBtn");
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/114");
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/111");
