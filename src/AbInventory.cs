@@ -542,6 +542,17 @@ public abstract class AbInventory
 		}
 	}
 
+	/// <summary>
+	/// Shows each card's worn mark again, once an item is put on or taken off.
+	/// </summary>
+	public void ShowEquipMarks()
+	{
+		foreach (InvenSlot slot in m_Slots)
+		{
+			slot.ShowEquipMark();
+		}
+	}
+
 	//********** Slots **********
 	protected Transform FindComponent(string name)
 	{

@@ -41,11 +41,15 @@ public class CurrentEquipmentSlot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks the slots that belong to the inventory tab shown.
+	/// Marks the slots that belong to the inventory tab shown, and the tab's cards of worn items.
 	/// </summary>
 	public void SetMark_FindCurSlotItem()
 	{
 		int page = (Inventory.Instance != null) ? Inventory.Instance.InventoryCurrentPage : -1;
+		if (Inventory.Instance != null)
+		{
+			Inventory.Instance.CurrentInventory.ShowEquipMarks();
+		}
 
 		// Inventory tabs: 1 weapon, 2 armor, 3 accessory.
 		for (int i = 0; i < Slots.Length; ++i)

@@ -17,6 +17,21 @@ public class InvenSlot
 		component = _component;
 		isn = _isn;
 		component.SetActive(true);
+		ShowEquipMark();
+	}
+
+	/// <summary>
+	/// Shows the card's mark of a worn item of its kind (EquipMarkWeapon, EquipMarkArmor or
+	/// EquipMarkAccessory) while a character wears the item: the multi-sale reads it.
+	/// </summary>
+	public void ShowEquipMark()
+	{
+		CItem item = DummyDataManager.Instance.GameUser.TotalInventory[isn];
+		Transform mark = component.transform.FindChild("EquipMark" + item.type.ToString().Substring(1));
+		if (mark != null)
+		{
+			mark.gameObject.SetActive(0 < item.EquipCharacterCode);
+		}
 	}
 
 	/// <summary>

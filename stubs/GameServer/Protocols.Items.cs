@@ -32,6 +32,9 @@ namespace GameServerStandIn
 
 	static partial class Protocols
 	{
+		// The client's code for a sale of a worn item (GameServerErrorCode.RESELL_ITEM_EQUIP).
+		const int ResellItemEquip = -7502;
+
 		static partial void AddItems(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
 			// The login and the full reload: each item's row gets its class, max level, exp,
@@ -70,11 +73,18 @@ namespace GameServerStandIn
 				equip(p, req, res);
 			};
 
-			// A sale of several: each item sold pays its table's sell price.
+			// A sale of several: each item sold pays its table's sell price. A worn item can't be
+			// sold: a list holding one is refused whole (the client sells none on a refusal).
 			h["ShopSellList"] = (p, req, res) =>
 			{
+				List<long> isns = Longs(req, "isnList");
+				if (p.items.Exists(i => i.equippedBy > 0 && isns.Contains(i.isn)))
+				{
+					res["resultCode"] = ResellItemEquip;
+					return;
+				}
 				JsonArray sold = new JsonArray();
-				foreach (long isn in Longs(req, "isnList"))
+				foreach (long isn in isns)
 				{
 					ItemRecord item = p.FindItem(isn);
 					if (item != null)

@@ -145,6 +145,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWornItemIsRefusedInASaleOfSeveral()
+		{
+			Lobby();
+			Tap("Main/Btn_Pet");
+			Tap("Pet/Btn_MoveInven");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
+			Run(20);
+			Tap("Inventory/SellBtn");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Assert.False(UIManager.Instance.transform.Find("Inventory/UIList/ListPanel0/ItemPanel/110/SelectMark").gameObject.activeSelf);
+
+			// the server refuses a list holding the bare sword Luke wears, and sells none of it
+			Assert.NotEqual(1, Post("ShopSellList", "{\"isnList\":[111,100]}")["resultCode"].GetValue<int>());
+			Assert.NotNull(Item(111));
+		}
+
+		[Fact]
 		public void TheSmithyLevelsUpAWeaponWithFiveMaterialsTranscendsAndEnhancesIt()
 		{
 			Lobby();
