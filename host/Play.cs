@@ -217,6 +217,9 @@ public static class Play
 				}
 			}
 		}
+		// the boxes made from their own prefab beside the panels (NotEnoughBox.Show)
+		foreach (NotEnoughBox box in UnityEngine.Object.FindObjectsOfType<NotEnoughBox>())
+			ShowLabels("NotEnoughBox", box.gameObject);
 		if (InGameInitializer.Instance == null)
 			return;
 		if (InGameInitializer.Instance.UIInGame != null)
