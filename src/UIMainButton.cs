@@ -45,13 +45,15 @@ public class UIMainButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The chat button opens the chat over the lobby (the chat is not on the stage stack).
+	/// The chat button opens the chat over the lobby (the chat is not on the stage stack), with
+	/// the top bar's back button that closes it.
 	/// </summary>
 	public void OnClickChat()
 	{
 		UIManager.Instance.Chat.Show(true);
 		UIBackButton.Instance.isChatActive = true;
 		GameClient.Instance.CurrentStage = UIStats.e_Chat;
+		UITopBar.Instance.IsBackButton(true);
 	}
 
 	void Refresh()

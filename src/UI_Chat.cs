@@ -91,7 +91,7 @@ public class UI_Chat : MonoBehaviour
 
 	/// <summary>
 	/// Closes the chat window. Chat is not on the stage stack, so the lobby goes back to the
-	/// stage on top of it.
+	/// stage on top of it (on the lobby itself, its back button hidden again).
 	/// </summary>
 	public void OffChatPopup()
 	{
@@ -105,6 +105,7 @@ public class UI_Chat : MonoBehaviour
 		else
 		{
 			GameClient.Instance.CurrentStage = UIStats.e_MAIN;
+			UITopBar.Instance.IsBackButton(false);
 		}
 	}
 }
