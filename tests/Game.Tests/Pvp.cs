@@ -8,7 +8,8 @@ using GameServerStandIn;
 namespace Game.Tests
 {
 	// A ranked PVP match from the lobby's battle button to its result and back to the rank screen,
-	// from the boot as the host runs it, against the game server stand-in on a free loopback port.
+	// from the boot as the host runs it, against the game server stand-in on a free loopback port
+	// (seed raid_player.json: its top hero level opens the battle).
 	public class Pvp : EngineTest
 	{
 		const float Dt = 1f / 30f;
@@ -24,7 +25,7 @@ namespace Game.Tests
 
 		PlayerRecord BootToLobby()
 		{
-			server = GameServer.Start(0);
+			server = GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "GameServer", "raid_player.json"));
 			GameHost.Boot(persistent, GameHost.PrepareData(Path.Combine(AppContext.BaseDirectory, "Data"), server.Port, persistent));
 			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIMain>() != null, 900, Dt));
 			Engine.Run(30, Dt);
