@@ -217,7 +217,7 @@ public static class GameHost
 
 	/// <summary>
 	/// What the hero creation or the lobby window shows, as the game's code set it: their labels
-	/// and the lobby's hero model under its root.
+	/// and the lobby's hero model under its root with the clips it was given.
 	/// </summary>
 	static void PrintLobby()
 	{
@@ -239,6 +239,11 @@ public static class GameHost
 			Console.WriteLine("[host] lobby top bar " + label.name + ": " + label.text);
 		Transform root = ui.transform.FindChild("Char_Root");
 		Console.WriteLine("[host] lobby hero model: " + (root.childCount > 0 ? root.GetChild(0).name : "none"));
+		PlayerTotalSet set = root.childCount > 0 ? root.GetChild(0).GetComponent<PlayerTotalSet>() : null;
+		if (set == null)
+			return;
+		foreach (AnimationState state in set.Model.animation)
+			Console.WriteLine("[host] lobby hero model clip: " + state.name);
 	}
 
 	static GameObject Child(GameObject parent, string name)

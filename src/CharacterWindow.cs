@@ -178,7 +178,7 @@ public class CharacterWindow : MonoBehaviour
 
 	/// <summary>
 	/// The pool's model of the character when it keeps one, else a new model made from the
-	/// character's model prefab.
+	/// character's model prefab, with its basic animations.
 	/// </summary>
 	private CharResInfo_OutGame LoadModel(int charCode)
 	{
@@ -201,6 +201,11 @@ public class CharacterWindow : MonoBehaviour
 		}
 
 		desc.CharModel = Instantiate(AssetBundleManager.Instance.GetCharModelBase(characterData.ModelPrefName, (eCharacterCode)charCode)) as GameObject;
+		// A new model gets the basic animations of every weapon type, as the adventure screen's
+		// does: the lobby takes it from the pool and plays its no-weapon or bare weapon's set.
+		PlayerTotalSet set = desc.CharModel.GetComponent<PlayerTotalSet>();
+		for (int i = 0; i < set.SetDatas.Length; ++i)
+			set.SetDatas[i].Set_BasicAnimation((eCharacterCode)charCode, EWeapon.ConvertWType_ToRootWT((eWeaponType)i));
 		return desc;
 	}
 }
