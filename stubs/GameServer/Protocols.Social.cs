@@ -401,8 +401,16 @@ namespace GameServerStandIn
 			};
 
 			// A rank or daily reward claimed: the server would send it by mail; the stand-in keeps
-			// the claims only.
-			h["RankReward"] = (p, req, res) => p.rankRewards.Add(Str(req, "rankMode") + " " + Long(req, "rank"));
+			// the claims only and refuses a second claim of the same mode and rank (it has no
+			// seasons or days: its plain choice).
+			h["RankReward"] = (p, req, res) =>
+			{
+				string claim = Str(req, "rankMode") + " " + Long(req, "rank");
+				if (p.rankRewards.Contains(claim))
+					res["resultCode"] = CommonContentError;
+				else
+					p.rankRewards.Add(claim);
+			};
 
 			// The rankings: the stand-in ranks the player and his friends by their combat power (the
 			// player's own counts as 0), in every mode alike.

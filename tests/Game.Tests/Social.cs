@@ -184,6 +184,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARankRewardClaimedAgainIsRefused()
+		{
+			Lobby();
+			HttpGameServer.RequestRankReward(FenretoRanking.RankModeGuild, 1);
+			HttpGameServer.RequestRankReward(FenretoRanking.RankModeGuild, 1);
+			Assert.True(Wait(() => UnityEngine.Object.FindObjectOfType<MessageBox>() != null));
+			Assert.Single(server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID).rankRewards);
+		}
+
+		[Fact]
 		public void TheRankingListsThePlayersByScoreAndARowVisitsThePlayer()
 		{
 			Lobby();
