@@ -58,6 +58,9 @@ namespace GameServerStandIn
 		// The battle's result as the client reports it (battleResult).
 		const int BattleWin = 1;
 
+		// No 1vs1 life left to use (GameServerErrorCode.MONEY_BATTLE_LIFE_1VS1_DEDUCT_LACK).
+		const int BattleLife1vs1Lack = -100403;
+
 		// Points of a win and a loss, and the bonus a win streak adds from its second win: the
 		// stand-in's plain choice.
 		const int WinScore = 20;
@@ -69,15 +72,18 @@ namespace GameServerStandIn
 
 		static partial void AddPvp(Dictionary<string, Action<PlayerRecord, JsonObject, JsonObject>> h, GameServer server)
 		{
-			// A ranked 1vs1 battle: uses a life (stamping its use for the recharge) and matches the record's rival (the server's plain
-			// choice of a rival: always the one of the seed).
+			// A ranked 1vs1 battle: uses a life (stamping its use for the recharge), refused without
+			// one, and matches the record's rival (the server's plain choice of a rival: always the
+			// one of the seed).
 			h["BattleStart"] = (p, req, res) =>
 			{
-				if (p.life1vs1 > 0)
+				if (p.life1vs1 <= 0)
 				{
-					p.life1vs1--;
-					p.lifeTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+					res["resultCode"] = BattleLife1vs1Lack;
+					return;
 				}
+				p.life1vs1--;
+				p.lifeTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 				p.battleGsn = p.nextISN++;
 				RivalRecord r = p.rival;
 				JsonObject user = new JsonObject();

@@ -70,6 +70,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADuelIsRefusedWithNoLifeLeft()
+		{
+			PlayerRecord record = BootToLobby();
+			CGamer gamer = DummyDataManager.Instance.GameUser;
+			gamer.BattleNormalLife = record.life1vs1 = 0;
+			gamer.UseBattleNormalLifeTime = Util.UtilTime.serverTime.Now;
+			Play.Act("tap Btn_Battle");
+			Play.Act("tap BattleStart_Button");
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<MessageBox>() != null, 300, Dt));
+			Engine.Run(30, Dt);
+			Assert.Equal(0, gamer.BattleNormalLife);
+			Assert.Equal(0, record.battleGsn);
+		}
+
+		[Fact]
 		public void TheDuelGoesToTheHigherHealthRatioAndATieToThePlayer()
 		{
 			BootToLobby();
