@@ -48,14 +48,22 @@ public class FriendListData
 		if (null != nickName)
 			nickName.GetComponent<UILabel>().text = info.nickName;
 
-		// A friend still in the 24 h cooldown shows the sent mark and cannot be sent to.
+		// A friend still in the 24 h cooldown shows the sent mark with the time left (as
+		// GameFriendList.SendFriendShipComplate shows it: hours, or minutes under an hour) and
+		// cannot be sent to.
 		Transform give = item.Target.transform.FindChild("BuddyGiveFriendship");
 		if (null != give)
 		{
-			bool cooling = Util.UtilTime.ConvertLocalTime(info.friendShipExpiredDate) > DateTime.UtcNow;
+			TimeSpan left = Util.UtilTime.ConvertLocalTime(info.friendShipExpiredDate) - DateTime.UtcNow;
+			bool cooling = 0 < left.Ticks;
 			Transform sendUI = give.FindChild("SendUI");
 			if (null != sendUI)
+			{
 				sendUI.gameObject.SetActive(cooling);
+				sendUI.FindChild("LeftHourMsg").gameObject.SetActive(1 <= left.TotalHours);
+				sendUI.FindChild("LeftMinMsg").gameObject.SetActive(1 > left.TotalHours);
+				sendUI.FindChild("Description_Label").GetComponent<UILabel>().text = 0 < left.Days ? STRING_DEFINE.UI_FRIENDITEM_24_HOUR : (0 < left.Hours ? left.Hours : Math.Max(1, left.Minutes)).ToString();
+			}
 			BoxCollider collider = give.GetComponent<BoxCollider>();
 			if (null != collider)
 				collider.enabled = !cooling;
