@@ -40,8 +40,8 @@ public class TcpChatGameServer
     }
 
     /// <summary>
-    /// The chat lines received since the logon, oldest first: the channel's, the guild's and the
-    /// item acquisitions relayed (the notices go to Chat_Funtor's system chat).
+    /// The chat lines received since the logon, oldest first: the channel's (since the last channel
+    /// move), the guild's and the item acquisitions relayed (the notices go to Chat_Funtor's system chat).
     /// </summary>
     public readonly List<TcpChatPacket.PacketChstMassage> ChannelMessages = new List<TcpChatPacket.PacketChstMassage>();
     public readonly List<TcpChatPacket.PacketChstMassage> GuildMessages = new List<TcpChatPacket.PacketChstMassage>();
@@ -220,6 +220,7 @@ public class TcpChatGameServer
     bool OnMoveChannelSuccess(HostID remote, RmiContext rmiContext, uint channelNumber)
     {
         ChannelNumber = channelNumber;
+        ChannelMessages.Clear();
         return true;
     }
 
