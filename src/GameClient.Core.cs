@@ -394,13 +394,11 @@ public partial class GameClient : MonoBehaviour
 
     /// <summary>
     /// Hides the current stage, shows the given one and puts it on top of UIStage, which the back
-    /// button pops. A stage pushed on itself (another guild's page over the own) keeps its window:
-    /// a window closed and opened again in one frame would lose to the old one's OnDestroy.
+    /// button pops.
     /// </summary>
     public void PushStage(UIStats stage)
     {
-        if (stage != CurrentStage)
-            UIBackButton.Instance.SetStage(false, CurrentStage);
+        UIBackButton.Instance.SetStage(false, CurrentStage);
 
         PrevStage = CurrentStage;
         CurrentStage = stage;

@@ -82,10 +82,9 @@ public class UIManager : MonoBehaviour
 			}
 			else if (obj != null)
 			{
-				// The window stops at once (its OnDisable runs now, before the next window shows);
-				// the object goes at the end of the frame.
-				obj.SetActive(false);
-				Destroy(obj);
+				// The window goes at once (its OnDisable and OnDestroy run now, before the next
+				// window shows).
+				DestroyImmediate(obj);
 				obj = null;
 			}
 		}
