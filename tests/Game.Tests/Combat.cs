@@ -131,8 +131,7 @@ namespace Game.Tests
 			PlayerActor player = EnterStage();
 			EnemyActor goblin = Monster("Mob_Goblin");
 			Assert.True(Engine.RunUntil(() => (goblin.transform.position - player.transform.position).magnitude < 2.5f, 300, Dt));
-			object property = typeof(PlayerActor).GetField("MineProperty", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(player);
-			CombatPowerFullData_TorraLor stats = ((NS_PlayerActor.PlayerActorProperty)property)._combatPowerFullData;
+			CombatPowerFullData_TorraLor stats = Stats(player);
 			int defence = goblin.Get_Total_Defence();
 			Assert.True(defence > 0);
 			float hit = player.Get_Total_AttackDamage() * (1 - defence / (float)(defence + player.My_Level * 80 + 400));
@@ -149,6 +148,29 @@ namespace Game.Tests
 			before = goblin.HP;
 			Assert.True(RunUntilHit(goblin));
 			Assert.Equal((int)(hit * 1.5f), before - goblin.HP);
+		}
+
+		static CombatPowerFullData_TorraLor Stats(PlayerActor player)
+		{
+			object property = typeof(PlayerActor).GetField("MineProperty", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(player);
+			return ((NS_PlayerActor.PlayerActorProperty)property)._combatPowerFullData;
+		}
+
+		[Fact]
+		public void ASkillsHitDealsTheAttackTimesItsRowsRateLessTheDefenceShare()
+		{
+			PlayerActor player = EnterStage();
+			EnemyActor goblin = Monster("Mob_Goblin");
+			Assert.True(Engine.RunUntil(() => (goblin.transform.position - player.transform.position).magnitude < 2.5f, 300, Dt));
+			Stats(player).InGame_CriticalRate = 0f;
+			int defence = goblin.Get_Total_Defence();
+			// skill 101's row: S_Param1 15000, in 10000ths
+			float hit = player.Get_Total_AttackDamage() * 1.5f * (1 - defence / (float)(defence + player.My_Level * 80 + 400));
+
+			int before = goblin.HP;
+			Play.Act("tap @Button_Skill1");
+			Assert.True(Engine.RunUntil(() => goblin.HP != before, 60, Dt));
+			Assert.Equal((int)hit, before - goblin.HP);
 		}
 
 		// Taps the attack button until the monster's HP falls.
