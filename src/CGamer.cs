@@ -268,6 +268,7 @@ public class CGamer
 		WpnHeavenStone		= _res.wpnHeavenStone;
 		ArmHeavenStone		= _res.armHeavenStone;
 		AccHeavenStone		= _res.accHeavenStone;
+		m_nHealthPotion		= _res.hpPotion;
 
 		if( _res.itemList != null )
 		{

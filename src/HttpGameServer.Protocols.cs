@@ -546,6 +546,7 @@ public partial class HttpGameServer
             public int wpnHeavenStone;
             public int armHeavenStone;
             public int accHeavenStone;
+            public int hpPotion;
             public List<Item> itemList;
             public List<CAchievementList> missionList;
         }

@@ -450,8 +450,17 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
     {
         yield return new WaitForSeconds(animState.length);
     }
+    /// <summary>
+    /// As the helper's potion (FriendAIFSMGeneral.useHealthPotion): refused while its cool-down runs
+    /// or with none of the user's potions left; one drunk is counted for the stage's end.
+    /// </summary>
     public void HealthPotionProxy()
     {
+        if (Time.time < healthPotionCoolEnd || 0 >= DummyDataManager.Instance.GameUser.HealthPotion)
+            return;
+        healthPotionCoolEnd = Time.time + Mathf.Max(InGameInitializer.Instance.BtnHandlers[6].GetComponent<HealthPotion>().coolTimeMax, 1.0f);
+        DummyDataManager.Instance.GameUser.m_nHealthPotion--;
+        InGameData.nPotionUseCnt++;
         StartCoroutine(HealthPotionProxyProc());
     }
     /// <summary>

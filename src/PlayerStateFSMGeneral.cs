@@ -695,6 +695,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
     protected Single useMoveTimeCurrent;
     protected Single usePotionTimeDecide;
     protected Single usePotionTimeCurrent;
+    protected Single healthPotionCoolEnd;
     protected Single useRollTimeDecide;
     protected Single useRollTimeCurrent;
 

@@ -21,6 +21,7 @@ namespace GameServerStandIn
 		public int weaponHeavenStone;
 		public int defenceHeavenStone;
 		public int accessoryHeavenStone;
+		public int hpPotion;
 		public int life1vs1;
 		public int life3vs3;
 		public int lifeMax;

@@ -70,11 +70,13 @@ namespace GameServerStandIn
 				res["giveItemCode"] = 0;
 			};
 
-			// An adventure stage's end (mainStage and troubleSeq from 1): a clear pays the gold and
-			// exp the stage counted, keeps the best stars and moves the progress past the stage.
+			// An adventure stage's end (mainStage and troubleSeq from 1): the potions drunk in it are
+			// taken off; a clear pays the gold and exp the stage counted, keeps the best stars and
+			// moves the progress past the stage.
 			// No item is given (rewardItem null: the plain result window).
 			h["ClearAdventure"] = (p, req, res) =>
 			{
+				p.hpPotion -= Int(req, "useHpPotion");
 				if (!Bool(req, "cleared"))
 					return;
 				int chapter = Int(req, "mainStage");

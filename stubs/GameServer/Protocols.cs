@@ -270,6 +270,7 @@ namespace GameServerStandIn
 			res["wpnHeavenStone"] = p.weaponHeavenStone;
 			res["armHeavenStone"] = p.defenceHeavenStone;
 			res["accHeavenStone"] = p.accessoryHeavenStone;
+			res["hpPotion"] = p.hpPotion;
 			string[] types = { "Weapon", "Armor", "Accessory", "Pet" };
 			JsonArray items = new JsonArray();
 			foreach (ItemRecord item in p.items)

@@ -114,6 +114,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePotionIsRefusedInItsCoolDownAndTakesOneOfTheUsersPotions()
+		{
+			EnterStage();
+			CGamer user = DummyDataManager.Instance.GameUser;
+			// the seed's 3 potions
+			Assert.Equal(3, user.HealthPotion);
+
+			Play.Act("tap @Button_Potion");
+			Engine.Run(30, Dt);
+			// a second later, in its 10 s cool-down
+			Play.Act("tap @Button_Potion");
+			Assert.Equal(2, user.HealthPotion);
+			Assert.Equal(1, InGameData.nPotionUseCnt);
+		}
+
+		[Fact]
 		public void ThePotionHealsTheHeroUpToHisFullHP()
 		{
 			PlayerActor player = EnterStage();
