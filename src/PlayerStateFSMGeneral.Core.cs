@@ -70,6 +70,8 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 		{
 			if (IsBattleGameMode())
 				BattleGame_Update();
+			if (InGameData.AutoPlay && owner.bMyCharacter && FSMState.AttackIdle == state)
+				_AutoAttack();
 		}
 
 		_UpdateRigid();
@@ -458,11 +460,32 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 	}
 
 	/// <summary>
-	/// Looks for a new target (an enemy when isEnemy).
+	/// Auto play switched on (InGameInitializer.SetAutoPlay): looks for a new target (an enemy when
+	/// isEnemy) and sets off after it.
 	/// </summary>
 	public void OnCheckAttackEnemy(bool isEnemy)
 	{
 		FindTarget(isEnemy);
+		ChangeState(FSMState.AutoMove);
+	}
+
+	/// <summary>
+	/// Auto play in attack idle, as the helper's attack (FriendAIFSMGeneral.AttackingProc): a skill
+	/// off its cool-down, else the combo; a target gone, dead or beyond the dash's least reach sends
+	/// the hero after the next one.
+	/// </summary>
+	void _AutoAttack()
+	{
+		Actor target = null != TargetAgent ? TargetAgent.GetComponent<Actor>() : null;
+		if (null == target || target.IsDead || Property.DashInfoData.MinRange < (TargetAgent.transform.position - owner.transform.position).magnitude)
+		{
+			ChangeState(FSMState.AutoMove);
+			return;
+		}
+		if (!IsUsingSkill())
+			UseSkill();
+		if (!IsUsingSkill())
+			OnActionCombo(true);
 	}
 
 	/// <summary>
