@@ -23,9 +23,10 @@ public static class MiscLevels
 	/// <summary>
 	/// A cinematic trigger of a stage, behind the start (the waves are ahead): walking into it starts
 	/// its cut-scene (the player placed at its begin point, his control taken) and after its end frame
-	/// he is given back his control at its end point, outside it. It looks the player up a frame
-	/// after it starts (CinematicTrigger.Start), so it is shown by the zone the player stands in once
-	/// he is built (an ObjectHideTrigger). Its clips, actors and effects are designer data not in
+	/// he is given back his control at its end point, outside it on the waves' side (the walk on
+	/// doesn't enter it again). It looks the player up a frame after it starts
+	/// (CinematicTrigger.Start), so it is shown by the zone the player stands in once he is built (an
+	/// ObjectHideTrigger). Its clips, actors and effects are designer data not in
 	/// src/: it holds none. Its scene parts: the camera point (with its animation) and the UI camera
 	/// it looks up (CinematicTrigger.cs:199).
 	/// </summary>
@@ -50,7 +51,7 @@ public static class MiscLevels
 		trigger.SerializableEnemyData = new CinematicTriggerEnemySpawnData[0];
 		trigger.SerializableShakeData = new CinematicTriggerShakeData[0];
 		trigger.BeginPoint = Point(go, "BeginPoint", Vector3.zero);
-		trigger.EndPoint = Point(go, "EndPoint", new Vector3(0f, 0f, -3f));
+		trigger.EndPoint = Point(go, "EndPoint", new Vector3(0f, 0f, 3f));
 		trigger.CamPoint = Point(go, "CamPoint", new Vector3(0f, 6f, -6f));
 		trigger.CamPoint.gameObject.AddComponent<Animation>();
 		trigger.EndFrame = 60f;

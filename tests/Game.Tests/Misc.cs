@@ -78,13 +78,15 @@ namespace Game.Tests
 			Assert.False(player.GetComponent<MovementFree>().enabled);
 			Assert.False(player.GetComponentInChildren<AudioListener>().enabled);
 
-			// at its end frame: given back at its end point, where the stick moves him again
+			// at its end frame: given back at its end point, where the stick moves him on towards the
+			// waves without entering it again
 			Assert.True(Engine.RunUntil(() => !player.IsCinematic, 90, 1f / 30f));
 			Assert.Equal(trigger.EndPoint.position, player.transform.position);
 			Assert.True(InputSensor.Instance.gameObject.activeSelf);
 			Assert.True(player.GetComponentInChildren<AudioListener>().enabled);
-			Play.Act("joystick 0 -1 10");
-			Assert.True(player.transform.position.z < trigger.EndPoint.position.z - 0.5f);
+			Play.Act("joystick 0 1 30");
+			Assert.False(player.IsCinematic);
+			Assert.True(player.transform.position.z > trigger.EndPoint.position.z + 1.5f);
 		}
 
 		// Taps the tutorial icon once the step has placed it.
