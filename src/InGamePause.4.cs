@@ -385,11 +385,9 @@ public partial class InGamePause : MonoBehaviour
             if(panLight == null)
                 return ;
         }
-        // The fail panel slides in, and Panel_Fail_Pos runs when the slide ends.
+        // The fail panel slides in.
         Transform Panel_Fail = panLight.FindChild("Img_Text_Back_Size");
         ((TweenPosition)Panel_Fail.GetComponent<TweenPosition>()).enabled = true;
-        EventDelegate delegateMove = new EventDelegate(this, "Panel_Fail_Pos");
-        ((TweenPosition)Panel_Fail.GetComponent<TweenPosition>()).onFinished.Add(delegateMove);
     }
 
     void MoveClearWindow()

@@ -20,5 +20,6 @@ public static class PDefine
 	public const string InGamePauseResultItemName = "InGamePauseResultItemName";
 	public const string InGameCrystalShopPref = "InGameCrystalShopPref";
 	public const string AchievementInfomationRewardTitle = "AchievementInfomationRewardTitle";
-	public const string InGameInvisibleSlot = "InGameInvisibleSlot";
+	// The method a failed stage invokes to hide the in-game UI (InGamePause.HideInGameUI).
+	public const string InGameInvisibleSlot = "HideInGameUI";
 }
