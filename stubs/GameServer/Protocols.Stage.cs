@@ -17,6 +17,7 @@ namespace GameServerStandIn
 		public List<StageStarRecord> stageStars = new List<StageStarRecord>();
 		public int weeklyTicket = 5;
 		public int weeklyTicketMax = 5;
+		public int weeklyRevives;
 	}
 
 	/// <summary>
@@ -125,6 +126,7 @@ namespace GameServerStandIn
 					return;
 				}
 				p.weeklyTicket--;
+				p.weeklyRevives = 0;
 			};
 
 			h["WeeklyTicketCharge"] = (p, req, res) =>
@@ -138,16 +140,18 @@ namespace GameServerStandIn
 				p.weeklyTicket = p.weeklyTicketMax;
 			};
 
-			// A revive in the weekly dungeon; its price is the day's RetryCost in crystals.
+			// A revive in the weekly dungeon; its price is the day's RetryCost in crystals, doubled for
+			// each revive already paid in this run (as the client's popup asks).
 			h["ReviveWeeklyDungeon"] = (p, req, res) =>
 			{
-				int price = WeeklyRetryCost(Int(req, "difficultyLv"));
+				int price = WeeklyRetryCost(Int(req, "difficultyLv")) << p.weeklyRevives;
 				if (p.crystal < price)
 				{
 					res["resultCode"] = NotEnoughCrystal;
 					return;
 				}
 				p.crystal -= price;
+				p.weeklyRevives++;
 			};
 
 			h["ContinueWeeklyDungeon"] = (p, req, res) =>
