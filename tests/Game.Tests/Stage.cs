@@ -32,9 +32,20 @@ namespace Game.Tests
 			Engine.Run(30, Dt);
 		}
 
-		void EnterStage1_1()
+		// The default seed, changed, as the server's seed file.
+		string Seed(Action<JsonObject> change)
 		{
-			BootToLobby();
+			JsonObject seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "player.json"))).AsObject();
+			change(seed);
+			string file = Path.Combine(persistent, "stage_player.json");
+			Directory.CreateDirectory(persistent);
+			File.WriteAllText(file, seed.ToJsonString());
+			return file;
+		}
+
+		void EnterStage1_1(string seed = null)
+		{
+			BootToLobby(seed);
 			Play.Act("tap Btn_Adventure");
 			Play.Act("tap Stage_1_1");
 			Play.Act("tap Btn_Start");
@@ -46,13 +57,11 @@ namespace Game.Tests
 		public void TheMapsLocksAndStarsFollowTheRecord()
 		{
 			// a player who cleared stages 1-1 and 1-2 with five stars in all
-			JsonObject seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "player.json"))).AsObject();
-			seed["adventureStage"] = 2;
-			seed["achievements"] = JsonNode.Parse("[{\"Code\":9001,\"Step\":1,\"State\":1,\"Count\":5}]");
-			string file = Path.Combine(persistent, "stage_player.json");
-			Directory.CreateDirectory(persistent);
-			File.WriteAllText(file, seed.ToJsonString());
-			BootToLobby(file);
+			BootToLobby(Seed(seed =>
+			{
+				seed["adventureStage"] = 2;
+				seed["achievements"] = JsonNode.Parse("[{\"Code\":9001,\"Step\":1,\"State\":1,\"Count\":5}]");
+			}));
 
 			Play.Act("tap Btn_Adventure");
 			Transform map = UIManager.Instance.Adventure.obj.transform;
@@ -121,9 +130,22 @@ namespace Game.Tests
 			Assert.Equal("90", revive.possessedCrystalCount.text);
 		}
 
-		void EnterDaysDungeon()
+		[Fact]
+		public void AContinueWithTooFewCrystalsOpensTheInGameCrystalShop()
 		{
-			BootToLobby();
+			EnterStage1_1(Path.Combine(AppContext.BaseDirectory, "GameServer", "few_crystals_player.json"));
+			RevivabilityPopup revive = InGamePause.Instance.revivabilityPopup;
+
+			// the revive asks 10 of the 5 crystals: the continue opens the shop under the in-game UI
+			Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
+			Play.Act("tap Btn_Continue");
+			Assert.Equal(RevivabilityPopup.Result.Shop, revive.result);
+			Assert.NotNull(GameObject.Find("Pause/InGameCrystalShopPref").GetComponent<IngameShop>());
+		}
+
+		void EnterDaysDungeon(string seed = null)
+		{
+			BootToLobby(seed);
 			Play.Act("tap Btn_DailyAdventure");
 			Play.Act("tap eHard");
 			Play.Act("tap Btn_DailyStart");
@@ -146,23 +168,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheHeroKilledInTheDaysDungeonIsRevivedForTheDaysRetryCostAndHisGiveUpEndsTheRunWithTheDailyResult()
+		public void TheHeroKilledInTheDaysDungeonIsRevivedForTheDaysRetryCostDoubledAtEachAndHisGiveUpEndsTheRunWithTheDailyResult()
 		{
-			EnterDaysDungeon();
+			EnterDaysDungeon(Seed(seed => seed["crystal"] = 300));
 			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance.isLoadActorInScene, 300, Dt));
 			RevivabilityPopup revive = InGamePause.Instance.revivabilityPopup;
 			PlayerRecord record = server.GetPlayer(DummyDataManager.Instance.DefalutUserInfo.PlayerID);
 
-			// the goblin's blows kill the hero; the day's row (DailyAdventure RetryCost 100) asks all
-			// 100 crystals, the next revive twice that
-			Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
-			Assert.Equal("100", revive.neededCrystalCount.text);
-			Play.Act("tap Btn_Continue");
-			Assert.True(Engine.RunUntil(() => revive.result == RevivabilityPopup.Result.OK, 300, Dt));
-			Assert.True(server.Received.Exists(r => r.StartsWith("ReviveWeeklyDungeon ")));
+			// the goblin's blows kill the hero; the day's row (DailyAdventure RetryCost 100) asks 100
+			// crystals, the next revive twice that, and the server charges what the popup asks
+			foreach (int price in new[] { 100, 200 })
+			{
+				Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
+				Assert.Equal(price.ToString(), revive.neededCrystalCount.text);
+				Play.Act("tap Btn_Continue");
+				Assert.True(Engine.RunUntil(() => revive.result == RevivabilityPopup.Result.OK, 300, Dt));
+			}
 			Assert.Equal(0, record.crystal);
 			Assert.True(Engine.RunUntil(() => revive.gameObject.activeInHierarchy, 7200, Dt));
-			Assert.Equal("200", revive.neededCrystalCount.text);
+			Assert.Equal("400", revive.neededCrystalCount.text);
 
 			// the give-up reports the run unfinished and opens the daily result with the hero's name
 			Play.Act("tap Btn_GiveUp");
