@@ -108,6 +108,11 @@ namespace Game.Tests
 			Assert.Equal("Twin Blades", Text("Inventory/UIList/ListPanel0/ItemPanel/110/ItemName"));
 			Assert.Equal("11", Text("Inventory/ItemAmount/CountLabel"));
 			Assert.Equal("/12", Text("Inventory/ItemAmount/CapacityLabel"));
+			// a weapon of the tab shown sold at once
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/113");
+			Tap("Inventory/InvenPopup/Buttons/BtnSell");
+			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
+			Run(20);
 
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
 			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
@@ -121,14 +126,10 @@ namespace Game.Tests
 			// the bare sword goes back on
 			Assert.Equal(2000002, InGameData.CharItemInfo.Weapon.Code);
 
-			// the tabs: armour, then weapons again (the window opened in the pet window's state)
+			// the tabs: armour, then weapons again
 			Tap("Inventory/Board/BtnList1/Tab_ArmorButton");
 			Assert.Equal("Leather Armor", Text("Inventory/UIList/ListPanel1/ItemPanel/120/Item_Name"));
 			Tap("Inventory/Board/BtnList/Tab_WeaponButton");
-			Tap("Inventory/UIList/ListPanel0/ItemPanel/113");
-			Tap("Inventory/InvenPopup/Buttons/BtnSell");
-			UnityEngine.Object.FindObjectOfType<MessageBox>().OnOK();
-			Run(20);
 			Tap("Inventory/SellBtn");
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/114");
 			Tap("Inventory/UIList/ListPanel0/ItemPanel/111");
@@ -141,6 +142,24 @@ namespace Game.Tests
 			Assert.Equal("10,120", UITopBar.Instance.GoldLabel.text);
 			Assert.Equal(10120, server.GetPlayer(NMSession.GetInstance().GetPlayerID()).gold);
 			Assert.Null(UIManager.Instance.transform.Find("Inventory/UIList/ListPanel0/ItemPanel/111"));
+		}
+
+		[Fact]
+		public void AWornItemIsRefusedInASaleOfSeveral()
+		{
+			Lobby();
+			Tap("Main/Btn_Pet");
+			Tap("Pet/Btn_MoveInven");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Tap("Inventory/InvenPopup/Buttons/BtnEquipment");
+			Run(20);
+			Tap("Inventory/SellBtn");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Assert.False(UIManager.Instance.transform.Find("Inventory/UIList/ListPanel0/ItemPanel/110/SelectMark").gameObject.activeSelf);
+
+			// the server refuses a list holding the bare sword Luke wears, and sells none of it
+			Assert.NotEqual(1, Post("ShopSellList", "{\"isnList\":[111,100]}")["resultCode"].GetValue<int>());
+			Assert.NotNull(Item(111));
 		}
 
 		[Fact]
