@@ -21,7 +21,8 @@ public static class MiscLevels
 	}
 
 	/// <summary>
-	/// A cinematic trigger of a stage, behind the start (the waves are ahead): walking into it starts
+	/// A cinematic trigger of a stage, behind the start (the waves are ahead) beyond the 10 m of the
+	/// hero's victory run after a clear (InGamePause.2.cs:547): walking into it starts
 	/// its cut-scene (the player placed at its begin point, his control taken) and after its end frame
 	/// he is given back his control at its end point, outside it on the waves' side (the walk on
 	/// doesn't enter it again). It looks the player up a frame after it starts
@@ -41,7 +42,7 @@ public static class MiscLevels
 
 		GameObject go = new GameObject("CinematicTrigger");
 		go.SetActive(false);
-		go.transform.position = new Vector3(0f, 0f, -8f);
+		go.transform.position = new Vector3(0f, 0f, -14f);
 		CinematicTrigger trigger = go.AddComponent<CinematicTrigger>();
 		Zone(go, new Vector3(3f, 4f, 3f));
 		trigger.SerializablePlayerData = new CinematicPlayerSData[0];
@@ -58,12 +59,12 @@ public static class MiscLevels
 
 		GameObject reveal = new GameObject("CinematicZone");
 		reveal.SetActive(false);
-		reveal.transform.position = new Vector3(0f, 0f, -5f);
+		reveal.transform.position = new Vector3(0f, 0f, -8f);
 		ObjectHideTrigger shows = reveal.AddComponent<ObjectHideTrigger>();
 		shows.objects = new[] { go };
 		shows.isHiding = false;
 		shows.isSmooth = false;
-		Zone(reveal, new Vector3(8f, 4f, 14f));
+		Zone(reveal, new Vector3(8f, 4f, 20f));
 		reveal.SetActive(true);
 	}
 

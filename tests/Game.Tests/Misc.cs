@@ -71,7 +71,7 @@ namespace Game.Tests
 			CinematicTrigger trigger = (CinematicTrigger)UnityEngine.Object.FindObjectOfType(typeof(CinematicTrigger));
 
 			// walked into it: placed at its begin point, input and movement taken
-			Play.Act("joystick 0 -1 60");
+			Play.Act("joystick 0 -1 100");
 			Assert.True(player.IsCinematic);
 			Assert.Equal(trigger.BeginPoint.position, player.transform.position);
 			Assert.False(InputSensor.Instance.gameObject.activeSelf);
