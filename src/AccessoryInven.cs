@@ -68,7 +68,11 @@ public class AccessoryInven : AbInventory
 
 		// When the item code has no table data, _MakeInfo destroys the new object and no slot is
 		// recorded.
-		if(!_MakeInfo(item, component)) return;
+		if(!_MakeInfo(item, component))
+		{
+			m_Panel.widgetsAreStatic = bStatic;
+			return;
+		}
 
 		// A slot counts as equipped when any character wears the item, not only the current one.
 		int index = m_Slots.Add(new InvenSlot(0 < item.EquipCharacterCode, component, item.ISN));
@@ -191,9 +195,9 @@ public class AccessoryInven : AbInventory
 		
 		component.transform.FindChild("SlotEquippedChar").gameObject.SetActive(InGameData.CharItemInfo.Character.Code == item.EquipCharacterCode);
 		
-		// The dimming below runs only when the wearer code is exactly 1. Items worn under any
-		// other code keep their prefab alpha here and are locked later by CheckAllItemState.
-		if(item.EquipCharacterCode == 1)
+		// The dimming below runs only for worn items. Items worn by another character are dimmed
+		// here and are locked later by CheckAllItemState.
+		if(0 < item.EquipCharacterCode)
 		{
 			if(InGameData.CharItemInfo.Character.Code == item.EquipCharacterCode)
 			{
@@ -958,7 +962,7 @@ public class AccessoryInven : AbInventory
 
 	public override void SetSelectMark(long inISN)
 	{
-		string key = inISN.ToString() + "/accessory_select";
+		string key = inISN.ToString() + "/SelectMark";
 		
 		UnityEngine.Transform item = m_Grid.transform.FindChild(key);
 		if(item == null) return;
