@@ -28,6 +28,7 @@ public class ActiveUIControl : FsmStateAction
 		// A pad found on an earlier entry stays cached, so a failed lookup still toggles that pad.
 		if (null == this.goJoypad)
 		{
+			base.Finish();
 			return;
 		}
 		if (this.checkActive.Value)
@@ -38,6 +39,7 @@ public class ActiveUIControl : FsmStateAction
 		{
 			this.lockGameUI();
 		}
+		base.Finish();
 	}
 
 	private void lockGameUI()
