@@ -884,7 +884,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 				print = true;
 			}
 			
-			if(print )
+			if(print && freeFrameElapsed > timeElapsed)
 			{
 				rigidAwake = true;
 				rigidForce = force;
@@ -1296,7 +1296,8 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 					}
 				}
 			}
-			else
+			else if(0f >= skillInfoData.HitFrameLeftBegin &&
+				0f >= skillInfoData.HitFrameLeftEnd)
 			{
 				foreach(Collider col in owner.MineProperty.colliders)
 				{
@@ -1531,6 +1532,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 			ChangeAnimRandomArray(0f, animCondition, out animConditionIdx);
 		}			
 		
+		GetGiantDist();
 		if(allianceSkillInfo != null)
 		{
 			// The giant push applies only when the giant's current clip name contains this text
@@ -1834,6 +1836,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 				}
 				
 				deathingFadeStartTime = Time.time;
+				yield break;
 			}
 			else if(null != owner.ModelPref.transform.parent.GetComponentInChildren<Rigidbody>())
 			{
@@ -2060,7 +2063,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 			
 			if(dist <= owner.MineProperty.AISet.PlayerSeachRange)
 			{
-				if( (!playerActor.IsDead || !playerActor.IsCinematic) && !owner.IsplayerIgnore )
+				if( (!playerActor.IsDead && !playerActor.IsCinematic) && !owner.IsplayerIgnore )
 				{
 					ChangeState(FSMState.Chasing);
 					yield break;
@@ -2170,7 +2173,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 			
 			if(dist <= owner.MineProperty.AISet.PlayerSeachRange)
 			{
-				if( !playerActor.IsDead || !playerActor.IsCinematic)
+				if( !playerActor.IsDead && !playerActor.IsCinematic)
 				{
 					ChangeState(FSMState.Chasing);
 					yield break;
