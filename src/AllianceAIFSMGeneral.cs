@@ -410,8 +410,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 		// Prob
 		float prob = 0f;
 		// Slot 0 gets firstProb, or an even share when it is 0. Each later slot adds (1 - prob) /
-		// count. With 4 clips the entries are 0.25, 0.4375, 0.625 and 0.8125. Since the sum never
-		// reaches 1, rolls at or above the last entry fall to the default, the last index.
+		// (count - 1). With 4 clips the entries are 0.25, 0.5, 0.75 and 1.
 		if(firstProb == 0)
 		{
 			prob = 1f/anims.Length;
@@ -431,7 +430,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 			}
 			else
 			{
-				probArray[i] = (1f-prob)/anims.Length;
+				probArray[i] = (1f-prob)/(anims.Length - 1);
 				probArray[i]+=probArray[i-1];
 			}
 		}
@@ -2057,7 +2056,7 @@ public class AllianceAIFSMGeneral : EnemyAIFSM
 			Vector3 moveDir = (EnemySpawnPoints.WayPoints[wayPointIndex].Waypoint.transform.position - currentPos).normalized;
 			owner.transform.forward = moveDir;
 			
-			owner.transform.position += owner.transform.forward * aiSet.SpeedWalk * Time.deltaTime;			
+			owner.transform.position += owner.transform.forward * Mathf.Min(aiSet.SpeedWalk * Time.deltaTime, (EnemySpawnPoints.WayPoints[wayPointIndex].Waypoint.transform.position - owner.transform.position).magnitude);			
 			
 			float dist = GetClosestEnemyDist();
 			

@@ -156,7 +156,7 @@ public class AllianceAIFSMMove : EnemyAIFSM
             }
             else
             {
-                arrArray[i] = (1.0f - _firstProb) / anims.Length;
+                arrArray[i] = (1.0f - _firstProb) / (anims.Length - 1);
 
                 // 이전것을 누적시킨다
                 arrArray[i] += arrArray[i - 1];
@@ -454,7 +454,7 @@ public class AllianceAIFSMMove : EnemyAIFSM
             // leg is a straight line. Movement goes through the transform, not the agent.
             Vector3 direction = (EnemySpawnPoints.WayPoints[currentPointIdx].Waypoint.transform.position - beginPoint).normalized;
             owner.transform.forward = direction;
-            owner.transform.position += owner.transform.forward * aiSet.SpeedWalk * Time.deltaTime;
+            owner.transform.position += owner.transform.forward * Mathf.Min(aiSet.SpeedWalk * Time.deltaTime, (EnemySpawnPoints.WayPoints[currentPointIdx].Waypoint.transform.position - owner.transform.position).magnitude);
             
             // A waypoint counts as reached within its WayPointsCheckRange. beginPoint is reset to
             // the actual arrival spot.

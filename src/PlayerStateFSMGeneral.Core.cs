@@ -865,7 +865,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 			}
 			else
 			{
-				probArray[i] = (1f - prob) / anims.Length;
+				probArray[i] = (1f - prob) / (anims.Length - 1);
 				probArray[i] += probArray[i - 1];
 			}
 		}
