@@ -98,6 +98,7 @@ public partial class ArmorInven : AbInventory {
 
         // On failure, _MakeInfo has already destroyed newObj, so no slot is added.
         if (false == _MakeInfo(item, newObj)) {
+            m_Panel.widgetsAreStatic = saveStatic;
             return;
         }
 
@@ -222,9 +223,9 @@ public partial class ArmorInven : AbInventory {
         component.transform.FindChild("Item_Equipment_UI").gameObject.SetActive(InGameData.CharItemInfo.Character.Code == item.EquipCharacterCode);
 
         // Setting alpha.
-        if (item.EquipCharacterCode == (int)eCharacterType.Leonar) {
-            // This is reached only when EquipCharacterCode equals the integer value of
-            // eCharacterType.Leonar. Other items keep their alpha from the prefab.
+        if (0 < item.EquipCharacterCode) {
+            // This is reached only when the item is equipped by some character. Other items keep
+            // their alpha from the prefab.
             if (InGameData.CharItemInfo.Character.Code == item.EquipCharacterCode) {
                 itemIcon.alpha = 1f;
                 itemName.alpha = 1f;
