@@ -171,7 +171,8 @@ public class BattlePointManager
 
 		// The old point was released above before the search, so a friend asking again can pick
 		// its own point back and the count goes 1, 0, 1 instead of climbing to 2.
-		point.count++;
+		if (point != null)
+			point.count++;
 		friend.battlePoint = point;
 		return point;
 	}

@@ -1551,8 +1551,9 @@ public partial class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 						BattlePoint battlePoint = boss.BattlePointManager.FindBattlePoint(player);
 						
 						// In boss raid the friend heads for its assigned battle point rather than
-						// the boss itself.
-						TargetAgent = battlePoint.gameObject;
+						// the boss itself, when a point is free.
+						if (null != battlePoint)
+							TargetAgent = battlePoint.gameObject;
 					}
 				}
 			}
