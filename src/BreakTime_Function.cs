@@ -19,10 +19,11 @@ public class BreakTime_Function {
 	public static int GetRemainTime_Minute()
 	{
 		int resultTime;
-		TimeSpan nowTime = DateTime.UtcNow.TimeOfDay;
-		int hour = nowTime.Hours, minute = DateTime.UtcNow.TimeOfDay.Minutes;
+		DateTime now = DateTime.UtcNow;
+		TimeSpan nowTime = now.TimeOfDay;
+		int hour = nowTime.Hours, minute = nowTime.Minutes;
 		int remainDay;
-		DayOfWeek nowDayString = DateTime.UtcNow.Date.DayOfWeek;
+		DayOfWeek nowDayString = now.Date.DayOfWeek;
 		
 		remainDay = 0;
 		
