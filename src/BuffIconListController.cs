@@ -189,10 +189,10 @@ public class BuffIconListController : MonoBehaviour
 
            listBuff.Add(LoadCooltimeIconItem);
 
-           // Only the first ten icons get a grid slot. The slot number is the list count after
+           // Only the first ten icons get a grid slot. The slot number is the list count before
            // this icon was added.
-           if (SHOWMAXICON > listBuff.Count)
-               _SetBuffIconPos(listBuff.Count, LoadCooltimeIconItem);
+           if (SHOWMAXICON >= listBuff.Count)
+               _SetBuffIconPos(listBuff.Count - 1, LoadCooltimeIconItem);
 
            // The coroutine adds its own separate passive icon through AttachBufficon.
            Coroutine A = StartCoroutine(CoBuffCoolTime());
@@ -357,6 +357,8 @@ public class BuffIconListController : MonoBehaviour
      {
          /* 버프리스트 (버프 코드,재사용시간) 등록 */
          AttachBufficon();        
+         if (0 >= InGameInitializer.Instance.PlayerActorInst.MineProperty.passiveSkilldata.S_Param2)
+             yield break;
          // Dictionary.Add throws ArgumentException if the key already exists. The key is the count
          // plus one at the time of the call.
          InGameData.DicBufflist.Add(InGameData.DicBufflist.Count + 1,_skilldata.Code);
@@ -407,7 +409,7 @@ public class BuffIconListController : MonoBehaviour
                         break;
                     }
                     else
-                        SortBuffIconPos(listBuff, index);
+                        continue;
 
                 }
                 break;
@@ -428,13 +430,14 @@ public class BuffIconListController : MonoBehaviour
 
         foreach(BuffItem item in InGameData.buffDic.Values)
         {
-            // The item's coolTime field itself is never changed here.
-            float bbb  = item.coolTime;
+            // The item's nowCoolTime holds the remaining time and is updated here.
+            float bbb  = item.nowCoolTime;
             bbb -= Time.deltaTime;
 
             item.spriteObj.fillAmount = (bbb * 100) / (item.coolTime * 100);
+            item.nowCoolTime = bbb;
             
-            // The entry is marked inactive once its coolTime no longer exceeds this frame's
+            // The entry is marked inactive once its nowCoolTime no longer exceeds this frame's
             // deltaTime.
             if (bbb <= 0)
                 item.IsActivate = false;

@@ -38,6 +38,7 @@ public class BuffItem
 
       public bool IsActivate { get{return _activate;}set{_activate = value;} }
       public float coolTime { get{return _maxCoolTime;}}
+      public float nowCoolTime { get{return _nowCoolTime;}set{_nowCoolTime = value;} }
       public UISprite spriteObj { get{return _sprite;} }
 
       public BuffItem(){}
@@ -54,6 +55,7 @@ public class BuffItem
       {
           _code = code;
           _maxCoolTime = coolTime;
+          _nowCoolTime = _maxCoolTime;
           _sprite = sprite;
           _activate = true;
       }
