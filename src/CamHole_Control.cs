@@ -69,6 +69,14 @@ public class CamHole_Control : MonoBehaviour
 	{
 		this.atlasHole.spriteMaterial = this.backupHoleMaterial;
 		this.atlasRect.spriteMaterial = this.backupRectMaterial;
+		if (this.holeMaterial != null)
+		{
+			UnityEngine.Object.Destroy(this.holeMaterial);
+		}
+		if (this.rectMaterial != null)
+		{
+			UnityEngine.Object.Destroy(this.rectMaterial);
+		}
 	}
 
 	public void OnEnable()
