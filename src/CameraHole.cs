@@ -8,8 +8,6 @@ public class CameraHole : ImageEffectBase
 
 	public float alpha;
 
-	private Material material;
-
 	public CameraHole()
 	{
 	}

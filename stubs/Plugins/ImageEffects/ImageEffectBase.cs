@@ -3,4 +3,18 @@ using UnityEngine;
 
 public class ImageEffectBase : MonoBehaviour
 {
+	public Shader shader;
+
+	Material m_Material;
+
+	// The effect's material, made from its shader when first asked for.
+	protected Material material
+	{
+		get
+		{
+			if (m_Material == null)
+				m_Material = new Material(shader);
+			return m_Material;
+		}
+	}
 }
