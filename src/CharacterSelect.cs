@@ -408,7 +408,7 @@ public class CharacterSelect : MonoBehaviour
         PlayVoice();
         // The voice coroutine follows this clip's state, so the line starts at the voice data's
         // start frame within this clip.
-        Coroutine voice = StartCoroutine(StartPlayerVoice(character.animation[idleClip]));
+        Coroutine voice = StartCoroutine("StartPlayerVoice", character.animation[idleClip]);
 
         // For example, a 2.5 s clip with a fade time of 0 gives a 2.5 s wait.
         yield return new WaitForSeconds(anim.GetClip(idleClip).length - AnimFadeTime);
@@ -451,7 +451,7 @@ public class CharacterSelect : MonoBehaviour
         bool play = ptSet.Model.animation.Play(clip.name);
 
         PlayVoice();
-        Coroutine voice = StartCoroutine(StartPlayerVoice(ptSet.Model.animation[clip.name]));
+        Coroutine voice = StartCoroutine("StartPlayerVoice", ptSet.Model.animation[clip.name]);
 
         yield return new WaitForSeconds(clip.length - AnimFadeTime);
 
@@ -623,6 +623,7 @@ public class CharacterSelect : MonoBehaviour
 
         // Stops every coroutine started under this name, whichever overload it ran.
         StopCoroutine("PlaySelectedAnimation");
+        StopCoroutine("StartPlayerVoice");
 
         if (sceneMode == CharacterSelectMode.Buying)
         {
