@@ -85,6 +85,7 @@ namespace CTC
 							__stubProfilingTag.rmiName = RmiName_CtoC_BroadcastChannelChatMessage;
 							__stubProfilingTag.hostID = remote;
 							__stubProfilingTag.hostTag = hostTag;
+							BeforeRmiInvocation(__stubProfilingTag);
 						}
 
 						long __stubProfile_startTime = PreciseCurrentTime.GetTimeMs(); // 시간 측정 시작
@@ -103,6 +104,7 @@ namespace CTC
 							__stubProfilingEndTag.hostID = remote;
 							__stubProfilingEndTag.hostTag = hostTag;
 							__stubProfilingEndTag.elapsedTime = (PreciseCurrentTime.GetTimeMs() - __stubProfile_startTime);
+							AfterRmiInvocation(__stubProfilingEndTag);
 						}
 						// Returns true even when no handler fired, so no other stub sees this
 						// message.
@@ -146,6 +148,7 @@ namespace CTC
 							__stubProfilingTag.rmiName = RmiName_CtoC_BroadcastItemAcquireMessage;
 							__stubProfilingTag.hostID = remote;
 							__stubProfilingTag.hostTag = hostTag;
+							BeforeRmiInvocation(__stubProfilingTag);
 						}
 
 						long __stubProfile_startTime = PreciseCurrentTime.GetTimeMs(); // 시간 측정 시작
@@ -162,6 +165,7 @@ namespace CTC
 							__stubProfilingEndTag.hostID = remote;
 							__stubProfilingEndTag.hostTag = hostTag;
 							__stubProfilingEndTag.elapsedTime = (PreciseCurrentTime.GetTimeMs() - __stubProfile_startTime);
+							AfterRmiInvocation(__stubProfilingEndTag);
 						}
 						return true;
 					}
@@ -201,6 +205,7 @@ namespace CTC
 							__stubProfilingTag.rmiName = RmiName_CtoC_BroadcastGuildChatMessage;
 							__stubProfilingTag.hostID = remote;
 							__stubProfilingTag.hostTag = hostTag;
+							BeforeRmiInvocation(__stubProfilingTag);
 						}
 
 						long __stubProfile_startTime = PreciseCurrentTime.GetTimeMs(); // 시간 측정 시작
@@ -217,6 +222,7 @@ namespace CTC
 							__stubProfilingEndTag.hostID = remote;
 							__stubProfilingEndTag.hostTag = hostTag;
 							__stubProfilingEndTag.elapsedTime = (PreciseCurrentTime.GetTimeMs() - __stubProfile_startTime);
+							AfterRmiInvocation(__stubProfilingEndTag);
 						}
 						return true;
 					}

@@ -99,6 +99,7 @@ namespace ChatC2S
                             __profileSummary.rmiName = "ChatC2S.RequestChatLogon";
                             __profileSummary.hostID = remote;
                             __profileSummary.hostTag = hostTag;
+                            BeforeRmiInvocation(__profileSummary);
                         }
                         // The time is taken just before the handler runs, so elapsedTime covers
                         // only the handler call.
@@ -116,6 +117,7 @@ namespace ChatC2S
                             __profileSummary2.hostID = remote;
                             __profileSummary2.hostTag = hostTag;
                             __profileSummary2.elapsedTime = PreciseCurrentTime.GetTimeMs() - __ticks;
+                            AfterRmiInvocation(__profileSummary2);
                         }
                         return true;
                     }
@@ -143,6 +145,7 @@ namespace ChatC2S
                             __profileSummary.rmiName = "ChatC2S.RequestMoveChannel";
                             __profileSummary.hostID = remote;
                             __profileSummary.hostTag = hostTag;
+                            BeforeRmiInvocation(__profileSummary);
                         }
                         long __ticks = PreciseCurrentTime.GetTimeMs();
                         bool __ret = RequestMoveChannel(remote, __rmiContext, channelNumber);
@@ -156,6 +159,7 @@ namespace ChatC2S
                             __profileSummary2.hostID = remote;
                             __profileSummary2.hostTag = hostTag;
                             __profileSummary2.elapsedTime = PreciseCurrentTime.GetTimeMs() - __ticks;
+                            AfterRmiInvocation(__profileSummary2);
                         }
                         return true;
                     }
@@ -190,6 +194,7 @@ namespace ChatC2S
                             __profileSummary.rmiName = "ChatC2S.RequestMoveChannel_Login";
                             __profileSummary.hostID = remote;
                             __profileSummary.hostTag = hostTag;
+                            BeforeRmiInvocation(__profileSummary);
                         }
                         long __ticks = PreciseCurrentTime.GetTimeMs();
                         bool __ret = RequestMoveChannel_Login(remote, __rmiContext, sessionID, channelNumber);
@@ -203,6 +208,7 @@ namespace ChatC2S
                             __profileSummary2.hostID = remote;
                             __profileSummary2.hostTag = hostTag;
                             __profileSummary2.elapsedTime = PreciseCurrentTime.GetTimeMs() - __ticks;
+                            AfterRmiInvocation(__profileSummary2);
                         }
                         return true;
                     }

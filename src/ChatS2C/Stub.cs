@@ -136,6 +136,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::ResponseChatLogonSuccess";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					// Taken just before the handler call, so the profiled time covers the handler
 					// and any not-implemented warning.
@@ -158,6 +159,7 @@ namespace ChatS2C
 						// This is a millisecond difference: a start of 1000 and an end of 1012
 						// give 12.
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				// The message counts as consumed here whatever the handler returned.
@@ -187,6 +189,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::ResponseChatLogonFailed";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					// The reason value is passed exactly as it was read from the message.
@@ -204,6 +207,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;
@@ -233,6 +237,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::ResponseMoveChannelsSuccess";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					bool __ret = ResponseMoveChannelsSuccess(remote,__rmiContext,channelNumber);
@@ -249,6 +254,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;
@@ -277,6 +283,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::ResponseMoveChannelFailed";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					bool __ret = ResponseMoveChannelFailed(remote,__rmiContext,result);
@@ -293,6 +300,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;
@@ -323,6 +331,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::ResponseMoveChannelsSuccess_Login";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					bool __ret = ResponseMoveChannelsSuccess_Login(remote,__rmiContext,channelNumber);
@@ -339,6 +348,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;
@@ -367,6 +377,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::ResponseMoveChannelFailed_Login";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					bool __ret = ResponseMoveChannelFailed_Login(remote,__rmiContext,result);
@@ -383,6 +394,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;
@@ -414,6 +426,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::NotifyBroadcastNoticeMessage";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					bool __ret = NotifyBroadcastNoticeMessage(remote,__rmiContext,type,param);
@@ -430,6 +443,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;
@@ -461,6 +475,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::NotifyChatBlockState";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					bool __ret = NotifyChatBlockState(remote,__rmiContext,type,BlockLimitDate);
@@ -477,6 +492,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;
@@ -504,6 +520,7 @@ namespace ChatS2C
 						__brs.rmiName = "S2C_Chat::NotifyOverlapLogon";
 						__brs.hostID = remote;
 						__brs.hostTag = hostTag;
+						BeforeRmiInvocation(__brs);
 					}						
 					long __ttt = Nettention.Proud.PreciseCurrentTime.GetTimeMs();
 					bool __ret = NotifyOverlapLogon(remote,__rmiContext,type);
@@ -520,6 +537,7 @@ namespace ChatS2C
 						__ars.hostID = remote;
 						__ars.hostTag = hostTag;
 						__ars.elapsedTime = Nettention.Proud.PreciseCurrentTime.GetTimeMs()-__ttt;
+						AfterRmiInvocation(__ars);
 					}					
 				}
 				return true;

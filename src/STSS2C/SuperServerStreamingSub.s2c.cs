@@ -70,6 +70,7 @@ namespace STSS2C
                             __stubProfilingTag.rmiName = RmiName_LogonSuccess;
                             __stubProfilingTag.hostID = remote;
                             __stubProfilingTag.hostTag = hostTag;
+                            BeforeRmiInvocation(__stubProfilingTag);
                         }
 
                         long __stubProfile_startTime = 0;
@@ -90,6 +91,7 @@ namespace STSS2C
                             __stubProfilingEndTag.hostID = remote;
                             __stubProfilingEndTag.hostTag = hostTag;
                             __stubProfilingEndTag.elapsedTime = (PreciseCurrentTime.GetTimeMs() - __stubProfile_startTime);
+                            AfterRmiInvocation(__stubProfilingEndTag);
                         }
                         return true;
 					}
@@ -124,6 +126,7 @@ namespace STSS2C
                             __stubProfilingTag.rmiName = RmiName_LogonFailed;
                             __stubProfilingTag.hostID = remote;
                             __stubProfilingTag.hostTag = hostTag;
+                            BeforeRmiInvocation(__stubProfilingTag);
                         }
 
                         long __stubProfile_startTime = 0;
@@ -146,6 +149,7 @@ namespace STSS2C
                             __stubProfilingEndTag.hostID = remote;
                             __stubProfilingEndTag.hostTag = hostTag;
                             __stubProfilingEndTag.elapsedTime = (PreciseCurrentTime.GetTimeMs() - __stubProfile_startTime);
+                            AfterRmiInvocation(__stubProfilingEndTag);
                         }
                         // Returns true whether or not a handler fired.
                         return true;

@@ -124,6 +124,15 @@ namespace Nettention.Proud
 		{
 		}
 
+		// Called around a handler when enableStubProfiling is set; override to see the summaries.
+		public virtual void BeforeRmiInvocation(BeforeRmiSummary summary)
+		{
+		}
+
+		public virtual void AfterRmiInvocation(AfterRmiSummary summary)
+		{
+		}
+
 		protected void ShowUnknownHostIDWarning(HostID remote)
 		{
 			core.WarningHandler?.Invoke(new ErrorInfo(ErrorType.InvalidHostID, "message from unknown host " + remote));
