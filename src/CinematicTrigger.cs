@@ -101,21 +101,21 @@ public class CinematicTrigger : UserTrigger
         List<CinematicPlayerSData> sortPlayerList = new List<CinematicPlayerSData>(this.SerializablePlayerData);
         sortPlayerList.Sort(delegate(CinematicPlayerSData left, CinematicPlayerSData right)
         {
-            return left.BeginFrame < right.BeginFrame ? -1 : 0;
+            return left.BeginFrame.CompareTo(right.BeginFrame);
         });
         this.SerializablePlayerData = sortPlayerList.ToArray();
 
         List<CinematicCameraSData> sortCamList = new List<CinematicCameraSData>(this.SerializableCamData);
         sortCamList.Sort(delegate(CinematicCameraSData left, CinematicCameraSData right)
         {
-            return left.BeginFrame < right.BeginFrame ? -1 : 0;
+            return left.BeginFrame.CompareTo(right.BeginFrame);
         });
         this.SerializableCamData = sortCamList.ToArray();
 
         List<CinematicTriggerSData> sortList = new List<CinematicTriggerSData>(this.SerializableData);
         sortList.Sort(delegate(CinematicTriggerSData left, CinematicTriggerSData right)
         {
-            return left.ActorBeginFrame < right.ActorBeginFrame ? -1 : 0;
+            return left.ActorBeginFrame.CompareTo(right.ActorBeginFrame);
         });
         this.SerializableData = sortList.ToArray();
 
@@ -126,7 +126,7 @@ public class CinematicTrigger : UserTrigger
             List<CinematicTriggerSData.AnimsActor> sortAnimList = new List<CinematicTriggerSData.AnimsActor>(this.SerializableData[index].Anims);
             sortAnimList.Sort(delegate(CinematicTriggerSData.AnimsActor left, CinematicTriggerSData.AnimsActor right)
             {
-                return left.BeginFrame < right.BeginFrame ? -1 : 0;
+                return left.BeginFrame.CompareTo(right.BeginFrame);
             });
             this.SerializableData[index].Anims = sortAnimList.ToArray();
         }
@@ -134,7 +134,7 @@ public class CinematicTrigger : UserTrigger
         List<CinematicTriggerEffectSData> sortEffectList = new List<CinematicTriggerEffectSData>(this.SerializableEffectData);
         sortEffectList.Sort(delegate(CinematicTriggerEffectSData left, CinematicTriggerEffectSData right)
         {
-            return left.BeginFrame < right.BeginFrame ? -1 : 0;
+            return left.BeginFrame.CompareTo(right.BeginFrame);
         });
         this.SerializableEffectData = sortEffectList.ToArray();
 
@@ -221,7 +221,7 @@ public class CinematicTrigger : UserTrigger
             // Reading renderer.material gives an instanced copy; the suffix Unity adds to its name
             // is removed before the lookup.
             string matName = renderer.material.name;
-            matName = matName.Replace("(Instance)", string.Empty);
+            matName = matName.Replace(" (Instance)", string.Empty);
             
             Material origin;
             bool found = materialDict.TryGetValue(matName, out origin);
@@ -412,7 +412,7 @@ public class CinematicTrigger : UserTrigger
         foreach (SkinnedMeshRenderer renderer in meshRenderers)
         {
             Material origin;
-            if (materialOrginDict.TryGetValue(renderer.material.name.Replace("(Instance)", string.Empty), out origin))
+            if (materialOrginDict.TryGetValue(renderer.material.name.Replace(" (Instance)", string.Empty), out origin))
                 renderer.material = origin;
         }
         materialOrginDict.Clear();
