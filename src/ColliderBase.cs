@@ -43,7 +43,7 @@ public abstract class ColliderBase : MonoBehaviour
         ColliderBase col = other.GetComponent<ColliderBase>();
 
 		if(other.tag == "Ground")
-			OnColliderEnter(other);
+			OnColliderExit(other);
 		else
 		{
         	if (null == col || col.TypeID == this.TypeID) return;
