@@ -806,10 +806,10 @@ public class DynamicCamera : InGameCamera
         //초기의 방향에 대한 쿼터니언.
         qo = Quaternion.LookRotation(origDir);
 
-        moveCtrl.holdLookPos = srcPosition;
+        moveCtrl.holdLookPos = targetObject.transform.position;
         moveCtrl.curRatio = 1.0f;
 
-        sqrHoldLookRadius = Mathf.Sqrt(moveCtrl.holdLookRadius);
+        sqrHoldLookRadius = moveCtrl.holdLookRadius * moveCtrl.holdLookRadius;
 
 		moveCtrl.curZoomCurveTime00 = 0.0f;
 		moveCtrl.curZoomCurveTime01 = 0.0f;
@@ -1074,9 +1074,10 @@ public class DynamicCamera : InGameCamera
             Vector3 vq = qo.eulerAngles;
             Vector3 vp = qp.eulerAngles;
 
-            // The turn direction depends on which yaw is larger in eulerAngles. That decides
-            // whether the overshoot is removed clockwise or counter-clockwise about world up.
-            if (vq.y > vp.y)
+            // The turn direction depends on the sign of the shortest yaw difference, across the
+            // 0/360 seam too. That decides whether the overshoot is removed clockwise or
+            // counter-clockwise about world up.
+            if (Mathf.DeltaAngle(vp.y, vq.y) > 0.0f)
                 lim = -lim;
 
             //전체가 아닌 x,z 평면만
