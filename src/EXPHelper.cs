@@ -135,11 +135,11 @@ public static class EXPHelper
 
 		// 3. sort순으로 소팅을 하고 sum원소로 만든뒤에, cond만큼 확률늘리고 스캔
 		probList.Sort ((IndexProbability left, IndexProbability right) => {
-			return  (left.Probability >= right.Probability) ? -1 : 0;}
+			return  right.Probability.CompareTo(left.Probability);}
 		);
 
 		float value = UnityEngine.Random.value;
-		// Weight left after removals. The first bound is divided by it, scaling that entry up.
+		// Weight left after removals. Each weight is divided by it, scaling the survivors up.
 		float condProb = 1.0f - totalCondProb;
 
 		// item 이 날라간만큼 확률을 더 높힌다
@@ -153,7 +153,7 @@ public static class EXPHelper
 
 			if(i > 0)
 			{
-				probList[i] = new IndexProbability(probList[i].Index, probList[i].Probability + probList[i-1].Probability);
+				probList[i] = new IndexProbability(probList[i].Index, probList[i].Probability/condProb + probList[i-1].Probability);
 				continue;
 			}
 			else
@@ -169,7 +169,7 @@ public static class EXPHelper
 			if(value < probList[i].Probability)
 			{
 				
-				pickedIdx = idxList[i];
+				pickedIdx = idxList[probList[i].Index];
 				return true;
 			}
 		}
@@ -266,7 +266,7 @@ public static class EXPHelper
 		
 		// 3. sort순으로 소팅을 하고 sum원소로 만든뒤에, cond만큼 확률늘리고 스캔
 		probList.Sort ((IndexProbabilityDepth left, IndexProbabilityDepth right) => {
-			return  (left.Probability >= right.Probability) ? -1 : 0;}
+			return  right.Probability.CompareTo(left.Probability);}
 		);
 
 		float value = UnityEngine.Random.value;
@@ -287,7 +287,7 @@ public static class EXPHelper
 
 			if(i > 0)
 			{
-				probList[i] = new IndexProbabilityDepth(probList[i].Index, probList[i].Probability + probList[i-1].Probability, probList[i].depth);
+				probList[i] = new IndexProbabilityDepth(probList[i].Index, probList[i].Probability/condProb + probList[i-1].Probability, probList[i].depth);
 				continue;
 			}
 			else
@@ -303,7 +303,7 @@ public static class EXPHelper
 			if(value < probList[i].Probability)
 			{
 				
-				pickedIdx = idxList[i];
+				pickedIdx = idxList[probList[i].Index];
 				return true;
 			}
 		}
