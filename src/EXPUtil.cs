@@ -13,10 +13,11 @@ public class EXPUtil
     public static void Save( string filePath, object data )
 	{
 		var stream = File.Open( _FileLocation + filePath, FileMode.Create );
+		try {
 		BinaryFormatter bin = new BinaryFormatter();
 		bin.Binder = new VersionDeserializationBinder(); 
         bin.Serialize( stream, data );
-		stream.Close();
+		} finally { stream.Close(); }
 	}
 	
     public static void Delete( string filePath )
@@ -29,11 +30,12 @@ public class EXPUtil
 		object returnData = new object();
 		
 		var stream = File.Open( _FileLocation + filePath, FileMode.Open );
+		try {
 		BinaryFormatter bin = new BinaryFormatter();
 		bin.Binder = new VersionDeserializationBinder(); 		
         object newData = bin.Deserialize( stream );
 		returnData = newData;
-		stream.Close();
+		} finally { stream.Close(); }
 		
 		return returnData;
 	}
