@@ -626,13 +626,14 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 				{
 					rigidAwake = true;
 					rigidForce = -force;
+					_isSet = false;
 				}
 				else if(false == _isSet && _beginSec <= _elapsed)
 				{
 					_isSet = true;
 				}
 			}
-			// This runs after the timeline branch each frame, so once set, force is the last value
+			// This runs after the timeline branch each frame, so while set, force is the last value
 			// written that frame.
 			if(_isSet)
 			{
