@@ -215,6 +215,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 						if (skillInfoData.ATKType == EnemySkillInfoSData.ATKBox.Melee)
 						{
 							/* 왼쪽 / 오른쪽 구분 */
+							bool leftHit = false;
 							if (skillInfoData.HitFrameLeftBegin > 0.0f || skillInfoData.HitFrameLeftEnd > 0.0f)
 							{
 								// Hit frames are counted at 30 fps. The window includes its start
@@ -226,6 +227,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 								// 왼쪽 루트
 								if (left_frame_begin <= beq.MineProperty.Anim[skillInfoData.AnimClip.name].time && left_frame_end > beq.MineProperty.Anim[skillInfoData.AnimClip.name].time)
 								{
+									leftHit = true;
 									for (int k = 0; k < beq.MineProperty.colliders.Length; k++)
 									{
 										bool isAllow = false;
@@ -260,8 +262,8 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 									eachCollider.enabled = false;
 							}
 
-							// This block runs after the left one and writes every collider, so its
-							// result is what stays for this frame.
+							// This block runs after the left one and turns colliders off only when
+							// the left window is not active this frame.
 							if (skillInfoData.HitFrameRightBegin > 0.0f || skillInfoData.HitFrameRightEnd > 0.0f)
 							{
 								float right_frame_begin = skillInfoData.HitFrameRightBegin * (1.0f / 30.0f);
@@ -290,13 +292,13 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 									}
 								}
 								// 오른쪽 콜라이더 off
-								else
+								else if (leftHit == false)
 								{
 									foreach (var eachCollider in beq.MineProperty.colliders)
 										eachCollider.enabled = false;
 								}
 							}
-							else
+							else if (leftHit == false)
 							{
 								foreach (var eachCollider in beq.MineProperty.colliders)
 									eachCollider.enabled = false;
