@@ -294,13 +294,16 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
       }
       
       enemyActor.FireEffSyncAnim(ref animSet, ref animFrame, ref this.effElapsed, ref this.effFired, ref timeInfo);
-      dirToPos = this.CurrentTargetActor.transform.position - this.transform.position;
-      dirToPos.Normalize();
-      // y is zeroed after normalizing, so horizontal speed drops when the target is higher or
-      // lower: at a 45 degree incline it is about 0.71 of SpeedRun.
-      dirToPos.y = 0.0f;
-      this.transform.forward = dirToPos;
-      transform.position += (dirToPos * Time.deltaTime * enemyActor.MineProperty.AISet.SpeedRun);
+      if (this.CurrentTargetActor != null)
+      {
+        dirToPos = this.CurrentTargetActor.transform.position - this.transform.position;
+        dirToPos.Normalize();
+        // y is zeroed after normalizing, so horizontal speed drops when the target is higher or
+        // lower: at a 45 degree incline it is about 0.71 of SpeedRun.
+        dirToPos.y = 0.0f;
+        this.transform.forward = dirToPos;
+        transform.position += (dirToPos * Time.deltaTime * enemyActor.MineProperty.AISet.SpeedRun);
+      }
       yield return null;
     }
   }
