@@ -706,6 +706,7 @@ public partial class EnemyAIFSMBoss : EnemyAIFSM
 		{
 			GameObject effect = UnityEngine.Object.Instantiate(this.parts.Effect) as GameObject;
 			effect.transform.parent = this.parts.EffectPosition[i];
+			effect.transform.localPosition = Vector3.zero;
 			effect.transform.parent = TransformSlot.Value;
 			this.parts.DestroyObject[i].SetActive(false);
 		}
