@@ -438,7 +438,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         // The knockback points from the player to this enemy, flattened to the ground plane.
         rigidRevision = (enemyActor.transform.position - playerActor.transform.position).normalized;
         rigidRevision.y = 0f;
-        rigidRevision *= playerSkillInfo.ConditionForce.z;
+        rigidRevision *= comboData.ConditionForce.z;
         rigidRevision += Vector3.up * comboData.ConditionForce.y;
 
         StartCoroutine(ConditionForce(rigidRevision, comboData.ConditionBeginFrame, comboData.ConditionFreeFrame, comboData.ConditionEndFrame));
@@ -946,6 +946,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
                 if (enemyActor.MineProperty.ElapsedSkillTime >= skill.ActiveTime)
                 {
+                    ChangeState(FSMState.Chasing);
                     enemyActor.MineProperty.CurSkillID = -1;
                     enemyActor.MineProperty.ElapsedSkillTime = 0f;
                 }
@@ -978,7 +979,11 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
             if (HandObj != null)
             {
-                Destroy(HandObj);
+                GameObject CastObj = null;
+                Util.ObjectFunc.FindInChildren(HandObj, p => p.name.Contains("EF_BSS_Cast_lightning_01"), ref CastObj);
+
+                if (CastObj != null)
+                    Destroy(CastObj);
             }
         }
     }
@@ -1079,6 +1084,8 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             enemyActor.MineProperty.AISet.AutoTakeAggroOnDmg == false))
             {
                 ChangeState(FSMState.Idle);
+
+                continue;
             }
 
             if (GetPlayerDist() <= enemyActor.MineProperty.AISet.AttackRange)
