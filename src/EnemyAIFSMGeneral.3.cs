@@ -19,7 +19,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             m_goCCEffect = null;
         }
 
-        if (null != playerSkillInfo.CCEffect)
+        if (null != playerSkillInfo && null != playerSkillInfo.CCEffect)
         {
             m_goCCEffect = (GameObject)Instantiate(playerSkillInfo.CCEffect);
         }
