@@ -749,7 +749,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         // constant used elsewhere.
         float[] wanderingFrameVal = { basicAnimSet.beginFrame[0] * EnemyActor.TimerInterval, basicAnimSet.beginFrame[1] * EnemyActor.TimerInterval };
 
-        AnimationState animState = anim[this.beq.MineProperty.AnimSet.AnimSetData[4].animation[wanderAnimationIdx].name];
+        AnimationState animState = anim[this.beq.MineProperty.AnimSet.AnimSetData[2].animation[wanderAnimationIdx].name];
 
         bool EndCheck = false;
 
@@ -761,9 +761,9 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             }
 
             // add flame
-            if (!anim.IsPlaying(this.beq.MineProperty.AnimSet.AnimSetData[4].animation[wanderAnimationIdx].name))
+            if (!anim.IsPlaying(this.beq.MineProperty.AnimSet.AnimSetData[2].animation[wanderAnimationIdx].name))
             {
-                anim.CrossFade(this.beq.MineProperty.AnimSet.AnimSetData[4].animation[wanderAnimationIdx].name);
+                anim.CrossFade(this.beq.MineProperty.AnimSet.AnimSetData[2].animation[wanderAnimationIdx].name);
             }
 
             float playerDist = GetPlayerDist();
@@ -815,11 +815,11 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
                         Matrix4x4 matrix = Matrix4x4.identity;
                         // 0.01745329f == 1 / 57.29578f
-                        matrix.SetColumn(0, new Vector4(Mathf.Cos(gapAngle * 0.01745329f), -Mathf.Sin(gapAngle * 0.01745329f), 0f, 0f));
-                        matrix.SetColumn(1, new Vector4(Mathf.Sin(gapAngle * 0.01745329f), 0f, Mathf.Cos(gapAngle * 0.01745329f), 0f));
+                        matrix.SetColumn(0, new Vector4(Mathf.Cos(gapAngle * 0.01745329f), 0f, -Mathf.Sin(gapAngle * 0.01745329f), 0f));
+                        matrix.SetColumn(2, new Vector4(Mathf.Sin(gapAngle * 0.01745329f), 0f, Mathf.Cos(gapAngle * 0.01745329f), 0f));
 
                         float coord = UnityEngine.Random.Range(beq.MineProperty.AISet.AttackRangeMin, beq.MineProperty.SkillInfoSet.SkillInfoData[skillMovingIdx].SkillRangeMax);
-                        dir = matrix.MultiplyVector(playerDir) * coord + beq.transform.position;
+                        dir = matrix.MultiplyVector(playerDir) * coord;
                     }
                 }
                 else
