@@ -12,6 +12,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
     {
         string shaderFind = "Toon/Optimized/Basic";
         string lastShader = "Mobile/Diffuse";
+        List<string> originShaders = new List<string>();
         SkinnedMeshRenderer[] skinnedMeshRenderers = beq.RagdollObj.GetComponentsInChildren<SkinnedMeshRenderer>();
         foreach(SkinnedMeshRenderer skinnedMeshRenderer in skinnedMeshRenderers)
         {
@@ -21,6 +22,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             foreach(Material material in materials)
             {
                 lastShader = material.shader.name;
+                originShaders.Add(lastShader);
                 Shader find = Shader.Find(shaderFind);
                 if (find)
                 {
@@ -70,12 +72,13 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             else
             {
                 skinnedMeshRenderers = beq.RagdollObj.GetComponentsInChildren<SkinnedMeshRenderer>();
+                int shaderIdx = 0;
                 foreach (SkinnedMeshRenderer skinnedMeshRenderer in skinnedMeshRenderers)
                 {
                     Material[] materials = skinnedMeshRenderer.materials;
                     foreach (Material material in materials)
                     {
-                        material.shader = Shader.Find(lastShader);
+                        material.shader = Shader.Find(shaderIdx < originShaders.Count ? originShaders[shaderIdx++] : lastShader);
                     }
                 }
                 break;
@@ -193,7 +196,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                 forceAdded = true;
             }
 
-            if (true == forceAdded)
+            if (true == forceAdded && acc < freeCheckTime)
             {
                 rigidAwake = true;
                 rigidForce = force;
