@@ -268,8 +268,8 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                         }
 
                         // This block runs after the Normal-type block, for every ATKType, and
-                        // writes every collider's enabled flag in each branch. Its result is
-                        // therefore what stands at the end of the frame.
+                        // writes every collider's enabled flag in each branch, except that a
+                        // Normal-type skill without right hit frames keeps the Normal-type result.
                         if (0 < sidata.HitFrameRightBegin || 0 < sidata.HitFrameRightEnd)
                         {
                             float HitFrameRightBegin = sidata.HitFrameRightBegin / fFrameRate;
@@ -310,7 +310,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                                 }
                             }
                         }
-                        else if (null != enemyActor && null != enemyActor.MineProperty && null != enemyActor.MineProperty.colliders)
+                        else if ((EAttackType)EATKType.Normal != sidata.ATKType && null != enemyActor && null != enemyActor.MineProperty && null != enemyActor.MineProperty.colliders)
                         {
                             foreach (SphereCollider collOne in enemyActor.MineProperty.colliders)
                             {
