@@ -209,8 +209,8 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 		if( null != modelCollider )
 			modelCollider.enabled = false;
 		
-		bool[] isPlaySoundArr = new bool[1];
-		float[] playTimeArr = new float[1];
+		bool[] isPlaySoundArr = new bool[(int)EnemyBasicAnimationSetData.EffectType.MAX_];
+		float[] playTimeArr = new float[(int)EnemyBasicAnimationSetData.EffectType.MAX_];
 		EnemyBasicAnimationSetData animSetData = new EnemyBasicAnimationSetData();
 		AnimationState state = new AnimationState();
 		
@@ -396,7 +396,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 			{
 				Renderer renderer = renderers[i];
 				if( (renderer as MeshRenderer) == null && (renderer as SkinnedMeshRenderer) == null ) continue;
-				renderer.sharedMaterial.SetFloat( "DISSOLVE_PROPERTY_NAME", elapsedTime / changeDissolvetTime );
+				renderer.sharedMaterial.SetFloat( "_AmountCtrl", elapsedTime / changeDissolvetTime );
 			}
 			
 			yield return 0;
