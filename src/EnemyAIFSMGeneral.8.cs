@@ -144,8 +144,8 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         float tempDis = 0.0f;
         if (aiSet.isSearchPriorityPlayer)
         {
-            if ((GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false || playerActor.IsCinematic == false)) ||
-                (enemyActor.MineProperty.AISet.isWaypointIgnore && GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false || playerActor.IsCinematic == false)))
+            if ((GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false)) ||
+                (enemyActor.MineProperty.AISet.isWaypointIgnore && GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false)))
                 tempDis = GetPlayerDist();
             else
                 tempDis = GetAllianceDist();
@@ -177,8 +177,8 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 				wayIdx++;
 			}
 
-            if ((tempDis <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false || playerActor.IsCinematic == false)) ||
-                (enemyActor.MineProperty.AISet.isWaypointIgnore && GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false || playerActor.IsCinematic == false)))
+            if ((tempDis <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false)) ||
+                (enemyActor.MineProperty.AISet.isWaypointIgnore && GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false)))
             {
                 ChangeState(FSMState.Chasing);
                 break;
@@ -370,7 +370,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         // 플레이어 & 아군현지인 중 적 AI에 타겟으로 지정되어있는 곳과 플레이어의 거리
         if (aiSet.isSearchPriorityPlayer)
         {
-            if(GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false || playerActor.IsCinematic == false))
+            if(GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false))
                 wanderingPlayerDistance = GetPlayerDist();
             else
                 wanderingPlayerDistance = GetAllianceDist();
@@ -393,6 +393,18 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
 			wanderingAccTime += Time.deltaTime;
 
+			if (aiSet.isSearchPriorityPlayer)
+			{
+				if (GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false))
+					wanderingPlayerDistance = GetPlayerDist();
+				else
+					wanderingPlayerDistance = GetAllianceDist();
+			}
+			else
+			{
+				wanderingPlayerDistance = Mathf.Min(GetPlayerDist(), GetAllianceDist());
+			}
+
 			// MoveVibration runs once per Move-condition skill, so several such skills call it
 			// several times in one frame.
 			foreach (var character in enemyActor.MineProperty.SkillInfoSet.SkillInfoData)
@@ -407,7 +419,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 				ChangeState(FSMState.Idle);
 				break;
 			}
-            else if (wanderingPlayerDistance <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false || playerActor.IsCinematic == false))
+            else if (wanderingPlayerDistance <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false))
 			{
 				ChangeState(FSMState.Chasing);
 				break;
