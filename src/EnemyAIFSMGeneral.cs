@@ -120,6 +120,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
             case FSMState.Chasing:
                 ChasingEnd();
                 StopCoroutine("ChasingProc");
+                StopCoroutine("RearChasingProc");
                 break;
             case FSMState.Attacking:
                 AttackingEnd();
@@ -322,7 +323,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         navMeshAgent.Stop(true);
 
         Vector3 forToPlayer = playerActor.transform.position - enemyActor.transform.position;
-        if (isChaseBoss)
+        if (isChaseBoss && currentTargetActor != null)
             forToPlayer = currentTargetActor.transform.position - enemyActor.transform.position;
 
         // Zeroing y after normalizing shortens the vector, so it is normalized again to keep the
@@ -454,16 +455,14 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                 randValues[i] = prefProb;
             else
             {
-                // Each other clip gets (1 - first) / n, divided by n and not by n - 1, so the
-                // thresholds stop below 1. Example: 4 clips with firstProb 0.4 give 0.4, 0.55,
-                // 0.7, 0.85.
-                randValues[i] = (1.0f - prefProb) / anims.Length;
+                // Each other clip gets (1 - first) / (n - 1), so the thresholds reach 1. Example:
+                // 4 clips with firstProb 0.4 give 0.4, 0.6, 0.8, 1.0.
+                randValues[i] = (1.0f - prefProb) / (anims.Length - 1);
                 randValues[i] += randValues[i - 1];
             }
         }
 
-        // A roll past the last threshold falls back to the last clip. In the example above, rolls
-        // of 0.85 or more pick clip 3, so it ends up with 0.3.
+        // A roll past the last threshold falls back to the last clip.
         int playingIndex = randValues.Length - 1;
 
         float randomRetValue = UnityEngine.Random.value;
