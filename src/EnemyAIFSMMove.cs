@@ -129,13 +129,13 @@ public class EnemyAIFSMMove : EnemyAIFSM
 
 	/// <summary>
 	/// Builds cumulative thresholds and picks the first one above a random value. With firstProb 0
-	/// and 4 clips the thresholds are 0.25, 0.4375, 0.625 and 0.8125. A roll at or above the last
+	/// and 4 clips the thresholds are 0.25, 0.5, 0.75 and 1.0. A roll at or above the last
 	/// threshold keeps the default last index.
 	/// </summary>
 	void ChangeAnimRandomArray(float firstProb, AnimationClip[] anims, out int index)
 	{
 		// first prob : applied only first element
-		// other elements : 1 - first probe / n
+		// other elements : 1 - first probe / (n - 1)
 		float firstProbDivision = 0.0f;
 		if (0.0f == firstProb)
 		{
@@ -157,7 +157,7 @@ public class EnemyAIFSMMove : EnemyAIFSM
 			}
 			else
 			{
-				alhpas[i] = (1.0f - firstProbDivision) / anims.Length;
+				alhpas[i] = (1.0f - firstProbDivision) / (anims.Length - 1);
 				alhpas[i] += alhpas[i - 1];
 			}
 		}
