@@ -1003,6 +1003,8 @@ public partial class EnemyActor : Actor
 				if (animSetData.effectFixed[effectIdx])
 				{
 					effObj = EnemyEffectPool.PopEffect(animSetData.effect[effectIdx].name);
+					if (null == effObj)
+						return;
 					effObj.transform.localPosition =
 						transform.TransformPoint(animSetData.effectTransform[effectIdx].localPosition);
 					effObj.transform.localRotation = transform.rotation;
@@ -1014,13 +1016,15 @@ public partial class EnemyActor : Actor
 				else
 				{
 					effObj = EnemyEffectPool.PopEffect(animSetData.effect[effectIdx].name);
-					effObj.transform.localPosition =
-						transform.TransformPoint(animSetData.effectTransform[effectIdx].localPosition);
-					effObj.transform.localRotation =
-						Quaternion.LookRotation(
-							transform.TransformDirection(animSetData.effectTransform[effectIdx].localRotation * Vector3.forward));
+					if (null == effObj)
+						return;
 					if (null != animSetData.effectTransform[effectIdx])
 					{
+						effObj.transform.localPosition =
+							transform.TransformPoint(animSetData.effectTransform[effectIdx].localPosition);
+						effObj.transform.localRotation =
+							Quaternion.LookRotation(
+								transform.TransformDirection(animSetData.effectTransform[effectIdx].localRotation * Vector3.forward));
 						effObj.transform.parent = animSetData.effectTransform[effectIdx].transform;
 						effObj.transform.localPosition = animSetData.effect[effectIdx].transform.localPosition;
 						effObj.transform.localRotation = animSetData.effect[effectIdx].transform.localRotation;
@@ -1709,8 +1713,8 @@ public partial class EnemyActor : Actor
                 case eWeaponAbility.Ice: hitEffNo = 10; break;
                 case eWeaponAbility.Lightning: hitEffNo = 11; break;
             }
-            PlayEffOneShotWithPos(MineProperty.AnimSet.AnimSetData[hitEffNo], isCritical, position);
         }
+        PlayEffOneShotWithPos(MineProperty.AnimSet.AnimSetData[hitEffNo], isCritical, position);
 
         float hpRest;
         if (0 < HP)
@@ -2195,6 +2199,8 @@ public partial class EnemyActor : Actor
 		{
 			if (false == IsDead)
 			{
+				EnemyManager.Instance.WakeUp(this);
+
 				IsDead = true;
 
 				// Remove Path Object
@@ -2220,7 +2226,13 @@ public partial class EnemyActor : Actor
 
 				if (IsBossAI || IsBossRaidAI)
 				{
-					EnemyManager.Instance.OnStageClear();
+					if (GlobalVar.GameMode == EGameMode.E_GM_DAILY_ADVENTURE)
+						HideBossGauge();
+					else
+					{
+						enemyZone.RespawnPermit = false;
+						EnemyManager.Instance.OnStageClear();
+					}
 				}
 
 				EnemyDeadListener deadListener = GetComponentInChildren<EnemyDeadListener>();
@@ -2716,7 +2728,7 @@ public partial class EnemyActor : Actor
 			var li = int.Parse(lstr[lstr.Length - 1]);
 			var rstr = right.gameObject.name.Split('_');
 			var ri = int.Parse(rstr[rstr.Length - 1]);
-			return li < ri ? -1 : 0;
+			return li.CompareTo(ri);
 		});
 
 		MineProperty.colliders = sphereCollders.ToArray();
