@@ -237,7 +237,8 @@ public class EnemyBodyCollider : ColliderBase
 		}
 		
 		// RemoveFrame is converted to seconds at 30 frames per second: 15 frames gives 0.5 s.
-		InGame.Instance.ReservationsRemoveTarget(other, this, this.owner.gameObject, Target.RemoveFrame / 30.0f);
+		if(null != this.owner) {
+			InGame.Instance.ReservationsRemoveTarget(other, this, this.owner.gameObject, Target.RemoveFrame / 30.0f); }
 		
 		if((null == InGameOwner) ||  (this.owner == null) || (owner.IsDead == true)) 
 		{
