@@ -257,15 +257,14 @@ public class EnemySpawnTrigger : UserTrigger {
         int loadedCount = 0;
         foreach (EnemyZone zoneTemp in EnemyZonePoints)
         {
-            // Each callback keeps its own position in the array. With 3 zones these are 1, 2 and 3
-            // against countMax 3. The loading flags are set only when the callback for the last
-            // zone in the array runs. With an empty array they are never set.
-            int zoneCount = ++loadedCount;
+            // Each callback counts the loads finished so far against countMax. The loading flags
+            // are set only when the last callback to finish runs, whichever zone it belongs to.
+            // With an empty array they are never set.
             int countMax = EnemyZonePoints.Length;
             StartCoroutine(AssetBundleManager.Instance.GetEnemyAsync(zoneTemp.EnemyPath, (inLoadObject) =>
             {
                 this.PreLoadEnemyComplete(zoneTemp, inLoadObject);
-                if (zoneCount == countMax)
+                if (++loadedCount == countMax)
                 {
                     InGameInitializer.Instance.isAllLoadEnd = true;
                     InGameInitializer.Instance.isLoadEnemy = true;
