@@ -184,7 +184,7 @@ public class EnemyZone : MonoBehaviour
 			if( isDead == true )
 			{
 				// 리스폰 카운트를 넘지 않았다면
-				if( nCreateCount < ReSpawnCount )
+				if( ( nCreateCount < ReSpawnCount ) || ( 0 > ReSpawnCount ) )
 				{
 					if( is_object_move == true )
 					{
