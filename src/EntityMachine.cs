@@ -185,9 +185,13 @@ public class EntityMixMachine : EntityMachine
 		{
 			Inven.Remove( BaseTable.item );//아이템 삭제 ( item이 다이아몬드는 아니다. )
 		}
+		else if ( BaseTable.item != null )
+		{
+			BaseTable.item.Regist = RegistType.eNone;
+		}
 
-		// Runs after the removals, which read the stored items. Only the slots are reset, not the
-		// items' Regist values.
+		// Runs after the removals, which read the stored items. Only the slots are reset; a kept
+		// base item has its Regist value cleared above.
 		Clear();//머신 초기화
 		
 		return System.Convert.ToBoolean(_nResult);
