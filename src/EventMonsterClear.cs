@@ -25,6 +25,7 @@ public class EventMonsterClear : FsmStateAction
 		public override void OnEnter()
 		{
 				nPrevKillCount = InGameInitializer.Instance.PlayerActorInst.KillCount;
+				spawnCount = 0;
 
 				for(int i=0; i<spawnTrigger.Length; i++)
 				{
