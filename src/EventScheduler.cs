@@ -86,6 +86,7 @@ public class EventScheduler : MonoBehaviour
 		if (null == dic_Scheduler || dic_Scheduler.Count <= 0)
 			return;
 
+		_nowTime = DateTime.UtcNow;
 		foreach(var deleate in dic_Scheduler)
 		{
 			if(_nowTime.Day == deleate.Value.Day)
