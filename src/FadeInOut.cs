@@ -18,10 +18,23 @@ public class FadeInOut : MonoBehaviour {
 	/// </summary>
 	public void FadeIn(float startTime, float duration)
 	{
+		Renderer[] previousRenderers = renderers;
+		string[] previousNames = originShaderNames;
 		UpdateRenderer();
 		
 		if ( null == renderers )
 			return;
+		
+		// Keep names recorded by an earlier FadeOut for renderers that are still present.
+		if ( null != previousRenderers && null != previousNames && previousNames != originShaderNames )
+		{
+			for(int i = 0; i < renderers.Length; ++i)
+			{
+				int j = System.Array.IndexOf( previousRenderers, renderers[i] );
+				if ( j >= 0 && j < previousNames.Length )
+					originShaderNames[i] = previousNames[j];
+			}
+		}
 		
 		IsProgress = true;
 		
