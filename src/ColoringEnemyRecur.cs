@@ -31,7 +31,10 @@ public class ColoringEnemyRecur : MonoBehaviour
                 newMesh.normals = skin.sharedMesh.normals.Clone() as Vector3[];
                 newMesh.subMeshCount = skin.sharedMesh.subMeshCount;
                 newMesh.tangents = skin.sharedMesh.tangents.Clone() as Vector4[];
-                newMesh.triangles = skin.sharedMesh.triangles.Clone() as int[];
+                for (int s = 0; newMesh.subMeshCount > s; s++)
+                {
+                    newMesh.SetTriangles(skin.sharedMesh.GetTriangles(s), s);
+                }
                 newMesh.uv = skin.sharedMesh.uv.Clone() as Vector2[];
                 newMesh.uv1 = skin.sharedMesh.uv1.Clone() as Vector2[];
                 newMesh.uv2 = skin.sharedMesh.uv2.Clone() as Vector2[];

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public partial class FadingEnemyRecur : MonoBehaviour
 {
 	List<SkinnedMeshRenderer> rendererList = null;
+	List<Mesh> fadeMeshes = new List<Mesh>();
 	float alpha;
 	public float Alpha
 	{
@@ -52,6 +53,15 @@ public partial class FadingEnemyRecur : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		for (int i = 0; fadeMeshes.Count > i; i++)
+		{
+			Destroy(fadeMeshes[i]);
+		}
+		fadeMeshes.Clear();
+	}
+
 	public void PrepareForFading()
 	{
 		int indexes = 0;
@@ -68,11 +78,15 @@ public partial class FadingEnemyRecur : MonoBehaviour
 			temp.normals = rendererList[indexes].sharedMesh.normals.Clone() as Vector3[];
 			temp.subMeshCount = rendererList[indexes].sharedMesh.subMeshCount;
 			temp.tangents = rendererList[indexes].sharedMesh.tangents.Clone() as Vector4[];
-			temp.triangles = rendererList[indexes].sharedMesh.triangles.Clone() as int[];
+			for (int s = 0; temp.subMeshCount > s; s++)
+			{
+				temp.SetTriangles(rendererList[indexes].sharedMesh.GetTriangles(s), s);
+			}
 			temp.uv = rendererList[indexes].sharedMesh.uv.Clone() as Vector2[];
 			temp.uv1 = rendererList[indexes].sharedMesh.uv1.Clone() as Vector2[];
 			temp.uv2 = rendererList[indexes].sharedMesh.uv2.Clone() as Vector2[];
 			rendererList[indexes].sharedMesh = temp;
+			fadeMeshes.Add(temp);
 
 			// Reading material creates a per-renderer instance, so the shader switch does not
 			// touch other users of the material.

@@ -230,6 +230,8 @@ namespace UnityEngine
 			}
 			set { m_SubMeshes = new int[][] { value ?? new int[0] }; }
 		}
+		public int[] GetTriangles(int submesh) { return (int[])m_SubMeshes[submesh].Clone(); }
+		public void SetTriangles(int[] triangles, int submesh) { m_SubMeshes[submesh] = (int[])triangles.Clone(); }
 		public void Clear()
 		{
 			vertices = new Vector3[0];
