@@ -66,6 +66,10 @@ public class FenretoRankingGuild : MonoBehaviour
                             ret(null);
                         }
                     }
+                    else
+                    {
+                        ret(null);
+                    }
                 });
     }
 
@@ -118,6 +122,14 @@ public class FenretoRankingGuild : MonoBehaviour
 
                             ret(ListData);
                         }
+                        else
+                        {
+                            ret(null);
+                        }
+                    }
+                    else
+                    {
+                        ret(null);
                     }
                 });
     }
