@@ -12,5 +12,6 @@ public class FindGameObject_SetActive : FsmStateAction
 				// The search covers only the objects under the outgame tutorial object.
 				GameObject _obj = Util.ObjectFunc.FindGameObjectByName( UIManager.Instance.OutgameTutorial.obj, FindobjectName.Value );
 				_obj.SetActive( bActive.Value );	
+				Finish();
 		}
 }
