@@ -274,14 +274,15 @@ public class FriendActor : PlayerActor
 		
 		base.ReStart( _equipData );
 		
-		CombatPowerFullData _calcPowerClass = InGameData.GetCombatPower( EquipData.CharItemInfo );
-		_calcPowerClass.Calculate_BuffItem( EquipData.FriendUSN );
+		CombatPowerFullData _calcPowerClass = InGameData.GetCombatPower( _equipData.CharItemInfo );
+		_calcPowerClass.Calculate_BuffItem( _equipData.FriendUSN );
 		
 		if( MineProperty._combatPowerFullData == null )
 			MineProperty._combatPowerFullData = new CombatPowerFullData_TorraLor();
 		
 		MineProperty._combatPowerFullData.Init();
 		MineProperty._combatPowerFullData.SetData( _calcPowerClass );
+		MineProperty._combatPowerFullData.PvP_Mode_HP_Handicap( true );
 		
 		GetComponent<FriendAIFSMGeneral>().End_CurState();
 		
@@ -843,7 +844,7 @@ public class FriendActor : PlayerActor
 		}
 		
 		float fPower = enemyActor.Get_Total_AttackDamage( );
-		float fDefence = enemyActor.Get_Total_Defence( );
+		float fDefence = Get_Total_Defence( );
 		
 		// With a mob level set, the skill damage formula replaces raw attack. A skill with zero or
 		// negative damage only applies its condition and never changes HP.
