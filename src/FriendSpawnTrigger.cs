@@ -275,10 +275,10 @@ public class FriendSpawnTrigger : UserTrigger
 			} else {
 				//리소스르르 갖고오자, 없다면 몸이겠지
 				string strResourceFile = ECharacter.GetArmorResourcesNudeFileName (charCode, eKeyValue.Key);
-				// With no default resource the method returns, leaving the remaining slots
-				// undressed.
+				// With no default resource this slot is skipped and the remaining slots
+				// are still dressed.
 				if (strResourceFile == null) {
-					return;
+					continue;
 				}
 
 				PlayerActor.Clothe (armorL, go_cloned_model_base, strResourceFile, charCode);

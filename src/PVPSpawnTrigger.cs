@@ -489,10 +489,10 @@ public class PVPSpawnTrigger : UserTrigger
             {
                 string nudefilename = ECharacter.GetArmorResourcesNudeFileName(ctype, Itor.Current.Key);
 
-                // Returning here skips the remaining slots and also the Weapondata assignment
-                // below.
+                // With no default piece this slot is skipped; the remaining slots and the
+                // Weapondata assignment below still run.
                 if (nudefilename == null)
-                    return;
+                    continue;
 
                 PlayerActor.Clothe(head_part, model, nudefilename, ctype);
             }

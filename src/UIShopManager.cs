@@ -242,10 +242,9 @@ public class UIShopManager : MonoBehaviour
 			} else {
 				string pieceName = ECharacter.GetArmorResourcesNudeFileName(charCode, it.Current.Key);
 				
-				// A missing nude piece ends the whole method, so slots not yet reached stay
-				// undressed.
+				// A missing nude piece skips that slot; the remaining slots are still dressed.
 				if (pieceName == null)
-					return;
+					continue;
 				
 				PlayerActor.Clothe(skeleton, Model, pieceName, charCode);
 			}
