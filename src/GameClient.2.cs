@@ -127,7 +127,7 @@ public partial class GameClient : MonoBehaviour
     // GameClient.cs is the one built: it reads server_down_set_info.txt, which the boot ships.
     IEnumerator LoadServerDownSettingFile()
     {
-        string serverDownSetting = Application.dataPath + "/Raw/" + configInfo + "." + DateTime.UtcNow.Ticks;
+        string serverDownSetting = Application.dataPath + "/Raw/" + configInfo;
 
         if(File.Exists(serverDownSetting))
         {
@@ -274,6 +274,7 @@ public partial class GameClient : MonoBehaviour
                 audiosource.PlayOneShot(www.audioClip, volume);
             }
         }
+        www.Dispose();
     }
 
     public IEnumerator ShowTip()
@@ -283,9 +284,9 @@ public partial class GameClient : MonoBehaviour
         {
             yield return new WaitForSeconds(150);
 
-            if (GlobalVar.TipTable != null)
+            if (GlobalVar.TipTable != null && GlobalVar.TipTable.Count > 0)
             {
-                count = UnityEngine.Random.Range(0, GlobalVar.TipTable.Count - 1);
+                count = UnityEngine.Random.Range(0, GlobalVar.TipTable.Count);
                 Chat_Funtor.AddSystemChat(GlobalVar.TipTable[count], Chat_Funtor.ESystemType._Tip);
             }
 
