@@ -167,7 +167,10 @@ public partial class GameClient : MonoBehaviour {
         InGameData.MonsterKillScore = 0;
         InGameData.StageGetGold = 0;
         InGameData.bInGameEnter = true;
-        InGameData.nCurrentMobLevel = DataManager.Instance.GetAdventureRewardData((int)GlobalVar.GameMode, InGameData.currentChapter, InGameData.currentStage).nMobLevel;
+        var stageRewardData = DataManager.Instance.GetAdventureRewardData((int)GlobalVar.GameMode, InGameData.currentChapter, InGameData.currentStage);
+        if (stageRewardData != null) {
+            InGameData.nCurrentMobLevel = stageRewardData.nMobLevel;
+        }
 
         if (DummyDataManager.Instance != null) DummyDataManager.Instance.setloadingMapName(MapName);
 

@@ -90,7 +90,9 @@ public class PreLoadGameObject : MonoBehaviour
 
 		InGameData.bInGameEnter = true;
 		// 몬스터 레벨 정보를 가져온다
-		InGameData.nCurrentMobLevel = DataManager.Instance.GetAdventureRewardData((int)GlobalVar.GameMode, InGameData.currentChapter, InGameData.currentStage).nMobLevel;
+		AdventureRewardData stageRewardData = DataManager.Instance.GetAdventureRewardData((int)GlobalVar.GameMode, InGameData.currentChapter, InGameData.currentStage);
+		if (stageRewardData != null)
+			InGameData.nCurrentMobLevel = stageRewardData.nMobLevel;
 
 		// Waits one second, so the chosen tip stays on screen before loading starts.
 		yield return new WaitForSeconds(1.0f);

@@ -870,7 +870,9 @@ public class UIMainManager : MonoBehaviour
 		InGameData.bInGameEnter			= true;
 		// GlobalVar.GameMode, currentChapter and currentStage must already hold the run being
 		// started.
-		InGameData.nCurrentMobLevel		= DataManager.Instance.GetAdventureRewardData((int)GlobalVar.GameMode, InGameData.currentChapter, InGameData.currentStage).nMobLevel;
+		AdventureRewardData stageRewardData = DataManager.Instance.GetAdventureRewardData((int)GlobalVar.GameMode, InGameData.currentChapter, InGameData.currentStage);
+		if (stageRewardData != null)
+			InGameData.nCurrentMobLevel		= stageRewardData.nMobLevel;
 		
 		yield return new WaitForSeconds(1.0f);
 		
