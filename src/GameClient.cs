@@ -216,6 +216,7 @@ public partial class GameClient : MonoBehaviour
 
         string 	SD_URI 	    = "file://" + Config_isExistFile(serverDownSetFileName);
         WWW 	SD_File 	    = new WWW(SD_URI);
+        yield return SD_File;
         if( SD_File.error != null && SD_File.error.Length > 0 )
         {
             UnityEngine.Debug.Log(serverDownSetFileName + " : file is not exist~!!!");
@@ -238,7 +239,7 @@ public partial class GameClient : MonoBehaviour
             UIManager.Instance.Game_BI.SetText(StringTable.Get(StringData.STR_MESSAGE_CONFIG_DOWNLOAD_FAIL_INFO_MSG));
         }
 
-        if (configFile.error == null || configFile.error.Length <= 0)
+        if (configFile.error != null && configFile.error.Length > 0)
         {
                 string content = StringTable.Get( StringData.STR_GAMECLIENT_CONFIG_DOWNLOAD_FAIL_RETRY_MSG );
                 MessageBox.Show(null, content, true, Application.Quit, MessageBox.PopupDepth.RefPrefab);
