@@ -141,6 +141,8 @@ public class GameFriendList : MonoBehaviour
             m_PopupType = PopupType.eSendFriendShip;
             m_Popup_SelectFriendUSN = System.Convert.ToInt64(_arg.gameObject.transform.parent.name);
             m_Popup_SelectFriendSlotTM = _arg.gameObject.transform.parent;
+            long sendUSN = m_Popup_SelectFriendUSN;
+            Transform sendSlotTM = m_Popup_SelectFriendSlotTM;
 
             Transform buddyGiveFriendShip = m_Popup_SelectFriendSlotTM.FindChild("BuddyGiveFriendship");
             // The send button is disabled before the request so a second tap cannot send twice;
@@ -155,13 +157,23 @@ public class GameFriendList : MonoBehaviour
             {
 				MessageBox.Show(string.Empty,StringTable.Get(STRING_DEFINE.FRIENDSHIP_ZERO_CHANGE_POINT_CONFIRM),false,() =>
 				{
-					GameClient.MyFriendManager.SendFriendShip(DummyDataManager.Instance.DefalutUserInfo.nickName, m_Popup_SelectFriendUSN, SendFriendShipComplate);
+					GameClient.MyFriendManager.SendFriendShip(DummyDataManager.Instance.DefalutUserInfo.nickName, sendUSN, (result) =>
+					{
+						m_Popup_SelectFriendUSN = sendUSN;
+						m_Popup_SelectFriendSlotTM = sendSlotTM;
+						SendFriendShipComplate(result);
+					});
 				},
-				MessageBoxCancelClickCB,MessageBox.PopupDepth.RefPrefab);
+				() => { buddyGiveFriendShip.GetComponent<BoxCollider>().enabled = true; },MessageBox.PopupDepth.RefPrefab);
             }
             else
             {
-                GameClient.MyFriendManager.SendFriendShip(DummyDataManager.Instance.DefalutUserInfo.nickName, m_Popup_SelectFriendUSN, SendFriendShipComplate);
+                GameClient.MyFriendManager.SendFriendShip(DummyDataManager.Instance.DefalutUserInfo.nickName, sendUSN, (result) =>
+                {
+                    m_Popup_SelectFriendUSN = sendUSN;
+                    m_Popup_SelectFriendSlotTM = sendSlotTM;
+                    SendFriendShipComplate(result);
+                });
             }
         }
     }
@@ -217,7 +229,8 @@ public class GameFriendList : MonoBehaviour
     /// </summary>
     void SendFriendShipComplate(int inResult)
     {
-        DummyDataManager.Instance.AchievementList.AccumulateAchievement((int)AchievementCategory.FRIEND_SENT_COUNT, 15);
+        if (inResult == 1)
+            DummyDataManager.Instance.AchievementList.AccumulateAchievement((int)AchievementCategory.FRIEND_SENT_COUNT, 1);
 
         // The cooldown ends 24 hours from now; it is stored on the friend so the list can show it
         // after a refresh.
@@ -266,7 +279,8 @@ public class GameFriendList : MonoBehaviour
 
         CFriendInfo friendinfo = m_FriendListData.GetFriendInfo(m_Popup_SelectFriendUSN);
 
-		UIManager.Instance.MiddleNoticeBarTime(string.Format(StringTable.Get(STRING_DEFINE.FRIENDSHIKAKAOFRIENDSENDGIVEFRIENDSHIP),friendinfo.nickName), 2f);
+		if (friendinfo != null)
+			UIManager.Instance.MiddleNoticeBarTime(string.Format(StringTable.Get(STRING_DEFINE.FRIENDSHIKAKAOFRIENDSENDGIVEFRIENDSHIP),friendinfo.nickName), 2f);
     }
 
 
