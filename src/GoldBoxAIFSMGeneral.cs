@@ -95,11 +95,11 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
                 break;
             case FSMState.Idle:
                 IdleEnd();
-                StopCoroutine(IdleProc());
+                StopCoroutine("IdleProc");
                 break;
             case FSMState.Condition:
                 ConditionEnd();
-                StopCoroutine(ConditionProc());
+                StopCoroutine("ConditionProc");
                 break;
 
             default:
@@ -113,11 +113,11 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
         {
             case FSMState.Idle:
                 IdleBegin();
-                StartCoroutine(IdleProc());
+                StartCoroutine("IdleProc");
                 break;
             case FSMState.Condition:
                 ConditionBegin();
-                StartCoroutine(ConditionProc());
+                StartCoroutine("ConditionProc");
                 break;
             case FSMState.Deathing:
                 DeathingBegin();
@@ -142,6 +142,11 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
     /// </summary>
     IEnumerator CoDropItem(float _fTime, Transform _tr)
     {
+        while (dropItemName == null && 0 < owner.MineProperty.AISet.probability.Length)
+        {
+            yield return 0;
+        }
+
         //dropItem에 넣음
         owner.MineProperty.DropItem = Instantiate(Resources.Load(dropItemName)) as GameObject;
         owner.MineProperty.DropItem.transform.position = _tr.position;
@@ -227,8 +232,8 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
             prob = firstProb;
         }
 
-        // One threshold per clip. The first gets prob, and each later one adds (1 - prob) / Length
-        // to the previous. With 3 clips and firstProb 0 that gives 0.333, 0.556 and 0.778.
+        // One threshold per clip. The first gets prob, and each later one adds (1 - prob) / (Length - 1)
+        // to the previous. With 3 clips and firstProb 0 that gives 0.333, 0.667 and 1.0.
         float[] probs = new float[1 + anims.Length - 1];
         for (int i = 0; probs.Length > i; ++i)
         {
@@ -238,12 +243,12 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
             }
             else
             {
-                probs[i] = (1.0f - prob) / anims.Length;
+                probs[i] = (1.0f - prob) / (anims.Length - 1);
                 probs[i] += probs[i - 1];
             }
         }
 
-        // A roll at or above the last threshold (0.778 or more in the 3-clip case) keeps this
+        // A roll at or above the last threshold (1.0 in the 3-clip case) keeps this
         // default, the last clip.
         int resultIdx = probs.Length - 1;
 
@@ -283,12 +288,14 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
     public override void OnAttributeSkill(PlayerSkillInfoSData skillData)
     {
         // Any skill hit re-enters Condition, which runs the hit reaction again.
+        playerSkillInfo = skillData;
         ChangeState(FSMState.Condition);
     }
 
     //! 콤보 공격을 받음.
     public override void OnAttributeCombo(PlayerComboInfoData comboData)
     {
+        playerComboInfo = comboData;
         ChangeState(FSMState.Condition);
     }
 
@@ -342,7 +349,7 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
                 AnimationState animState = new AnimationState();
 
                 animData = GetCurrentAnimSetData(EnemyBasicAnimationSetData.Type.Damage);
-                animState = anim[animData.animation[0].name];
+                animState = anim[animData.animation[ConditionAnimationIdx].name];
 
                 for (int j = 0; j < (int)EnemyBasicAnimationSetData.eConstDefines.MAX_FX_PER_ANIMATION; j++)
                 {
@@ -389,7 +396,7 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
     private void DeathingBegin()
     {
         // Started before DeathingProc. If the first roll succeeds, dropItemName is set before the
-        // drop is spawned.
+        // drop is spawned; otherwise CoDropItem waits for it.
         Coroutine coFindItem = StartCoroutine(CoFindDropItem());
 
         ChangeAnimRandomArray(0.0f, owner.MineProperty.AnimSet.AnimSetData[15].animation, out deathAnimationIdx);
@@ -443,7 +450,7 @@ public class GoldBoxAIFSMGeneral : EnemyAIFSM
                 }
 
 
-                for (int j = 0; j < (int)EnemyBasicAnimationSetData.eConstDefines.MAX_FX_PER_ANIMATION; j++)
+                for (int j = 0; owner.MineProperty.AISet.NotRagdoll && j < (int)EnemyBasicAnimationSetData.eConstDefines.MAX_FX_PER_ANIMATION; j++)
                 {
                     if (!effProc[j])
                     {
