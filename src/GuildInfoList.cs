@@ -139,6 +139,7 @@ public class GuildInfoList : MonoBehaviour
     {
         long	toUSN			= long.Parse(memberPrefab.transform.FindChild("user_USN").GetComponent<UILabel>().text);
         bool	isUserYes		= false;
+        bool	isUserNo		= false;
         if (UIShopManager.Instance.IsExceedingFriendShip(1))
         {
             MessageBox.Show(null, StringTable.Get(STRING_DEFINE.STRING_ALREADY_HAVE_MAXFRIENDSHIP), true,
@@ -148,17 +149,21 @@ public class GuildInfoList : MonoBehaviour
             },
             delegate
             {
-
+                isUserNo		= true;
             });
         }
         else
         {
             isUserYes = true;
         }
-        // Polls every half second until the player confirms the over-cap warning. Choosing No
+        // Polls every half second until the player answers the over-cap warning. Choosing No
         // never sets isUserYes, so no point is sent.
         while (!isUserYes)
         {
+            if (isUserNo)
+            {
+                yield break;
+            }
             yield return new WaitForSeconds(0.5f);
         }
 
@@ -273,6 +278,7 @@ public class GuildInfoList : MonoBehaviour
         IIndicator Indicator = IndicatorManager.StartIndicatorLifeTime(360.0f);
         HttpGameServer.RequestSendBuddyPointAll(sendList, (res) =>
         {
+            Indicator.Stop();
             if (null != res)
             {
                 // Reset first because this field is shared with SendBuddyComplate.
@@ -297,8 +303,6 @@ public class GuildInfoList : MonoBehaviour
                 m_MemberListData.Show();
             }
         });
-
-        Indicator.Stop();
     }
 
     public void ArrangeContribute()
