@@ -44,7 +44,7 @@ public class GuildInfoSeachList : MonoBehaviour
 
         // Empty input does nothing. Lengths outside MIN_GUILD_NAME to MAX_GUILD_NAME show a
         // message without querying the server.
-        if (null != inputLabel.text && inputLabel.text.Length > 0)
+        if (null != inputLabel.text && inputLabel.text.Length > 0 && !string.IsNullOrEmpty(uiInput.value))
         {
             if(inputLabel.text.Length < GlobalVar.MIN_GUILD_NAME || GlobalVar.MAX_GUILD_NAME < inputLabel.text.Length)
             {
