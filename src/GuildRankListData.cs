@@ -60,6 +60,9 @@ public class GuildRankListData
         {
             component.transform.FindChild(StringLookup.GetString2(67433)).GetChild(i).gameObject.SetActive(false);
         }
+        string rankSuffix = StringLookup.GetString2(93148);
+        if (!string.IsNullOrEmpty(rankSuffix) && component.name.EndsWith(rankSuffix))
+            component.name = component.name.Substring(0, component.name.Length - rankSuffix.Length);
         if (0 == inIndex)
         {
             component.transform.FindChild(StringLookup.GetString2(93119)).gameObject.SetActive(true);
