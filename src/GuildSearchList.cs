@@ -8,7 +8,7 @@ public class GuildSearchList : MonoBehaviour
 {
     /// <summary>
     /// Starts as e_Recommend, the first enum value, so UpdateRequestFullMsg redraws the recommend
-    /// list until GuildArrange selects Rank.
+    /// list until GuildArrange selects Rank, and again once the apply tab is shown.
     /// </summary>
     GuildSearchList.GuildListMode guildListMode;
 
@@ -80,6 +80,7 @@ public class GuildSearchList : MonoBehaviour
         switch(mode)
         {
             case UIGuildList.GuildSearchTab.e_Apply:
+                guildListMode = GuildListMode.e_Recommend;
                 UpdateRecommendGuildList();
                 searchTap.SetActive(true);
                 requestLabel.SetActive(false);
