@@ -226,6 +226,7 @@ public class HelperManager
 			
 			helperInfoList.Insert(0, info);
 		}
+		this.sorted = false;
 	}
 
 	public HelperInfo GetHelperInfo(long usn)
