@@ -754,9 +754,9 @@ public partial class InGameInitializer : MonoBehaviour
                 strModelName = ECharacter.GetArmorResourcesNudeFileName(nCharacterCodeToEnum, it.Current.Key);
                 if (strModelName == null)
                 {
-                    // If no bare mesh name exists the method returns, and any slots not yet
-                    // visited stay unclothed.
-                    return;
+                    // If no bare mesh name exists this slot is skipped, and the remaining
+                    // slots are still clothed.
+                    continue;
                 }
                 PlayerActor.Clothe(trans, Model, strModelName, nCharacterCodeToEnum);
             }
