@@ -455,7 +455,7 @@ public partial class InGamePause : MonoBehaviour
         // above the player is prepared each frame while JustCheckReady holds.
         if( InGameData.CharItemInfo.Hardness < 3 )
         {
-            if( actionTargetFSM.Owner.characterType == ClassType.eJust )
+            if( null != actionTargetFSM && actionTargetFSM.Owner.characterType == ClassType.eJust )
             {
                 StartCinematicAction( cinematicType, actionTargetFSM );
             }
@@ -465,6 +465,11 @@ public partial class InGamePause : MonoBehaviour
             // *NOTE 클라이언트 로드 상황 체크.
             while ( GlobalVar.JustCheckReady() )
             {
+                if( null == actionTargetFSM )
+                {
+                    yield return null;
+                    continue;
+                }
                 // Runs every frame of the wait, reapplying the attack value, black effect and hit
                 // immunity, and hiding the back hero.
                 PlayerActor playerActor = actionTargetFSM.GetComponent<PlayerActor>();
@@ -491,7 +496,7 @@ public partial class InGamePause : MonoBehaviour
         // Waits on the Victory cinematic even when a different cinematic type was requested.
         if ( InGameData.CharItemInfo.Hardness < 3 )
         {
-            if (actionTargetFSM.Owner.characterType == ClassType.eJust)
+            if (null != actionTargetFSM && actionTargetFSM.Owner.characterType == ClassType.eJust)
             {
                 GameClient.Instance.WaitForCinematicFinish( CinematicController.CinematicType.Victory );
             }
@@ -517,7 +522,7 @@ public partial class InGamePause : MonoBehaviour
 
         // For difficulty 3 and above, the same player setup runs once more after monsters and the
         // boss are removed.
-        if ( InGameData.CharItemInfo.Hardness > 2 )
+        if ( InGameData.CharItemInfo.Hardness > 2 && null != actionTargetFSM )
         {
             PlayerActor playerActor = actionTargetFSM.GetComponent<PlayerActor>();
             ActorCondition playerCondition = actionTargetFSM.GetComponent<ActorCondition>();
@@ -955,9 +960,7 @@ public partial class InGamePause : MonoBehaviour
                                          {
                                              UIMainShop(new MessageArg());
                                          } , MessageBox.PopupDepth.RefPrefab );
-                // The reload request starts while the reward box is still open. Closing the box
-                // later runs UIMainShop with an empty argument.
-                Reload(false);      
+                // Closing the box runs UIMainShop with an empty argument.
                                  
 
                 UILabel msgReward = msgBox.transform.FindChild( PDefine.AchievementInfomationRewardTitle ).GetComponent<UILabel>();
