@@ -331,6 +331,8 @@ public partial class InGamePause : MonoBehaviour
         {
             InGameData.addExp--;
             DummyDataManager.Instance.GameUser.m_nExp++;
+			// StagegetGold credits the whole running total, so the part already credited is taken back first.
+			DummyDataManager.Instance.GameUser.m_nGold -= InGameData.StageGetGold;
 			InGameData.StageGetGold++;
             StagegetGold();
             StartCoroutine(CoGetExp());
