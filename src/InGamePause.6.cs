@@ -69,8 +69,11 @@ public partial class InGamePause : MonoBehaviour
 			}
 				
 			// Set before SetActive(true) so the tweens pick up these delays when they start.
-			Light_set.gameObject.GetComponent<TweenAlpha>().delay = 1.5f;
-			Light_set.gameObject.SetActive(true);
+			if(Light_set != null)
+			{
+				Light_set.gameObject.GetComponent<TweenAlpha>().delay = 1.5f;
+				Light_set.gameObject.SetActive(true);
+			}
 			
 			
 			Transform Dust_set = ItemBox_BossRaid.gameObject.transform.parent.FindChild(StringTable.LOCALKEY_OBJECT_DUST_SET);
@@ -97,6 +100,8 @@ public partial class InGamePause : MonoBehaviour
 			{
 				ItemBox_BossRaid.gameObject.SetActive(false);
 			}
+			else
+				return;
 				
 			
 			Transform Light_set = ItemBox_BossRaid.gameObject.transform.parent.FindChild(StringTable.LOCALKEY_OBJECT_LIGHT_SET);
@@ -138,8 +143,11 @@ public partial class InGamePause : MonoBehaviour
 				
 			// The set is activated only after all delays are written, so its tweens start with the
 			// shortened timings.
-			Light_set.gameObject.GetComponent<TweenAlpha>().delay = 0.3f;
-			Light_set.gameObject.SetActive(true);
+			if(Light_set != null)
+			{
+				Light_set.gameObject.GetComponent<TweenAlpha>().delay = 0.3f;
+				Light_set.gameObject.SetActive(true);
+			}
 			
 			Transform Dust_set = ItemBox_BossRaid.gameObject.transform.parent.FindChild(StringTable.LOCALKEY_OBJECT_DUST_SET);
 			
