@@ -295,16 +295,14 @@ public partial class InGamePause : MonoBehaviour
             return;
 
         CharacterData_TorraLor NextLevelData = DataManager.Instance.GetCharacterData((int)InGameData.CharItemInfo.Character.Code, (InGameData.StageStartLevel + 1));
-        // With no data for the next level, the method returns here. The exp bar, box effects,
-        // buttons and stars are then never set up.
-        if (NextLevelData == null)
-            return;
+        // With no data for the next level, the next threshold equals this level's, so the bar
+        // is shown full.
 
         // LevelUpExpPoint is used as the total exp at which a level starts. For example, with 100
         // for this level, 250 for the next and StageStartExp 160, the bar fills (160 - 100) / 150
         // = 0.4.
         float minLvExp = (float)nowLevelData.LevelUpExpPoint;
-        float maxLvExp = (float)NextLevelData.LevelUpExpPoint;
+        float maxLvExp = (NextLevelData != null) ? (float)NextLevelData.LevelUpExpPoint : minLvExp;
         float curLvExp = (float)(InGameData.StageStartExp - minLvExp);
         float popLvExp = (float)(maxLvExp - minLvExp);
         float fillAmount = 1f;
