@@ -639,9 +639,9 @@ public partial class InGamePause : MonoBehaviour
 
             if (GlobalVar.GameMode != EGameMode.E_GM_QUEST && !GlobalVar.bStartQuest)
             {
-                // A null list, or a first entry whose itemCode and giveISN are both -1, gets the
+                // A null or empty list, or a first entry whose itemCode and giveISN are both -1, gets the
                 // plain result window with no reward or guild info.
-                if (null == res.rewardItem || (-1 == res.rewardItem[0].itemCode && -1 == res.rewardItem[0].giveISN))
+                if (null == res.rewardItem || 0 == res.rewardItem.Count || (-1 == res.rewardItem[0].itemCode && -1 == res.rewardItem[0].giveISN))
                 {
                     Transform transform = ((GameObject)Instantiate(UIManager.Instance.AdventureResult.Load())).transform;
                     transform.parent = this.owner.InGameStoryResult.transform.parent;
