@@ -335,8 +335,10 @@ public partial class InGamePause : MonoBehaviour
 				break;
 
 			case EGameMode.E_GM_QUEST:
-				StageEnd = bStageEnd = true;
-				StartCoroutine (OpenResultPopUp ());
+				if (isStageClear == true) {
+					StageEnd = bStageEnd = true;
+					StartCoroutine (OpenResultPopUp ());
+				}
 				break;
 			default:
 				// Other modes end either when the stage is marked clear (monster-clear stages) or
