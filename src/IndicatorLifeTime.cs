@@ -31,9 +31,9 @@ internal sealed class IndicatorLifeTime : IndicatorGeneral
 
 	private IEnumerator TimerProc()
 	{
-		// Subtracts the current frame's delta so the first pass through the loop brings
+		// Starts at minus the current frame's delta so the first pass through the loop brings
 		// elapsedTime back to zero.
-		elapsedTime -= Time.deltaTime;
+		elapsedTime = -Time.deltaTime;
 
 		while(true)
 		{
