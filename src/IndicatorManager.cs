@@ -309,7 +309,7 @@ public class IndicatorManager : MonoBehaviour {
         {
             // If the anchor's UI camera is missing, inactive or disabled, the anchor is replaced
             // with a fresh UIAnchor after the position is reset.
-            if (CheckCameraActiveChange())
+            if (CheckCameraActiveChange(indicatorObject))
             {
                 indicatorObject.transform.position = Vector3.zero;
                 // Destroy is deferred to the end of the frame, so the old anchor still exists when
@@ -336,7 +336,7 @@ public class IndicatorManager : MonoBehaviour {
     /// True when there is no anchor or camera, when the camera's object is inactive, or when its
     /// Camera component is disabled.
     /// </summary>
-    private bool CheckCameraActiveChange()
+    private bool CheckCameraActiveChange(GameObject indicatorObject)
     {
         UIAnchor uiAnchor = indicatorObject.GetComponent<UIAnchor>(); //indicator object UIAnchor 컴포넌트 추출
         if (uiAnchor == null || uiAnchor.uiCamera == null || !uiAnchor.uiCamera.gameObject.activeSelf || (uiAnchor.uiCamera.GetComponent<Camera>() != null && !uiAnchor.uiCamera.GetComponent<Camera>().enabled))
