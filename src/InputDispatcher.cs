@@ -70,6 +70,7 @@ public partial class InputDispatcher : MonoBehaviour {
 		ResetMainCamera();
 		if(null != UICamera)
 		{
+			OnDestroyDelegate();
 	   		InputSensor.TouchDown += OnTouchDown;
 			InputSensor.TouchMove += OnTouchMove;
 			InputSensor.TouchUp += OnTouchUp;
@@ -189,7 +190,7 @@ public partial class InputDispatcher : MonoBehaviour {
 					Vector3 r = right.transform.position; r.z = 0;
 
 					// Closest listener by x and y to the ray origin goes first; depth is ignored.
-					return (l-newOrigin).sqrMagnitude < (r-newOrigin).sqrMagnitude ? -1 : 0;
+					return (l-newOrigin).sqrMagnitude.CompareTo((r-newOrigin).sqrMagnitude);
 				});
                 
 				activateUI = listenerList[0];
@@ -284,6 +285,7 @@ public partial class InputDispatcher : MonoBehaviour {
 			{
 				activateUI.OnTouchUp(position);
 				activateUI = null;
+				activateDirectionUI = null;
 				inputListenerFingerId = -1; // boss ui eventtrigger
 			}
 		}
