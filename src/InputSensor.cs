@@ -219,6 +219,10 @@ public class InputSensor : MonoBehaviour
                     continue;
                 if (touch.phase == TouchPhase.Moved)
                 {
+                    if (touch.fingerId == 0)
+                        firstPoint = touch.position;
+                    else
+                        secondPoint = touch.position;
                     if (touchMoveHandler != null)
                     {
                         touchMoveHandler(touch.position, touch.fingerId);
@@ -227,6 +231,16 @@ public class InputSensor : MonoBehaviour
                 }
                 if (touch.phase == TouchPhase.Began)
                 {
+                    if (touch.fingerId == 0)
+                    {
+                        firstPointBagan = true;
+                        firstPoint = firstPrePoint = touch.position;
+                    }
+                    else
+                    {
+                        secondPointBagan = true;
+                        secondPoint = secondPrePoint = touch.position;
+                    }
                     if (touchDownHandler != null)
                     {
                         touchDownHandler(touch.position, touch.fingerId);
@@ -238,11 +252,27 @@ public class InputSensor : MonoBehaviour
                 {
                     continue;
                 }
+                if (touch.fingerId == 0)
+                    firstPointBagan = false;
+                else
+                    secondPointBagan = false;
                 if (touchUpHandler != null)
                 {
                     touchUpHandler(touch.position, touch.fingerId);
                 }
             }
+            if (firstPointBagan && secondPointBagan)
+            {
+                float delta = Vector2.Distance(firstPoint, secondPoint) - Vector2.Distance(firstPrePoint, secondPrePoint);
+                if (delta != 0f && touchPinchMoveHandler != null)
+                    touchPinchMoveHandler(delta);
+            }
+            else if (firstPointBagan && firstPoint != firstPrePoint && touchDragMoveHandler != null)
+            {
+                touchDragMoveHandler(firstPoint - firstPrePoint);
+            }
+            firstPrePoint = firstPoint;
+            secondPrePoint = secondPoint;
         }
     }
 }
