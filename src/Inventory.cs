@@ -1313,28 +1313,28 @@ public partial class Inventory : MonoBehaviour
                 WeaponData_TorraLor weaponData = DataManager.Instance.GetWeaponData_Code(item.ItemCode);
                 if (weaponData != null)
                 {
-                    returnBool = (GlobalVar.LimitGoldCount >= ((weaponData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? false : true;
+                    returnBool = (GlobalVar.LimitGoldCount >= ((weaponData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? true : false;
                 }
                 break;
             case ItemType.eArmor:
                 ArmorData_TorraLor armorData = DataManager.Instance.GetArmorData_Code(item.ItemCode);
                 if (armorData != null)
                 {
-                    returnBool = (GlobalVar.LimitGoldCount >= ((armorData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? false : true;
+                    returnBool = (GlobalVar.LimitGoldCount >= ((armorData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? true : false;
                 }
                 break;
             case ItemType.eAccessory:
                 AccessoryData_TorraLor accessoryData = DataManager.Instance.GetAccessoryData_Code(item.ItemCode);
                 if (accessoryData != null)
                 {
-                    returnBool = (GlobalVar.LimitGoldCount >= ((accessoryData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? false : true;
+                    returnBool = (GlobalVar.LimitGoldCount >= ((accessoryData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? true : false;
                 }
                 break;
             case ItemType.ePet:
                 PetData petData = DataManager.Instance.GetPetDataByCode(item.ItemCode);
                 if (petData != null)
                 {
-                    returnBool = (GlobalVar.LimitGoldCount >= ((petData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? false : true;
+                    returnBool = (GlobalVar.LimitGoldCount >= ((petData.SellPrice) + (DummyDataManager.Instance.GameUser.m_nGold))) ? true : false;
                 }
                 break;
         }
@@ -1907,8 +1907,8 @@ public partial class Inventory : MonoBehaviour
     {
         Transform btn = ArrangeChild.transform.parent.FindChild("ArrangeBtn");
         UILabel btnlabel = btn.FindChild("DescriptionLabel").GetComponent<UILabel>();
-        UISprite btnsprite1 = btn.FindChild("DefaultSprite").GetComponent<UISprite>();
-        UISprite btnsprite2 = btn.FindChild("Arrow").GetComponent<UISprite>();
+        UISprite btnsprite1 = btn.FindChild("Arrow").GetComponent<UISprite>();
+        UISprite btnsprite2 = btn.FindChild("DefaultSprite").GetComponent<UISprite>();
 
         UILabel Label = ArrangeChild.transform.FindChild("Btn").GetComponent<UILabel>();
         UISprite Sprite1 = ArrangeChild.transform.FindChild("Arrow").GetComponent<UISprite>();
@@ -2947,6 +2947,9 @@ public partial class Inventory : MonoBehaviour
             case ItemType.eAccessory:
                 sellingPrice = DataManager.Instance.GetAccessoryData_Code(DummyDataManager.Instance.GameUser.TotalInventory[isn].ItemCode).SellPrice;
                 break;
+            case ItemType.ePet:
+                sellingPrice = DataManager.Instance.GetPetDataByCode(DummyDataManager.Instance.GameUser.TotalInventory[isn].ItemCode).SellPrice;
+                break;
         }
 
         SelectSellAmountPrice -= sellingPrice;
@@ -3101,6 +3104,14 @@ public partial class Inventory : MonoBehaviour
     {
         if (null == res_)
         {
+            return;
+        }
+
+        if (res_.resultCode != 1)
+        {
+            string Title = string.Empty;
+            string Comment = res_.resultMessage;
+            MessageBox.Show(Title, Comment, true, () => { return; }, MessageBox.PopupDepth.RefPrefab);
             return;
         }
 
