@@ -226,6 +226,7 @@ public class ItemActor : EnemyActor
                         effectObj.transform.localPosition = Vector3.zero;
                         effectObj.transform.localRotation = Quaternion.identity;
                         effectObj.transform.localScale = Vector3.one;
+                        return;
                     }
 
                     if( animSetData.effectTransform[effectIdx] )
