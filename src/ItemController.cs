@@ -45,9 +45,9 @@ public class ItemController : MonoBehaviour
 			}
 
 			fTime += Time.deltaTime;
-			// Speed grows every frame by 0.05 times elapsed time, so it depends on frame rate. At
-			// 0.02 s per frame the first step gives 1 + 0.05 * 1.02 ≈ 1.051.
-			fMoveSpeedValue += fMoveSpeedIncValue * fTime;
+			// Speed grows by 0.05 times elapsed time per 30 fps frame, scaled by frame time. At
+			// 0.02 s per frame the first step gives 1 + 0.05 * 1.02 * 0.6 ≈ 1.031.
+			fMoveSpeedValue += fMoveSpeedIncValue * fTime * Time.deltaTime / EnemySkillEffActor.kFrameTime;
 
 			transform.position += direction;
 		}
