@@ -548,6 +548,7 @@ public class IxvaVelDraveLioHandler : MonoBehaviour
 							}
 						}
 					, () => {
+						isPass = true;
 						// Declining for Apple Game Center only records the flag and sends no
 						// option to the session.
 						if(channelType == NMChannel.AppleGameCenter) {
@@ -578,6 +579,7 @@ public class IxvaVelDraveLioHandler : MonoBehaviour
 									}
 								}
 							, () => {
+								isPass = true;
 								if(channelType == NMChannel.AppleGameCenter) {
 									IxvaVelDraveLioHandler.Instance.IsAppleGameCenterCanceled = true;
 								} else {
@@ -596,12 +598,16 @@ public class IxvaVelDraveLioHandler : MonoBehaviour
 									}
 								}
 							, () => {
+								isPass = true;
 								if(channelType == NMChannel.AppleGameCenter) {
 									IxvaVelDraveLioHandler.Instance.IsAppleGameCenterCanceled = true;
 								} else {
 									NMSession.GetInstance().SelectChannelConnectOption(find2, Instance.OnCencel);
 								}
 							}, MessageBox.PopupDepth.RefPrefab);
+						}
+						else {
+							isPass = true;
 						}
 
 
@@ -630,6 +636,7 @@ public class IxvaVelDraveLioHandler : MonoBehaviour
 
 						SocialCharacterSelectPopup.Instance.InitUsereInfo(GetPID(), findOption.PlayerID, findOption.Channel, channelType, channelConnectOptionList);
 					}
+					isClick = true;
 
 					while(!isClick) {
 						yield return new WaitForSeconds(0.5f);
