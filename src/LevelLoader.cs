@@ -7,10 +7,16 @@ public class LevelLoader : MonoBehaviour
 	public ParticleSystem loadingBar = null;
 	/// <summary>
 	/// The loader is built once from the "LevelLoader" resource and kept across loads. Every call
-	/// reactivates it and starts a new load.
+	/// with showLoading reactivates it and starts a new load; without it the level loads at once.
 	/// </summary>
 	public static void Load(int levelIdx, bool showLoading)
 	{
+		if(!showLoading)
+		{
+			Application.LoadLevel(levelIdx);
+			return;
+		}
+
 		if(null == instance)
 		{
 			GameObject level = GameObject.Instantiate(Resources.Load("LevelLoader")) as GameObject;
