@@ -18,8 +18,8 @@ public class MissionNotice : MonoBehaviour
     static byte step;
 
 	/// <summary>
-	/// Awake runs once per object, so the label keeps the contents that were stored when the popup
-	/// first woke.
+	/// Awake runs once per object; OnEnable refreshes the label with the stored contents each time
+	/// the popup is shown.
 	/// </summary>
 	void Awake()
     {
@@ -29,6 +29,12 @@ public class MissionNotice : MonoBehaviour
 		NpcImage.SetActive(true);
 
 	}
+
+    void OnEnable()
+    {
+        if (achievementPresent != null)
+            contentsLabel.text = BuildAchievementMessage(type, achievementPresent.Name);
+    }
 
 
     /// <summary>
