@@ -47,7 +47,7 @@ public partial class MovementFree : MovementBase
 
 		// Rigidbody는 미세하게 움직이기 때문에 velocity에 리셋 처리
 		var velocity = rigidbody.velocity;
-		if (velocity.magnitude == float.Epsilon)
+		if (velocity.magnitude < Vector3.kEpsilon)
 			rigidbody.velocity = Vector3.zero;
 
 		// While dashing, velocity is not steered here, but facing still updates below.
