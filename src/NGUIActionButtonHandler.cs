@@ -84,39 +84,39 @@ public class NGUIActionButtonHandler : MonoBehaviour
 			// 에디터 전용 --------------------------------------------------------------------------------------
 			if (Input.GetKeyDown(KeyCode.L))
 			{
-				if (actionID == (int)EOurHeroActionID.ATTACKnMOVE)
+				if (actionID == (int)EOurHeroActionID.ATTACKnMOVE && myPlayerActor != null)
 					myPlayerActor.OnActionBtnHandler((int)EOurHeroActionID.ATTACKnMOVE);
 
 			}
 			else if (Input.GetKeyDown(KeyCode.X))
 			{
-				if (actionID == (int)EOurHeroActionID.RECALL)
+				if (actionID == (int)EOurHeroActionID.RECALL && myPlayerActor != null)
 					myPlayerActor.OnActionBtnHandler((int)EOurHeroActionID.RECALL);
 
 			}
 			else if (Input.GetKeyDown(KeyCode.Alpha1))
 			{
-				if (actionID == (int)EOurHeroActionID.SKILL)
+				if (actionID == (int)EOurHeroActionID.SKILL && myPlayerActor != null)
 					myPlayerActor.OnActionBtnHandler((int)EOurHeroActionID.SKILL);
 			}
 			else if (Input.GetKeyDown(KeyCode.Alpha2))
 			{
-				if (actionID == (int)EOurHeroActionID.SKILL1)
+				if (actionID == (int)EOurHeroActionID.SKILL1 && myPlayerActor != null)
 					myPlayerActor.OnActionBtnHandler((int)EOurHeroActionID.SKILL1);
 			}
 			else if (Input.GetKeyDown(KeyCode.Alpha3))
 			{
-				if (actionID == (int)EOurHeroActionID.SKILL2)
+				if (actionID == (int)EOurHeroActionID.SKILL2 && myPlayerActor != null)
 					myPlayerActor.OnActionBtnHandler((int)EOurHeroActionID.SKILL2);
 			}
 			else if (Input.GetKeyDown(KeyCode.Alpha4))
 			{
-				if (actionID == (int)EOurHeroActionID.SKILL3)
+				if (actionID == (int)EOurHeroActionID.SKILL3 && myPlayerActor != null)
 					myPlayerActor.OnActionBtnHandler((int)EOurHeroActionID.SKILL3);
 			}
 			else if (Input.GetKeyDown(KeyCode.P))
 			{
-				if (actionID == (int)EOurHeroActionID.HEALTH)
+				if (actionID == (int)EOurHeroActionID.HEALTH && myPlayerActor != null)
 					myPlayerActor.OnActionBtnHandler((int)EOurHeroActionID.HEALTH);
 			}
 			else if (Input.GetKeyDown(KeyCode.M))
