@@ -54,9 +54,9 @@ public class NMFacebookJS : NMFacebookManager
 		if (errCode == NMConstants.SUCCESS) {
 			isSigned = true;
 		}
-		// This branch reads the flag rather than errCode. The token and user ID are only read from
+		// This branch reads errCode rather than the flag. The token and user ID are only read from
 		// authResponse after a success code.
-		if (isSigned) {
+		if (errCode == NMConstants.SUCCESS) {
 			JsonData response = jsonData ["authResponse"];
 			accessToken = (string)response ["accessToken"];
 			facebookID = (string)response ["userID"];
@@ -238,7 +238,7 @@ public class NMFacebookJS : NMFacebookManager
 	//	招待許可を求める
 	public override void OnInviteFriends (string res)
 	{
-		// The handler is read here but only type-checked in the first branch.
+		// The handler is read here and type-checked in each branch.
 		System.Object handler = NMUnityController.sHandlerMap [InviteFriendsHandlerNum];
 		JsonData jsonData = JsonMapper.ToObject (res);
 		
@@ -287,7 +287,10 @@ public class NMFacebookJS : NMFacebookManager
 		else
 		{
 			NMResult result = new NMResult (NMConstants.API_REQUEST_INVITE_FRIENDS, NMConstants.ERROR_USER_CANCEL, NMConstants.RESULT_STRING_USER_CANCEL);
-			((NMFacebook.InviteFriendsDelegate)handler) (result, new List<string>());
+			if (handler is NMFacebook.InviteFriendsDelegate)
+			{
+				((NMFacebook.InviteFriendsDelegate)handler) (result, new List<string>());
+			}
 			NMLog.Log("OnInviteFriends : Cancel : " + result + "\n");
 		}
 	}
@@ -312,6 +315,7 @@ public class NMFacebookJS : NMFacebookManager
 		texture2D.ReadPixels(new Rect(0,0,Screen.width,Screen.height),0,0);
 		texture2D.Apply();
 		string bytes = System.Convert.ToBase64String(texture2D.EncodeToPNG());
+		UnityEngine.Object.Destroy(texture2D);
 		
 		// The image is passed through a window global, since only the call below carries
 		// arguments. It must be set before inviteFriends runs. Base64 has no quote or backslash
@@ -535,6 +539,7 @@ public class NMFacebookJS : NMFacebookManager
 					return;
 				}
 			}
+			return;
 		}
 
 		WWW www = NMAuthManager.Instance.GetChannelIDs (playerIDList, new NMAuthManager.GetChannelIDDelegate(OnGetChannelIDs));
