@@ -70,7 +70,7 @@ public class NMFacebookUnity : NMFacebookManager
                 Dictionary<string, object> data = new Dictionary<string, object>();
                 data.Add(("EventCode"), StringLookup.GetString2(22755));
                 data.Add(("Gamecode"), NMConfiguration.GetGameCode());
-                data.Add(("FacebookID"), string.Empty);
+                data.Add(("FacebookID"), facebookID);
 
                 NMLogManager.Instance.SendPlatformLog((int)LOG_PLATFORM_LOCATION_INFO.LOGIN_AUTH, (int)LOG_LOGIN_INFO.SDK_LOGIN, data);
 
@@ -191,7 +191,7 @@ public class NMFacebookUnity : NMFacebookManager
     {
         if (fbResult.Error == null)
         {
-            JsonData jsonData = JsonMapper.ToObject(fbResult.Text);
+            JsonData jsonData = JsonMapper.ToObject(fbResult.Text)[("friends")];
             List<NMFacebookProfile> facebookProfileList = new List<NMFacebookProfile>();
 
             // Profiles start with a null player ID. A non-empty list goes to GetFacebookPlayerID,
@@ -370,7 +370,7 @@ public class NMFacebookUnity : NMFacebookManager
     {
         if (fbResult.Error == null)
         {
-            JsonData jsonData = JsonMapper.ToObject(fbResult.Text);
+            JsonData jsonData = JsonMapper.ToObject(fbResult.Text)[("apprequests")];
 
             List<string> fromList = new List<string>();
             List<NMFacebookProfile> facebookProfileList = new List<NMFacebookProfile>();
@@ -461,7 +461,7 @@ public class NMFacebookUnity : NMFacebookManager
         if (fbResult.Error == null)
         {
 
-            JsonData jsonData1 = JsonMapper.ToObject(fbResult.Text);
+            JsonData jsonData1 = JsonMapper.ToObject(fbResult.Text)[("apprequests")];
 
             if (jsonData1[("data")].Count > 0)
             {
