@@ -82,6 +82,19 @@ public class ObjectHideTrigger : UserTrigger
     public void smoothFadeUpdate(float value)
     {
         smoothValue = value;
+        foreach (GameObject obj in objects)
+        {
+            foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true))
+            {
+                if (r.material.HasProperty("_Color"))
+                {
+                    Color c = r.material.color;
+                    c.a = value;
+                    r.material.color = c;
+                }
+                r.enabled = value > 0.0f;
+            }
+        }
     }
 
     public override void OnStay()
