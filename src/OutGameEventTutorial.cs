@@ -99,6 +99,8 @@ public class OutGameEventTutorial : FsmStateAction
 
     CamHole_Control hole = null;
 
+    Coroutine findCoroutine = null;
+
     public override void OnEnter()
     {
         // Set first, so outside code can reach this step, for example to call
@@ -210,10 +212,10 @@ public class OutGameEventTutorial : FsmStateAction
             UIManager.Instance.TextureTutorial.Show(false);
 
         // FsmStateAction is not a MonoBehaviour, so the coroutine runs on GameClient. The handle
-        // is not kept, and OnExit does not stop it.
+        // is kept, and OnExit stops it.
         GameObject inTarget = null;
         System.Collections.IEnumerator test = FindTargetObject(inTarget);
-        Coroutine cos = GameClient.Instance.StartCoroutine(test);
+        findCoroutine = GameClient.Instance.StartCoroutine(test);
     }
     /// <summary>
     /// This returns the icon to a hidden, idle state: default name, at the origin, unit scale. Its
@@ -266,6 +268,11 @@ public class OutGameEventTutorial : FsmStateAction
     /// </summary>
     public override void OnExit()
     {
+        if (null != findCoroutine)
+        {
+            GameClient.Instance.StopCoroutine(findCoroutine);
+            findCoroutine = null;
+        }
         ResetOutGameTutorialIcon();
         ResetOutGameTutorialPopup();
         
@@ -812,7 +819,8 @@ public class OutGameEventTutorial : FsmStateAction
                     slotListUIPanel.baseClipRegion = new Vector4(0, 0, 2000f, 444f);
                 }
                 // The first child of the list view is used, whatever its name.
-                Transform topChildSlot = PanelObj.transform.FindChild("SkillList/UIListView").GetChild(0);
+                Transform skillListView = PanelObj.transform.FindChild("SkillList/UIListView");
+                Transform topChildSlot = skillListView.childCount > 0 ? skillListView.GetChild(0) : null;
                 if (topChildSlot != null)
                 {
                     RTarget = topChildSlot.gameObject;
