@@ -1493,7 +1493,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				float elapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
 				// Each of the eight slots fires at most once, when skill time reaches its begin
 				// frame at 30 fps. A slot with no effect and no sound still counts as fired.
-				bool flag = beginTimes[index] <= elapsedTime * this.animSpeed / 1f && !playedFlags[index];
+				bool flag = beginTimes[index] <= elapsedTime && !playedFlags[index];
 				if (flag)
 				{
 					bool flag2 = null != effectDefaults[index];
@@ -1652,7 +1652,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			for (int index = 0; index < 8; index++)
 			{
 				float elapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
-				// Unlike the combo version, this compares the begin time against skill time scaled
+				// Like the combo version, this compares the begin time against skill time scaled
 				// once by animSpeed.
 				bool flag = beginTimes[index] <= elapsedTime && !playedFlags[index];
 				if (flag)
