@@ -208,7 +208,7 @@ public class PVPEnemyActor : PlayerActor
 
 
 		/// CP를 먼저 구해놓는다.
-		CombatPowerFullData		itsTmp = InGameData.GetCombatPower(EquipData.CharItemInfo);
+		CombatPowerFullData		itsTmp = InGameData.GetCombatPower(_equipData.CharItemInfo);
 		
 		if(MineProperty._combatPowerFullData == null)
 		{
@@ -218,6 +218,8 @@ public class PVPEnemyActor : PlayerActor
 		MineProperty._combatPowerFullData.Init();
 		MineProperty._combatPowerFullData.SetData(itsTmp);
 		
+		///( 2014.07.21 )PVP Mode에서 상대방의 CP를 낮추기.
+		MineProperty._combatPowerFullData.PvP_Mode_HP_Handicap();
 
 
 
