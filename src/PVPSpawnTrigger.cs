@@ -74,7 +74,7 @@ public class PVPSpawnTrigger : UserTrigger
 
     IEnumerator CoPreLoadEnemy()
     {
-        GameObject PrePlayer = null;
+        GameObject PrePlayer = GlobalVar.AVATAR_LOAD_(InGameInitializer.Instance.UserInfo.avatar, false, false);
 
         for (int forloop = 0; forloop < PVPZonePoints.Length; ++forloop)
         {
