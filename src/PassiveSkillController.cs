@@ -106,6 +106,7 @@ public class PassiveSkillController : MonoBehaviour {
 	        }
 	        yield return new WaitForSeconds(1f);
 	    }
+	    label.enabled = false;
 
 	}
 
