@@ -261,6 +261,8 @@ public class PathObjectManager : MonoBehaviour
             if (!m_EnemyActorRef.AIFSM.isStartAI)
                 continue;
 
+            if (temp.tag != _tag)
+                continue;
 
             // Lower wave numbers win outright: enemies from a later wave than the current pick are
             // skipped. Any enemy with a wave number of 99999 or more is never chosen.
