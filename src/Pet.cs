@@ -601,7 +601,7 @@ public class Pet : MonoBehaviour
             UnRegistItem(Machine.MaterialEntity);
 
             // In this branch resultCode is 1, so this always passes true.
-            CallBackResult(Convert.ToBoolean(_res.resultCode), Machine.BaseEntity);
+            CallBackResult(Convert.ToBoolean(_res.resultCode), pet);
             RefreshInfo();
 
             switch (grade)
