@@ -51,6 +51,7 @@ public class PetActor : Actor {
         vToSetPetActorPos.y = PlayerGO.transform.position.y + 1.7f;            // <!--1.7f는 플레이어의 가슴정도의 위치라 보면되고 추후 툴작업으로 조절이 가능하게 할수 있으나 굳이 그럴필요까진 바라지 않는다의 의미로 1.7f로 고정값으로 남겨놓겠다. 별로 들어다 볼만한 필요성이 누락되어 있거나 프로그래머가 본인만족의 정도로 의도적으로 이씩구 에씩구 하는 변칙성 예외상황에는 다른 처리가 요망된다는 말이기도 하다
         vToSetPetActorPos.z = transform.position.z;            // <!-- 펫액터 행동파트에 관하여 전방후방이동(z축)에 대한 반응 카운터는 완전배제하고 의도적으로 아이들 무빙에 다른 상하 조절에 관한 무빙처리를 그렇지 않아도 12시 6시 고정형으로 구현되어 있으므로 따로 두지 않는다
         transform.position = vToSetPetActorPos ;
+        vTargetPos.y = transform.position.y;
 
         Vector3 vToRotatePetActorPos = vTargetPos - transform.position;
 
