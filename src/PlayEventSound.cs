@@ -69,7 +69,6 @@ public class PlayEventSound : FsmStateAction
 		this.findAudio = SoundManager.Instance.GetComponent<AudioSource>();
 		// The clip saved here is what OnResetPitch restores.
 		this.orginClip = this.findAudio.clip;
-		AudioSource audioSource = SoundManager.Instance.transform.gameObject.AddComponent<AudioSource>();
 		float pitch = this.findAudio.pitch;
 		pitch = this.pitchChange;
 		this.findAudio.pitch = pitch;
@@ -77,7 +76,7 @@ public class PlayEventSound : FsmStateAction
 		if (null != this.currentClip)
 		{
 			this.findAudio.clip = this.currentClip;
-			this.findAudio.pitch = 1f;
+			this.findAudio.pitch = pitch;
 			if (OptionManager.Instance.IsEnableEffectSound)
 			{
 				this.findAudio.PlayOneShot(this.currentClip, this.volume.Value);
