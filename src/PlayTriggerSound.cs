@@ -59,6 +59,11 @@ public class PlayTriggerSound : FsmStateAction
 		}
 		else
 		{
+			if (null != this.preAudio && null != this.curAudio && this.curAudio != this.preAudio)
+			{
+				UnityEngine.Object.Destroy(this.preAudio);
+				audioSource = this.curAudio;
+			}
 			this.preAudio = audioSource;
 			this.curAudio = SoundManager.Instance.transform.gameObject.AddComponent<AudioSource>();
 			this.curAudio.loop = true;
