@@ -116,11 +116,11 @@ public partial class PlayerActor : Actor
     {
         get
         {
-            return _TORRALOR_StageGold.get();
+            return _TORRALOR_KillCount.get();
         }
         set
         {
-            _TORRALOR_StageGold.set(value);
+            _TORRALOR_KillCount.set(value);
         }
     }
     public int nTotalScore

@@ -184,6 +184,7 @@ public partial class PlayerActor : Actor
 	#region - secure stat holders -
 	SecureValues.TorraLorLong _TORRALOR_USN = new SecureValues.TorraLorLong(0);
 	SecureValues.SecureInt _TORRALOR_StageGold = new SecureValues.SecureInt(0);
+	SecureValues.SecureInt _TORRALOR_KillCount = new SecureValues.SecureInt(0);
 	SecureValues.SecureInt _TORRALOR_nTotalScore = new SecureValues.SecureInt(0);
 
 	SecureValues.SecureInt _TORRALOR_Add_AttackDamage = new SecureValues.SecureInt(0);
