@@ -158,6 +158,10 @@ public partial class PlayerActor : Actor
         Add_AttackDamage += addATK;
 
         yield return new WaitForSeconds((int)((float)_PassiveSkillData.S_Param2 * 0.001f));
+
+        BuffIconListController buff = BuffIconListController.Instance;
+        buff.ActivePassiveIcon(_PassiveSkillData.IconName, false);
+
         Add_AttackDamage -= addATK;
         addATK = 0;
     }
