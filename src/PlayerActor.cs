@@ -101,6 +101,7 @@ public partial class PlayerActor : Actor
                     go.transform.localPosition = Vector3.zero;
                     go.transform.localRotation = Quaternion.identity;
                     go.transform.localScale = Vector3.one;
+                    return;
                 }
 
                 // Non-fixed effects with a mount spawn at the mount's world pose and stay
