@@ -83,7 +83,7 @@ public class PlayerAnimController : MonoBehaviour
 
         // Runs only when there is exactly one clip, because both timers use its length. Zero or
         // several clips end the loop at once.
-        if (animData.animation == null || 1 < animData.animation.Length)
+        if (animData.animation == null || 1 != animData.animation.Length)
         {// 모션이 둘 이상이면 발동 안함.
             yield break;
         }
@@ -136,6 +136,7 @@ public class PlayerAnimController : MonoBehaviour
             switch (AnimStateWill)
             {
                 case AnimState.Normal:
+                    this.StopCoroutine("StatePlayLoop");
                     float magnitudeWill = this.Joystick.normalizedAxis.magnitude;
                     // With no joystick input, the horizontal rigidbody speed decides the clip.
                     // With walkingSpeed 5 and snappyness 50 the divisor is 6, so a speed of 3
