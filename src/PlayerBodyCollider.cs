@@ -43,7 +43,7 @@ public class PlayerBodyCollider : ColliderBase
 
             if (other.TypeID == COLLIDERTYPE.COLL_ITEM)
             {
-                if (string.Compare(other.name, "Item_Gold(Clone)") == 1)
+                if (string.Compare(other.name, "Item_Gold(Clone)") == 0)
                 {
                     // Each gold pickup adds 1 to both the stage tally and the stored user gold, so
                     // the two move in step.
