@@ -753,8 +753,8 @@ public partial class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 							if( true == Property.comboInfo.PlayerComboInfoDatas[Property.curComboID].WeaponPropHit )
 							{
 								// Random.Range on ints excludes the upper bound, so this rolls 0
-								// to 100. For example, a Rate of 30 passes on 30 of 101 outcomes.
-								int wpRate = Random.Range (0, 101);
+								// to 99. For example, a Rate of 30 passes on 30 of 100 outcomes.
+								int wpRate = Random.Range (0, 100);
 								if (wpRate < Property.weaponPropInfo.WPInfoDatas[wpLevel].Rate)
 								{
 									WeaponPropEffectData wpEffectData = Property.weaponPropEffect.WPEffectDatas[wpLevel];
@@ -924,7 +924,7 @@ public partial class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 					{
 						if( true == Property.comboInfo.PlayerComboInfoDatas[Property.curComboID].WeaponPropHit )
 						{
-							int wpRate = Random.Range (0, 101);
+							int wpRate = Random.Range (0, 100);
 							if (wpRate < Property.weaponPropInfo.WPInfoDatas[wpLevel].Rate)
 							{
 								WeaponPropEffectData wpEffectData = Property.weaponPropEffect.WPEffectDatas[wpLevel];

@@ -954,10 +954,10 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 									if (weaponPropHit)
 									{
 										// Random.Range with int arguments excludes the maximum, so
-										// the roll is 0..100 inclusive. A Rate of 30 succeeds on
-										// 30 of 101 values, about 29.7%. Rate 0 is handled above,
-										// and a Rate over 100 always succeeds.
-										int num5 = UnityEngine.Random.Range(0, 101);
+										// the roll is 0..99. A Rate of 30 succeeds on 30 of 100
+										// values. Rate 0 is handled above, and a Rate of 100 or
+										// more always succeeds.
+										int num5 = UnityEngine.Random.Range(0, 100);
 										bool flag23 = num5 < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate;
 										if (flag23)
 										{
@@ -1122,10 +1122,9 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 								bool weaponPropHit2 = this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID].WeaponPropHit;
 								if (weaponPropHit2)
 								{
-									// The roll is 0..100 inclusive. The weapon-prop effect plays
-									// when the roll is below Rate, so Rate 50 gives 50 of 101
-									// values.
-									int num6 = UnityEngine.Random.Range(0, 101);
+									// The roll is 0..99. The weapon-prop effect plays when the
+									// roll is below Rate, so Rate 50 gives 50 of 100 values.
+									int num6 = UnityEngine.Random.Range(0, 100);
 									bool flag43 = num6 < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel2].Rate;
 									if (flag43)
 									{

@@ -292,9 +292,9 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 					if (Property.weaponPropInfo)
 					{
 						int lv = InGameData.CurrentWeaponPropLevel;
-						// Rate is a percent. Random.Range(0, 101) returns an integer 0..100, so
-						// Rate 30 fires on 30 of 101 values (about 29.7%), and even Rate 100
-						// misses on a roll of 100. Rate 0 skips the roll and always plays the
+						// Rate is a percent. Random.Range(0, 100) returns an integer 0..99, so
+						// Rate 30 fires on 30 of 100 values, and Rate 100 always fires.
+						// Rate 0 skips the roll and always plays the
 						// normal effect.
 						if (Property.weaponPropInfo.WPInfoDatas[lv].Rate == 0)
 						{
@@ -304,7 +304,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 						{
 							if (curComboData.WeaponPropHit)
 							{
-								int rate = UnityEngine.Random.Range(0, 101);
+								int rate = UnityEngine.Random.Range(0, 100);
 								if (rate < Property.weaponPropInfo.WPInfoDatas[lv].Rate)
 								{
 									// The weapon-property effect replaces this attack's combo
@@ -510,7 +510,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 					{
 						if(Property.comboInfo.PlayerComboInfoDatas[Property.curComboID].WeaponPropHit)
 						{
-							int rate = UnityEngine.Random.Range(0, 101);
+							int rate = UnityEngine.Random.Range(0, 100);
 							if (rate < Property.weaponPropInfo.WPInfoDatas[lv].Rate)
 							{
 								WeaponPropEffectData wpEffData = Property.weaponPropEffect.WPEffectDatas[lv];
@@ -642,7 +642,15 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 				else
 				{
 					Property.CurSkillID = _nActionID - 2;
-					_SetSkillInfoData(Property.CurSkillID, 0, false);
+					// A roll loads entry 0 of the roll data, as a fresh roll does.
+					if(Property.CurSkillID == -1)
+					{
+						Property.CurSkillID = GlobalVar.RollingSkillIndex;
+						Property.curSkillInfoData = Property.skillRollInfo.SkillInfoData[0];
+						curSkillEffectData = Property.skillRollEffectInfo.SkillEffectInfoDatas[0];
+					}
+					else
+						_SetSkillInfoData(Property.CurSkillID, 0, false);
 					curSkillData = Property.curSkillInfoData as PlayerSkillInfoSData;
 					
 					Property.curSkillNumber = curSkillData.Number;
@@ -776,7 +784,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 					{
 						if( curSkillData.WeaponPropHit)
 						{
-							int rate = UnityEngine.Random.Range(0, 101);
+							int rate = UnityEngine.Random.Range(0, 100);
 							if (rate < Property.weaponPropInfo.WPInfoDatas[lv].Rate)
 							{
 								WeaponPropEffectData wpEffData = Property.weaponPropEffect.WPEffectDatas[lv];
@@ -975,7 +983,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 				{
 					if (curSkillData.WeaponPropHit)
 					{
-						int rate = UnityEngine.Random.Range(0, 101);
+						int rate = UnityEngine.Random.Range(0, 100);
 						if (rate < Property.weaponPropInfo.WPInfoDatas[lv].Rate)
 						{
 							WeaponPropEffectData wpEffData = Property.weaponPropEffect.WPEffectDatas[lv];
@@ -1065,8 +1073,8 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 		{
 			fAccTime += Time.deltaTime;
 			// shakeFactor falls linearly from 1 to 0 over the first quarter of fPlayTime and stays
-			// 0 after that. With fPlayTime 0.4 the arm shakes for 0.1 s, then sits at local (0, 0,
-			// 0) until the end. A non-positive fPlayTime skips the loop, so nothing is divided.
+			// 0 after that. With fPlayTime 0.4 the arm shakes for 0.1 s, then sits at its original
+			// position until the end. A non-positive fPlayTime skips the loop, so nothing is divided.
 			float shakeFactor = ((fPlayTime * 0.25f) - fAccTime)/(fPlayTime*0.25f);
 			if (0 > shakeFactor)
 				shakeFactor = 0;
@@ -1077,7 +1085,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 			// frequency, whose amplitude decays as exp(-2t).
 			float fX = (force.x * shakeFactor) * ( fSineX );
 			float fY = (Mathf.Exp( -fAccTime ) * shakeFactor) * ( Mathf.Exp( -fAccTime ) * ( Mathf.Cos( fAccTime * (force.y) ) ) );
-			owner._ArmModel.transform.localPosition = new Vector3( fX, fY, 0f );
+			owner._ArmModel.transform.localPosition = orgPos + new Vector3( fX, fY, 0f );
 			yield return null;
 		}
 		// The original position is restored only when the loop completes. Stopping the coroutine

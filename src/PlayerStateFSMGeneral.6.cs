@@ -244,9 +244,9 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 				tempCo = this.StartCoroutine( this.PlayDelayedComboEff(this.curComboEffectData) );
 			} else {
 				if( this.curComboData.WeaponPropHit ) {
-					// The int Range gives 0 to 100 inclusive, so a Rate of 50 triggers on 50 of
-					// 101 outcomes.
-					int checkRate = UnityEngine.Random.Range( 0, 101 );
+					// The int Range gives 0 to 99, so a Rate of 50 triggers on 50 of 100
+					// outcomes.
+					int checkRate = UnityEngine.Random.Range( 0, 100 );
 					if( checkRate < this.Property.weaponPropInfo.WPInfoDatas[skillLv].Rate ) {
 						WeaponPropEffectData data = this.Property.weaponPropEffect.WPEffectDatas[skillLv];
 						Coroutine
