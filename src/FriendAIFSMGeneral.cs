@@ -1874,6 +1874,9 @@ public partial class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 				
 				return hit.position;
 			}
+
+			moveToPoint.transform.position = transform.position;
+			return transform.position;
 		}
 	}
 	#endregion

@@ -686,12 +686,14 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 
     /// <summary>
     /// Draws a random angle off the current facing and a random range, then snaps that point to the
-    /// NavMesh within 100 units. It loops until a sample succeeds and TurnDirection accepts it. A
-    /// rejection flips the facing, so the next try is drawn around the opposite direction.
+    /// NavMesh within 100 units. When no sample succeeds, the owner's position is returned. A
+    /// rejection by TurnDirection flips the facing, so the next try is drawn around the opposite
+    /// direction, and that second point is accepted.
     /// </summary>
     protected virtual Vector3 BattleGame_GetMoveToDestination()
     {
         NavMeshHit hit;
+        bool bTurned = false;
 
         while (true)
         {
@@ -702,12 +704,18 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 
             if (NavMesh.SamplePosition(moveToPoint.transform.position, out hit, 100.0f, -1))
             {
-                if (TurnDirection(ref hit))
+                if (!bTurned && TurnDirection(ref hit))
+                {
+                    bTurned = true;
                     continue;
+                }
 
                 moveToPoint.transform.position = hit.position;
                 return hit.position;
             }
+
+            moveToPoint.transform.position = owner.transform.position;
+            return owner.transform.position;
         }
     }
 
