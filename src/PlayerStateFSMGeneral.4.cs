@@ -980,7 +980,8 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 			if (null != destination)
 			{
 				float dist;
-				if (IsArrived(0f, 0f, out dist) == true)
+				dist = Vector3.Distance(destination.position, owner.transform.position);
+				if (dist <= navMeshAgent.stoppingDistance + owner.MainCollider.radius + 0.1f)
 				{
 					// The corrected position is 20% of the way from the owner to the nearest spawn
 					// point.
@@ -1027,7 +1028,8 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 			if (null != destination)
 			{
 				float dist;
-				if (IsArrived(0f, 0f, out dist) == true)
+				dist = Vector3.Distance(destination.position, owner.transform.position);
+				if (dist <= navMeshAgent.stoppingDistance + owner.MainCollider.radius + 0.1f)
 				{
 					// The position is synced and recorded as the respawn point before the state
 					// changes.
@@ -1077,8 +1079,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 	{
 		while (true)
 		{
-			if (!Property.anim.IsPlaying(Property.animIdle.name)
-				&& !Property.anim.IsPlaying(Property.animAttackIdle.name))
+			if (!Property.anim.IsPlaying(Property.PassiveInfo.SkillInfoData[0].AnimClip.name))
 			{
 				ChangeState(PlayerStateFSMGeneral.FSMState.Idle);
 				yield break;
