@@ -172,6 +172,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 			}
 			else if (fFreeSecond <= timer)
 			{
+				bForce = false;
 				rigidAwake = true;
 				rigidForce = -force;
 				rigidForce.y = 0.0f;
@@ -181,8 +182,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 				bForce = true;
 			}
 
-			// Once the begin time has passed, this runs every frame until the end time and assigns
-			// force last.
+			// Once the begin time has passed, this runs every frame until the free time.
 			if (bForce)
 			{
 				rigidAwake = true;
@@ -674,10 +674,13 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 					{
 						if (null != objPrefab)
 						{
-							objMainEffect = owner.PlayerEffectPool.PopEffect(objPrefab.name, owner.RootWType);
 							if (m_bAction)
 							{
 								objMainEffect = owner.PlayerEffectPool.PopEffect(objPrefab.name);
+							}
+							else
+							{
+								objMainEffect = owner.PlayerEffectPool.PopEffect(objPrefab.name, owner.RootWType);
 							}
 
 							if (bFixedPosition)
