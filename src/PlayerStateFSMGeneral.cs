@@ -495,6 +495,10 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
                 this.pvConditionEnd();
                 this.StopCoroutine("StatePvCondition");
                 break;
+            case FSMState.Deathing:
+                this.DeathingEnd();
+                this.StopCoroutine("StateDeathing");
+                break;
             case FSMState.Revival:
                 this.RevivalEnd();
                 this.StopCoroutine("StateRevival");
