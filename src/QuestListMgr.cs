@@ -415,7 +415,7 @@ public class QuestListMgr : MonoBehaviour
 
         int nQuestCode;
         // The quest code is parsed from an ancestor's name, which must be a numeric row name.
-        if (_arg.gameObject.transform.parent.transform.parent.name == "StartBtn_group")
+        if (_arg.gameObject.name == "StartBtn_group")
         {
             nQuestCode = int.Parse(_arg.gameObject.transform.parent.name);
         }
@@ -583,7 +583,7 @@ public class QuestListMgr : MonoBehaviour
 
                 combatOn.SetActive(false);
                 combatStatus.SetActive(true);
-                lockObj.SetActive(false);
+                lockObj.SetActive(true);
                 cancel_btn.SetActive(true);
 
 
