@@ -38,13 +38,14 @@ namespace Raven.Net
 			TcpChatPacket.PacketChstMassage param = new TcpChatPacket.PacketChstMassage();
 			bool success1 = msg.Read(out param.usn);
 			bool success2 = msg.Read(out param.nickName);
+			bool success3 = true;
 			for(int i = 0 ; i < 10 ; i++)
 			{
-				bool success3 = msg.Read(out param.option[i]);
+				success3 = msg.Read(out param.option[i]) && success3;
 			}
 			bool success4 = msg.Read(out param.message);
 			outparam = param;
-			return true;
+			return success1 && success2 && success3 && success4;
 		}
 
 		/// <summary>
@@ -67,12 +68,13 @@ namespace Raven.Net
 			TcpChatPacket.PacketItemAcquire param = new TcpChatPacket.PacketItemAcquire();
 			bool success1 = msg.Read(out param.usn);
 			bool success2 = msg.Read(out param.nickName);
+			bool success3 = true;
 			for(int i = 0 ; i < 10 ; i++)
 			{
-				bool success3 = msg.Read(out param.option[i]);
+				success3 = msg.Read(out param.option[i]) && success3;
 			}
 			outparam = param;
-			return true;
+			return success1 && success2 && success3;
 		}
 		//PacketDateTime
 		public static bool Write(Message __msg, TcpChatPacket.PacketDateTime param)
@@ -96,7 +98,7 @@ namespace Raven.Net
 			bool success5 = msg.Read(out param.Minute);
 			bool success6 = msg.Read(out param.Second);
 			outparam = param;
-			return true;
+			return success1 && success2 && success3 && success4 && success5 && success6;
 		}
 		
 		//Notice
@@ -130,7 +132,8 @@ namespace Raven.Net
 			bool success10 = msg.Read(out param.CurrentTime);
 			
 			outparam = param;
-			return true;
+			return success1 && success2 && success3 && success4 && success5
+				&& success6 && success7 && success8 && success9 && success10;
 		}
 		
 		/// <summary>
