@@ -11,9 +11,9 @@ public static class RavenUtils
 
         string[] splitted = currentFolder.Split( new char[]{ '/' } );
 
-        // This returns the second-to-last segment. For "/a/b/c" the split gives "", "a", "b", "c",
-        // so the result is "b". The path needs at least two segments.
-        return splitted[ splitted.Length - 2 ];
+        // This returns the last segment. For "/a/b/c" the split gives "", "a", "b", "c",
+        // so the result is "c".
+        return splitted[ splitted.Length - 1 ];
     }
 
     /// <summary>
