@@ -189,7 +189,8 @@ internal sealed class RecommendFriendAdd : MonoBehaviour {
 	void ClosePopup()
 	{
 		RequestPopup.gameObject.SetActive(false);
-		InGameData.listFriendsEquip.Clear();
+		selJoinBtn = null;
+		selUserName = "";
 	}
 	
 	void CloseCompletePopup()
