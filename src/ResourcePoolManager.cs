@@ -353,52 +353,52 @@ public class ResourcePoolManager : MonoBehaviour
 		// every matching stack is popped and the last match wins.
 		GameObject _go = null;
 		
-		if( hitEffect1.name == _str )
+		if( null != hitEffect1 && hitEffect1.name == _str )
 		{
 			_go = hitEffect1Stack.Pop();
 		}
 
-		if( hitEffect2.name == _str )
+		if( null != hitEffect2 && hitEffect2.name == _str )
 		{
 			_go = hitEffect2Stack.Pop();
 		}
 
-		if( hitEffect3.name == _str )
+		if( null != hitEffect3 && hitEffect3.name == _str )
 		{
 			_go = hitEffect3Stack.Pop();
 		}
 
-		if( hitEffect4.name == _str )
+		if( null != hitEffect4 && hitEffect4.name == _str )
 		{
 			_go = hitEffect4Stack.Pop();
 		}
 
-		if( hitEffect5.name == _str )
+		if( null != hitEffect5 && hitEffect5.name == _str )
 		{
 			_go = hitEffect5Stack.Pop();
 		}
 
-		if( hitEffect6.name == _str )
+		if( null != hitEffect6 && hitEffect6.name == _str )
 		{
 			_go = hitEffect6Stack.Pop();
 		}
 
-		if( hitEffect7.name == _str )
+		if( null != hitEffect7 && hitEffect7.name == _str )
 		{
 			_go = hitEffect7Stack.Pop();
 		}
 
-		if( hitEffect8.name == _str )
+		if( null != hitEffect8 && hitEffect8.name == _str )
 		{
 			_go = hitEffect8Stack.Pop();
 		}
 
-		if( hitEffect9.name == _str )
+		if( null != hitEffect9 && hitEffect9.name == _str )
 		{
 			_go = hitEffect9Stack.Pop();
 		}
 
-		if( hitEffect10.name == _str )
+		if( null != hitEffect10 && hitEffect10.name == _str )
 		{
 			_go = hitEffect10Stack.Pop();
 		}
@@ -419,52 +419,52 @@ public class ResourcePoolManager : MonoBehaviour
 	{
 		goArgEffect.SetActive(false);
 		
-		if(hitEffect1.name == _str)
+		if(null != hitEffect1 && hitEffect1.name == _str)
 		{
 			hitEffect1Stack.Push(goArgEffect);
 		}
 
-		if(hitEffect2.name == _str)
+		if(null != hitEffect2 && hitEffect2.name == _str)
 		{
 			hitEffect2Stack.Push(goArgEffect);
 		}
 
-		if(hitEffect3.name == _str)
+		if(null != hitEffect3 && hitEffect3.name == _str)
 		{
 			hitEffect3Stack.Push(goArgEffect);
 		}
 
-		if(hitEffect4.name == _str)
+		if(null != hitEffect4 && hitEffect4.name == _str)
 		{
 			hitEffect4Stack.Push(goArgEffect);
 		}
 
-		if(hitEffect5.name == _str)
+		if(null != hitEffect5 && hitEffect5.name == _str)
 		{
 			hitEffect5Stack.Push(goArgEffect);
 		}
 
-		if(hitEffect6.name == _str)
+		if(null != hitEffect6 && hitEffect6.name == _str)
 		{
 			hitEffect6Stack.Push(goArgEffect);
 		}
 		
-		if(hitEffect7.name == _str)
+		if(null != hitEffect7 && hitEffect7.name == _str)
 		{
 			hitEffect7Stack.Push(goArgEffect);
 		}
 
-		if(hitEffect8.name == _str)
+		if(null != hitEffect8 && hitEffect8.name == _str)
 		{
 			hitEffect8Stack.Push(goArgEffect);
 		}
 		
-		if(hitEffect9.name == _str)
+		if(null != hitEffect9 && hitEffect9.name == _str)
 		{
 			hitEffect9Stack.Push(goArgEffect);
 		}
 
-		if(hitEffect10.name == _str)
+		if(null != hitEffect10 && hitEffect10.name == _str)
 		{
 			hitEffect10Stack.Push(goArgEffect);
 		}
@@ -500,91 +500,91 @@ public class ResourcePoolManager : MonoBehaviour
 		if( null != spawnEffectMonsterGradeD )
 		{
 			for( int i = 0; i < nSpawnEffectDCount; ++i )
-				PushEffectObject( spawnEffectMonsterGradeD, eMonsterGrade.EGRADE_D );
+				PushEffectObject( UnityEngine.Object.Instantiate( spawnEffectMonsterGradeD ) as GameObject, eMonsterGrade.EGRADE_D );
 		}
 		
 		if( null != spawnEffectMonsterGradeC )
 		{
 			for( int i = 0; i < nSpawnEffectCCount; ++i )
-				PushEffectObject( spawnEffectMonsterGradeC, eMonsterGrade.EGRADE_C );
+				PushEffectObject( UnityEngine.Object.Instantiate( spawnEffectMonsterGradeC ) as GameObject, eMonsterGrade.EGRADE_C );
 		}
 		
 		if( null != spawnEffectMonsterGradeB )
 		{
 			for( int i = 0; i < nSpawnEffectBCount; ++i )
-				PushEffectObject( spawnEffectMonsterGradeB, eMonsterGrade.EGRADE_B );
+				PushEffectObject( UnityEngine.Object.Instantiate( spawnEffectMonsterGradeB ) as GameObject, eMonsterGrade.EGRADE_B );
 		}
 		
 		if( null != spawnEffectMonsterGradeA )
 		{
 			for( int i = 0; i < nSpawnEffectACount; ++i )
-				PushEffectObject( spawnEffectMonsterGradeA, eMonsterGrade.EGRADE_A );
+				PushEffectObject( UnityEngine.Object.Instantiate( spawnEffectMonsterGradeA ) as GameObject, eMonsterGrade.EGRADE_A );
 		}
 		
 		if( null != spawnEffectMonsterGradeS )
 		{
 			for( int i = 0; i < nSpawnEffectSCount; ++i )
-				PushEffectObject( spawnEffectMonsterGradeS, eMonsterGrade.EGRADE_S );
+				PushEffectObject( UnityEngine.Object.Instantiate( spawnEffectMonsterGradeS ) as GameObject, eMonsterGrade.EGRADE_S );
 		}
 		// hit
 		if( null != hitEffect1 )
 		{
 			for( int i = 0; i < nHitEffect1Count; ++i )
-				PushHitEffectObject( hitEffect1, hitEffect1.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect1 ) as GameObject, hitEffect1.name );
 		}
 
 		if( null != hitEffect2 )
 		{
 			for( int i = 0; i < nHitEffect2Count; ++i )
-				PushHitEffectObject( hitEffect2, hitEffect2.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect2 ) as GameObject, hitEffect2.name );
 		}
 
 		if( null != hitEffect3 )
 		{
 			for( int i = 0; i < nHitEffect3Count; ++i )
-				PushHitEffectObject( hitEffect3, hitEffect3.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect3 ) as GameObject, hitEffect3.name );
 		}
 
 		if( null != hitEffect4 )
 		{
 			for( int i = 0; i < nHitEffect4Count; ++i )
-				PushHitEffectObject( hitEffect4, hitEffect4.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect4 ) as GameObject, hitEffect4.name );
 		}
 
 		if( null != hitEffect5 )
 		{
 			for( int i = 0; i < nHitEffect5Count; ++i )
-				PushHitEffectObject( hitEffect5, hitEffect5.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect5 ) as GameObject, hitEffect5.name );
 		}
 
 		if( null != hitEffect6 )
 		{
 			for( int i = 0; i < nHitEffect6Count; ++i )
-				PushHitEffectObject( hitEffect6, hitEffect6.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect6 ) as GameObject, hitEffect6.name );
 		}
 
 		if( null != hitEffect7 )
 		{
 			for( int i = 0; i < nHitEffect7Count; ++i )
-				PushHitEffectObject( hitEffect7, hitEffect7.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect7 ) as GameObject, hitEffect7.name );
 		}
 
 		if( null != hitEffect8 )
 		{
 			for( int i = 0; i < nHitEffect8Count; ++i )
-				PushHitEffectObject( hitEffect8, hitEffect8.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect8 ) as GameObject, hitEffect8.name );
 		}
 
 		if( null != hitEffect9 )
 		{
 			for( int i = 0; i < nHitEffect9Count; ++i )
-				PushHitEffectObject( hitEffect9, hitEffect9.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect9 ) as GameObject, hitEffect9.name );
 		}
 
 		if( null != hitEffect10 )
 		{
 			for( int i = 0; i < nHitEffect10Count; ++i )
-				PushHitEffectObject( hitEffect10, hitEffect10.name );
+				PushHitEffectObject( UnityEngine.Object.Instantiate( hitEffect10 ) as GameObject, hitEffect10.name );
 		}
 
 		// The gauge bar template must be a child named "GaugeBar". PopGaugeBarObject clones it.
