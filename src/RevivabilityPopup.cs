@@ -137,6 +137,7 @@ public class RevivabilityPopup : MonoBehaviour
                 {
                 if (res == null)
 				{
+				    result = Result.Cancel;
 				    return;
 				}
 
@@ -150,6 +151,7 @@ public class RevivabilityPopup : MonoBehaviour
                 if (res == null)
 				{
 					this.gameObject.SetActive(false);
+					result = Result.Cancel;
 					return;
 				}
 
