@@ -66,6 +66,7 @@ namespace STSC2S
                             __stubProfilingTag.rmiName = RmiName_Logon;
                             __stubProfilingTag.hostID = remote;
                             __stubProfilingTag.hostTag = hostTag;
+                            BeforeRmiInvocation(__stubProfilingTag);
                         }
 
                         long __stubProfile_startTime = 0;
@@ -86,6 +87,7 @@ namespace STSC2S
                             __stubProfilingEndTag.hostID = remote;
                             __stubProfilingEndTag.hostTag = hostTag;
                             __stubProfilingEndTag.elapsedTime = (PreciseCurrentTime.GetTimeMs() - __stubProfile_startTime);
+                            AfterRmiInvocation(__stubProfilingEndTag);
                         }
                         // Returns true even when no handler fired, so the message counts as
                         // consumed either way.
