@@ -112,6 +112,10 @@ public class SearchListData
 
 		for( int i = 0; i < guildList.Length; ++ i )
 		{
+			if( !showMemberFullGuild && guildList[i].IsFullMember() )
+			{
+				continue;
+			}
 			m_GuildList.Add( guildList[i] );
 		}				
 	}
