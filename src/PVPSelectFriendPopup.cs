@@ -41,8 +41,8 @@ public class PVPSelectFriendPopup : SelectFriendPopup
                 m_selHelpers.Add(info);
 
                 HelperInfo unSelectInfo = m_selHelpers.ToArray()[0];
-                var unSelectIdx = unSelectInfo.nGridRegistIdx;
-                // FindItem needs the grid row saved when the entry was picked.
+                var unSelectIdx = m_helpers.IndexOf(unSelectInfo);
+                // FindItem needs the entry's current row, its position in m_helpers.
                 var unSelectUI = m_draggablePanel.FindItem(unSelectIdx);
                 var unSelectFrend = unSelectUI.Target.GetComponent<UIFriendPrefab>();
                 unSelectFrend.Toggle();

@@ -326,9 +326,9 @@ public class SelectFriendPopup : ISelectFriend
         if (1 < m_selHelpers.Count)
         {
             HelperInfo unSelectInfo = m_selHelpers.ToArray()[0];
-            var unSelectIdx = unSelectInfo.nGridRegistIdx;
-            // The row is looked up by the stored nGridRegistIdx, so that value has to be the row
-            // index set when the entry was picked.
+            var unSelectIdx = m_helpers.IndexOf(unSelectInfo);
+            // The row is looked up by the entry's current position in m_helpers, so sorting or
+            // preloaded picks do not affect it.
             var unSelectUI = m_draggablePanel.FindItem(unSelectIdx);
             var unSelectFrend = unSelectUI.Target.GetComponent<UIFriendPrefab>();
             unSelectFrend.Toggle();
@@ -465,9 +465,10 @@ public class SelectFriendPopup : ISelectFriend
     {
         // 먼저 있던 친구들 지우기
         int i = 0;
-        for (; i < m_draggablePanel.transform.childCount; i++)
+        Transform grid = m_draggablePanel.transform.GetChild(0);
+        for (i = grid.childCount - 1; i >= 0; i--)
         {
-            GameObject.DestroyImmediate(m_draggablePanel.transform.GetChild(0).GetChild(i).gameObject);
+            GameObject.DestroyImmediate(grid.GetChild(i).gameObject);
         }
 
         // The grid is rebuilt from the sorted list and InitObject runs again, so subclass layout
