@@ -65,7 +65,11 @@ public class SkillButton : MonoBehaviour {
   
     GameObject Effect;
 	void Update () {
-        // Does nothing until the initializer, player, FSM and cooldown table all exist.
+        if (coolTime > 0)
+        {
+            coolTime -= Time.deltaTime;
+        }
+        // Does nothing else until the initializer, player, FSM and cooldown table all exist.
         if (InGameInitializer.Instance == null)
         {
             return;
