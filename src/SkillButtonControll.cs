@@ -486,7 +486,8 @@ public class SkillButtonControll : FsmStateAction
 
 		// The advanced skill button is hidden by every disable, but only the Really_AllButton
 		// activation shows it again.
-		goActionBtn.transform.FindChild("InGame_AdvSkill_Button").gameObject.SetActive( false );
+		if( goActionBtn.transform.FindChild("InGame_AdvSkill_Button") )
+			goActionBtn.transform.FindChild("InGame_AdvSkill_Button").gameObject.SetActive( false );
 
 		goShape.SetActive( false );
 
