@@ -253,9 +253,9 @@ public class SmithyCompareStat : MonoBehaviour {
 		}
 
 		// 실제 있는 옵션 수 만큼만 하고 나머지는 0으로...
-		for( ; NewRandomOption_Count < option_Count; ++NewRandomOption_Count )
+		for( ; NewRandomOption_Count < OptionStatObjectArray.Length; ++NewRandomOption_Count )
 		{
-			// Clears rows from the shown count up to the array length. Indexes past the third row
+			// Clears rows from the shown count up to the number of option rows. Indexes past the third row
 			// return early.
 			SetItemStatinfo_Random( NewRandomOption_Count, OptionType.NONE, 0 );
 		}
