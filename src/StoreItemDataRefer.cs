@@ -40,9 +40,9 @@ public class StoreItemDataRefer : MonoBehaviour
                     return;
                 }
                 // The table branch runs when SKU use is off, the market id is null or the SKU list
-                // is empty. In that branch _skuLIstUseing can still be true, which picks Price_AOS
-                // below.
-                if (_skuLIstUseing && _skuListMarketId != null && GameClient.Instance._mSkuList.Count > 0)
+                // has no SKU with that market id. In that branch _skuLIstUseing can still be true,
+                // which picks Price_AOS below.
+                if (_skuLIstUseing && _skuListMarketId != null && GameClient.Instance._mSkuList.Count > 0 && null != FindSkuListItem())
                 {
                     for (int i = 0; i < GameClient.Instance._mSkuList.Count; i++)
                     {
@@ -203,6 +203,19 @@ public class StoreItemDataRefer : MonoBehaviour
     void Update()
     {
 
+    }
+
+    private DraveLio.IAP.IAPSku FindSkuListItem()
+    {
+        DraveLio.IAP.IAPSku found = null;
+        for (int i = 0; i < GameClient.Instance._mSkuList.Count; i++)
+        {
+            if (_skuListMarketId.Equals(GameClient.Instance._mSkuList[i].getMarketId()))
+            {
+                found = GameClient.Instance._mSkuList[i];
+            }
+        }
+        return found;
     }
 
     /// <summary>
