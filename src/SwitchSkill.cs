@@ -104,6 +104,12 @@ public class SwitchSkill : FsmStateAction
 	
 	void DoFindActor()
 	{
+		if (null == actorObject)
+		{
+			actor = null;
+			return;
+		}
+		
 		actor = actorObject.transform.GetComponent<EnemyActor>();
 		
 		if (null == actor)
