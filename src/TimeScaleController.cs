@@ -53,7 +53,7 @@ public class TimeScaleController : MonoBehaviour
 		if( timeScales.Count <= 0 )
 			return;
 		
-		accTick += Time.deltaTime/Time.timeScale;
+		accTick += Time.unscaledDeltaTime;
 		if( accTick >= timeScales[0].duration )
 		{
 			timeScales.RemoveAt(0);
