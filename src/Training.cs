@@ -146,8 +146,6 @@ public class Training : Shop
 			actorCam.parent = null;
 			actorCam.gameObject.SetActive(false);
 		}
-        Resources.UnloadAsset(Model);
-        Resources.UnloadAsset(RootGO);
         Object.Destroy(Model);
         Object.Destroy(RootGO);
 
@@ -182,7 +180,7 @@ public class Training : Shop
         Model.transform.parent = RootGO.transform;
         Model.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         Model.transform.localPosition = new Vector3(0, 0, 0);
-        Model.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        Model.transform.localRotation = Quaternion.identity;
 
         InitPos = RootGO.transform.localPosition;
 
@@ -311,7 +309,7 @@ public class Training : Shop
 			// then settles on the level below it. For example, with thresholds of 250 for level 4
 			// and 450 for level 5, 300 experience stops at nNextLevel 5 and sets level 4, leaving
 			// 50 into that level.
-			for (int nNextLevel = curCharacterInfo.ItemLevel + 1; nNextLevel < GlobalVar.MaxCharacterLevel; nNextLevel++)
+			for (int nNextLevel = curCharacterInfo.ItemLevel + 1; nNextLevel <= GlobalVar.MaxCharacterLevel; nNextLevel++)
 			{
 				curCharacterData = DataManager.Instance.GetCharacterData(curCharacterInfo.ItemCode, nNextLevel);
 				if (nCurrLevelExp < curCharacterData.LevelUpExpPoint)
@@ -328,7 +326,7 @@ public class Training : Shop
 			effExpPoint.transform.FindChild("bg_label").GetComponent<UILabel>().text = "+" + ((int)fAmountExp).ToString() + "EXP";
 			effExpPoint.gameObject.SetActive(true);
 			effExpPoint.Play(true);
-			effExpPoint.onFinished.Add(new EventDelegate(this, "CountEffectFinished"));
+			EventDelegate.Add(effExpPoint.onFinished, new EventDelegate(this, "CountEffectFinished"));
 
 			updateLevelUpGauge = StartCoroutine("CoUpdateLevelUpGauge");
 			updateMotion = StartCoroutine("CoUpdateMotion");
@@ -348,13 +346,14 @@ public class Training : Shop
                 MissionPopupMgr.Instance.StartMissionPopup();
             }
         };
+        var callBackTraining = UIShopManager.Instance.CallBackTraining;
 
         HttpGameServer.RequestTrainingcenter(InGameData.CharItemInfo.Character.Code, data.Index, (HttpGameServer.ProtocolTrainingcenter.Res res) => { 
             // On a null response, the callback never runs, so nothing is deducted and the buttons
             // stay enabled.
             if (res == null) return;
 
-            UIShopManager.Instance.CallBackTraining((int)res.resultCode);
+            callBackTraining((int)res.resultCode);
         });
     }
 

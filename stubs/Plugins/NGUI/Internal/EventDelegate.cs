@@ -74,6 +74,15 @@ public class EventDelegate
 		return del;
 	}
 
+	/// Adds the delegate unless one with the same target and method, or the same callback, is there.
+	static public void Add(List<EventDelegate> list, EventDelegate ev)
+	{
+		if (list == null || ev == null) return;
+		foreach (EventDelegate d in list)
+			if (d.mTarget == ev.mTarget && d.mMethodName == ev.mMethodName && Equals(d.mCallback, ev.mCallback)) return;
+		list.Add(ev);
+	}
+
 	static public bool Remove(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return false;
