@@ -619,7 +619,7 @@ public partial class TutorialManager {
 
 		// The shop tutorial does not start while GetInventory[1] reports full;
 		// currentProcessingTutorialCode then stays unchanged.
-		if (Inventory.Instance.GetInventory [1].IsFull == true)
+		if (Inventory.Instance != null && Inventory.Instance.GetInventory [1].IsFull == true)
 			return;
 
 		currentProcessingTutorialCode = SHOP_TUTORIAL_CODE;
