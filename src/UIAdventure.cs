@@ -822,6 +822,7 @@ public partial class UIAdventure : MonoBehaviour
 
         // Jumps a whole difficulty band of five chapters, clamped at 0. For example, chapter 3
         // goes to -2 and then 0.
+        OnPreDestory();
         InGameData._userSelectChapter -= 5;
         if (InGameData._userSelectChapter <= 0)
         {
@@ -837,6 +838,7 @@ public partial class UIAdventure : MonoBehaviour
             return;
 
         // Clamped at 14. For example, chapter 12 goes to 17 and then 14.
+        OnPreDestory();
         InGameData._userSelectChapter += 5;
 
         if (InGameData._userSelectChapter >= 14)
