@@ -316,7 +316,7 @@ public class UIBackButton : MonoBehaviour {
                 {
                     // The panel is hidden even when an inner group is open. The push below keeps
                     // INVENTORY on the stack, so the back handler shows the panel again with that
-                    // group still open.
+                    // group closed.
                     UIManager.Instance.Inventory.obj.SetActive(b);
                     Inventory inven = UIManager.Instance.Inventory.obj.GetComponent<Inventory>();
                     if (b)
@@ -341,6 +341,9 @@ public class UIBackButton : MonoBehaviour {
                         }
                         else
                         {
+                            groupSell.gameObject.SetActive(false);
+                            groupPrice.gameObject.SetActive(false);
+                            expandInventory.gameObject.SetActive(false);
                             GameClient.Instance.UIStage.Push(UIStats.e_INVENTORY);
                         }
                     }
@@ -740,14 +743,14 @@ public class UIBackButton : MonoBehaviour {
                 }
                 break;
 
-            // isMsgBox is left set so that the next back on e_Chat closes the chat nick popup.
+            // isMsgBox is set while chat is open so that the next back on e_Chat closes the chat nick popup.
             // isMsgCurType chooses between OK and Cancel and is cleared once OK has been used.
             case UIStats.e_MESSAGE_POPUP:
                 {
                     GameObject msgBox = UIManager.Instance.Message_Box.obj;
                     if (msgBox != null)
                     {   
-                        isMsgBox = true;
+                        isMsgBox = null != UIManager.Instance.Chat.obj && UIManager.Instance.Chat.obj.activeInHierarchy;
                         if(GameClient.Instance.isMsgCurType)
                         {
                             msgBox.GetComponent<MessageBox>().OnOK();
