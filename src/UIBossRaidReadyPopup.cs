@@ -706,6 +706,9 @@ public class UIBossRaidReadyPopup : MonoBehaviour
 					
 					return;
 				}
+
+				UIManager.Instance.Loading.Show(false);
+				return;
 			}
 
 			// The potion count returned by the server is stored before any raid bundle is loaded.
