@@ -15,10 +15,18 @@ public class UIFontReset : MonoBehaviour
 	{
         UILabel uiLabel = transform.GetComponent<UILabel>();
 		dynamicFont = uiLabel.trueTypeFont;
-		dynamicFont.textureRebuildCallback= RebuildEvent;
+		dynamicFont.textureRebuildCallback += RebuildEvent;
 		fontWidth = dynamicFont.material.mainTexture.width;
 		fontHeight = dynamicFont.material.mainTexture.height;
     }
+
+	void OnDestroy()
+	{
+		if( dynamicFont != null )
+		{
+			dynamicFont.textureRebuildCallback -= RebuildEvent;
+		}
+	}
 
     //폰트 다시 불러오기
     /// <summary>
@@ -26,6 +34,8 @@ public class UIFontReset : MonoBehaviour
     /// </summary>
     public void RebuildEvent()
     {
+        fontWidth = dynamicFont.material.mainTexture.width;
+        fontHeight = dynamicFont.material.mainTexture.height;
         InvokeRepeating("CheckSize", 0f, 5f);
     }
 
@@ -94,6 +104,7 @@ public class UIFontReset : MonoBehaviour
 		curMiddle = 0;
 		curEnd = 0;
 		count = 0;
+		CharInputMax = 5;
 	}
 
 	//초성중성종성을 받아서 글자 반환
