@@ -12,9 +12,10 @@ public class UIGameObjectController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Copies the activation state onto target. A null target is ignored.
+	/// Copies the activation state onto target, or its opposite when inverse is set. A null target is ignored.
 	/// </summary>
 	void OnActivateDelegate(bool isActive) {
+        if (inverse) isActive = !isActive;
         if (isActive)
         {
             if (target != null)
