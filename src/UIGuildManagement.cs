@@ -331,13 +331,13 @@ public class UIGuildManagement : MonoBehaviour
 		guildCrestChange.SetActive(true);
 
 
-		// The preview starts on emblem 2 unless the guild already uses 1, in which case it starts
+		// The preview starts on emblem 2 unless the guild already uses 2, in which case it starts
 		// on 4. The object name suffix set here is what OnChangeEmblemOk parses.
-		if(GameClient.MyGuildManager.MyGuildInfo.guildEmblem != 1)
+		if(GameClient.MyGuildManager.MyGuildInfo.guildEmblem != 2)
 		{
 			choiceBox.transform.localPosition = guildCrestChange.transform.FindChild("GuildEmblemBox1").localPosition;
 			
-			selectedEmblem.spriteName = "Emblem2";
+			selectedEmblem.spriteName = "Emblem/2";
 			selectedEmblem.gameObject.name = "GuildEmblemBox1_2";
 
 		}
@@ -345,7 +345,7 @@ public class UIGuildManagement : MonoBehaviour
 		{
 			choiceBox.transform.localPosition = guildCrestChange.transform.FindChild("GuildEmblemBox3").localPosition;
 
-			selectedEmblem.spriteName = "Emblem4";
+			selectedEmblem.spriteName = "Emblem/4";
 			selectedEmblem.gameObject.name = "GuildEmblemBox3_4";
 
 		}
@@ -424,7 +424,7 @@ public class UIGuildManagement : MonoBehaviour
 		
 		guildCrestChange.SetActive(false);
 
-		m_GuildManagementList.Reflash(ManagementTab.e_Apply, false);
+		m_GuildManagementList.Reflash(currentTab, false);
 	}
 	public void OnChangeName()
 	{
@@ -493,7 +493,7 @@ public class UIGuildManagement : MonoBehaviour
 
 		guildNameChange.SetActive(false);
 
-		m_GuildManagementList.Reflash(ManagementTab.e_Apply, false);
+		m_GuildManagementList.Reflash(currentTab, false);
 
 	}
 
@@ -537,7 +537,7 @@ public class UIGuildManagement : MonoBehaviour
     public void IncreaseMemberCancel()
     {
         guildMemberExtend.SetActive(false);
-        m_GuildManagementList.Reflash(ManagementTab.e_Apply, false);
+        m_GuildManagementList.Reflash(currentTab, false);
     }
 
     public void ChangeExtPerson()
