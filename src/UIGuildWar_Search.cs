@@ -219,8 +219,14 @@ public class UIGuildWar_Search : MonoBehaviour
         this.currentTab = UIGuildWar_Search.GuildWarTab.e_Contribut;
         this.FindObject();
         this.SetJoinRewardData();
-        this.BreakTime_Guage.fillAmount = BreakTime_Function.GetRemainTime_Prograss();
-        this.BreakTime_Explain.text = BreakTime_Function.GetRemainTime_Explain();
+        if (this.BreakTime_Guage != null)
+        {
+            this.BreakTime_Guage.fillAmount = BreakTime_Function.GetRemainTime_Prograss();
+        }
+        if (this.BreakTime_Explain != null)
+        {
+            this.BreakTime_Explain.text = BreakTime_Function.GetRemainTime_Explain();
+        }
         // Started by name so that OnDisable can stop it with StopCoroutine(string).
         base.StartCoroutine("BreakTime_Update");
         GuildManager myGuildManager = GameClient.MyGuildManager;
@@ -274,6 +280,15 @@ public class UIGuildWar_Search : MonoBehaviour
     {
         MonoBehaviour.print("Stoping Coroutine UpdateRemainTime");
         base.StopCoroutine("BreakTime_Update");
+    }
+
+    private void OnEnable()
+    {
+        // The first start happens in CoInit; m_RankList is assigned there.
+        if (this.m_RankList != null)
+        {
+            base.StartCoroutine("BreakTime_Update");
+        }
     }
 
     private void OpenDailyRewardListWindow()
@@ -454,7 +469,8 @@ public class UIGuildWar_Search : MonoBehaviour
     {
         DateTime startTime = DateTime.UtcNow;
         // Counts down to the next UTC midnight. At 21:30:15 UTC it shows 2, 29 and 45.
-        this.RemainTime.text = string.Format(StringLookup.GetString2(216811), 23 - startTime.Hour, 59 - startTime.Minute, 60 - startTime.Second);
+        int remain = 86400 - (int)startTime.TimeOfDay.TotalSeconds;
+        this.RemainTime.text = string.Format(StringLookup.GetString2(216811), remain / 3600, remain / 60 % 60, remain % 60);
         yield return new WaitForSeconds(1f);
         // Each pass ends by starting a fresh coroutine after one second, instead of looping.
         base.StartCoroutine(this.UpdateRemainTime());
