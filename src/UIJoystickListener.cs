@@ -247,7 +247,7 @@ public class UIJoystickListener : InputListener {
 	
 	public override void OnTouchUp(Vector2 position) 
 	{
-		if( RavenExtentions.IsRangeOf(Time.timeScale, -GlobalVar.Epsilon, GlobalVar.Epsilon)  )
+		if( !isTouchDown && RavenExtentions.IsRangeOf(Time.timeScale, -GlobalVar.Epsilon, GlobalVar.Epsilon)  )
 		{
 			return;
 		}
