@@ -826,7 +826,7 @@ public partial class UIMain : MonoBehaviour {
 
         m_CurrentModel.transform.localPosition = new Vector3(0, 0, 0);
 
-        m_CurrentModel.transform.localRotation = new Quaternion(0f, 195f, 0f, 0f);
+        m_CurrentModel.transform.localRotation = Quaternion.Euler(0f, 195f, 0f);
 
         // Each character code has its own offset and scale under Char_Root. Any other code uses
         // the last branch.
@@ -945,7 +945,7 @@ public partial class UIMain : MonoBehaviour {
         // With no weapon equipped the DualSword animation set is used. SetDatas is indexed by
         // weapon type and AnimSetData by animation type.
         eWeaponType weaponType = eWeaponType.DualSword;
-        if (itemSN > 0)
+        if (itemSN > 0 && DummyDataManager.Instance.GameUser.GetWeaponInven.ContainsKey(itemSN))
         {
             itemCode = DummyDataManager.Instance.GameUser.GetWeaponInven[itemSN].ItemCode;
             weaponType = DataManager.Instance.GetWeaponData_Code(itemCode).Type;
