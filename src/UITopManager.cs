@@ -847,7 +847,7 @@ public partial class UITopManager : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             // The Android back key reuses the on-screen back button logic.
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 UIBackButtonClick();
             }
