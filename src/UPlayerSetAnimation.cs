@@ -142,6 +142,7 @@ public class UPlayerSetAnimation : USEventBase
 			this.effFired[i] = false;
 		}
 		
+		StopCoroutine("CoAnimation");
 		StartCoroutine("CoAnimation");
 	}
 	
@@ -210,13 +211,10 @@ public class UPlayerSetAnimation : USEventBase
         if (audioArr != null)
         {
             // Only the first length is checked, so a non-empty array needs both slots. With effect
-            // sound off, the return skips the visual effect too.
-            if (0 < audioArr.Length && null != audioArr[effectIdx].audio && 0 < audioArr[effectIdx].audio.Length)
+            // sound off, only the sound is skipped.
+			//FEB-25570: 소울스톤 비활성화, 액션 이펙트 사운드도 OFF로 처리
+            if (OptionManager.Instance.IsEnableEffectSound && 0 < audioArr.Length && null != audioArr[effectIdx].audio && 0 < audioArr[effectIdx].audio.Length)
             {
-				//FEB-25570: 소울스톤 비활성화, 액션 이펙트 사운드도 OFF로 처리
-				if (OptionManager.Instance.IsEnableEffectSound == false)
-					return;
-				
                 // The same index reads audio and volume, so volume needs as many entries as audio.
                 int audioIdx = EXPHelper.Probability(audioArr[effectIdx].audio.Length);
                 // Uses the slot's own source if set, otherwise the player's shared source.
