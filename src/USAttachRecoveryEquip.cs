@@ -41,9 +41,9 @@ public class USAttachRecoveryEquip : USEventBase
                 );
 
             // 1. 현재 무기 바꾸기
-            WeaponData_TorraLor weaponData = DataManager.Instance.GetWeaponData_Code(InGameData.CharItemInfo.Weapon.Code);
-            // The bundle type comes from InGameData's weapon code, which Change Equip set to the
-            // scene weapon.
+            WeaponData_TorraLor weaponData = DataManager.Instance.GetWeaponData_Code(InGameInitializer.Instance.beforeChangeWeaponCode);
+            // The bundle type comes from the weapon held before the change, the same one applied
+            // after loading.
             StartCoroutine(LoadWeapon(type, weaponData.Type));
         }, true));
     }
