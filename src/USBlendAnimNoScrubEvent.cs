@@ -40,7 +40,14 @@ public class USBlendAnimNoScrubEvent : USEventBase
 	
 	public override void ProcessEvent(float deltaTime)
 	{
-		animation.CrossFade(blendedAnimation.name);
+		Animation affectedAnimation = AffectedObject.GetComponent<Animation>();
+		
+		if(!affectedAnimation)
+		{
+			return;
+		}
+		
+		affectedAnimation.CrossFade(blendedAnimation.name);
 	}
 	
 	public override void StopEvent()
