@@ -39,6 +39,11 @@ public class USPauseResumeAudioEvent : USEventBase
 	public override void ProcessEvent(float deltaTime)
 	{
 		// Changes nothing per frame. Playback is only changed in FireEvent.
+		if(!AffectedObject)
+		{
+			return;
+		}
+		
 		AudioSource affectedAudioSource = AffectedObject.GetComponent<AudioSource>() as AudioSource;
 		if(!affectedAudioSource)
 		{
