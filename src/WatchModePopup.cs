@@ -31,6 +31,8 @@ public class WatchModePopup : MonoBehaviour {
 	private List<BoxCollider> inGameButtonList = null;
 	private void SetButton(bool enable)
 	{
+		if(inGameButtonList == null)
+			return;
 		foreach(BoxCollider box in inGameButtonList)
 		{
 			box.enabled = enable;
