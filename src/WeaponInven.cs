@@ -62,6 +62,7 @@ public class WeaponInven : AbInventory {
 		// On missing weapon data the new object is destroyed and no slot is recorded.
 		if(_MakeInfo(item, newComponent) == false) 
 		{
+			m_Panel.widgetsAreStatic = isAutoReposition;
 			return;
 		}
 		int idx = m_Slots.Add(new InvenSlot(( item.EquipCharacterCode > 0), newComponent, item.ISN));
@@ -200,9 +201,8 @@ public class WeaponInven : AbInventory {
         // screen.
         component.transform.Find("BlockSprite").gameObject.SetActive(InGameData.CharItemInfo.Character.Code == item.EquipCharacterCode );
         
-        // Slot dimming is applied only when EquipCharacterCode is exactly 1. Other equipped codes
-        // keep the prefab's alpha.
-        if( item.EquipCharacterCode == 1 ) // 현재 장착한 캐릭터용.
+        // Slot dimming is applied only to equipped items. Unequipped items keep the prefab's alpha.
+        if( 0 < item.EquipCharacterCode ) // 현재 장착한 캐릭터용.
         {
             if(InGameData.CharItemInfo.Character.Code == item.EquipCharacterCode)
             {
@@ -744,8 +744,8 @@ public class WeaponInven : AbInventory {
         else
             m_Popup.GetComponent<UISprite>("WeaponSkillSprite1").transform.parent.gameObject.SetActive(false);
 
-        m_Popup.GetComponent<UISprite>("WeaponSkillSprite2").gameObject.SetActive((null == skilldata ? false : true));
         skilldata = DataManager.Instance.GetSkillDataBy_SID(weaponData.Skill2);        //스킬들
+        m_Popup.GetComponent<UISprite>("WeaponSkillSprite2").gameObject.SetActive((null == skilldata ? false : true));
         if (skilldata != null)
         {
             m_Popup.GetComponent<UISprite>("WeaponSkillSprite2").spriteName = skilldata.IconName;
@@ -755,8 +755,8 @@ public class WeaponInven : AbInventory {
         else
             m_Popup.GetComponent<UISprite>("WeaponSkillSprite2").transform.parent.gameObject.SetActive(false);
 
-        m_Popup.GetComponent<UISprite>("WeaponSkillSprite3").gameObject.SetActive((null == skilldata ? false : true));
         skilldata = DataManager.Instance.GetSkillDataBy_SID(weaponData.Skill3);        //스킬들
+        m_Popup.GetComponent<UISprite>("WeaponSkillSprite3").gameObject.SetActive((null == skilldata ? false : true));
         if (skilldata != null)
         {
             m_Popup.GetComponent<UISprite>("WeaponSkillSprite3").spriteName = skilldata.IconName;
@@ -766,8 +766,8 @@ public class WeaponInven : AbInventory {
         else
             m_Popup.GetComponent<UISprite>("WeaponSkillSprite3").transform.parent.gameObject.SetActive(false);
 
-        m_Popup.GetComponent<UISprite>("WeaponSkillSprite4").gameObject.SetActive((null == skilldata ? false : true));
         skilldata = DataManager.Instance.GetSkillDataBy_SID(weaponData.Skill4);        //스킬들
+        m_Popup.GetComponent<UISprite>("WeaponSkillSprite4").gameObject.SetActive((null == skilldata ? false : true));
         if (skilldata != null)
         {
             m_Popup.GetComponent<UISprite>("WeaponSkillSprite4").spriteName = skilldata.IconName;
@@ -870,9 +870,9 @@ public class WeaponInven : AbInventory {
     }
     public override void ClearSlot(GameObject model,int popupType = 0)
     {
-        ClearSlot(userItem, popupType);
-
         CCharacter delCharater = DummyDataManager.Instance.GameUser.GetCharacterInven[userItem.EquipCharacterCode];
+
+        ClearSlot(userItem, popupType);
         if (delCharater != null)
         {
             // The model is only reset when the cleared weapon belonged to the character shown.
