@@ -143,7 +143,7 @@ public partial class Smithy : MonoBehaviour {
 		InGameData.ConvertExpToLevel( curExp, Machine.BaseEntity, out outLevel, out outGauge );
 		currentPageInfo.lItemLevel.text = outLevel.ToString();
 		// Gauge 0.456 becomes 45 and shows as 45%.
-		currentPageInfo.lItemExp.text = ((int)(outGauge*100.0f)).ToString(".##") + "%";
+		currentPageInfo.lItemExp.text = ((int)(outGauge*100.0f)).ToString() + "%";
 		currentPageInfo.lExpGauge.value = outGauge;
  
 		Inventory inventory = Inven.GetComponent<Inventory>();
@@ -169,7 +169,7 @@ public partial class Smithy : MonoBehaviour {
 		{
 			currentPageInfo.lItemLevel.text = Machine.BaseEntity.ItemLevel.ToString();
 			InGameData.ConvertExpToLevel( originalExp, Machine.BaseEntity, out outLevel, out outGauge );
-			currentPageInfo.lItemExp.text = ((int)(outGauge*100.0f)).ToString(".##") + "%";
+			currentPageInfo.lItemExp.text = ((int)(outGauge*100.0f)).ToString() + "%";
 			currentPageInfo.lExpGauge.value = outGauge;
 			UpdateAfterItemStat(Machine.BaseEntity, Machine.BaseEntity.ItemLevel);
 		}
@@ -189,7 +189,7 @@ public partial class Smithy : MonoBehaviour {
 		addExp = 0;
 
 		currentPopupInfo.ItemLevel.text = outLevel.ToString();
-		currentPopupInfo.ExpGaugeLabel.text = ((int)(outGauge*100.0f)).ToString(".##") + "%";
+		currentPopupInfo.ExpGaugeLabel.text = ((int)(outGauge*100.0f)).ToString() + "%";
 		currentPopupInfo.ExpGauge.value = outGauge;
 	}
 
@@ -199,7 +199,7 @@ public partial class Smithy : MonoBehaviour {
 		float outGauge = 0.0f;
 		InGameData.ConvertExpToLevel( originalExp, Machine.BaseEntity, out outLevel, out outGauge );
 		currentPopupInfo.ItemLevel.text = outLevel.ToString();
-		currentPopupInfo.ExpGaugeLabel.text = ((int)(outGauge*100.0f)).ToString(".##") + "%";
+		currentPopupInfo.ExpGaugeLabel.text = ((int)(outGauge*100.0f)).ToString() + "%";
 		currentPopupInfo.ExpGauge.value = outGauge;
 	}
 
@@ -229,7 +229,7 @@ public partial class Smithy : MonoBehaviour {
 				itemCard.FindChild("ItemLevel").GetComponent<UILabel>().text = outLevel.ToString();
 			}
 			currentPopupInfo.ItemLevel.text = outLevel.ToString();
-			currentPopupInfo.ExpGaugeLabel.text = ((int)(outGauge*100.0f)).ToString(".##") + "%";
+			currentPopupInfo.ExpGaugeLabel.text = ((int)(outGauge*100.0f)).ToString() + "%";
 			currentPopupInfo.ExpGauge.value = outGauge;
 
 			if(displayBackupBaseEntity.ItemLevel_Max <= outLevel) {
@@ -908,7 +908,8 @@ public partial class Smithy : MonoBehaviour {
 		               DummyDataManager.Instance.GameUser.TotalInventory[ISN].ItemClass);
 		
 		int SelectedMaterialGold = int.Parse(currentPopupInfo.GoldCost.text);
-		SelectedMaterialGold -= getEnchantGold;
+		SelectedMaterialGold -= _GetEnchantCostGold(DummyDataManager.Instance.GameUser.TotalInventory[ISN].ItemClass,
+		                                            DummyDataManager.Instance.GameUser.TotalInventory[ISN].ItemLevel);
 		
 		currentPopupInfo.GoldCost.text = SelectedMaterialGold.ToString();
 		
