@@ -216,6 +216,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheJoypadToggleHidesThePadAndFinishesItsState()
+		{
+			GameObject hero = new GameObject("hero");
+			hero.tag = "Player";
+			GameObject pad = new GameObject("Joypad");
+			GameObject stick = new GameObject("Joystick");
+			stick.transform.parent = pad.transform;
+			PlayerMoveController move = hero.AddComponent<PlayerMoveController>();
+			move.enabled = false;
+			move.Joystick = stick.AddComponent<UIJoystickListener>();
+
+			PlayMakerFSM fsm = Fsm("state Lock", "	ActiveUIControl checkActive=false", "	FINISHED -> Locked", "state Locked");
+			Engine.RunFrame(Dt);
+			Engine.RunFrame(Dt);
+			Assert.False(pad.activeSelf);
+			Assert.Equal("Locked", fsm.ActiveStateName);
+		}
+
+		[Fact]
 		public void ASequenceFiresItsEventsInTimeOrder()
 		{
 			AudioSource music = new GameObject("music").AddComponent<AudioSource>();
