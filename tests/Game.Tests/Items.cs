@@ -209,6 +209,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABaseWithNoExpShowsZeroPercentOnTheLevelUpPage()
+		{
+			Lobby();
+			Tap("Main/Btn_Smithy");
+			Tap("Inventory/UIList/ListPanel0/ItemPanel/110");
+			Tap("Inventory/InvenPopup/Buttons/BtnRegist");
+			Assert.Equal("0%", Text("Smithy/LevelUpPage/lItemExp"));
+		}
+
+		[Fact]
 		public void ThePetWindowEquipsAPetAndCombinesTwo()
 		{
 			Lobby();
