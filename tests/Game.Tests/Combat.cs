@@ -250,5 +250,16 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => player.HP < hp, 60, Dt));
 			Assert.False(boss.GetComponent<EnemyActor>().IsDead);
 		}
+
+		[Fact]
+		public void AGoblinThatKillsTheHeroStopsChasingAndStandsIdle()
+		{
+			PlayerActor player = EnterStage();
+			EnemyAIFSMGeneral ai = Monster("Mob_Goblin").GetComponent<EnemyAIFSMGeneral>();
+			// the hero doesn't fight back: the goblin's blows kill him
+			Assert.True(Engine.RunUntil(() => player.IsDead, 6000, Dt));
+			Engine.Run(30, Dt);
+			Assert.Equal(EnemyAIFSMGeneral.FSMState.Idle, ai.GetCurrentState());
+		}
 	}
 }
