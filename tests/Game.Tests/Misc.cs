@@ -59,6 +59,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePrologsStageGoesOnWhileItsHeroLivesAndNothingClearedIt()
+		{
+			Boot("new_player.json");
+			UILabel heroUse = GameObject.Find("CharacterJob/DownText/Text").GetComponent<UILabel>();
+			Assert.True(Engine.RunUntil(() => heroUse.text == "ChaSelect_16", 900, 1f / 30f));
+			GameObject.Find("Btn_Create").SendMessage("OnClick");
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 1200, 1f / 30f));
+
+			// a quest's stage ends at its clear or its hero's death, not at its first frames
+			Engine.Run(600, 1f / 30f);
+			Assert.False(InGamePause.Instance.bStageEnd);
+			Assert.DoesNotContain(server.Received, r => r.StartsWith("ClearQuest "));
+		}
+
+		[Fact]
 		public void TheStagesCinematicTriggerTakesThePlayersControlAndGivesItBackAtItsEnd()
 		{
 			BootToLobby();
