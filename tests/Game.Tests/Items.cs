@@ -145,6 +145,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyClosesAnOpenGroupOfTheInventoryAndThenTheInventory()
+		{
+			Lobby();
+			Tap("Main/Btn_Pet");
+			Tap("Pet/Btn_MoveInven");
+			Assert.Equal(UIStats.e_INVENTORY, GameClient.Instance.CurrentStage);
+			// the inventory's expand group open
+			UIManager.Instance.transform.Find("Inventory/ExpandInventoryGroup").gameObject.SetActive(true);
+
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Run(10);
+			Assert.False(UIManager.Instance.transform.Find("Inventory/ExpandInventoryGroup").gameObject.activeSelf);
+			Assert.Equal(UIStats.e_INVENTORY, GameClient.Instance.CurrentStage);
+			UITopBar.Instance.BackButton.SendMessage("OnClick");
+			Run(10);
+			Assert.NotEqual(UIStats.e_INVENTORY, GameClient.Instance.CurrentStage);
+		}
+
+		[Fact]
 		public void AWornItemIsRefusedInASaleOfSeveral()
 		{
 			Lobby();
