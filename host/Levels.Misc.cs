@@ -6,7 +6,7 @@ public static class MiscLevels
 {
 	/// <summary>
 	/// The sound manager of a stage: its state machine (the SoundManager template) and its audio
-	/// source; the stage's end (InGamePause.2.cs:533) and the player's low-HP sound
+	/// source; the stage's end (InGamePause.ShutDown.cs:538) and the player's low-HP sound
 	/// (PlayerActor.cs:460) read its Instance.
 	/// </summary>
 	public static GameObject SoundManager()
@@ -22,7 +22,7 @@ public static class MiscLevels
 
 	/// <summary>
 	/// A cinematic trigger of a stage, behind the start (the waves are ahead) beyond the 10 m of the
-	/// hero's victory run after a clear (InGamePause.2.cs:547): walking into it starts
+	/// hero's victory run after a clear (InGamePause.ShutDown.cs:552): walking into it starts
 	/// its cut-scene (the player placed at its begin point, his control taken) and after its end frame
 	/// he is given back his control at its end point, outside it on the waves' side (the walk on
 	/// doesn't enter it again). It looks the player up a frame after it starts

@@ -68,7 +68,7 @@ public partial class InGamePause : MonoBehaviour
     }
 
 #if UNBUILT_COPY
-    // A second copy of sItemInfoSet: the one built is in InGamePause.8.cs.
+    // A second copy of sItemInfoSet: the one built is in InGamePause.DailyAndPvpResult.cs.
     public struct sItemInfoSet
     {
         public sItemInfoSet(string _name, string _ablity, string _grade, string _frame) {

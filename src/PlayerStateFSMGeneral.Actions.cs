@@ -1016,7 +1016,7 @@ public partial class PlayerStateFSMGeneral : PlayerStateFSM
 	#endregion
 	#region Step Force 캐릭터 자체 이동 연출
 #if UNBUILT_COPY
-	// A second copy of StepForce: the one built is in PlayerStateFSMGeneral.6.cs (it applies the push).
+	// A second copy of StepForce: the one built is in PlayerStateFSMGeneral.Effects.cs (it applies the push).
 	IEnumerator StepForce(Vector3 force, float beginFrame, float freeFrame, float endFrame)
 	{	
 		//force 값은 프레임 단위가 아니라 설정한 프레임 단위의 총 진행 크기 값임.

@@ -1085,7 +1085,7 @@ public partial class PlayerActor : Actor
 	}
 
 #if UNBUILT_COPY
-	// A second copy of WaitForFail: the one built is in PlayerActor.6.cs (the fail flow).
+	// A second copy of WaitForFail: the one built is in PlayerActor.Death.cs (the fail flow).
 	// 죽은 캐릭터의 체크
 	public IEnumerator WaitForFail()
 	{
@@ -1137,7 +1137,7 @@ public partial class PlayerActor : Actor
 	}
 
 #if UNBUILT_COPY
-	// A second copy of DeathingProc: the one built is in PlayerActor.6.cs.
+	// A second copy of DeathingProc: the one built is in PlayerActor.Death.cs.
 	IEnumerator DeathingProc()
 	{
 		yield return new WaitForEndOfFrame();
