@@ -431,15 +431,15 @@ public class BuffIconListController : MonoBehaviour
         foreach(BuffItem item in InGameData.buffDic.Values)
         {
             // The item's nowCoolTime holds the remaining time and is updated here.
-            float bbb  = item.nowCoolTime;
-            bbb -= Time.deltaTime;
+            float remainCoolTime = item.nowCoolTime;
+            remainCoolTime -= Time.deltaTime;
 
-            item.spriteObj.fillAmount = (bbb * 100) / (item.coolTime * 100);
-            item.nowCoolTime = bbb;
+            item.spriteObj.fillAmount = (remainCoolTime * 100) / (item.coolTime * 100);
+            item.nowCoolTime = remainCoolTime;
             
             // The entry is marked inactive once its nowCoolTime no longer exceeds this frame's
             // deltaTime.
-            if (bbb <= 0)
+            if (remainCoolTime <= 0)
                 item.IsActivate = false;
         }
 
