@@ -367,22 +367,6 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 		wanderingAccTime = -Time.deltaTime;
 		float wanderingPlayerDistance = 0;
 
-        // 플레이어 & 아군현지인 중 적 AI에 타겟으로 지정되어있는 곳과 플레이어의 거리
-        if (aiSet.isSearchPriorityPlayer)
-        {
-            if(GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false))
-                wanderingPlayerDistance = GetPlayerDist();
-            else
-                wanderingPlayerDistance = GetAllianceDist();
-		}
-		else
-		{
-            if (GetPlayerDist() > GetAllianceDist())
-                wanderingPlayerDistance = GetAllianceDist();
-            else
-                wanderingPlayerDistance = GetPlayerDist();
-		}
-
 		NavMeshHit hit;
 		while(true)
 		{
@@ -393,6 +377,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 
 			wanderingAccTime += Time.deltaTime;
 
+			// 플레이어 & 아군현지인 중 적 AI에 타겟으로 지정되어있는 곳과 플레이어의 거리
 			if (aiSet.isSearchPriorityPlayer)
 			{
 				if (GetPlayerDist() <= enemyActor.MineProperty.AISet.PlayerSeachRange && (playerActor.IsDead == false && playerActor.IsCinematic == false))
