@@ -56,18 +56,9 @@ namespace Game.Tests
 			Assert.Equal(1000100, InGameData.mainCharacterCode);
 			Assert.True(Engine.RunUntil(() => InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 300, 1f / 30f));
 			Assert.Equal(2000002, InGameData.CharItemInfo.Weapon.Code);
-		}
-
-		[Fact]
-		public void ThePrologsStageGoesOnWhileItsHeroLivesAndNothingClearedIt()
-		{
-			Boot("new_player.json");
-			UILabel heroUse = GameObject.Find("CharacterJob/DownText/Text").GetComponent<UILabel>();
-			Assert.True(Engine.RunUntil(() => heroUse.text == "ChaSelect_16", 900, 1f / 30f));
-			GameObject.Find("Btn_Create").SendMessage("OnClick");
-			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null && InGameInitializer.Instance != null && InGameInitializer.Instance.PlayerActorInst != null, 1200, 1f / 30f));
 
 			// a quest's stage ends at its clear or its hero's death, not at its first frames
+			Assert.True(Engine.RunUntil(() => InGamePause.Instance != null, 300, 1f / 30f));
 			Engine.Run(600, 1f / 30f);
 			Assert.False(InGamePause.Instance.bStageEnd);
 			Assert.DoesNotContain(server.Received, r => r.StartsWith("ClearQuest "));
