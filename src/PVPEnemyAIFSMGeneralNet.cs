@@ -1160,8 +1160,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	private void _ResetCombo()
 	{
-		bool flag = this.curComboData != null;
-		if (flag)
+		if (this.curComboData != null)
 		{
 			this.Property.anim.Stop(this.curComboData.AnimClip.name);
 		}
@@ -1174,13 +1173,11 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		// Only the first left and right trails are switched off here. Trails 2 and 3 are left to
 		// _UpdateCombo.
 		this.stuckAttackAnim = true;
-		bool flag2 = null != this.Property.weaponTrailEffectLeft;
-		if (flag2)
+		if (null != this.Property.weaponTrailEffectLeft)
 		{
 			this.Property.weaponTrailEffectLeft.Emit = false;
 		}
-		bool flag3 = null != this.Property.weaponTrailEffectRight;
-		if (flag3)
+		if (null != this.Property.weaponTrailEffectRight)
 		{
 			this.Property.weaponTrailEffectRight.Emit = false;
 		}
@@ -1188,16 +1185,13 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	protected override void _CombatUpdate()
 	{
-		bool flag = this.owner == null;
-		if (!flag)
+		if (this.owner != null)
 		{
-			bool flag2 = this.Property == null;
-			if (!flag2)
+			if (this.Property != null)
 			{
 				// With neither a combo nor a skill active, holding colliders are forced off and
 				// any held object is released every frame.
-				bool flag3 = -1 >= this.Property.curComboID && -1 >= this.Property.CurSkillID;
-				if (flag3)
+				if (-1 >= this.Property.curComboID && -1 >= this.Property.CurSkillID)
 				{
 					SphereCollider[] colliderHolding = this.Property.colliderHolding;
 					for (int i = 0; i < colliderHolding.Length; i++)
@@ -1210,18 +1204,15 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				{
 					// A skill updates only while no combo is active, and a combo only while no
 					// skill is active.
-					bool flag4 = this.Property.CurSkillID != -1 && this.Property.curComboID == -1;
-					if (flag4)
+					if (this.Property.CurSkillID != -1 && this.Property.curComboID == -1)
 					{
 						this._UpdateSkill();
 					}
 					else
 					{
-						bool flag5 = this.Property.curComboID != -1;
-						if (flag5)
+						if (this.Property.curComboID != -1)
 						{
-							bool flag6 = this.Property.CurSkillID == -1;
-							if (flag6)
+							if (this.Property.CurSkillID == -1)
 							{
 								this._UpdateCombo();
 							}
@@ -1234,8 +1225,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	public void OnCheckAttackEnemy(GameObject _go)
 	{
-		bool flag = this.state == PlayerStateFSMGeneral.FSMState.AutoMove;
-		if (flag)
+		if (this.state == PlayerStateFSMGeneral.FSMState.AutoMove)
 		{
 			// The target is only taken from the path objects while in AutoMove.
 			this.TargetAgent = PathObjectManager.Instance.FindGameObject(_go);
@@ -1244,40 +1234,34 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	private void UpdateSkillCombo()
 	{
-		bool flag = 0 <= this.Property.curComboID || 0 <= this.Property.CurSkillID;
-		if (flag)
+		if (0 <= this.Property.curComboID || 0 <= this.Property.CurSkillID)
 		{
-			bool flag2 = null != this.TargetAgent;
-			if (flag2)
+			if (null != this.TargetAgent)
 			{
 				// During an action the actor keeps turning toward a non-player target. Player and
 				// ally-player targets are not tracked here.
-				bool flag3 = !this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) && !this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER);
-				if (flag3)
+				if (!this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) && !this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER))
 				{
-					Vector3 normalized = (this.TargetAgent.transform.position - this.owner.transform.position).normalized;
-					normalized.y = 0f;
-					this.owner.transform.forward = normalized;
+					Vector3 direction = (this.TargetAgent.transform.position - this.owner.transform.position).normalized;
+					direction.y = 0f;
+					this.owner.transform.forward = direction;
 				}
 			}
 		}
 		else
 		{
-			bool flag4 = !this.Property.movement.PreventMoving;
-			if (flag4)
+			if (!this.Property.movement.PreventMoving)
 			{
-				bool flag5 = this.state != PlayerStateFSMGeneral.FSMState.AutoMove && this.state != PlayerStateFSMGeneral.FSMState.Attacking && this.state != PlayerStateFSMGeneral.FSMState.Dash && this.state != PlayerStateFSMGeneral.FSMState.AttackIdle;
 				// The stuck-attack flag that _ResetCombo sets is cleared here once movement is
 				// allowed again.
-				if (flag5 || this.stuckAttackAnim)
+				if ((this.state != PlayerStateFSMGeneral.FSMState.AutoMove && this.state != PlayerStateFSMGeneral.FSMState.Attacking && this.state != PlayerStateFSMGeneral.FSMState.Dash && this.state != PlayerStateFSMGeneral.FSMState.AttackIdle) || this.stuckAttackAnim)
 				{
 					this.stuckAttackAnim = false;
 				}
 			}
 		}
-		bool keyUp = Input.GetKeyUp(KeyCode.Space);
 		// Releasing the Space key triggers action id 2 on this actor.
-		if (keyUp)
+		if (Input.GetKeyUp(KeyCode.Space))
 		{
 			this.OnActionSkill(2, false);
 		}
@@ -1285,13 +1269,11 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	private void UpdateGravity()
 	{
-		bool flag = this.rigidAwake;
-		if (flag)
+		if (this.rigidAwake)
 		{
 			// Below 0.01 and on the ground, velocity is snapped to zero. This is what allows the
 			// exact-zero check at the end of the method to put the body to sleep.
-			bool flag2 = 0.01f > this.rigidVelocity.magnitude && this.rigidYOffset == 0f;
-			if (flag2)
+			if (0.01f > this.rigidVelocity.magnitude && this.rigidYOffset == 0f)
 			{
 				this.rigidVelocity = Vector3.zero;
 			}
@@ -1305,13 +1287,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			this.rigidVelocity += this.rigidForce / this.rigidMass * Time.deltaTime;
 			this.rigidDamping *= Mathf.Pow(this.rigidDamping, Time.deltaTime);
 			this.rigidVelocity *= this.rigidDamping;
-			float y = this.rigidVelocity.y;
+			float verticalVelocity = this.rigidVelocity.y;
 			this.rigidYOffset += this.rigidVelocity.y;
-			bool flag3 = 0f > this.rigidYOffset;
-			if (flag3)
+			if (0f > this.rigidYOffset)
 			{
 				this.rigidYOffset = 0f;
-				y = 0f;
+				verticalVelocity = 0f;
 			}
 			// Only the horizontal part of the velocity moves the transform. Height is kept in
 			// rigidYOffset and clamped to zero, never applied to the position here. The velocity
@@ -1321,16 +1302,14 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			NavMeshHit navMeshHit;
 			// If a navmesh point is found and lies above the tracked height, the height resets to
 			// ground and the vertical velocity is dropped.
-			bool flag4 = NavMesh.SamplePosition(this.owner.transform.position, out navMeshHit, 0f, -1) && navMeshHit.position.y > this.rigidYOffset;
-			if (flag4)
+			if (NavMesh.SamplePosition(this.owner.transform.position, out navMeshHit, 0f, -1) && navMeshHit.position.y > this.rigidYOffset)
 			{
 				this.rigidYOffset = 0f;
-				y = 0f;
+				verticalVelocity = 0f;
 			}
-			this.rigidVelocity.y = y;
+			this.rigidVelocity.y = verticalVelocity;
 			this.rigidForce = Vector3.zero;
-			bool flag5 = Vector3.zero == this.rigidVelocity;
-			if (flag5)
+			if (Vector3.zero == this.rigidVelocity)
 			{
 				this.rigidAwake = false;
 			}
