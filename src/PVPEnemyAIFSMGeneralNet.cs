@@ -1324,8 +1324,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		float freeSeconds = freeFrame * 0.033333335f;
 		float endSeconds = endFrame * 0.033333335f;
 		Vector3 startDirection;
-		bool flag0 = Vector3.zero != this.owner.rigidbody.velocity;
-		if (flag0)
+		if (Vector3.zero != this.owner.rigidbody.velocity)
 		{
 			startDirection = this.owner.rigidbody.velocity.normalized;
 		}
@@ -1346,8 +1345,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		while (true)
 		{
 			elapsedTime += Time.deltaTime;
-			bool flag = endSeconds <= elapsedTime;
-			if (flag)
+			if (endSeconds <= elapsedTime)
 			{
 				// Velocity is zeroed once endSeconds is reached, so the step never leaves drift
 				// behind.
@@ -1357,8 +1355,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			// From freeSeconds on, the reverse push is applied. If the forward push has already
 			// started it is still applied below, so the two pushes cancel. If begin is not before
 			// free, only the reverse push ever runs.
-			bool flag2 = freeSeconds <= elapsedTime;
-			if (flag2)
+			if (freeSeconds <= elapsedTime)
 			{
 				// Scaling by deltaTime / fixedDeltaTime spreads the force to match frame length. A
 				// 1/60 s frame with a 0.02 s physics step applies 0.833 of the force.
@@ -1366,14 +1363,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			}
 			else
 			{
-				bool flag3 = !isForceStarted && beginSeconds <= elapsedTime;
-				if (flag3)
+				if (!isForceStarted && beginSeconds <= elapsedTime)
 				{
 					isForceStarted = true;
 				}
 			}
-			bool flag4 = isForceStarted;
-			if (flag4)
+			if (isForceStarted)
 			{
 				this.owner.rigidbody.AddForce(stepVector * (Time.deltaTime / Time.fixedDeltaTime));
 			}
@@ -1471,24 +1466,20 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				float elapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
 				// Each of the eight slots fires at most once, when skill time reaches its begin
 				// frame at 30 fps. A slot with no effect and no sound still counts as fired.
-				bool flag = beginTimes[index] <= elapsedTime && !playedFlags[index];
-				if (flag)
+				if (beginTimes[index] <= elapsedTime && !playedFlags[index])
 				{
-					bool flag2 = null != effectDefaults[index];
-					if (flag2)
+					if (null != effectDefaults[index])
 					{
 						spawnedEffect = (UnityEngine.Object.Instantiate(effectDefaults[index]) as GameObject);
 						// A fixed-position effect is parented to the actor and follows it. The
 						// other kind is left unparented at its spawn point and is skipped when no
 						// transform is given.
-						bool flag3 = fixedPositionFlags[index];
-						if (flag3)
+						if (fixedPositionFlags[index])
 						{
 							spawnedEffect.transform.parent = this.owner.transform;
 							spawnedEffect.transform.position = this.owner.transform.TransformPoint(effectTransforms[index].localPosition);
 							spawnedEffect.transform.rotation = this.owner.transform.rotation;
-							bool flag4 = !InGameData.bInGameEnter;
-							if (flag4)
+							if (!InGameData.bInGameEnter)
 							{
 								// Outside the game scene (bInGameEnter false), spawned effects are
 								// shown at 0.6 scale.
@@ -1498,14 +1489,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						}
 						else
 						{
-							bool flag5 = null == effectTransforms[index];
-							if (!flag5)
+							if (null != effectTransforms[index])
 							{
 								spawnedEffect.transform.parent = null;
 								spawnedEffect.transform.position = this.owner.transform.TransformPoint(effectTransforms[index].localPosition);
 								spawnedEffect.transform.rotation = this.owner.transform.rotation;
-								bool flag6 = !InGameData.bInGameEnter;
-								if (flag6)
+								if (!InGameData.bInGameEnter)
 								{
 									spawnedEffect.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
 								}
@@ -1513,15 +1502,13 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 							}
 						}
 					}
-					bool flag7 = soundClips[index] != null && 0 < soundClips[index].Length;
-					if (flag7)
+					if (soundClips[index] != null && 0 < soundClips[index].Length)
 					{
 						// The volume array is indexed with the same index as the clip array, so it
 						// must be at least as long. Sounds play only when effect sounds are
 						// enabled in options.
 						int soundIndex = EXPHelper.Probability(soundClips[index].Length);
-						bool flag8 = null != soundClips[index][soundIndex] && OptionManager.Instance._isEnabledEffect;
-						if (flag8)
+						if (null != soundClips[index][soundIndex] && OptionManager.Instance._isEnabledEffect)
 						{
 							this.Property.AudSource.PlayOneShot(soundClips[index][soundIndex], soundVolumes[index][soundIndex]);
 						}
@@ -1533,8 +1520,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			// The coroutine ends only after all eight slots have fired. It reads the shared
 			// elapsedSkillTime, which _ResetCombo sets back to zero, so a slot that has not fired
 			// yet waits on the time of whatever action follows.
-			bool flag9 = allPlayed;
-			if (flag9)
+			if (allPlayed)
 			{
 				break;
 			}
@@ -1632,15 +1618,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				float elapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
 				// Like the combo version, this compares the begin time against skill time scaled
 				// once by animSpeed.
-				bool flag = beginTimes[index] <= elapsedTime && !playedFlags[index];
-				if (flag)
+				if (beginTimes[index] <= elapsedTime && !playedFlags[index])
 				{
-					bool flag2 = null != effectDefaults[index];
-					if (flag2)
+					if (null != effectDefaults[index])
 					{
 						spawnedEffect = (UnityEngine.Object.Instantiate(effectDefaults[index]) as GameObject);
-						bool flag3 = fixedPositionFlags[index];
-						if (flag3)
+						if (fixedPositionFlags[index])
 						{
 							// Fixed-position effects are parented to the actor. The others spawn
 							// unparented and are skipped when no transform is given.
@@ -1651,8 +1634,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						}
 						else
 						{
-							bool flag4 = null == effectTransforms[index];
-							if (!flag4)
+							if (null != effectTransforms[index])
 							{
 								spawnedEffect.transform.parent = null;
 								spawnedEffect.transform.position = this.owner.transform.TransformPoint(effectTransforms[index].localPosition);
@@ -1661,14 +1643,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 							}
 						}
 					}
-					bool flag5 = soundClips[index] != null && 0 < soundClips[index].Length;
 					// The volume array must be at least as long as the clip array, because both
 					// are read with the same index.
-					if (flag5)
+					if (soundClips[index] != null && 0 < soundClips[index].Length)
 					{
 						int soundIndex = EXPHelper.Probability(soundClips[index].Length);
-						bool flag6 = null != soundClips[index][soundIndex] && OptionManager.Instance._isEnabledEffect;
-						if (flag6)
+						if (null != soundClips[index][soundIndex] && OptionManager.Instance._isEnabledEffect)
 						{
 							this.Property.AudSource.PlayOneShot(soundClips[index][soundIndex], soundVolumes[index][soundIndex]);
 						}
@@ -1677,8 +1657,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				allPlayed &= playedFlags[index];
 			}
-			bool flag7 = allPlayed;
-			if (flag7)
+			if (allPlayed)
 			{
 				break;
 			}
