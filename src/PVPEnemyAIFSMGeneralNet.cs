@@ -1670,8 +1670,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 	{
 		foreach (KeyValuePair<int, GameObject> item in this.dicPathObj)
 		{
-			bool flag = item.Value == goDeleteTargetObj;
-			if (flag)
+			if (item.Value == goDeleteTargetObj)
 			{
 				// The break is required. Removing from a Dictionary while its foreach is running
 				// invalidates the enumerator, so only the first matching entry can be removed per
@@ -1687,8 +1686,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		GameObject result = null;
 		foreach (KeyValuePair<int, GameObject> item in this.dicPathObj)
 		{
-			bool flag = item.Value == _go;
-			if (flag)
+			if (item.Value == _go)
 			{
 				// Returns the argument itself when it is one of the stored values, otherwise null.
 				result = _go;
@@ -1705,16 +1703,14 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		float num = float.PositiveInfinity;
 		while (enumerator.MoveNext())
 		{
-			bool flag = enumerator.Current.Value.tag == _tag;
-			if (flag)
+			if (enumerator.Current.Value.tag == _tag)
 			{
 				Vector3 vector = enumerator.Current.Value.transform.position - _vPos;
 				vector.y = 0f;
 				// Distances ignore height and use squared length. Ties keep the first entry found,
 				// and the result is null when no object has the tag.
 				float sqrMagnitude = vector.sqrMagnitude;
-				bool flag2 = num > sqrMagnitude;
-				if (flag2)
+				if (num > sqrMagnitude)
 				{
 					num = sqrMagnitude;
 					result = enumerator.Current.Value;
@@ -1734,14 +1730,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		{
 			// Inactive objects are skipped. The nearest remaining object is also stored in
 			// goTargetObj, which is null when none qualifies.
-			bool flag3 = !enumerator.Current.Value.activeInHierarchy;
-			if (!flag3)
+			if (enumerator.Current.Value.activeInHierarchy)
 			{
 				Vector3 vector = enumerator.Current.Value.transform.position - vPlayerPos;
 				vector.y = 0f;
 				float sqrMagnitude = vector.sqrMagnitude;
-				bool flag4 = sqrMagnitude < num;
-				if (flag4)
+				if (sqrMagnitude < num)
 				{
 					num = sqrMagnitude;
 					this.goTargetObj = enumerator.Current.Value;
@@ -1760,15 +1754,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 	{
 		while (true)
 		{
-			bool flag = null != this.TargetAgent;
-			if (flag)
+			if (null != this.TargetAgent)
 			{
 				Actor targetActor = this.TargetAgent.GetComponent<Actor>();
-				bool flag2 = null != targetActor;
-				if (flag2)
+				if (null != targetActor)
 				{
-					bool isDead = targetActor.IsDead;
-					if (isDead)
+					if (targetActor.IsDead)
 					{
 						this.TargetAgent = null;
 					}
@@ -1776,8 +1767,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			}
 			// In the PVP modes the target is replaced by the closest target each period, even when
 			// the current one is still alive. Outside these modes only a dead target is cleared.
-			bool flag3 = GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly;
-			if (flag3)
+			if (GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly)
 			{
 				this.TargetAgent = GameClient.Instance.pvpGameModeInfo.GetATeamClosestTarget(this.owner.transform.position);
 			}
@@ -1789,8 +1779,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	protected override void FindTarget(bool isEnemy = false)
 	{
-		bool flag = GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly;
-		if (flag)
+		if (GlobalVar.GameMode == EGameMode.E_GM_PVP_1vs1 || GlobalVar.GameMode == EGameMode.E_GM_PVP_3vs3 || GlobalVar.GameMode == EGameMode.E_GM_PVP_Friendly)
 		{
 			this.TargetAgent = GameClient.Instance.pvpGameModeInfo.GetATeamClosestTarget(this.owner.transform.position);
 		}
@@ -1808,24 +1797,20 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 	{
 		while (true)
 		{
-			bool flag = !this.Property.anim.isPlaying;
-			if (flag)
+			if (!this.Property.anim.isPlaying)
 			{
-				bool flag2 = !this.Property.anim.IsPlaying(this.Property.animIdle.name);
-				if (flag2)
+				if (!this.Property.anim.IsPlaying(this.Property.animIdle.name))
 				{
 					this.Property.anim.CrossFade(this.Property.animIdle.name);
 				}
 				this.Property.movement.movementDirection = Vector3.zero;
 			}
 			this.FindTarget(false);
-			bool flag3 = null == this.TargetAgent;
-			if (flag3)
+			if (null == this.TargetAgent)
 			{
 				break;
 			}
-			bool flag4 = this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) || this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER);
-			if (!flag4)
+			if (!(this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) || this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER)))
 			{
 				break;
 			}
@@ -1833,8 +1818,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 			Vector3 ownerPosition = this.owner.transform.position;
 			// IsEffectiveRange is true when the points are farther apart than the range. The loop
 			// therefore ends once the player actor is more than 2.5 units away.
-			bool flag5 = this.IsEffectiveRange(playerPosition, ownerPosition, 2.5f);
-			if (flag5)
+			if (this.IsEffectiveRange(playerPosition, ownerPosition, 2.5f))
 			{
 				break;
 			}
@@ -1845,10 +1829,9 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	protected override void AttackingBegin()
 	{
-		bool flag = !this.Property.anim.IsPlaying(this.Property.animIdle.name);
-		if (flag)
+		if (!this.Property.anim.IsPlaying(this.Property.animIdle.name))
 		{
-			bool flag2 = this.Property.anim.Play(this.Property.animIdle.name);
+			this.Property.anim.Play(this.Property.animIdle.name);
 		}
 	}
 
@@ -1857,42 +1840,35 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		while (true)
 		{
 			Vector3 toTargetVector = Vector3.zero;
-			bool flag = !this.Property.anim.isPlaying;
-			if (flag)
+			if (!this.Property.anim.isPlaying)
 			{
-				bool flag2 = !this.Property.anim.IsPlaying(this.Property.animIdle.name);
-				if (flag2)
+				if (!this.Property.anim.IsPlaying(this.Property.animIdle.name))
 				{
-					bool flag3 = this.Property.anim.Play(this.Property.animIdle.name);
+					this.Property.anim.Play(this.Property.animIdle.name);
 				}
 			}
 			// A running skill ends the attack loop.
-			bool flag4 = this.Property.CurSkillID != -1;
-			if (flag4)
+			if (this.Property.CurSkillID != -1)
 			{
 				break;
 			}
-			bool flag5 = null == this.TargetAgent;
-			if (flag5)
+			if (null == this.TargetAgent)
 			{
 				// With no target, the closest target in the previous group is tried. Finding none
 				// clears the group id and ends the loop.
 				this.TargetAgent = PathObjectManager.Instance.GetClosestGroupTarget(this.owner.transform.position, this.nPreGroupID);
-				bool flag6 = null == this.TargetAgent;
-				if (flag6)
+				if (null == this.TargetAgent)
 				{
 					this.nPreGroupID = -1;
 					break;
 				}
 				this.nCurAutoComboID = 0;
 			}
-			bool flag7 = null != this.TargetAgent;
-			if (flag7)
+			if (null != this.TargetAgent)
 			{
-				bool flag8 = this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) || this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER);
 				// Targets tagged as a player or ally player get no facing or attack here. The loop
 				// keeps running for them without acting.
-				if (!flag8)
+				if (!(this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_PLAYER) || this.TargetAgent.CompareTag(GlobalVar.GLOBAL_STR_TAG_ALLY_PLAYER)))
 				{
 					toTargetVector = this.TargetAgent.transform.position - this.owner.transform.position;
 					Vector3 normalizedDirection = toTargetVector.normalized;
@@ -1900,64 +1876,54 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					this.owner.transform.forward = normalizedDirection;
 					float targetDistance = toTargetVector.magnitude;
 					// Leaving autoTargetRange ends this attack loop.
-					bool flag9 = targetDistance > this.owner.autoTargetRange;
-					if (flag9)
+					if (targetDistance > this.owner.autoTargetRange)
 					{
 						break;
 					}
 					bool skillTriggered = false;
-					bool flag11 = this.Property.CurSkillID == -1;
-					if (flag11)
+					if (this.Property.CurSkillID == -1)
 					{
-						bool flag12 = null != this.Property.skill1Info && !skillTriggered;
-						if (flag12)
+						if (null != this.Property.skill1Info && !skillTriggered)
 						{
 							// Skill slots are tried in order 1 to 4, which map to action ids 2 to
 							// 5. At most one fires per pass. The cooldown is set before the action
 							// starts, so a refused action still spends it.
 							float skill1Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill1Info.SkillInfoData[0].SkillCooltime);
 							int skill1Id = this.Property.skill1Info.SkillInfoData[0].ID;
-							bool flag13 = this.actorCoolTimes.GetLeftTime(skill1Id) <= 0f;
-							if (flag13)
+							if (this.actorCoolTimes.GetLeftTime(skill1Id) <= 0f)
 							{
 								this.actorCoolTimes.SetTime(skill1Cooldown, skill1Id);
 								this.OnActionSkill(2, false);
 								skillTriggered = true;
 							}
 						}
-						bool flag14 = null != this.Property.skill2Info && !skillTriggered;
-						if (flag14)
+						if (null != this.Property.skill2Info && !skillTriggered)
 						{
 							float skill2Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill2Info.SkillInfoData[0].SkillCooltime);
 							int skill2Id = this.Property.skill2Info.SkillInfoData[0].ID;
-							bool flag15 = this.actorCoolTimes.GetLeftTime(skill2Id) <= 0f;
-							if (flag15)
+							if (this.actorCoolTimes.GetLeftTime(skill2Id) <= 0f)
 							{
 								this.actorCoolTimes.SetTime(skill2Cooldown, skill2Id);
 								this.OnActionSkill(3, false);
 								skillTriggered = true;
 							}
 						}
-						bool flag16 = null != this.Property.skill3Info && !skillTriggered;
-						if (flag16)
+						if (null != this.Property.skill3Info && !skillTriggered)
 						{
 							float skill3Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill3Info.SkillInfoData[0].SkillCooltime);
 							int skill3Id = this.Property.skill3Info.SkillInfoData[0].ID;
-							bool flag17 = this.actorCoolTimes.GetLeftTime(skill3Id) <= 0f;
-							if (flag17)
+							if (this.actorCoolTimes.GetLeftTime(skill3Id) <= 0f)
 							{
 								this.actorCoolTimes.SetTime(skill3Cooldown, skill3Id);
 								this.OnActionSkill(4, false);
 								skillTriggered = true;
 							}
 						}
-						bool flag18 = null != this.Property.skill4Info && !skillTriggered;
-						if (flag18)
+						if (null != this.Property.skill4Info && !skillTriggered)
 						{
 							float skill4Cooldown = CombatFormula.GetTotalSkillCoolTimeDecreases(this.owner, this.Property.skill4Info.SkillInfoData[0].SkillCooltime);
 							int skill4Id = this.Property.skill4Info.SkillInfoData[0].ID;
-							bool flag19 = this.actorCoolTimes.GetLeftTime(skill4Id) <= 0f;
-							if (flag19)
+							if (this.actorCoolTimes.GetLeftTime(skill4Id) <= 0f)
 							{
 								this.actorCoolTimes.SetTime(skill4Cooldown, skill4Id);
 								this.OnActionSkill(5, false);
@@ -1967,11 +1933,9 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					// A basic combo is used only when no skill was ready. The first pass after a
 					// new target starts a fresh sequence and later passes continue it.
-					bool flag20 = !skillTriggered;
-					if (flag20)
+					if (!skillTriggered)
 					{
-						bool flag21 = this.nCurAutoComboID != 0;
-						if (flag21)
+						if (this.nCurAutoComboID != 0)
 						{
 							this.OnActionCombo(true);
 						}
