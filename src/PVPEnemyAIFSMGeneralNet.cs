@@ -1700,19 +1700,19 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 	{
 		Dictionary<int, GameObject>.Enumerator enumerator = this.dicPathObj.GetEnumerator();
 		GameObject result = null;
-		float num = float.PositiveInfinity;
+		float closestSqrDistance = float.PositiveInfinity;
 		while (enumerator.MoveNext())
 		{
 			if (enumerator.Current.Value.tag == _tag)
 			{
-				Vector3 vector = enumerator.Current.Value.transform.position - _vPos;
-				vector.y = 0f;
+				Vector3 offset = enumerator.Current.Value.transform.position - _vPos;
+				offset.y = 0f;
 				// Distances ignore height and use squared length. Ties keep the first entry found,
 				// and the result is null when no object has the tag.
-				float sqrMagnitude = vector.sqrMagnitude;
-				if (num > sqrMagnitude)
+				float sqrMagnitude = offset.sqrMagnitude;
+				if (closestSqrDistance > sqrMagnitude)
 				{
-					num = sqrMagnitude;
+					closestSqrDistance = sqrMagnitude;
 					result = enumerator.Current.Value;
 				}
 			}
@@ -1723,21 +1723,21 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 	private GameObject GetDistance(Vector3 vPlayerPos)
 	{
 		this.goTargetObj = null;
-		float num = 0f;
+		float closestSqrDistance = 0f;
 		Dictionary<int, GameObject>.Enumerator enumerator = this.dicPathObj.GetEnumerator();
-		num = float.PositiveInfinity;
+		closestSqrDistance = float.PositiveInfinity;
 		while (enumerator.MoveNext())
 		{
 			// Inactive objects are skipped. The nearest remaining object is also stored in
 			// goTargetObj, which is null when none qualifies.
 			if (enumerator.Current.Value.activeInHierarchy)
 			{
-				Vector3 vector = enumerator.Current.Value.transform.position - vPlayerPos;
-				vector.y = 0f;
-				float sqrMagnitude = vector.sqrMagnitude;
-				if (sqrMagnitude < num)
+				Vector3 offset = enumerator.Current.Value.transform.position - vPlayerPos;
+				offset.y = 0f;
+				float sqrMagnitude = offset.sqrMagnitude;
+				if (sqrMagnitude < closestSqrDistance)
 				{
-					num = sqrMagnitude;
+					closestSqrDistance = sqrMagnitude;
 					this.goTargetObj = enumerator.Current.Value;
 				}
 			}
@@ -1787,10 +1787,10 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	private bool IsEffectiveRange(Vector3 vPos1, Vector3 vPos2, float fEffectiveRange)
 	{
-		float num = Vector3.Distance(vPos1, vPos2);
+		float distance = Vector3.Distance(vPos1, vPos2);
 		// Returns true when the distance exceeds fEffectiveRange. For example, 3 units apart with
 		// a range of 2.5 gives true, and exactly 2.5 gives false.
-		return fEffectiveRange < num;
+		return fEffectiveRange < distance;
 	}
 
 	private IEnumerator AttackIdleProc()
