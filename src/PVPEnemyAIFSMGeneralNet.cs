@@ -38,9 +38,8 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	public override void StartAI()
 	{
-		bool flag = this.constDictConditionPriority == null;
 		// The priority table (the base's) is filled only on the first start.
-		if (flag)
+		if (this.constDictConditionPriority == null)
 		{
 			this.constDictConditionPriority = new Dictionary<ECondition, PlayerStateFSMGeneral.ConditionPriority>();
 			this.constDictConditionPriority.Add(ECondition.BlowUp, PlayerStateFSMGeneral.ConditionPriority.BlowUp);
@@ -68,18 +67,16 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 		this.Property.anim.CrossFade(this.Property.animIdle.name);
 		// The target search runs for the lifetime of this component and refreshes TargetAgent on
 		// its own timer.
-		Coroutine coroutine = base.StartCoroutine(this.FindTargetProc());
+		base.StartCoroutine(this.FindTargetProc());
 		this.Property.anim[this.Property.animIdle.name].wrapMode = WrapMode.Loop;
-		bool flag2 = this.Property.anim.Play(this.Property.animIdle.name);
+		this.Property.anim.Play(this.Property.animIdle.name);
 	}
 
 	private void Update()
 	{
-		bool flag = this.owner == null;
-		if (!flag)
+		if (this.owner != null)
 		{
-			bool flag2 = this.Property == null;
-			if (!flag2)
+			if (this.Property != null)
 			{
 				// The order matters: combat state is updated before the idle fallback, and facing
 				// is set before gravity moves the transform.
@@ -93,61 +90,52 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	private void OnGUI2()
 	{
-		bool flag = GUI.Button(new Rect(0f, 100f, 100f, 80f), "Move");
-		if (flag)
+		if (GUI.Button(new Rect(0f, 100f, 100f, 80f), "Move"))
 		{
 			this.OnMove(new Vector3(UnityEngine.Random.Range(-10f, 10f), 0f, UnityEngine.Random.Range(-10f, 10f)));
 		}
-		bool flag2 = GUI.Button(new Rect(0f, 200f, 100f, 80f), "Dash");
-		if (flag2)
+		if (GUI.Button(new Rect(0f, 200f, 100f, 80f), "Dash"))
 		{
 			this.OnDash();
 		}
-		bool flag3 = GUI.Button(new Rect(0f, 300f, 100f, 80f), "Attack");
-		if (flag3)
+		if (GUI.Button(new Rect(0f, 300f, 100f, 80f), "Attack"))
 		{
 			this.OnCombo();
 		}
-		bool flag4 = GUI.Button(new Rect(0f, 400f, 100f, 80f), "Skill");
-		if (flag4)
+		if (GUI.Button(new Rect(0f, 400f, 100f, 80f), "Skill"))
 		{
 			this.OnSkill(2);
 		}
-		bool flag5 = GUI.Button(new Rect(0f, 500f, 100f, 80f), "Rolling");
-		if (flag5)
+		if (GUI.Button(new Rect(0f, 500f, 100f, 80f), "Rolling"))
 		{
 		}
 	}
 
 	private void UpdateIdleAnimation()
 	{
-		bool isDead = this.owner.IsDead;
-		if (!isDead)
+		if (!this.owner.IsDead)
 		{
 			// Idle is restarted only when no clip at all is playing, so it never cuts into an
 			// attack.
-			bool flag = !this.Property.anim.isPlaying;
-			if (flag)
+			if (!this.Property.anim.isPlaying)
 			{
-				bool flag2 = this.Property.anim.Play(this.Property.animIdle.name);
+				this.Property.anim.Play(this.Property.animIdle.name);
 			}
 		}
 	}
 
 	public override void OnMove(Vector3 pos)
 	{
-		bool isDead = this.owner.IsDead;
-		if (!isDead)
+		if (!this.owner.IsDead)
 		{
-			bool flag = this.Property.anim.Play(this.Property.animRun.name);
+			this.Property.anim.Play(this.Property.animRun.name);
 			this.Property.movement.bApplyDashSpeed = false;
 			this.owner.rigidbody.mass = 2000f;
-			Vector3 position = pos;
-			Vector3 position2 = base.transform.root.position;
+			Vector3 rootPosition = base.transform.root.position;
 			// Only this actor's height is flattened. The target's y is kept, so a target at a
 			// different height tilts the direction.
-			position2.y = 0f;
-			this.Property.movement.movementDirection = (position - position2).normalized;
+			rootPosition.y = 0f;
+			this.Property.movement.movementDirection = (pos - rootPosition).normalized;
 		}
 	}
 
@@ -157,14 +145,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	public override void OnCombo()
 	{
-		bool isDead = this.owner.IsDead;
-		if (!isDead)
+		if (!this.owner.IsDead)
 		{
 			this.Property.movement.movementDirection = Vector3.zero;
 			// The first call starts a new input sequence and later calls extend it. The counter
 			// only grows here.
-			bool flag = 0 == this.nCurAutoComboID;
-			if (flag)
+			if (0 == this.nCurAutoComboID)
 			{
 				this.OnActionCombo(false);
 			}
@@ -178,8 +164,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	public override void OnSkill(int skill)
 	{
-		bool isDead = this.owner.IsDead;
-		if (!isDead)
+		if (!this.owner.IsDead)
 		{
 			this.Property.movement.movementDirection = Vector3.zero;
 			this.OnActionSkill(skill, false);
@@ -188,8 +173,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	public override void OnSkillRolling()
 	{
-		bool isDead = this.owner.IsDead;
-		if (!isDead)
+		if (!this.owner.IsDead)
 		{
 			this.Property.movement.movementDirection = Vector3.zero;
 			this.OnActionSkill(1, false);
