@@ -186,31 +186,25 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	private void _UpdateCombo()
 	{
-		bool flag = PlayerActor.bImmortal;
-		if (!flag)
+		if (!PlayerActor.bImmortal)
 		{
-			bool flag2 = this.curComboData == null;
-			if (!flag2)
+			if (this.curComboData != null)
 			{
 				float frameRate = this.curComboData.AnimClip.frameRate;
-				bool flag3 = 0f < this.curComboData.CharTimeShiftTime;
-				if (flag3)
+				if (0f < this.curComboData.CharTimeShiftTime)
 				{
 					// When a time-shift duration is set, the attack-speed scale is only reapplied
 					// after that many seconds have passed since LastCharTimeScaleStartTime. Until
 					// then the clip keeps its current speed.
-					bool flag4 = Time.time - this.Property.LastCharTimeScaleStartTime > this.curComboData.CharTimeShiftTime;
-					if (flag4)
+					if (Time.time - this.Property.LastCharTimeScaleStartTime > this.curComboData.CharTimeShiftTime)
 					{
 						this.Property.LastCharTimeScale = 1f + PlayerActor.fIncreaseAttackSpeed;
 						this.Property.anim[this.curComboData.AnimClip.name].speed = this.animSpeed + PlayerActor.fIncreaseAttackSpeed;
-						bool flag5 = null != this.curComboData.WeaponLAnimClip;
-						if (flag5)
+						if (null != this.curComboData.WeaponLAnimClip)
 						{
 							this.Property.weaponLeft.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponLAnimClip.name].speed = this.animSpeed;
 						}
-						bool flag6 = null != this.curComboData.WeaponRAnimClip;
-						if (flag6)
+						if (null != this.curComboData.WeaponRAnimClip)
 						{
 							this.Property.weaponRight.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponRAnimClip.name].speed = this.animSpeed;
 						}
@@ -220,34 +214,29 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				{
 					this.Property.LastCharTimeScale = 1f + PlayerActor.fIncreaseAttackSpeed;
 					this.Property.anim[this.curComboData.AnimClip.name].speed = this.animSpeed + PlayerActor.fIncreaseAttackSpeed;
-					bool flag7 = null != this.curComboData.WeaponLAnimClip;
-					if (flag7)
+					if (null != this.curComboData.WeaponLAnimClip)
 					{
 						this.Property.weaponLeft.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponLAnimClip.name].speed = this.animSpeed;
 					}
-					bool flag8 = null != this.curComboData.WeaponRAnimClip;
-					if (flag8)
+					if (null != this.curComboData.WeaponRAnimClip)
 					{
 						this.Property.weaponRight.GetComponent<PlayerWeaponTotalSet>().Model.animation[this.curComboData.WeaponRAnimClip.name].speed = this.animSpeed;
 					}
 				}
 				// Skill time advances at LastCharTimeScale. With fIncreaseAttackSpeed 0.2, each
 				// real second adds 1.2 s, so every frame window and the reset below come sooner.
-				float num = Time.deltaTime * this.Property.LastCharTimeScale;
-				this.Property.elapsedSkillTime += num;
-				bool flag9 = null != this.Property.weaponTrailEffectLeft;
-				if (flag9)
+				float scaledDeltaTime = Time.deltaTime * this.Property.LastCharTimeScale;
+				this.Property.elapsedSkillTime += scaledDeltaTime;
+				if (null != this.Property.weaponTrailEffectLeft)
 				{
-					bool flag10 = 0 < this.curComboEffectData.WeaponTrailLeftFrameBegin || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd;
-					if (flag10)
+					if (0 < this.curComboEffectData.WeaponTrailLeftFrameBegin || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd)
 					{
-						float num2 = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin / frameRate;
-						float num3 = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd / frameRate;
+						float trailLeftBegin = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin / frameRate;
+						float trailLeftEnd = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd / frameRate;
 						// The trail emits only inside the half-open window [begin, end) of clip
 						// time. Frames are divided by the clip frame rate, so frames 6..12 at 30
 						// fps become 0.2..0.4 s. Both values at zero means the trail stays off.
-						bool flag11 = num2 <= this.Property.anim[this.curComboData.AnimClip.name].time && num3 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag11)
+						if (trailLeftBegin <= this.Property.anim[this.curComboData.AnimClip.name].time && trailLeftEnd > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							this.Property.weaponTrailEffectLeft.Emit = true;
 						}
@@ -258,8 +247,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					else
 					{
-						bool flag12 = null != this.Property.weaponTrailEffectLeft;
-						if (flag12)
+						if (null != this.Property.weaponTrailEffectLeft)
 						{
 							this.Property.weaponTrailEffectLeft.Emit = false;
 						}
@@ -267,22 +255,18 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				else
 				{
-					bool flag13 = null != this.Property.weaponTrailEffectLeft;
-					if (flag13)
+					if (null != this.Property.weaponTrailEffectLeft)
 					{
 						this.Property.weaponTrailEffectLeft.Emit = false;
 					}
 				}
-				bool flag14 = null != this.Property.weaponTrailEffectRight;
-				if (flag14)
+				if (null != this.Property.weaponTrailEffectRight)
 				{
-					bool flag15 = 0 < this.curComboEffectData.WeaponTrailRightFrameBegin || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd;
-					if (flag15)
+					if (0 < this.curComboEffectData.WeaponTrailRightFrameBegin || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd)
 					{
-						float num4 = (float)this.curComboEffectData.WeaponTrailRightFrameBegin / frameRate;
-						float num5 = (float)this.curComboEffectData.WeaponTrailRightFrameEnd / frameRate;
-						bool flag16 = num4 <= this.Property.anim[this.curComboData.AnimClip.name].time && num5 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag16)
+						float trailRightBegin = (float)this.curComboEffectData.WeaponTrailRightFrameBegin / frameRate;
+						float trailRightEnd = (float)this.curComboEffectData.WeaponTrailRightFrameEnd / frameRate;
+						if (trailRightBegin <= this.Property.anim[this.curComboData.AnimClip.name].time && trailRightEnd > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							this.Property.weaponTrailEffectRight.Emit = true;
 						}
@@ -293,8 +277,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					else
 					{
-						bool flag17 = null != this.Property.weaponTrailEffectRight;
-						if (flag17)
+						if (null != this.Property.weaponTrailEffectRight)
 						{
 							this.Property.weaponTrailEffectRight.Emit = false;
 						}
@@ -302,22 +285,18 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				else
 				{
-					bool flag18 = null != this.Property.weaponTrailEffectRight;
-					if (flag18)
+					if (null != this.Property.weaponTrailEffectRight)
 					{
 						this.Property.weaponTrailEffectRight.Emit = false;
 					}
 				}
-				bool flag19 = null != this.Property.weaponTrailEffectLeft2;
-				if (flag19)
+				if (null != this.Property.weaponTrailEffectLeft2)
 				{
-					bool flag20 = 0 < this.curComboEffectData.WeaponTrailLeftFrameBegin2 || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd2;
-					if (flag20)
+					if (0 < this.curComboEffectData.WeaponTrailLeftFrameBegin2 || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd2)
 					{
-						float num6 = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin2 / frameRate;
-						float num7 = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd2 / frameRate;
-						bool flag21 = num6 <= this.Property.anim[this.curComboData.AnimClip.name].time && num7 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag21)
+						float trailLeft2Begin = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin2 / frameRate;
+						float trailLeft2End = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd2 / frameRate;
+						if (trailLeft2Begin <= this.Property.anim[this.curComboData.AnimClip.name].time && trailLeft2End > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							this.Property.weaponTrailEffectLeft2.Emit = true;
 						}
@@ -328,8 +307,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					else
 					{
-						bool flag22 = null != this.Property.weaponTrailEffectLeft2;
-						if (flag22)
+						if (null != this.Property.weaponTrailEffectLeft2)
 						{
 							this.Property.weaponTrailEffectLeft2.Emit = false;
 						}
@@ -337,22 +315,18 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				else
 				{
-					bool flag23 = null != this.Property.weaponTrailEffectLeft2;
-					if (flag23)
+					if (null != this.Property.weaponTrailEffectLeft2)
 					{
 						this.Property.weaponTrailEffectLeft2.Emit = false;
 					}
 				}
-				bool flag24 = null != this.Property.weaponTrailEffectRight2;
-				if (flag24)
+				if (null != this.Property.weaponTrailEffectRight2)
 				{
-					bool flag25 = 0 < this.curComboEffectData.WeaponTrailRightFrameBegin2 || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd2;
-					if (flag25)
+					if (0 < this.curComboEffectData.WeaponTrailRightFrameBegin2 || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd2)
 					{
-						float num8 = (float)this.curComboEffectData.WeaponTrailRightFrameBegin2 / frameRate;
-						float num9 = (float)this.curComboEffectData.WeaponTrailRightFrameEnd2 / frameRate;
-						bool flag26 = num8 <= this.Property.anim[this.curComboData.AnimClip.name].time && num9 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag26)
+						float trailRight2Begin = (float)this.curComboEffectData.WeaponTrailRightFrameBegin2 / frameRate;
+						float trailRight2End = (float)this.curComboEffectData.WeaponTrailRightFrameEnd2 / frameRate;
+						if (trailRight2Begin <= this.Property.anim[this.curComboData.AnimClip.name].time && trailRight2End > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							this.Property.weaponTrailEffectRight2.Emit = true;
 						}
@@ -363,8 +337,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					else
 					{
-						bool flag27 = null != this.Property.weaponTrailEffectRight2;
-						if (flag27)
+						if (null != this.Property.weaponTrailEffectRight2)
 						{
 							this.Property.weaponTrailEffectRight2.Emit = false;
 						}
@@ -372,22 +345,18 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				else
 				{
-					bool flag28 = null != this.Property.weaponTrailEffectRight2;
-					if (flag28)
+					if (null != this.Property.weaponTrailEffectRight2)
 					{
 						this.Property.weaponTrailEffectRight2.Emit = false;
 					}
 				}
-				bool flag29 = null != this.Property.weaponTrailEffectLeft3;
-				if (flag29)
+				if (null != this.Property.weaponTrailEffectLeft3)
 				{
-					bool flag30 = 0 < this.curComboEffectData.WeaponTrailLeftFrameBegin3 || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd3;
-					if (flag30)
+					if (0 < this.curComboEffectData.WeaponTrailLeftFrameBegin3 || 0 < this.curComboEffectData.WeaponTrailLeftFrameEnd3)
 					{
-						float num10 = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin3 / frameRate;
-						float num11 = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd3 / frameRate;
-						bool flag31 = num10 <= this.Property.anim[this.curComboData.AnimClip.name].time && num11 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag31)
+						float trailLeft3Begin = (float)this.curComboEffectData.WeaponTrailLeftFrameBegin3 / frameRate;
+						float trailLeft3End = (float)this.curComboEffectData.WeaponTrailLeftFrameEnd3 / frameRate;
+						if (trailLeft3Begin <= this.Property.anim[this.curComboData.AnimClip.name].time && trailLeft3End > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							this.Property.weaponTrailEffectLeft3.Emit = true;
 						}
@@ -398,8 +367,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					else
 					{
-						bool flag32 = null != this.Property.weaponTrailEffectLeft3;
-						if (flag32)
+						if (null != this.Property.weaponTrailEffectLeft3)
 						{
 							this.Property.weaponTrailEffectLeft3.Emit = false;
 						}
@@ -407,22 +375,18 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				else
 				{
-					bool flag33 = null != this.Property.weaponTrailEffectLeft3;
-					if (flag33)
+					if (null != this.Property.weaponTrailEffectLeft3)
 					{
 						this.Property.weaponTrailEffectLeft3.Emit = false;
 					}
 				}
-				bool flag34 = null != this.Property.weaponTrailEffectRight3;
-				if (flag34)
+				if (null != this.Property.weaponTrailEffectRight3)
 				{
-					bool flag35 = 0 < this.curComboEffectData.WeaponTrailRightFrameBegin3 || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd3;
-					if (flag35)
+					if (0 < this.curComboEffectData.WeaponTrailRightFrameBegin3 || 0 < this.curComboEffectData.WeaponTrailRightFrameEnd3)
 					{
-						float num12 = (float)this.curComboEffectData.WeaponTrailRightFrameBegin3 / frameRate;
-						float num13 = (float)this.curComboEffectData.WeaponTrailRightFrameEnd3 / frameRate;
-						bool flag36 = num12 <= this.Property.anim[this.curComboData.AnimClip.name].time && num13 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag36)
+						float trailRight3Begin = (float)this.curComboEffectData.WeaponTrailRightFrameBegin3 / frameRate;
+						float trailRight3End = (float)this.curComboEffectData.WeaponTrailRightFrameEnd3 / frameRate;
+						if (trailRight3Begin <= this.Property.anim[this.curComboData.AnimClip.name].time && trailRight3End > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							this.Property.weaponTrailEffectRight3.Emit = true;
 						}
@@ -433,8 +397,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					else
 					{
-						bool flag37 = null != this.Property.weaponTrailEffectRight3;
-						if (flag37)
+						if (null != this.Property.weaponTrailEffectRight3)
 						{
 							this.Property.weaponTrailEffectRight3.Emit = false;
 						}
@@ -442,34 +405,29 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				else
 				{
-					bool flag38 = null != this.Property.weaponTrailEffectRight3;
-					if (flag38)
+					if (null != this.Property.weaponTrailEffectRight3)
 					{
 						this.Property.weaponTrailEffectRight3.Emit = false;
 					}
 				}
-				bool flag39 = null != this.Property.weaponLeft;
-				if (flag39)
+				if (null != this.Property.weaponLeft)
 				{
-					bool flag40 = 0f < this.curComboData.HitFrameLeftBegin || 0f < this.curComboData.HitFrameLeftEnd;
-					if (flag40)
+					if (0f < this.curComboData.HitFrameLeftBegin || 0f < this.curComboData.HitFrameLeftEnd)
 					{
-						float num14 = this.curComboData.HitFrameLeftBegin / frameRate;
-						float num15 = this.curComboData.HitFrameLeftEnd / frameRate;
-						bool flag41 = num14 <= this.Property.anim[this.curComboData.AnimClip.name].time && num15 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag41)
+						float hitLeftBegin = this.curComboData.HitFrameLeftBegin / frameRate;
+						float hitLeftEnd = this.curComboData.HitFrameLeftEnd / frameRate;
+						if (hitLeftBegin <= this.Property.anim[this.curComboData.AnimClip.name].time && hitLeftEnd > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							for (int i = 0; i < this.Property.colliderL.Length; i++)
 							{
 								bool enabled = false;
 								int[] hitLeftCollNumber = this.curComboData.HitLeftCollNumber;
-								foreach (int num16 in hitLeftCollNumber)
+								foreach (int collNumber in hitLeftCollNumber)
 								{
 									// Collider numbers in the data are 1-based. A value of 1
 									// enables colliderL[0], and values outside 1..Length enable
 									// nothing.
-									bool flag42 = num16 - 1 == i;
-									if (flag42)
+									if (collNumber - 1 == i)
 									{
 										enabled = true;
 										break;
@@ -477,23 +435,21 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 								}
 								this.Property.colliderL[i].enabled = enabled;
 							}
-							bool flag43 = this.Property.colliderAddL != null;
-							if (flag43)
+							if (this.Property.colliderAddL != null)
 							{
 								for (int j = 0; j < this.Property.colliderAddL.Length; j++)
 								{
-									bool enabled2 = false;
+									bool enabled = false;
 									int[] hitLeftAddCollNumber = this.curComboData.HitLeftAddCollNumber;
-									foreach (int num17 in hitLeftAddCollNumber)
+									foreach (int collNumber in hitLeftAddCollNumber)
 									{
-										bool flag44 = num17 - 1 == j;
-										if (flag44)
+										if (collNumber - 1 == j)
 										{
-											enabled2 = true;
+											enabled = true;
 											break;
 										}
 									}
-									this.Property.colliderAddL[j].enabled = enabled2;
+									this.Property.colliderAddL[j].enabled = enabled;
 								}
 							}
 						}
@@ -503,14 +459,12 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 							for (int k = 0; k < colliderL.Length; k++)
 							{
 								SphereCollider sphereCollider = colliderL[k];
-								bool flag45 = null != sphereCollider;
-								if (flag45)
+								if (null != sphereCollider)
 								{
 									sphereCollider.enabled = false;
 								}
 							}
-							bool flag46 = this.Property.colliderAddL != null;
-							if (flag46)
+							if (this.Property.colliderAddL != null)
 							{
 								SphereCollider[] colliderAddL = this.Property.colliderAddL;
 								for (int l = 0; l < colliderAddL.Length; l++)
@@ -525,15 +479,13 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						SphereCollider[] colliderL = this.Property.colliderL;
 						for (int k = 0; k < colliderL.Length; k++)
 						{
-							SphereCollider sphereCollider2 = colliderL[k];
-							bool flag47 = null != sphereCollider2;
-							if (flag47)
+							SphereCollider sphereCollider = colliderL[k];
+							if (null != sphereCollider)
 							{
-								sphereCollider2.enabled = false;
+								sphereCollider.enabled = false;
 							}
 						}
-						bool flag48 = this.Property.colliderAddL != null;
-						if (flag48)
+						if (this.Property.colliderAddL != null)
 						{
 							SphereCollider[] colliderAddL = this.Property.colliderAddL;
 							for (int l = 0; l < colliderAddL.Length; l++)
@@ -543,51 +495,45 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						}
 					}
 				}
-				bool flag49 = null != this.Property.weaponRight;
-				if (flag49)
+				if (null != this.Property.weaponRight)
 				{
-					bool flag50 = 0f < this.curComboData.HitFrameRightBegin || 0f < this.curComboData.HitFrameRightEnd;
-					if (flag50)
+					if (0f < this.curComboData.HitFrameRightBegin || 0f < this.curComboData.HitFrameRightEnd)
 					{
-						float num18 = this.curComboData.HitFrameRightBegin / frameRate;
-						float num19 = this.curComboData.HitFrameRightEnd / frameRate;
-						bool flag51 = num18 <= this.Property.anim[this.curComboData.AnimClip.name].time && num19 > this.Property.anim[this.curComboData.AnimClip.name].time;
-						if (flag51)
+						float hitRightBegin = this.curComboData.HitFrameRightBegin / frameRate;
+						float hitRightEnd = this.curComboData.HitFrameRightEnd / frameRate;
+						if (hitRightBegin <= this.Property.anim[this.curComboData.AnimClip.name].time && hitRightEnd > this.Property.anim[this.curComboData.AnimClip.name].time)
 						{
 							for (int m = 0; m < this.Property.colliderR.Length; m++)
 							{
-								bool enabled3 = false;
+								bool enabled = false;
 								int[] hitRightCollNumber = this.curComboData.HitRightCollNumber;
-								foreach (int num20 in hitRightCollNumber)
+								foreach (int collNumber in hitRightCollNumber)
 								{
 									// Collider numbers are 1-based. A value of 2 enables
 									// colliderR[1], and every collider not listed is disabled.
-									bool flag52 = num20 - 1 == m;
-									if (flag52)
+									if (collNumber - 1 == m)
 									{
-										enabled3 = true;
+										enabled = true;
 										break;
 									}
 								}
-								this.Property.colliderR[m].enabled = enabled3;
+								this.Property.colliderR[m].enabled = enabled;
 							}
-							bool flag53 = this.Property.colliderAddR != null;
-							if (flag53)
+							if (this.Property.colliderAddR != null)
 							{
 								for (int n = 0; n < this.Property.colliderAddR.Length; n++)
 								{
-									bool enabled4 = false;
+									bool enabled = false;
 									int[] hitRightAddCollNumber = this.curComboData.HitRightAddCollNumber;
-									foreach (int num21 in hitRightAddCollNumber)
+									foreach (int collNumber in hitRightAddCollNumber)
 									{
-										bool flag54 = num21 - 1 == n;
-										if (flag54)
+										if (collNumber - 1 == n)
 										{
-											enabled4 = true;
+											enabled = true;
 											break;
 										}
 									}
-									this.Property.colliderAddR[n].enabled = enabled4;
+									this.Property.colliderAddR[n].enabled = enabled;
 								}
 							}
 						}
@@ -596,15 +542,13 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 							SphereCollider[] colliderR = this.Property.colliderR;
 							for (int o = 0; o < colliderR.Length; o++)
 							{
-								SphereCollider sphereCollider3 = colliderR[o];
-								bool flag55 = null != sphereCollider3;
-								if (flag55)
+								SphereCollider sphereCollider = colliderR[o];
+								if (null != sphereCollider)
 								{
-									sphereCollider3.enabled = false;
+									sphereCollider.enabled = false;
 								}
 							}
-							bool flag56 = this.Property.colliderAddR != null;
-							if (flag56)
+							if (this.Property.colliderAddR != null)
 							{
 								SphereCollider[] colliderAddR = this.Property.colliderAddR;
 								for (int k = 0; k < colliderAddR.Length; k++)
@@ -619,15 +563,13 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						SphereCollider[] colliderR = this.Property.colliderR;
 						for (int o = 0; o < colliderR.Length; o++)
 						{
-							SphereCollider sphereCollider4 = colliderR[o];
-							bool flag57 = null != sphereCollider4;
-							if (flag57)
+							SphereCollider sphereCollider = colliderR[o];
+							if (null != sphereCollider)
 							{
-								sphereCollider4.enabled = false;
+								sphereCollider.enabled = false;
 							}
 						}
-						bool flag58 = this.Property.colliderAddR != null;
-						if (flag58)
+						if (this.Property.colliderAddR != null)
 						{
 							SphereCollider[] colliderAddR = this.Property.colliderAddR;
 							for (int k = 0; k < colliderAddR.Length; k++)
@@ -637,29 +579,26 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						}
 					}
 				}
-				bool flag59 = 0f < this.curComboData.HoldingStartFrame || 0f < this.curComboData.HoldingEndFrame;
-				if (flag59)
+				if (0f < this.curComboData.HoldingStartFrame || 0f < this.curComboData.HoldingEndFrame)
 				{
-					float num22 = this.curComboData.HoldingStartFrame / frameRate;
-					float num23 = this.curComboData.HoldingEndFrame / frameRate;
-					bool flag60 = num22 <= this.Property.anim[this.curComboData.AnimClip.name].time && num23 > this.Property.anim[this.curComboData.AnimClip.name].time;
-					if (flag60)
+					float holdingBegin = this.curComboData.HoldingStartFrame / frameRate;
+					float holdingEnd = this.curComboData.HoldingEndFrame / frameRate;
+					if (holdingBegin <= this.Property.anim[this.curComboData.AnimClip.name].time && holdingEnd > this.Property.anim[this.curComboData.AnimClip.name].time)
 					{
 						for (int p = 0; p < this.Property.colliderHolding.Length; p++)
 						{
-							bool enabled5 = false;
+							bool enabled = false;
 							int[] holdingCollNumber = this.curComboData.HoldingCollNumber;
-							foreach (int num24 in holdingCollNumber)
+							foreach (int collNumber in holdingCollNumber)
 							{
 								// Holding collider numbers are 1-based like the hit colliders.
-								bool flag61 = num24 - 1 == p;
-								if (flag61)
+								if (collNumber - 1 == p)
 								{
-									enabled5 = true;
+									enabled = true;
 									break;
 								}
 							}
-							this.Property.colliderHolding[p].enabled = enabled5;
+							this.Property.colliderHolding[p].enabled = enabled;
 						}
 					}
 					else
@@ -683,15 +622,13 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					EnemyManager.Instance.DetachHoldingCollider();
 				}
-				bool ableMove = this.curComboData.AbleMove;
-				if (ableMove)
+				if (this.curComboData.AbleMove)
 				{
-					float num25 = this.curComboData.AbleMoveBeginFrame / frameRate;
-					float num26 = this.curComboData.AbleMoveEndFrame / frameRate;
+					float ableMoveBegin = this.curComboData.AbleMoveBeginFrame / frameRate;
+					float ableMoveEnd = this.curComboData.AbleMoveEndFrame / frameRate;
 					// With AbleMove set, movement is blocked outside [AbleMoveBeginFrame,
 					// AbleMoveEndFrame) and allowed inside it.
-					bool flag62 = num25 > this.Property.anim[this.curComboData.AnimClip.name].time || num26 <= this.Property.anim[this.curComboData.AnimClip.name].time;
-					if (flag62)
+					if (ableMoveBegin > this.Property.anim[this.curComboData.AnimClip.name].time || ableMoveEnd <= this.Property.anim[this.curComboData.AnimClip.name].time)
 					{
 						this.Property.movement.PreventMoving = true;
 					}
@@ -700,30 +637,25 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						this.Property.movement.PreventMoving = false;
 					}
 				}
-				bool ableDirection = this.curComboData.AbleDirection;
-				if (ableDirection)
+				if (this.curComboData.AbleDirection)
 				{
-					float num27 = this.curComboData.AbleDirectionBeginFrame / frameRate;
-					float num28 = this.curComboData.AbleDirectionEndFrame / frameRate;
-					bool flag63 = num27 <= this.Property.anim[this.curComboData.AnimClip.name].time && num28 > this.Property.anim[this.curComboData.AnimClip.name].time;
-					if (flag63)
+					float ableDirectionBegin = this.curComboData.AbleDirectionBeginFrame / frameRate;
+					float ableDirectionEnd = this.curComboData.AbleDirectionEndFrame / frameRate;
+					if (ableDirectionBegin <= this.Property.anim[this.curComboData.AnimClip.name].time && ableDirectionEnd > this.Property.anim[this.curComboData.AnimClip.name].time)
 					{
-						bool flag64 = Vector3.zero != this.Property.movement.movementDirection;
-						if (flag64)
+						if (Vector3.zero != this.Property.movement.movementDirection)
 						{
 							this.owner.transform.forward = this.Property.movement.movementDirection.normalized;
 						}
 					}
 				}
-				float num29 = this.Property.elapsedSkillTime * this.animSpeed / 1f;
-				bool flag65 = this.bIsNextCombo;
-				if (flag65)
+				float scaledElapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
+				if (this.bIsNextCombo)
 				{
-					float num30 = (float)this.curComboData.SkillFrame / this.curComboData.AnimClip.frameRate;
+					float skillFrameTime = (float)this.curComboData.SkillFrame / this.curComboData.AnimClip.frameRate;
 					// A queued next step fires once scaled time reaches SkillFrame. The flag is
 					// cleared first so it fires only once.
-					bool flag66 = num29 >= num30;
-					if (flag66)
+					if (scaledElapsedTime >= skillFrameTime)
 					{
 						this.bIsNextCombo = false;
 						this.OnActionCombo(true);
@@ -733,23 +665,19 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				// Movement is allowed MovingAllowTimeMinus frames before the clip ends. A 1.5 s
 				// clip with 9 frames at 30 fps opens at 1.2 s, but only once there is a movement
 				// direction.
-				float num31 = this.curComboData.AnimClip.length - (float)this.curComboData.MovingAllowTimeMinus / this.curComboData.AnimClip.frameRate;
-				bool flag67 = !this.Property.anim.IsPlaying(this.curComboData.AnimClip.name);
-				bool flag68 = num31 <= num29;
-				if (flag68)
+				float movingAllowTime = this.curComboData.AnimClip.length - (float)this.curComboData.MovingAllowTimeMinus / this.curComboData.AnimClip.frameRate;
+				bool attackClipStopped = !this.Property.anim.IsPlaying(this.curComboData.AnimClip.name);
+				if (movingAllowTime <= scaledElapsedTime)
 				{
-					bool flag69 = 0f < this.Property.movement.movementDirection.magnitude;
-					if (flag69)
+					if (0f < this.Property.movement.movementDirection.magnitude)
 					{
 						this.Property.movement.PreventMoving = false;
 						this.stuckAttackAnim = true;
-						bool flag70 = null != this.Property.weaponTrailEffectLeft;
-						if (flag70)
+						if (null != this.Property.weaponTrailEffectLeft)
 						{
 							this.Property.weaponTrailEffectLeft.Emit = false;
 						}
-						bool flag71 = null != this.Property.weaponTrailEffectRight;
-						if (flag71)
+						if (null != this.Property.weaponTrailEffectRight)
 						{
 							this.Property.weaponTrailEffectRight.Emit = false;
 						}
@@ -757,8 +685,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 				// The reset compares against the clip length in scaled skill time, not against the
 				// animation state. A clip that stops early still waits for this.
-				bool flag72 = length <= this.Property.elapsedSkillTime;
-				if (flag72)
+				if (length <= this.Property.elapsedSkillTime)
 				{
 					this._ResetCombo();
 				}
