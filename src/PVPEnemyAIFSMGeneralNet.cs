@@ -695,79 +695,69 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 
 	public void OnActionCombo(bool _bIsNextCombo)
 	{
-		int curSkillID = this.Property.CurSkillID;
 		// While a skill is running, combo input is ignored entirely.
-		if (curSkillID != -1)
+		if (this.Property.CurSkillID != -1)
 		{
 		}
 		else
 		{
 			SkillControlData.SkillControllType skillControllType = SkillControlData.SkillControllType.ActionA;
 			SkillControlData skillControlData = null;
-			bool flag = -1 < this.Property.curComboID;
-			if (flag)
+			if (-1 < this.Property.curComboID)
 			{
 				skillControlData = null;
-				float num = (float)this.curComboData.ComboAllowTimeMinus / this.curComboData.AnimClip.frameRate;
-				float num2 = (float)this.curComboData.ComboAllowTimePlus / this.curComboData.AnimClip.frameRate;
-				float num3 = (float)this.curComboData.SkillFrame / this.curComboData.AnimClip.frameRate;
-				float num4 = this.Property.elapsedSkillTime * this.animSpeed / 1f;
+				float comboAllowBegin = (float)this.curComboData.ComboAllowTimeMinus / this.curComboData.AnimClip.frameRate;
+				float comboAllowEnd = (float)this.curComboData.ComboAllowTimePlus / this.curComboData.AnimClip.frameRate;
+				float skillFrameTime = (float)this.curComboData.SkillFrame / this.curComboData.AnimClip.frameRate;
+				float scaledElapsedTime = this.Property.elapsedSkillTime * this.animSpeed / 1f;
 				// Input that lands inside the ComboAllowTimeMinus..ComboAllowTimePlus window
 				// queues the next step for _UpdateCombo. Input at or past SkillFrame advances
 				// immediately. For example, at 30 fps with SkillFrame 15, the immediate advance
 				// needs 0.5 s of scaled elapsed time.
-				bool flag2 = num <= num4 && num4 <= num2;
-				if (flag2)
+				if (comboAllowBegin <= scaledElapsedTime && scaledElapsedTime <= comboAllowEnd)
 				{
 					this.bIsNextCombo = true;
 				}
-				bool flag3 = num4 >= num3;
-				if (flag3)
+				if (scaledElapsedTime >= skillFrameTime)
 				{
 					this.Property.skillControlSeq.Add(skillControllType);
 					SkillControlData[] controlDatas = this.Property.skillControl.ControlDatas;
 					for (int i = 0; i < controlDatas.Length; i++)
 					{
-						SkillControlData skillControlData2 = controlDatas[i];
+						SkillControlData controlData = controlDatas[i];
 						int count = this.Property.skillControlSeq.Count;
 						// A control entry matches only when its MapToControll has the same length
 						// as the input sequence and every element is equal. The first matching
 						// entry in ControlDatas wins.
-						bool flag4 = count == skillControlData2.MapToControll.Length;
-						if (flag4)
+						if (count == controlData.MapToControll.Length)
 						{
 							for (int j = 0; j < count; j++)
 							{
 								// The inner loop breaks on the first mismatching element. An entry
 								// is taken only when the last index is reached with every element
 								// equal.
-								bool flag5 = skillControlData2.MapToControll[j] == this.Property.skillControlSeq[j];
-								if (flag5)
+								if (controlData.MapToControll[j] == this.Property.skillControlSeq[j])
 								{
-									bool flag6 = count - 1 == j;
-									if (flag6)
+									if (count - 1 == j)
 									{
-										skillControlData = skillControlData2;
+										skillControlData = controlData;
 									}
 								}
 								else
 								{
-									bool flag7 = skillControlData2.MapToControll[j] != this.Property.skillControlSeq[j];
-									if (flag7)
+									if (controlData.MapToControll[j] != this.Property.skillControlSeq[j])
 									{
 										break;
 									}
 								}
 							}
 						}
-						bool flag8 = skillControlData != null;
-						if (flag8)
+						if (skillControlData != null)
 						{
 							break;
 						}
 					}
-					bool flag9 = skillControlData != null;
-					if (flag9)
+					if (skillControlData != null)
 					{
 						// _ResetCombo must run before curComboID is assigned, because it sets
 						// curComboID back to -1 and clears curComboData and curComboEffectData.
@@ -775,8 +765,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						this.Property.curComboID = skillControlData.SkillInfoID;
 						this.curComboData = this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID];
 						this.curComboEffectData = this.Property.comboEffectSet.ComboEffectSetDatas[this.Property.curComboID];
-						bool flag10 = !this.owner.OnConsumeRageAmount(this.curComboData.ConsumeRage);
-						if (flag10)
+						if (!this.owner.OnConsumeRageAmount(this.curComboData.ConsumeRage))
 						{
 							// If the rage cost cannot be paid, the input just appended is removed
 							// so the stored sequence is as it was before this press. The combo is
@@ -786,33 +775,29 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						}
 						else
 						{
-							bool flag11 = this.curComboData.NextSkillID != 0;
-							if (flag11)
+							if (this.curComboData.NextSkillID != 0)
 							{
 								this.bIsNextCombo = true;
 							}
-							bool flag12 = this.Property.anim.Play(this.curComboData.AnimClip.name);
+							this.Property.anim.Play(this.curComboData.AnimClip.name);
 							this.Property.SkillStartTime = Time.time;
-							bool flag13 = null != this.curComboData.WeaponLAnimClip;
-							if (flag13)
+							if (null != this.curComboData.WeaponLAnimClip)
 							{
 								this.attackAnimState = this.Property.animWeaponL[this.curComboData.WeaponLAnimClip.name];
 								this.attackAnimState.time = 0f;
 								this.attackAnimState.speed = this.animSpeed;
-								bool flag14 = this.Property.animWeaponL.Play(this.curComboData.WeaponLAnimClip.name);
+								this.Property.animWeaponL.Play(this.curComboData.WeaponLAnimClip.name);
 							}
-							bool flag15 = null != this.curComboData.WeaponRAnimClip;
-							if (flag15)
+							if (null != this.curComboData.WeaponRAnimClip)
 							{
 								this.attackAnimState = this.Property.animWeaponR[this.curComboData.WeaponRAnimClip.name];
 								this.attackAnimState.time = 0f;
 								this.attackAnimState.speed = this.animSpeed;
-								bool flag16 = this.Property.animWeaponR.Play(this.curComboData.WeaponRAnimClip.name);
+								this.Property.animWeaponR.Play(this.curComboData.WeaponRAnimClip.name);
 							}
 							this.Property.movement.PreventMoving = !this.curComboData.AbleMove;
 							this.owner.rigidbody.velocity = Vector3.zero;
-							bool flag17 = Vector3.zero != this.Property.movement.movementDirection;
-							if (flag17)
+							if (Vector3.zero != this.Property.movement.movementDirection)
 							{
 								this.owner.transform.forward = this.Property.movement.movementDirection.normalized;
 							}
@@ -820,8 +805,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 							// movementDirection. Heights are flattened so the actor only turns
 							// about Y.
 							Vector3 closedDistance = EnemyManager.Instance.GetClosedDistance(this.owner.transform.position, this.owner.transform.forward);
-							bool flag18 = Vector3.zero != closedDistance;
-							if (flag18)
+							if (Vector3.zero != closedDistance)
 							{
 								Vector3 position = this.owner.transform.position;
 								position.y = 0f;
@@ -830,17 +814,15 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 							}
 							// The step only starts when the x or z component is positive. A pure
 							// vertical or negative step force does not start it.
-							bool flag19 = 0f < this.curComboData.StepForce.x || 0f < this.curComboData.StepForce.z;
-							if (flag19)
+							if (0f < this.curComboData.StepForce.x || 0f < this.curComboData.StepForce.z)
 							{
 								Vector3 force = Vector3.zero;
 								force += this.owner.transform.forward * this.curComboData.StepForce.z;
 								force += this.owner.transform.right * this.curComboData.StepForce.x;
 								force += this.owner.transform.up * this.curComboData.StepForce.y;
-								Coroutine coroutine = base.StartCoroutine(this.StepForce(force, this.curComboData.StepBeginFrame, this.curComboData.StepFreeFrame, this.curComboData.StepEndFrame));
+								base.StartCoroutine(this.StepForce(force, this.curComboData.StepBeginFrame, this.curComboData.StepFreeFrame, this.curComboData.StepEndFrame));
 							}
-							bool flag20 = 0f < this.curComboData.FrameTimeShiftTime;
-							if (flag20)
+							if (0f < this.curComboData.FrameTimeShiftTime)
 							{
 								this.Property.LastCharTimeScaleStartTime = Time.time;
 							}
@@ -850,45 +832,41 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 							}
 							// A UnityEngine.Object used as a bool is false when it is null or has
 							// been destroyed.
-							bool flag21 = this.Property.weaponPropInfo;
-							if (flag21)
+							if (this.Property.weaponPropInfo)
 							{
 								int currentWeaponPropLevel = InGameData.CurrentWeaponPropLevel;
-								bool flag22 = this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate == 0;
-								if (flag22)
+								if (this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate == 0)
 								{
-									Coroutine coroutine2 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+									base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 								}
 								else
 								{
-									bool weaponPropHit = this.curComboData.WeaponPropHit;
-									if (weaponPropHit)
+									if (this.curComboData.WeaponPropHit)
 									{
 										// Random.Range with int arguments excludes the maximum, so
 										// the roll is 0..99. A Rate of 30 succeeds on 30 of 100
 										// values. Rate 0 is handled above, and a Rate of 100 or
 										// more always succeeds.
-										int num5 = UnityEngine.Random.Range(0, 100);
-										bool flag23 = num5 < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate;
-										if (flag23)
+										int roll = UnityEngine.Random.Range(0, 100);
+										if (roll < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate)
 										{
-											WeaponPropEffectData wPEffectDatas = this.Property.weaponPropEffect.WPEffectDatas[currentWeaponPropLevel];
-											Coroutine coroutine3 = base.StartCoroutine(this.PlayDelayedWeaponPropEff(wPEffectDatas));
+											WeaponPropEffectData wpEffectData = this.Property.weaponPropEffect.WPEffectDatas[currentWeaponPropLevel];
+											base.StartCoroutine(this.PlayDelayedWeaponPropEff(wpEffectData));
 										}
 										else
 										{
-											Coroutine coroutine4 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+											base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 										}
 									}
 									else
 									{
-										Coroutine coroutine5 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+										base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 									}
 								}
 							}
 							else
 							{
-								Coroutine coroutine6 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+								base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 							}
 						}
 					}
@@ -909,40 +887,34 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				SkillControlData[] controlDatas = this.Property.skillControl.ControlDatas;
 				for (int i = 0; i < controlDatas.Length; i++)
 				{
-					SkillControlData skillControlData3 = controlDatas[i];
-					int count2 = this.Property.skillControlSeq.Count;
-					bool flag24 = count2 == skillControlData3.MapToControll.Length;
-					if (flag24)
+					SkillControlData controlData = controlDatas[i];
+					int count = this.Property.skillControlSeq.Count;
+					if (count == controlData.MapToControll.Length)
 					{
-						for (int k = 0; k < count2; k++)
+						for (int k = 0; k < count; k++)
 						{
-							bool flag25 = skillControlData3.MapToControll[k] == this.Property.skillControlSeq[k];
-							if (flag25)
+							if (controlData.MapToControll[k] == this.Property.skillControlSeq[k])
 							{
-								bool flag26 = count2 - 1 == k;
-								if (flag26)
+								if (count - 1 == k)
 								{
-									skillControlData = skillControlData3;
+									skillControlData = controlData;
 								}
 							}
 							else
 							{
-								bool flag27 = skillControlData3.MapToControll[k] != this.Property.skillControlSeq[k];
-								if (flag27)
+								if (controlData.MapToControll[k] != this.Property.skillControlSeq[k])
 								{
 									break;
 								}
 							}
 						}
 					}
-					bool flag28 = skillControlData != null;
-					if (flag28)
+					if (skillControlData != null)
 					{
 						break;
 					}
 				}
-				bool flag29 = skillControlData != null;
-				if (flag29)
+				if (skillControlData != null)
 				{
 					// _ResetCombo must run before curComboID is assigned, because it sets
 					// curComboID back to -1 and clears curComboData and curComboEffectData.
@@ -950,8 +922,7 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					this.Property.curComboID = skillControlData.SkillInfoID;
 					this.curComboData = this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID];
 					this.curComboEffectData = this.Property.comboEffectSet.ComboEffectSetDatas[this.Property.curComboID];
-					bool flag30 = !this.owner.OnConsumeRageAmount(this.curComboData.ConsumeRage);
-					if (flag30)
+					if (!this.owner.OnConsumeRageAmount(this.curComboData.ConsumeRage))
 					{
 						// If the rage cost cannot be paid, the appended input is removed and the
 						// combo is reset, so no action starts.
@@ -960,56 +931,49 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 					}
 					else
 					{
-						bool flag31 = this.curComboData.NextSkillID != 0;
-						if (flag31)
+						if (this.curComboData.NextSkillID != 0)
 						{
 							this.bIsNextCombo = true;
 						}
-						bool flag32 = this.Property.anim.Play(this.curComboData.AnimClip.name);
+						this.Property.anim.Play(this.curComboData.AnimClip.name);
 						this.Property.SkillStartTime = Time.time;
-						bool flag33 = null != this.curComboData.WeaponLAnimClip;
-						if (flag33)
+						if (null != this.curComboData.WeaponLAnimClip)
 						{
 							this.attackAnimState = this.Property.animWeaponL[this.curComboData.WeaponLAnimClip.name];
 							this.attackAnimState.time = 0f;
 							this.attackAnimState.speed = this.animSpeed;
-							bool flag34 = this.Property.animWeaponL.Play(this.curComboData.WeaponLAnimClip.name);
+							this.Property.animWeaponL.Play(this.curComboData.WeaponLAnimClip.name);
 						}
-						bool flag35 = null != this.curComboData.WeaponRAnimClip;
-						if (flag35)
+						if (null != this.curComboData.WeaponRAnimClip)
 						{
 							this.attackAnimState = this.Property.animWeaponR[this.curComboData.WeaponRAnimClip.name];
 							this.attackAnimState.time = 0f;
 							this.attackAnimState.speed = this.animSpeed;
-							bool flag36 = this.Property.animWeaponR.Play(this.curComboData.WeaponRAnimClip.name);
+							this.Property.animWeaponR.Play(this.curComboData.WeaponRAnimClip.name);
 						}
 						this.Property.movement.PreventMoving = !this.curComboData.AbleMove;
 						this.owner.rigidbody.velocity = Vector3.zero;
-						bool flag37 = Vector3.zero != this.Property.movement.movementDirection;
-						if (flag37)
+						if (Vector3.zero != this.Property.movement.movementDirection)
 						{
 							this.owner.transform.forward = this.Property.movement.movementDirection.normalized;
 						}
-						Vector3 closedDistance2 = EnemyManager.Instance.GetClosedDistance(this.owner.transform.position, this.owner.transform.forward);
-						bool flag38 = Vector3.zero != closedDistance2;
-						if (flag38)
+						Vector3 closedDistance = EnemyManager.Instance.GetClosedDistance(this.owner.transform.position, this.owner.transform.forward);
+						if (Vector3.zero != closedDistance)
 						{
-							Vector3 position2 = this.owner.transform.position;
-							position2.y = 0f;
-							closedDistance2.y = 0f;
-							this.owner.transform.forward = (closedDistance2 - position2).normalized;
+							Vector3 position = this.owner.transform.position;
+							position.y = 0f;
+							closedDistance.y = 0f;
+							this.owner.transform.forward = (closedDistance - position).normalized;
 						}
-						bool flag39 = 0f < this.curComboData.StepForce.x || 0f < this.curComboData.StepForce.z;
-						if (flag39)
+						if (0f < this.curComboData.StepForce.x || 0f < this.curComboData.StepForce.z)
 						{
-							Vector3 force2 = Vector3.zero;
-							force2 += this.owner.transform.forward * this.curComboData.StepForce.z;
-							force2 += this.owner.transform.right * this.curComboData.StepForce.x;
-							force2 += this.owner.transform.up * this.curComboData.StepForce.y;
-							Coroutine coroutine7 = base.StartCoroutine(this.StepForce(force2, this.curComboData.StepBeginFrame, this.curComboData.StepFreeFrame, this.curComboData.StepEndFrame));
+							Vector3 force = Vector3.zero;
+							force += this.owner.transform.forward * this.curComboData.StepForce.z;
+							force += this.owner.transform.right * this.curComboData.StepForce.x;
+							force += this.owner.transform.up * this.curComboData.StepForce.y;
+							base.StartCoroutine(this.StepForce(force, this.curComboData.StepBeginFrame, this.curComboData.StepFreeFrame, this.curComboData.StepEndFrame));
 						}
-						bool flag40 = 0f < this.curComboData.FrameTimeShiftTime;
-						if (flag40)
+						if (0f < this.curComboData.FrameTimeShiftTime)
 						{
 							this.Property.LastCharTimeScaleStartTime = Time.time;
 						}
@@ -1019,43 +983,39 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 						}
 						// A UnityEngine.Object used as a bool is false when it is null or has been
 						// destroyed.
-						bool flag41 = this.Property.weaponPropInfo;
-						if (flag41)
+						if (this.Property.weaponPropInfo)
 						{
-							int currentWeaponPropLevel2 = InGameData.CurrentWeaponPropLevel;
-							bool flag42 = this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel2].Rate == 0;
-							if (flag42)
+							int currentWeaponPropLevel = InGameData.CurrentWeaponPropLevel;
+							if (this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate == 0)
 							{
-								Coroutine coroutine8 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+								base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 							}
 							else
 							{
-								bool weaponPropHit2 = this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID].WeaponPropHit;
-								if (weaponPropHit2)
+								if (this.Property.comboInfo.PlayerComboInfoDatas[this.Property.curComboID].WeaponPropHit)
 								{
 									// The roll is 0..99. The weapon-prop effect plays when the
 									// roll is below Rate, so Rate 50 gives 50 of 100 values.
-									int num6 = UnityEngine.Random.Range(0, 100);
-									bool flag43 = num6 < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel2].Rate;
-									if (flag43)
+									int roll = UnityEngine.Random.Range(0, 100);
+									if (roll < this.Property.weaponPropInfo.WPInfoDatas[currentWeaponPropLevel].Rate)
 									{
-										WeaponPropEffectData wPEffectDatas2 = this.Property.weaponPropEffect.WPEffectDatas[currentWeaponPropLevel2];
-										Coroutine coroutine9 = base.StartCoroutine(this.PlayDelayedWeaponPropEff(wPEffectDatas2));
+										WeaponPropEffectData wpEffectData = this.Property.weaponPropEffect.WPEffectDatas[currentWeaponPropLevel];
+										base.StartCoroutine(this.PlayDelayedWeaponPropEff(wpEffectData));
 									}
 									else
 									{
-										Coroutine coroutine10 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+										base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 									}
 								}
 								else
 								{
-									Coroutine coroutine11 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+									base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 								}
 							}
 						}
 						else
 						{
-							Coroutine coroutine12 = base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
+							base.StartCoroutine(this.PlayDelayedComboEff(this.curComboEffectData));
 						}
 					}
 				}
