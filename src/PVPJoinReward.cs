@@ -29,68 +29,68 @@ public class PVPJoinReward : MonoBehaviour
 	/// </summary>
 	public void SetRewardData(int inNumber, string inIconName, string inText)
 	{
-		GameObject gameObject = Object.Instantiate(prefab) as GameObject;
-		UISprite componentInChildren = gameObject.transform.FindChild(StringLookup.GetString2(85901)).GetComponent<UISprite>();
-		UILabel component = gameObject.transform.FindChild("Label_Reward_Score").GetComponent<UILabel>();
-		if (componentInChildren == null || component == null)
+		GameObject rewardIcon = Object.Instantiate(prefab) as GameObject;
+		UISprite iconSprite = rewardIcon.transform.FindChild(StringLookup.GetString2(85901)).GetComponent<UISprite>();
+		UILabel scoreLabel = rewardIcon.transform.FindChild("Label_Reward_Score").GetComponent<UILabel>();
+		if (iconSprite == null || scoreLabel == null)
 		{
 			return;
 		}
-		componentInChildren.spriteName = inIconName;
-		component.text = inText;
+		iconSprite.spriteName = inIconName;
+		scoreLabel.text = inText;
 		switch (inNumber)
 		{
 		case 1:
-			gameObject.transform.parent = transform1;
+			rewardIcon.transform.parent = transform1;
 			break;
 		case 2:
-			gameObject.transform.parent = transform2;
+			rewardIcon.transform.parent = transform2;
 			break;
 		case 3:
-			gameObject.transform.parent = transform3;
+			rewardIcon.transform.parent = transform3;
 			break;
 		case 4:
-			gameObject.transform.parent = transform4;
+			rewardIcon.transform.parent = transform4;
 			break;
 		case 5:
-			gameObject.transform.parent = transform5;
+			rewardIcon.transform.parent = transform5;
 			break;
 		case 6:
-			gameObject.transform.parent = transform6;
+			rewardIcon.transform.parent = transform6;
 			break;
 		}
 		// Setting transform.parent keeps the world position. Resetting position and scale makes
 		// the icon sit at the slot's origin.
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
+		rewardIcon.transform.localPosition = Vector3.zero;
+		rewardIcon.transform.localScale = Vector3.one;
 	}
 
 	public void selectReward(int inNumber, string RewardText)
 	{
-		GameObject gameObject = Object.Instantiate(select) as GameObject;
+		GameObject selectMark = Object.Instantiate(select) as GameObject;
 		switch (inNumber)
 		{
 		case 1:
-			gameObject.transform.parent = transform1;
+			selectMark.transform.parent = transform1;
 			break;
 		case 2:
-			gameObject.transform.parent = transform2;
+			selectMark.transform.parent = transform2;
 			break;
 		case 3:
-			gameObject.transform.parent = transform3;
+			selectMark.transform.parent = transform3;
 			break;
 		case 4:
-			gameObject.transform.parent = transform4;
+			selectMark.transform.parent = transform4;
 			break;
 		case 5:
-			gameObject.transform.parent = transform5;
+			selectMark.transform.parent = transform5;
 			break;
 		case 6:
-			gameObject.transform.parent = transform6;
+			selectMark.transform.parent = transform6;
 			break;
 		}
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
+		selectMark.transform.localPosition = Vector3.zero;
+		selectMark.transform.localScale = Vector3.one;
 		// There is only one label, so the last selected reward's text is shown.
 		rewardLabel.text = string.Format(StringTable.Get(13477), RewardText);
 	}
