@@ -18,9 +18,9 @@ public class GuildWarJoinReward : MonoBehaviour {
 
 		GameObject spawnUI = Instantiate(prefab) as GameObject;
 
-		UISprite iconSprite = spawnUI.transform.FindChild ("Reward_ICON").GetComponent<UISprite>() as UISprite;
-		UILabel textLabel = spawnUI.transform.FindChild ("ContiondLabel").GetComponent<UILabel>() as UILabel;
-		UILabel countLabel = spawnUI.transform.FindChild ("countLabel").GetComponent<UILabel>() as UILabel;
+		UISprite iconSprite = spawnUI.transform.FindChild ("Reward_ICON").GetComponent<UISprite>();
+		UILabel textLabel = spawnUI.transform.FindChild ("ContiondLabel").GetComponent<UILabel>();
+		UILabel countLabel = spawnUI.transform.FindChild ("countLabel").GetComponent<UILabel>();
 		
 		if(iconSprite == null || textLabel == null || countLabel == null){
 			return;
