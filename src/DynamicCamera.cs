@@ -414,20 +414,20 @@ public class DynamicCamera : InGameCamera
 		// triggerCamOffset instead.
 		if (moveCtrl.isTriggerEnter == false)
 		{
-			Vector3 vector3 = CamPosCapture;
-			vector3.y = 0.0f;
+			Vector3 camPosFlat = CamPosCapture;
+			camPosFlat.y = 0.0f;
 
-			Vector3 vector31 = targetObject.transform.position;
-			vector31.y = 0.0f;
+			Vector3 playerPosFlat = targetObject.transform.position;
+			playerPosFlat.y = 0.0f;
 
-			Vector3 vector32 = moveCtrl.prevPos;
-			vector32.y = 0.0f;
+			Vector3 prevPlayerPosFlat = moveCtrl.prevPos;
+			prevPlayerPosFlat.y = 0.0f;
 
-			Vector3 vector33 = moveCtrl.origCameraForward;
-			vector33.y = 0.0f;
+			Vector3 camForwardFlat = moveCtrl.origCameraForward;
+			camForwardFlat.y = 0.0f;
 
-			Vector3 vector34 = vector31 - vector3;
-			Vector3 vector35 = vector31 - vector32;
+			Vector3 camToPlayer = playerPosFlat - camPosFlat;
+			Vector3 playerMove = playerPosFlat - prevPlayerPosFlat;
 
 			PlayerStateFSMGeneral.FSMState state = InGameInitializer.Instance.PlayerActorInst.playerFSM.GetCurrentState();
 			if (PlayerStateFSMGeneral.FSMState.Attacking == state)
@@ -443,7 +443,7 @@ public class DynamicCamera : InGameCamera
 				}
 			}
 
-			if (vector35.magnitude > 0.02f &&
+			if (playerMove.magnitude > 0.02f &&
 				(state == PlayerStateFSMGeneral.FSMState.Walk ||
 				 state == PlayerStateFSMGeneral.FSMState.Run ||
 				 state == PlayerStateFSMGeneral.FSMState.AutoMove))
@@ -586,7 +586,7 @@ public class DynamicCamera : InGameCamera
 				}
 			}
 
-			if (moveCtrl.cameraRotationLimit < Vector3.Angle(vector33, vector34))
+			if (moveCtrl.cameraRotationLimit < Vector3.Angle(camForwardFlat, camToPlayer))
 				moveCtrl.holdMovePos += (targetObject.transform.position - moveCtrl.prevPos);
 
 			if (moveCtrl.holdMovePos.z > targetObject.transform.position.z)
@@ -612,7 +612,7 @@ public class DynamicCamera : InGameCamera
 					moveCtrl.holdInput = false;
 				}
 
-				if (vector35.magnitude > 0.02f &&
+				if (playerMove.magnitude > 0.02f &&
 					(state == PlayerStateFSMGeneral.FSMState.Walk ||
 					 state == PlayerStateFSMGeneral.FSMState.Run ||
 					 state == PlayerStateFSMGeneral.FSMState.AutoMove))
@@ -713,12 +713,12 @@ public class DynamicCamera : InGameCamera
 			cameraObject.transform.position = Vector3.Lerp(cameraObject.transform.position, targetObject.transform.position + moveCtrl.curOffset, moveCtrl.changeSpeed * Time.deltaTime);
 			moveCtrl.curOffset = Vector3.Lerp(moveCtrl.curOffset, moveCtrl.triggerCamOffset, moveCtrl.changeSpeed * Time.deltaTime);
 			
-			Vector3 vector3 = targetObject.transform.position;
+			Vector3 lookAt = targetObject.transform.position;
 			// Inside a trigger the camera looks 0.8 units above the player.
-			vector3.y += 0.8f;
+			lookAt.y += 0.8f;
 			
-			cameraObject.transform.LookAt(vector3);
-			moveCtrl.curLookAt = vector3;
+			cameraObject.transform.LookAt(lookAt);
+			moveCtrl.curLookAt = lookAt;
 			
 			// Hold points and zoom are reset to the player here, so the normal follow restarts
 			// from the player after leaving the trigger.
