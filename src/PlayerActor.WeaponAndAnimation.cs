@@ -14,44 +14,44 @@ public partial class PlayerActor : Actor
 	{
 		if (null != MineProperty.weaponLeft)
 		{
-			List<SphereCollider> list = new List<SphereCollider>();
-			SphereCollider[] componentsInChildren = MineProperty.weaponLeft.GetComponent<PlayerWeaponTotalSet>().GetComponentsInChildren<SphereCollider>();
+			List<SphereCollider> leftColliders = new List<SphereCollider>();
+			SphereCollider[] leftSpheres = MineProperty.weaponLeft.GetComponent<PlayerWeaponTotalSet>().GetComponentsInChildren<SphereCollider>();
 			// Some weapon sets keep their spheres only under Model, so Model is searched when the
 			// set root has none.
-			if (componentsInChildren.Length == 0)
+			if (leftSpheres.Length == 0)
 			{
-				componentsInChildren = MineProperty.weaponLeft.GetComponent<PlayerWeaponTotalSet>().Model.GetComponentsInChildren<SphereCollider>();
+				leftSpheres = MineProperty.weaponLeft.GetComponent<PlayerWeaponTotalSet>().Model.GetComponentsInChildren<SphereCollider>();
 			}
-			foreach (SphereCollider item in componentsInChildren)
+			foreach (SphereCollider sphere in leftSpheres)
 			{
-				list.Add(item);
+				leftColliders.Add(sphere);
 			}
 			// The comparison delegate is created on first use and then reused on later resets.
 			if (colliderSortLeft == null)
 			{
 				colliderSortLeft = new Comparison<SphereCollider>(CompareLastSuffixAlternate);
 			}
-			list.Sort(colliderSortLeft);
-			MineProperty.colliderL = list.ToArray();
+			leftColliders.Sort(colliderSortLeft);
+			MineProperty.colliderL = leftColliders.ToArray();
 		}
 		if (null != MineProperty.weaponRight)
 		{
-			List<SphereCollider> list2 = new List<SphereCollider>();
-			SphereCollider[] componentsInChildren2 = MineProperty.weaponRight.GetComponent<PlayerWeaponTotalSet>().GetComponentsInChildren<SphereCollider>();
-			if (componentsInChildren2.Length == 0)
+			List<SphereCollider> rightColliders = new List<SphereCollider>();
+			SphereCollider[] rightSpheres = MineProperty.weaponRight.GetComponent<PlayerWeaponTotalSet>().GetComponentsInChildren<SphereCollider>();
+			if (rightSpheres.Length == 0)
 			{
-				componentsInChildren2 = MineProperty.weaponRight.GetComponent<PlayerWeaponTotalSet>().Model.GetComponentsInChildren<SphereCollider>();
+				rightSpheres = MineProperty.weaponRight.GetComponent<PlayerWeaponTotalSet>().Model.GetComponentsInChildren<SphereCollider>();
 			}
-			foreach (SphereCollider item2 in componentsInChildren2)
+			foreach (SphereCollider sphere in rightSpheres)
 			{
-				list2.Add(item2);
+				rightColliders.Add(sphere);
 			}
 			if (colliderSortRight == null)
 			{
 				colliderSortRight = new Comparison<SphereCollider>(CompareLastSuffixOther);
 			}
-			list2.Sort(colliderSortRight);
-			MineProperty.colliderR = list2.ToArray();
+			rightColliders.Sort(colliderSortRight);
+			MineProperty.colliderR = rightColliders.ToArray();
 		}
 	}
 
@@ -66,16 +66,16 @@ public partial class PlayerActor : Actor
 		{
 			return;
 		}
-		int num = 0;
-		while (child.GetChildCount() > num)
+		int childIndex = 0;
+		while (child.GetChildCount() > childIndex)
 		{
-			Transform child2 = child.GetChild(num);
-			if (child2.gameObject.name.Contains("Masic0"))
+			Transform subChild = child.GetChild(childIndex);
+			if (subChild.gameObject.name.Contains("Masic0"))
 			{
-				transList.Add(child2);
+				transList.Add(subChild);
 			}
-			PlayerActor.FindMasicCollider(child2, ref transList);
-			num++;
+			PlayerActor.FindMasicCollider(subChild, ref transList);
+			childIndex++;
 		}
 	}
 
@@ -85,16 +85,16 @@ public partial class PlayerActor : Actor
 		{
 			return;
 		}
-		int num = 0;
-		while (child.GetChildCount() > num)
+		int childIndex = 0;
+		while (child.GetChildCount() > childIndex)
 		{
-			Transform child2 = child.GetChild(num);
-			if (child2.gameObject.name.Contains("Masic1"))
+			Transform subChild = child.GetChild(childIndex);
+			if (subChild.gameObject.name.Contains("Masic1"))
 			{
-				transList.Add(child2);
+				transList.Add(subChild);
 			}
-			PlayerActor.FindMasic2Collider(child2, ref transList);
-			num++;
+			PlayerActor.FindMasic2Collider(subChild, ref transList);
+			childIndex++;
 		}
 	}
 
@@ -104,16 +104,16 @@ public partial class PlayerActor : Actor
 		{
 			return;
 		}
-		int num = 0;
-		while (child.GetChildCount() > num)
+		int childIndex = 0;
+		while (child.GetChildCount() > childIndex)
 		{
-			Transform child2 = child.GetChild(num);
-			if (child2.gameObject.name.Contains("Masic2"))
+			Transform subChild = child.GetChild(childIndex);
+			if (subChild.gameObject.name.Contains("Masic2"))
 			{
-				transList.Add(child2);
+				transList.Add(subChild);
 			}
-			PlayerActor.FindMasic3Collider(child2, ref transList);
-			num++;
+			PlayerActor.FindMasic3Collider(subChild, ref transList);
+			childIndex++;
 		}
 	}
 
@@ -243,37 +243,37 @@ public partial class PlayerActor : Actor
 		}
 		if (null != MineProperty.skill1Info)
 		{
-			foreach (PlayerSkillInfoSData playerSkillInfoSData in MineProperty.skill1Info.SkillInfoData)
+			foreach (PlayerSkillInfoSData skillData in MineProperty.skill1Info.SkillInfoData)
 			{
-				MineProperty.totalSet.Model.animation.AddClip(playerSkillInfoSData.AnimClip, playerSkillInfoSData.AnimClip.name);
+				MineProperty.totalSet.Model.animation.AddClip(skillData.AnimClip, skillData.AnimClip.name);
 			}
 		}
 		if (null != MineProperty.skill2Info)
 		{
-			foreach (PlayerSkillInfoSData playerSkillInfoSData2 in MineProperty.skill2Info.SkillInfoData)
+			foreach (PlayerSkillInfoSData skillData in MineProperty.skill2Info.SkillInfoData)
 			{
-				MineProperty.totalSet.Model.animation.AddClip(playerSkillInfoSData2.AnimClip, playerSkillInfoSData2.AnimClip.name);
+				MineProperty.totalSet.Model.animation.AddClip(skillData.AnimClip, skillData.AnimClip.name);
 			}
 		}
 		if (null != MineProperty.skill3Info)
 		{
-			foreach (PlayerSkillInfoSData playerSkillInfoSData3 in MineProperty.skill3Info.SkillInfoData)
+			foreach (PlayerSkillInfoSData skillData in MineProperty.skill3Info.SkillInfoData)
 			{
-				MineProperty.totalSet.Model.animation.AddClip(playerSkillInfoSData3.AnimClip, playerSkillInfoSData3.AnimClip.name);
+				MineProperty.totalSet.Model.animation.AddClip(skillData.AnimClip, skillData.AnimClip.name);
 			}
 		}
 		if (null != MineProperty.skill4Info)
 		{
-			foreach (PlayerSkillInfoSData playerSkillInfoSData4 in MineProperty.skill4Info.SkillInfoData)
+			foreach (PlayerSkillInfoSData skillData in MineProperty.skill4Info.SkillInfoData)
 			{
-				MineProperty.totalSet.Model.animation.AddClip(playerSkillInfoSData4.AnimClip, playerSkillInfoSData4.AnimClip.name);
+				MineProperty.totalSet.Model.animation.AddClip(skillData.AnimClip, skillData.AnimClip.name);
 			}
 		}
 		if (null != MineProperty.skillRollInfo)
 		{
-			foreach (PlayerSkillInfoSData playerSkillInfoSData5 in MineProperty.skillRollInfo.SkillInfoData)
+			foreach (PlayerSkillInfoSData skillData in MineProperty.skillRollInfo.SkillInfoData)
 			{
-				MineProperty.totalSet.Model.animation.AddClip(playerSkillInfoSData5.AnimClip, playerSkillInfoSData5.AnimClip.name);
+				MineProperty.totalSet.Model.animation.AddClip(skillData.AnimClip, skillData.AnimClip.name);
 			}
 		}
 	}
@@ -326,43 +326,43 @@ public partial class PlayerActor : Actor
 		this.HP = (this.OriginHP = this.Get_Total_HP());
 		PlayerActor.lbMaxHP.text = this.OriginHP.ToString();
 		this.UpdateHPGauge();
-		Transform transform = this.MineProperty.totalSet.transform.FindChild("levelUpParticle");
-		GameObject gameObject = GameObject.Find("UI Root").transform.FindChild("PauseTrophyPosition").transform.FindChild("LevelinclusionUI/bafu_Levelinclusion").gameObject;
-		if (null != gameObject)
+		Transform levelUpParticle = this.MineProperty.totalSet.transform.FindChild("levelUpParticle");
+		GameObject levelUpBanner = GameObject.Find("UI Root").transform.FindChild("PauseTrophyPosition").transform.FindChild("LevelinclusionUI/bafu_Levelinclusion").gameObject;
+		if (null != levelUpBanner)
 		{
 			// Tweens are rewound before activation so the banner animates from its start on every
 			// level-up.
-			this.TweenReset(gameObject.transform);
-			string arg = string.Format(StringTable.Get("1048"), InGameData.CharItemInfo.Character.Level);
-			gameObject.transform.FindChild("ShadowLabel").gameObject.GetComponent<UILabel>().text = arg;
-			gameObject.transform.FindChild("LevelLabel").gameObject.GetComponent<UILabel>().text = arg;
-			gameObject.transform.FindChild("LevelText").gameObject.GetComponent<UILabel>().text = StringTable.Get("2198");
-			gameObject.SetActive(true);
+			this.TweenReset(levelUpBanner.transform);
+			string levelText = string.Format(StringTable.Get("1048"), InGameData.CharItemInfo.Character.Level);
+			levelUpBanner.transform.FindChild("ShadowLabel").gameObject.GetComponent<UILabel>().text = levelText;
+			levelUpBanner.transform.FindChild("LevelLabel").gameObject.GetComponent<UILabel>().text = levelText;
+			levelUpBanner.transform.FindChild("LevelText").gameObject.GetComponent<UILabel>().text = StringTable.Get("2198");
+			levelUpBanner.SetActive(true);
 		}
-		AudioSource component = transform.GetComponent<AudioSource>();
+		AudioSource levelUpAudio = levelUpParticle.GetComponent<AudioSource>();
 		bool mute = false;
 		bool playOnAwake = false;
 		// With effect sound off, the level-up audio is muted for the restart and its settings are
 		// restored afterwards, so the component keeps its own values.
-		if (null != OptionManager.Instance && !OptionManager.Instance.IsEnableEffectSound && null != component)
+		if (null != OptionManager.Instance && !OptionManager.Instance.IsEnableEffectSound && null != levelUpAudio)
 		{
-			mute = component.mute;
-			playOnAwake = component.playOnAwake;
-			component.mute = true;
-			component.playOnAwake = false;
+			mute = levelUpAudio.mute;
+			playOnAwake = levelUpAudio.playOnAwake;
+			levelUpAudio.mute = true;
+			levelUpAudio.playOnAwake = false;
 		}
 		// Turning the object off and on re-runs its enable behaviour. The particles are then
 		// played explicitly.
-		transform.gameObject.SetActive(false);
-		transform.gameObject.SetActive(true);
-		foreach (ParticleSystem particleSystem in transform.GetComponentsInChildren<ParticleSystem>())
+		levelUpParticle.gameObject.SetActive(false);
+		levelUpParticle.gameObject.SetActive(true);
+		foreach (ParticleSystem particleSystem in levelUpParticle.GetComponentsInChildren<ParticleSystem>())
 		{
 			particleSystem.Play();
 		}
-		if (null != OptionManager.Instance && !OptionManager.Instance.IsEnableEffectSound && null != component)
+		if (null != OptionManager.Instance && !OptionManager.Instance.IsEnableEffectSound && null != levelUpAudio)
 		{
-			component.mute = mute;
-			component.playOnAwake = playOnAwake;
+			levelUpAudio.mute = mute;
+			levelUpAudio.playOnAwake = playOnAwake;
 		}
 	}
 
@@ -371,34 +371,34 @@ public partial class PlayerActor : Actor
 	/// </summary>
 	private void TweenReset(Transform Target)
 	{
-		UITweener[] components = Target.gameObject.GetComponents<UITweener>();
-		foreach (UITweener uitweener in components)
+		UITweener[] tweeners = Target.gameObject.GetComponents<UITweener>();
+		foreach (UITweener uitweener in tweeners)
 		{
 			uitweener.ResetToBeginning();
 			uitweener.enabled = true;
 		}
-		TweenScale[] components2 = Target.gameObject.GetComponents<TweenScale>();
-		if (components2.Length >= 0)
+		TweenScale[] tweenScales = Target.gameObject.GetComponents<TweenScale>();
+		if (tweenScales.Length >= 0)
 		{
-			foreach (TweenScale tweenScale in components2)
+			foreach (TweenScale tweenScale in tweenScales)
 			{
 				tweenScale.ResetToBeginning();
 				tweenScale.enabled = true;
 			}
 		}
-		TweenPosition[] components3 = Target.gameObject.GetComponents<TweenPosition>();
-		if (components3.Length >= 0)
+		TweenPosition[] tweenPositions = Target.gameObject.GetComponents<TweenPosition>();
+		if (tweenPositions.Length >= 0)
 		{
-			foreach (TweenPosition tweenPosition in components3)
+			foreach (TweenPosition tweenPosition in tweenPositions)
 			{
 				tweenPosition.ResetToBeginning();
 				tweenPosition.enabled = true;
 			}
 		}
-		TweenAlpha[] components4 = Target.gameObject.GetComponents<TweenAlpha>();
-		if (components4.Length >= 0)
+		TweenAlpha[] tweenAlphas = Target.gameObject.GetComponents<TweenAlpha>();
+		if (tweenAlphas.Length >= 0)
 		{
-			foreach (TweenAlpha tweenAlpha in components4)
+			foreach (TweenAlpha tweenAlpha in tweenAlphas)
 			{
 				tweenAlpha.ResetToBeginning();
 				tweenAlpha.enabled = true;
@@ -419,9 +419,9 @@ public partial class PlayerActor : Actor
 	/// </summary>
 	public void DeleteBillboard()
 	{
-		GameObject gameObject = this.objLevelUpPanel.Dequeue();
-		gameObject.SetActive(false);
-		UnityEngine.Object.Destroy(gameObject);
+		GameObject panel = this.objLevelUpPanel.Dequeue();
+		panel.SetActive(false);
+		UnityEngine.Object.Destroy(panel);
 	}
 
 	/// <summary>
@@ -452,9 +452,9 @@ public partial class PlayerActor : Actor
 		this.goCombo.transform.localPosition = this.comboInPosition;
 		this.goComboBonus.transform.localPosition = this.comboBonusInPosition;
 		this.lbCombo.text = this.nComboCount.ToString();
-		TweenPosition component;
-		(component = this.goCombo.GetComponent<TweenPosition>()).transform.localPosition = component.from;
-		TweenPosition.Begin(this.goCombo, 0.1f, component.to).method = UITweener.Method.EaseInOut;
+		TweenPosition tween;
+		(tween = this.goCombo.GetComponent<TweenPosition>()).transform.localPosition = tween.from;
+		TweenPosition.Begin(this.goCombo, 0.1f, tween.to).method = UITweener.Method.EaseInOut;
 		float comboCriticalPercent = DataManager.Instance.GetComboCriticalPercent(this.nComboCount, true);
 		// The bonus label shows only above 0.9, with two decimals. For example, 1.25 shows "1.25".
 		if (comboCriticalPercent > 0.9f)
@@ -464,8 +464,8 @@ public partial class PlayerActor : Actor
 				this.goComboBonus.SetActive(true);
 			}
 			this.lbComboBonus.text = comboCriticalPercent.ToString("F2");
-			(component = this.goComboBonus.GetComponent<TweenPosition>()).transform.localPosition = component.from;
-			TweenPosition.Begin(this.goComboBonus, 0.1f, component.to).method = UITweener.Method.EaseInOut;
+			(tween = this.goComboBonus.GetComponent<TweenPosition>()).transform.localPosition = tween.from;
+			TweenPosition.Begin(this.goComboBonus, 0.1f, tween.to).method = UITweener.Method.EaseInOut;
 		}
 		else if (this.goComboBonus.activeSelf)
 		{
@@ -490,18 +490,18 @@ public partial class PlayerActor : Actor
 		{
 			return;
 		}
-		int num = this.nComboCount / 10;
-		if (num == 0)
+		int milestone = this.nComboCount / 10;
+		if (milestone == 0)
 		{
 			return;
 		}
-		if (num > 6)
+		if (milestone > 6)
 		{
 			return;
 		}
 		this.ComboImg.enabled = true;
 		this.fComboImgStartTime = (this.fComboImgHoldingTime = Time.time);
-		this.ComboImg.spriteName = "Character_Bonus" + num.ToString();
+		this.ComboImg.spriteName = "Character_Bonus" + milestone.ToString();
 	}
 
 	/// <summary>
@@ -685,18 +685,18 @@ public partial class PlayerActor : Actor
 			{
 				return;
 			}
-			CharacterData_TorraLor characterData2 = DataManager.Instance.GetCharacterData(InGameData.CharItemInfo.Character.Code, InGameData.CharItemInfo.Character.Level + 1);
-			if (characterData2 == null)
+			CharacterData_TorraLor nextCharacterData = DataManager.Instance.GetCharacterData(InGameData.CharItemInfo.Character.Code, InGameData.CharItemInfo.Character.Level + 1);
+			if (nextCharacterData == null)
 			{
 				return;
 			}
 			// LevelUpExpPoint values are cumulative thresholds. With 1000 for this level, 1500 for
 			// the next and Exp 1200, progress is (1200-1000)/(1500-1000) = 0.4.
 			float levelUpExpPoint = (float)characterData.LevelUpExpPoint;
-			float levelUpExpPoint2 = (float)characterData2.LevelUpExpPoint;
-			float num = levelUpExpPoint2 - levelUpExpPoint;
-			float num2 = (float)InGameData.CharItemInfo.Character.Exp - levelUpExpPoint;
-			this.ExperienceSlider.fillAmount = num2 / num;
+			float nextLevelUpExpPoint = (float)nextCharacterData.LevelUpExpPoint;
+			float expForLevel = nextLevelUpExpPoint - levelUpExpPoint;
+			float expIntoLevel = (float)InGameData.CharItemInfo.Character.Exp - levelUpExpPoint;
+			this.ExperienceSlider.fillAmount = expIntoLevel / expForLevel;
 			if (1f <= this.ExperienceSlider.fillAmount)
 			{
 				InGameData.CharItemInfo.Character.Level++;
@@ -706,7 +706,7 @@ public partial class PlayerActor : Actor
 				}
 				// Keeps the stored per-character level one step ahead in line with the in-game
 				// level.
-				bool flag = InGameData.CharacterLevels[InGameData.CurrentCharacterIndex].set(InGameData.CharacterLevels[InGameData.CurrentCharacterIndex].get() + 1);
+				InGameData.CharacterLevels[InGameData.CurrentCharacterIndex].set(InGameData.CharacterLevels[InGameData.CurrentCharacterIndex].get() + 1);
 				if (null != this.ExperienceEffect)
 				{
 					this.ExperienceEffect.SetActive(true);
@@ -726,9 +726,9 @@ public partial class PlayerActor : Actor
 				// The fraction is printed as is. For example, 0.4 gives "0.40%\n200 / 500 ]".
 				stringBuilder.Append(string.Format("{0:F2}", this.ExperienceSlider.fillAmount));
 				stringBuilder.Append("%\n");
-				stringBuilder.Append(num2);
+				stringBuilder.Append(expIntoLevel);
 				stringBuilder.Append(" / ");
-				stringBuilder.Append(num);
+				stringBuilder.Append(expForLevel);
 				stringBuilder.Append(" ]");
 				PlayerActor.currentExp.text = stringBuilder.ToString();
 			}
