@@ -988,7 +988,7 @@ public class AccessoryInven : AbInventory
 	public override long[] GetSelectedItemISN()
 	{
 		long[] result = {};
-		int i1 = 0;
+		int selectedIndex = 0;
 		
 		// The array is sized by a first pass over the select marks. The second pass must see the
 		// same marks, or the indexing below overruns.
@@ -1000,7 +1000,7 @@ public class AccessoryInven : AbInventory
 			{
 				// Child names are ISNs as set in Add, so a grid child with any other name would
 				// break the parse.
-				result[i1++] = long.Parse(m_Grid.transform.GetChild(i).gameObject.name);
+				result[selectedIndex++] = long.Parse(m_Grid.transform.GetChild(i).gameObject.name);
 			}
 		}
 		
