@@ -161,6 +161,7 @@ public class Mission : MonoBehaviour {
 			Util.UtilTime.ShowMessageReceivedAlertBox((ItemType)DataManager.Instance.GetMissionData(nAchievecode).RwdItem1);
 			return;
 		}
+		HttpGameServer.RequestAchievementReward(nAchievecode, (res) => UIShopManager.Instance.CallBackCompleteAchieveMent(res != null ? res.resultCode : 0));
 	}
 	
 	private void OnCompleteAchievement(MessageArg _arg) {

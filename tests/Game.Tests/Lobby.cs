@@ -71,6 +71,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CompletingAFinishedMissionSendsItsRewardRequest()
+		{
+			BootToLobby();
+			// the mission window's row of Mission.csv's "First Steps", complete (state 1), and its button
+			GameObject window = new GameObject("Mission");
+			window.SetActive(false);
+			Mission mission = window.AddComponent<Mission>();
+			UIAcievementPrefab row = new GameObject("row").AddComponent<UIAcievementPrefab>();
+			row.nAchievecode = 9000001;
+			row.nState = 1;
+			MessageArg button = new MessageArg();
+			button.gameObject = new GameObject("RewardButton");
+			button.gameObject.transform.parent = row.transform;
+
+			typeof(Mission).GetMethod("OnCompleteAchievement", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mission, new object[] { button });
+			Assert.True(Engine.RunUntil(() => server.Received.Contains("AchievementReward {\"achievementCode\":9000001}"), 120, Dt));
+		}
+
+		[Fact]
 		public void TheBackKeyAnswersAMessageBoxAndLeavesTheWindowUnderIt()
 		{
 			UIMain lobby = BootToLobby();
