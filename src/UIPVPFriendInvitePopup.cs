@@ -30,6 +30,7 @@ public class UIPVPFriendInvitePopup : MonoBehaviour
 	//-------------------------------------------------------------------
 	void OnListCallBack(UIListItem item, int index)
 	{
+		item.Target.GetComponent<UIPVPFriendInvitePopupItem>().Item = item;
 	}
 
 	//-------------------------------------------------------------------

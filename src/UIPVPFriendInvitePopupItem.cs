@@ -23,7 +23,7 @@ public class UIPVPFriendInvitePopupItem : UIScrollItemBase
 		if (RP == null)
 			return;
 
-		RP.OnJoinPVPFriendInvite(0);
+		RP.OnJoinPVPFriendInvite(Item.Index);
 	}
 
 	//-------------------------------------------------------------------

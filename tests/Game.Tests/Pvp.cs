@@ -71,6 +71,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFriendInviteJoinedFromTheListIsThatOfTheTappedRow()
+		{
+			// the ready popup holding the invite popup, whose list makes its rows from the template
+			UIReadyPopup ready = new GameObject("GameReady").AddComponent<UIReadyPopup>();
+			GameObject invites = new GameObject("PVPFriendInvitePopup");
+			invites.transform.parent = ready.transform;
+			GameObject grid = new GameObject("Grid");
+			grid.transform.parent = invites.transform;
+			GameObject template = new GameObject("Invite");
+			template.SetActive(false);
+			grid.AddComponent<UICustomDraggablePanel>().TemplatePrefab = template;
+			invites.AddComponent<UIPVPFriendInvitePopup>();
+			Engine.Run(2, Dt);
+
+			grid.transform.Find("Invite2").gameObject.SendMessage("OnJoin");
+			Assert.Equal(2, ready.joinedInviteIndex);
+		}
+
+		[Fact]
 		public void ADuelIsRefusedWithNoLifeLeft()
 		{
 			PlayerRecord record = BootToLobby();
