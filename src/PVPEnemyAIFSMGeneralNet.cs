@@ -1131,8 +1131,9 @@ public partial class PVPEnemyAIFSMGeneralNet : PVPEnemyAIFSMGeneral
 				}
 			}
 		}
-		// Releasing the Space key triggers action id 2 on this actor.
-		if (Input.GetKeyUp(KeyCode.Space))
+		// In the editor only (as NGUIActionButtonHandler's test keys), releasing the Space key
+		// triggers action id 2 on this actor.
+		if (Application.isEditor && Input.GetKeyUp(KeyCode.Space))
 		{
 			this.OnActionSkill(2, false);
 		}

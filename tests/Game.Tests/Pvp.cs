@@ -136,6 +136,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheLocalSpaceKeyLeavesTheRivalsSkillsAlone()
+		{
+			BootToLobby();
+			StartMatch();
+			PlayerActor rival = GameClient.Instance.pvpGameModeInfo.BTeamActors[0];
+			Device.PressKey(KeyCode.Space);
+			Engine.Run(2, Dt);
+			Device.ReleaseKey(KeyCode.Space);
+			Engine.Run(2, Dt);
+			Assert.Equal(-1, rival.CurSkillID);
+		}
+
+		[Fact]
 		public void ALostLifeIsRechargedByTheLobbyOnlyHalfAnHourAfterItWasSpent()
 		{
 			PlayerRecord record = BootToLobby();
