@@ -94,7 +94,7 @@ public class PVPSpawnTrigger : UserTrigger
             spawnZone.transform.position = _zone.transform.position;
             NavMeshAgent spawnZoneNav = spawnZone.AddComponent<NavMeshAgent>();
 
-            eActorType actorType = eActorType.MAX_;
+            eActorType actorType = _zone.team == PVPzone.Team.SideB ? eActorType.ePVP : eActorType.eFRIEND;
 
             CameraDistanceFov cameraFov = PrePlayer.GetComponent<CameraDistanceFov>();
             if (cameraFov != null)
