@@ -74,8 +74,6 @@ public class PVPSpawnTrigger : UserTrigger
 
     IEnumerator CoPreLoadEnemy()
     {
-        GameObject PrePlayer = GlobalVar.AVATAR_LOAD_(InGameInitializer.Instance.UserInfo.avatar, false, false);
-
         for (int forloop = 0; forloop < PVPZonePoints.Length; ++forloop)
         {
             PVPzone _zone = PVPZonePoints[forloop];
@@ -96,6 +94,7 @@ public class PVPSpawnTrigger : UserTrigger
 
             eActorType actorType = _zone.team == PVPzone.Team.SideB ? eActorType.ePVP : eActorType.eFRIEND;
 
+            GameObject PrePlayer = GlobalVar.AVATAR_LOAD_(InGameInitializer.Instance.UserInfo.avatar, false, false);
             CameraDistanceFov cameraFov = PrePlayer.GetComponent<CameraDistanceFov>();
             if (cameraFov != null)
             {
