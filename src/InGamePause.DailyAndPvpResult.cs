@@ -321,7 +321,7 @@ public partial class InGamePause : MonoBehaviour
 			InGameData.bFristPvP1vs1 = true;
 
 			HttpGameServer.GameEndResult GameResult = HttpGameServer.GameEndResult.Lose;
-			if (matchInfo.Result >= 1)
+			if (matchInfo.Result == 1)
 				GameResult = HttpGameServer.GameEndResult.Win;
 
 			var callback = new System.Action<HttpGameServer.ProtocolBattleEnd.Res>(OnBattleEndResponse);

@@ -133,6 +133,8 @@ namespace Game.Tests
 			Assert.True(InGamePause.Instance.InGamePVPResult.transform.Find("Base/img_lose").gameObject.activeSelf);
 			Assert.False(InGamePause.Instance.InGamePVPResult.transform.Find("Base/img_win").gameObject.activeSelf);
 			Assert.Equal(2, GameClient.Instance.pvpGameModeInfo.Result);
+			// reported to the server as a loss (GameEndResult.Lose), not a win
+			Assert.Contains(server.Received, r => r.StartsWith("BattleEnd ") && r.Contains("\"gameEndResult\":" + (int)HttpGameServer.GameEndResult.Lose));
 		}
 
 		[Fact]
