@@ -367,6 +367,8 @@ public partial class InGamePause : MonoBehaviour
 		string getItemName;
 		string getItemIconName;
 		GainItem(gainItem, out getItemName, out getItemIconName);
+		strGetItemName = getItemName;
+		strGetItemIconName = getItemIconName;
 
 		// During break time, score, streak point and streak count all show "X" with their fade
 		// tween enabled instead of numbers.

@@ -151,6 +151,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWinStreakRewardItemIsShownByNameAndIconOnTheResult()
+		{
+			BootToLobby();
+			StartMatch();
+			HttpGameServer.ProtocolBattleEnd.WinStreakRewardItem item = new HttpGameServer.ProtocolBattleEnd.WinStreakRewardItem { giveISN = 123456, giveItemCode = 2000002, giveItemCnt = 1, level = 1, maxLv = 20 };
+			MethodInfo show = typeof(InGamePause).GetMethod("ShowPVPResult", BindingFlags.Instance | BindingFlags.NonPublic);
+			((System.Collections.IEnumerator)show.Invoke(InGamePause.Instance, new object[] { true, 0, 20, 40, 5, 2, item, false })).MoveNext();
+
+			Transform gift = InGamePause.Instance.InGamePVPResult.transform.Find("InGamePVPResult/Visual_P/ClearUI/Score_Table/Score_Table_PVPResultgift");
+			Assert.Equal("Bare Sword (Luke)", gift.Find("ItemNameGaint").GetComponent<UILabel>().text);
+			UISprite icon = gift.Find("Icon_Winning/Icon").GetComponent<UISprite>();
+			Assert.Equal("icon_wpn_2000002", icon.spriteName);
+			Assert.True(icon.gameObject.activeSelf);
+		}
+
+		[Fact]
 		public void ALostLifeIsRechargedByTheLobbyOnlyHalfAnHourAfterItWasSpent()
 		{
 			PlayerRecord record = BootToLobby();
