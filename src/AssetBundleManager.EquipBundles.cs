@@ -260,11 +260,12 @@ public partial class AssetBundleManager : MonoBehaviour
 
 		Dictionary<string, PatchInfo.AssetBundlePatchInfo> temp_assetBundleInfos = null;
 		
-		// Both dictionaries must hold inBundleKey and a numeric version string, or the indexers
-		// and ToInt32 throw. For example, built-in "3" and downloaded "5" picks the downloaded
-		// table, while equal versions keep the built-in one.
-		int innerVer = System.Convert.ToInt32( buildInnerAssetBundleInfos[inBundleKey].version );
-		int ver = System.Convert.ToInt32( assetBundleInfos[inBundleKey].version );
+		// A table without inBundleKey counts as version -1, so a key held by one table only is
+		// read from that table; a non-numeric version string still makes ToInt32 throw. For
+		// example, built-in "3" and downloaded "5" picks the downloaded table, while equal
+		// versions keep the built-in one.
+		int innerVer = buildInnerAssetBundleInfos.ContainsKey(inBundleKey) ? System.Convert.ToInt32( buildInnerAssetBundleInfos[inBundleKey].version ) : -1;
+		int ver = assetBundleInfos.ContainsKey(inBundleKey) ? System.Convert.ToInt32( assetBundleInfos[inBundleKey].version ) : -1;
 		if (innerVer<ver) {
 			temp_assetBundleInfos = assetBundleInfos;
 		} else 	if (innerVer>=ver) {
