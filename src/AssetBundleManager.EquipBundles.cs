@@ -278,8 +278,8 @@ public partial class AssetBundleManager : MonoBehaviour
 			
 			AssetBundle assetBundle = bundle.assetBundle;
 
-			// With a null assetBundle, inComplete is never called and StopIndicator is not
-			// reached, so the indicator started above stays up.
+			// With a null assetBundle, the end of the method calls inComplete with null and stops
+			// the indicator, as it does for a key neither table holds.
 			if (assetBundle != null) {
 				AssetBundleRequest assetBundleRequest = assetBundle.LoadAsync (name, typeof(GameObject));
 			
@@ -292,9 +292,12 @@ public partial class AssetBundleManager : MonoBehaviour
 				inComplete.Invoke (assetBundleRequest.asset as GameObject);
 			
 				UIManager.Instance.StopIndicator ();
+				yield break;
 			} 
 		} 
 
+		inComplete.Invoke (null);
+		UIManager.Instance.StopIndicator ();
 	}
 
 	#endregion

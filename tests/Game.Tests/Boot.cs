@@ -121,6 +121,28 @@ namespace Game.Tests
 			Assert.True(Engine.QuitRequested);
 		}
 
+		[Fact]
+		public void ABundleLoadWithNoBundleToOpenAnswersNullAndStopsTheIndicator()
+		{
+			// "Weapon" in the build's bundle list, its unpacked file empty, so it is never opened
+			string data = Data();
+			File.WriteAllText(Path.Combine(data, "Raw", "PatchInfo.json"), "{\"assetBundleInfos\":[{\"assetBundleName\":\"Weapon\",\"version\":\"0\"}]}");
+			File.WriteAllBytes(Path.Combine(persistent, "Weapon.unity3d"), new byte[0]);
+			GameHost.Boot(persistent, data);
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(UIMain)) != null, 900, 1f / 30f));
+			Assert.True(Engine.RunUntil(() => !IndicatorManager.IsPlayIndicator(), 300, 1f / 30f));
+
+			// the listed bundle, and a name that no list holds
+			foreach (string key in new[] { "Weapon", "Unknown" })
+			{
+				bool answered = false;
+				GameObject asset = new GameObject("stale");
+				AssetBundleManager.Instance.StartCoroutine(AssetBundleManager.Instance.BundleLoadProc(key, "Sword", go => { answered = true; asset = go; }));
+				Assert.True(Engine.RunUntil(() => answered && !IndicatorManager.IsPlayIndicator(), 60, 1f / 30f));
+				Assert.Null(asset);
+			}
+		}
+
 		public override void Dispose()
 		{
 			server.Dispose();
