@@ -121,13 +121,13 @@ public class IndicatorManager : MonoBehaviour {
     {
         Indicator indicator = null;
 
-        // Containers are keyed by GUID, so this finds an existing indicator only when its GUID
-        // equals name. In that case small and start are ignored.
-        if (indicatorContainer.TryGetValue(name, out indicator))
+        // An indicator already started under this name is returned; small and start are then
+        // ignored.
+        if ((indicator = FindSpecifyName(indicatorContainer, name)) != null)
         {
             return indicator;
         }
-        else if (indicatorContainerSmall.TryGetValue(name, out indicator))
+        else if ((indicator = FindSpecifyName(indicatorContainerSmall, name)) != null)
         {
             return indicator;
         }
@@ -161,14 +161,22 @@ public class IndicatorManager : MonoBehaviour {
         Indicator indicator = null;
 
         // The normal container is checked first, and at most one match is stopped.
-        if (indicatorContainer.TryGetValue(name, out indicator))
+        if ((indicator = FindSpecifyName(indicatorContainer, name)) != null)
         {
             indicator.Stop();
         }
-        else if (indicatorContainerSmall.TryGetValue(name, out indicator))
+        else if ((indicator = FindSpecifyName(indicatorContainerSmall, name)) != null)
         {
             indicator.Stop();
         }
+    }
+
+    // The containers are keyed by GUID, so a named indicator is found by its name among them.
+    private static Indicator FindSpecifyName(Dictionary<string, Indicator> container, string name)
+    {
+        foreach (Indicator indicator in container.Values)
+            if (indicator.IndicatorType == eIndicatorType.SpecifyName && indicator.Name == name) return indicator;
+        return null;
     }
 
     public static void PauseIndicator()

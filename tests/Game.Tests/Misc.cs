@@ -323,6 +323,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ANamedIndicatorStartedTwiceIsOneAndItsNameStopsIt()
+		{
+			BootToLobby();
+			Assert.True(Engine.RunUntil(() => !IndicatorManager.IsPlayIndicator(), 300, 1f / 30f));
+
+			IIndicator first = IndicatorManager.StartIndicatorSpecifyName("Wait");
+			Assert.Same(first, IndicatorManager.StartIndicatorSpecifyName("Wait"));
+			IndicatorManager.StopIndicatorSpecifyName("Wait");
+			Assert.False(IndicatorManager.IsPlayIndicator());
+		}
+
+		[Fact]
 		public void TheSoundManagersLowHpSoundTakesTheThresholdThePlayerReads()
 		{
 			PlayMakerFSM sound = MiscLevels.SoundManager().GetComponent<PlayMakerFSM>();
