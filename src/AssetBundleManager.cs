@@ -164,14 +164,13 @@ public partial class AssetBundleManager : MonoBehaviour
             yield break;
         }
 
-        int value1 = Convert.ToInt32(buildInnerAssetBundleInfos[assetBundleName].version);
+        int value1 = buildInnerAssetBundleInfos.ContainsKey(assetBundleName) ? Convert.ToInt32(buildInnerAssetBundleInfos[assetBundleName].version) : -1;
         int value2 = Convert.ToInt32(assetBundleInfos[assetBundleName].version);
 
         PatchInfo.AssetBundlePatchInfo assetBundleInfo = null;
 
-        // Same rule as above. Only assetBundleInfos is checked for the key, so a name missing from
-        // buildInnerAssetBundleInfos throws KeyNotFoundException, and a non-numeric version throws
-        // FormatException.
+        // Same rule as above. A name missing from buildInnerAssetBundleInfos counts as version -1,
+        // so the downloaded table's entry is used; a non-numeric version throws FormatException.
         if (value1 < value2)
         {
             assetBundleInfo = assetBundleInfos[assetBundleName];
@@ -318,7 +317,7 @@ public partial class AssetBundleManager : MonoBehaviour
     {
         if (assetBundleInfos.ContainsKey(name))
         {
-            int value1 = Convert.ToInt32(buildInnerAssetBundleInfos[name].version);
+            int value1 = buildInnerAssetBundleInfos.ContainsKey(name) ? Convert.ToInt32(buildInnerAssetBundleInfos[name].version) : -1;
             int value2 = Convert.ToInt32(assetBundleInfos[name].version);
 
             PatchInfo.AssetBundlePatchInfo assetBundleInfo = null;
