@@ -198,7 +198,8 @@ public partial class InputDispatcher : MonoBehaviour {
 				activateUI.OnTouchDown(position);
                 
 				activateDirectionUI = listenerList[0];
-				activateDirectionUI.OnTouchDown(position);
+				if(activateDirectionUI != activateUI)
+					activateDirectionUI.OnTouchDown(position);
 			}
 		}
     }
@@ -212,8 +213,8 @@ public partial class InputDispatcher : MonoBehaviour {
 		}
         movingPoint = position;
 
-		// A captured UI control takes moves before any scene object. The direction control gets
-		// them as well.
+		// A captured UI control takes moves before any scene object. The direction control, when
+		// it is another listener, gets them as well.
 		if(activateUI)
 		{
 			activateUI.OnTouchMove(position);
@@ -227,7 +228,7 @@ public partial class InputDispatcher : MonoBehaviour {
 			}
 		}
 
-		if(activateDirectionUI)
+		if(activateDirectionUI && activateDirectionUI != activateUI)
 		{
 			activateDirectionUI.OnTouchMove(position);
 		}
