@@ -410,7 +410,7 @@ public partial class PlayerActor : Actor
         }
         else
         {
-            finalDamage = Mathf.Max(finalDamage - (Get_Total_Defence()/3f), Random.Range(6f, 10f) + 1);
+            finalDamage = Mathf.Max(enemyActor.Get_Total_AttackDamage() - (Get_Total_Defence()/3f), Random.Range(6f, 10f) + 1);
             if(bDivineShield)
                 finalDamage *= (1f - fActiveSkillDivineShield);
 

@@ -252,6 +252,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void InAStageWithNoMobLevelAMonstersBlowDealsItsAttackLessAThirdOfTheHerosDefence()
+		{
+			PlayerActor player = EnterStage();
+			EnemyActor goblin = Monster("Mob_Goblin");
+			// a goblin that strikes for 300
+			goblin.TotalSet.AISet.AttackDamageMin = goblin.TotalSet.AISet.AttackDamageMax = 300;
+			goblin.Set_Monster_Stat(1, true);
+			Assert.True(InGameData.nCurrentMobLevel <= 0);
+
+			int hp = player.HP;
+			Assert.True(Engine.RunUntil(() => player.HP < hp, 600, Dt));
+			Assert.Equal((int)(300 - player.Get_Total_Defence() / 3f), hp - player.HP);
+		}
+
+		[Fact]
 		public void AGoblinThatKillsTheHeroStopsChasingAndStandsIdle()
 		{
 			PlayerActor player = EnterStage();
