@@ -50,7 +50,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
                             }
 
                             //스킬연출 이펙트인 경우 이펙트 설정
-                            Coroutine PlayDelayedSkillEffCorPtr = StartCoroutine(PlayDelayedSkillEff(sedata));
+                            PlayDelayedSkillEffCorPtr = StartCoroutine(PlayDelayedSkillEff(sedata));
 
 
                             //프레임 타임 쉬프트 계산
@@ -341,7 +341,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
         EnemySkillEffectData sedata = enemyActor.MineProperty.SkillEffectSet.SkillEffectDatas[enemyActor.MineProperty.CurSkillID];
 
         //스킬연출 이펙트인 경우 이펙트 설정
-        Coroutine PlayDelayedSkillEffCorPtr = StartCoroutine(PlayDelayedSkillEff(sedata));
+        PlayDelayedSkillEffCorPtr = StartCoroutine(PlayDelayedSkillEff(sedata));
 
         // Starting true makes the first pass play the taunt animation exactly once.
         bool attackStarted = true;

@@ -105,7 +105,8 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 		ShowCancelEffect();
 		StartCoroutine( ShowAfterImageClone() );
 		StartCoroutine( ShowSlowMotionTimeScale() );
-		StopCoroutine( PlayDelayedSkillEff( enemyActor.MineProperty.SkillEffectSet.SkillEffectDatas[enemyActor.MineProperty.CurSkillID] ) );
+		if( null != PlayDelayedSkillEffCorPtr )
+			StopCoroutine( PlayDelayedSkillEffCorPtr );
 		yield return 0;
 	}
 	

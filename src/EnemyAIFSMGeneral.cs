@@ -40,6 +40,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
     private float[] moreskillCoolTimeStart;
     private float[] moreskillProbs;
     private UILabel lbDistance;
+    private Coroutine PlayDelayedSkillEffCorPtr;
 
     /// <summary>
     /// True when the two centres are closer than the sum of both capsule radii plus a 0.05 margin.
