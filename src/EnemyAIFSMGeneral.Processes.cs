@@ -104,7 +104,7 @@ public partial class EnemyAIFSMGeneral : EnemyAIFSM
 	{
 		ShowCancelEffect();
 		StartCoroutine( ShowAfterImageClone() );
-		StartCoroutine( ShowSlowMotionTimeScale() );
+		GameClient.Instance.StartCoroutine( ShowSlowMotionTimeScale() );
 		if( null != PlayDelayedSkillEffCorPtr )
 			StopCoroutine( PlayDelayedSkillEffCorPtr );
 		yield return 0;

@@ -89,6 +89,7 @@ public partial class FriendAIFSMGeneral : PlayerStateFSMGeneral {
 			
 			// Keys are numbered from 0 upward, skipping objects named "FriendActor", so they stay
 			// consecutive.
+			dicBattleTarget.Clear();
 			int i = 0;
 			foreach (var item in listObj)
 			{

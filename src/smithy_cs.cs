@@ -1238,6 +1238,8 @@ public partial class Smithy : MonoBehaviour {
 
 		DummyDataManager.Instance.GameUser.m_nGold -= int.Parse(currentPageInfo.GoldPrice.text); 
 
+		bResult = false;
+		GiveItem = item;
 		//성공
 		if(_res.resultCode != 0) {
 			bResult = true;
@@ -1363,6 +1365,8 @@ public partial class Smithy : MonoBehaviour {
 			break;
 		}
 
+		bResult = false;
+		GiveItem = item;
 		//성공
 		if(_res.resultCode != 0) {
 			bResult = true;
